@@ -1,0 +1,3 @@
+using BrateLix.Scene.VO.Player;
+
+public delegate void AddPlayerDelegateEvent(PlayerBaseVo playerVo);

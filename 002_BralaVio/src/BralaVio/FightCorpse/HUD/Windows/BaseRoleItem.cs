@@ -1,0 +1,14 @@
+using BrateLix.Net;
+using BrateLix.Net.Command;
+using BrateLix.Scene.VO;
+using BrateLix.Sound;
+using UnityEngine;
+
+namespace BralaVio.FightCorpse.HUD.Windows
+{
+    public class BaseRoleItem
+    {
+        [SerializeField]
+        public BaseRoleVo BaseRoleVo { get; set; }
+    }
+}

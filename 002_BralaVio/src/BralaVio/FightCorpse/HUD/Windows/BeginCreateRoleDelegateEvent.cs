@@ -1,0 +1,5 @@
+namespace BralaVio.FightCorpse.HUD.Windows
+{
+    public delegate void BeginCreateRoleDelegateEvent();
+
+}

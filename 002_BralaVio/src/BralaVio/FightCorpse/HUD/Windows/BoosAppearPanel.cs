@@ -1,0 +1,91 @@
+using UnityEngine;
+using BrateLix.Scene.VO;
+
+namespace BralaVio.FightCorpse.HUD.Windows
+{
+    /// <summary>
+    /// bossAppear
+    /// </summary>
+
+    public class BoosAppearPanel : GameBehaviour
+    {
+        public GameObject round;
+        public GameObject line;
+        public UILabel nameLab;
+        public UIPanel panel;
+        private int times = 0;
+        private float len;
+        private Vector3 vet3 = Vector3.one;
+        private Vector4 vet4 = new Vector4(0, 0, 0, 60);
+        private int speed = 10;
+        private string _bossName = string.Empty;
+
+        void Start()
+        {
+            vet3.y = 100;
+            transform.localPosition = vet3;
+            line.SetActive(false);
+            round.SetActive(false);
+            nameLab.gameObject.SetActive(false);
+           
+        }
+
+        /// <summary>
+        /// 播放Boss来了界面
+        /// </summary>
+        /// <param name="bossName"></param>
+        public void Play(string bossName)
+        {
+            _bossName = bossName;
+            Invoke("BossAppear", 2);
+        }
+
+        private void BossAppear()
+        {
+            round.SetActive(true);
+            nameLab.text = _bossName;
+            vet3.x = vet3.y = 3;
+            round.transform.localScale = vet3;
+            vet3.x = vet3.y = 1;
+            TweenScale.Begin(round, 0.2f, vet3);
+            Invoke("ShowLine", 0.2f);
+        }
+
+        private void ShowLine()
+        {
+            InvokeRepeating("LineMove", 0, 0.01f);
+            line.SetActive(true);
+        }
+
+        /// <summary>
+        /// 特效线移动
+        /// </summary>
+        private void LineMove()
+        {
+            len = speed * times;
+            vet4.z = len;
+            vet4.x = -len * 0.5f;
+            panel.baseClipRegion = vet4;
+            if (speed * times >= 300)
+            {
+                CancelInvoke("LineMove");
+                ShowName();
+                nameLab.gameObject.SetActive(true);
+            }
+            times++;
+           
+        }
+
+        private void ShowName()
+        {
+            TweenAlpha.Begin(nameLab.gameObject, 0, 0);
+            TweenAlpha.Begin(nameLab.gameObject, 0.1f, 1);
+        }
+
+        public void Skip()
+        { 
+        
+        }
+
+    }
+}

@@ -1,0 +1,11 @@
+using BrateLix.HUD.Windows;
+
+namespace BralaVio.FightCorpse.HUD.Windows
+{
+    public class LockHomeWindow : BaseWindow
+    {
+        public LockHomeWindow()
+        {
+        }
+    }
+}

@@ -1,0 +1,7 @@
+using BrateLix.Scene.VO;
+
+namespace BralaVio.FightCorpse.HUD.Windows
+{
+    public delegate void OnServerSelDelegate(ServerInfoVo server);
+   
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+using BralaVio.FightCorpse.VO.LiBao;
+
+namespace BralaVio.FightCorpse.Pay
+{
+    public class MMManager
+    {
+
+    }
+}

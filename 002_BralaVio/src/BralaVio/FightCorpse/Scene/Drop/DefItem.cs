@@ -1,0 +1,44 @@
+namespace BralaVio.FightCorpse.Scene.Drop{
+	using UnityEngine;
+	using BrateLix.Scene.Characters;
+	using BrateLix.Resources;
+	using BrateLix.HUD.Windows.System;
+	
+	using BralaVio.FightCorpse.Common;
+	using BralaVio.FightCorpse.VO.drop;
+	using BralaVio.FightCorpse.HUD.Windows;
+	using BralaVio.FightCorpse.Audio;
+
+	public class DefItem : DropItem {
+		private GameObject buff;
+		public DefItem() : base() {}
+		
+		void Update () {
+			transform.Rotate(0,5,0);
+		}
+
+		void Awake() {
+			if(GetComponent<DropItemType>()==null){
+				gameObject.AddComponent<DropItemType>().classType=this;
+			}
+			SetParticle("FYbuff/shangsheng");
+		}
+
+		public override int type { get { return 4; }}
+		public override int count {
+			get {
+				if(vo!=null){
+					return (int)(vo.num*RoleManager.Instance.roleBaseInfo.def*0.01f);
+				}
+				return 0;
+			}
+		}
+		public override void OnTouch (Vector3 vet3)
+		{
+			buff = EffectManager.Instance.ShowEffect(vet3,"FYbuffbz");
+            AudioManager.Instance.PlaySound(SoundsManager.Instance.GetAudioVoById(1121), buff);
+            base.OnTouch(vet3);
+
+		}
+	}
+}

@@ -1,0 +1,29 @@
+namespace BralaVio.FightCorpse.Scene.Drop{
+	using UnityEngine;
+	
+	using BrateLix.Resources;
+	using BrateLix.HUD.Windows.System;
+	using BrateLix.Scene.Characters;
+	
+	using BralaVio.FightCorpse.Common;
+	using BralaVio.FightCorpse.VO.drop;
+	using BralaVio.FightCorpse.HUD.Windows;
+	using BralaVio.FightCorpse.Audio;
+
+	public class DropBox : DropItem {
+		private GameObject jinbi;
+		public DropBox() : base() {}
+		
+		void Update () {
+			transform.Rotate(0,5,0);
+		}
+		
+		public override int type { get { return 8; }}
+		public override void OnTouch (Vector3 vet3)
+		{
+			jinbi = EffectManager.Instance.ShowEffect(vet3,"jinbibz");
+			AudioManager.Instance.PlaySound(SoundsManager.Instance.GetAudioVoById(1120),jinbi);
+			DropManager.Instance.RemoveDropItem(id,false);
+		}
+	}
+}

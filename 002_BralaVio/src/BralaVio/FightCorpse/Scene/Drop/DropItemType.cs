@@ -1,0 +1,7 @@
+using UnityEngine;
+
+namespace BralaVio.FightCorpse.Scene.Drop{
+	public class DropItemType : MonoBehaviour{
+		public DropItem classType;
+	}
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+namespace BralaVio.FightCorpse.Scene.NewStep
+{
+    public delegate void ClickButtonDelegateEvent(GameObject btn);
+}

@@ -1,0 +1,18 @@
+/*
+ * Names the skill action kinds TYPE0 through TYPE8, whose values are the numbers 0 to 8.
+ */
+namespace BralaVio.FightCorpse.Scene.Skill
+{
+    public class ActtingType
+    {
+        public const int TYPE0 = 0;
+        public const int TYPE1 = 1;
+        public const int TYPE2 = 2;
+        public const int TYPE3 = 3;
+        public const int TYPE4 = 4;
+        public const int TYPE5 = 5;
+        public const int TYPE6 = 6;
+        public const int TYPE7 = 7;
+        public const int TYPE8 = 8;
+    }
+}

@@ -1,0 +1,8 @@
+namespace BralaVio.FightCorpse.Scene.State
+{
+    public enum CharacterMoveType
+    {
+        WALK,
+        RUN
+    }
+}

@@ -1,0 +1,13 @@
+using System.Xml.Serialization;
+using ProtoBuf;
+
+namespace BralaVio.FightCorpse.VO.Material
+{
+    public class MaterialDeComposeVO
+    {
+        public int goods_id;
+        
+        public int num;
+
+    }
+}

@@ -1,0 +1,23 @@
+using System.Xml.Serialization;
+using ProtoBuf;
+namespace BralaVio.FightCorpse.VO
+{
+    [ProtoContract]
+    public class UpPowerAndLevelVO
+    {
+        [ProtoMember(1)]
+        public int level;
+        [ProtoMember(2)]
+        public int hp;
+        [ProtoMember(3)]
+        public int def;
+        [ProtoMember(4)]
+        public int hit;
+        [ProtoMember(5)]
+        public int dodge;
+        [ProtoMember(6)]
+        public int crit;
+        [ProtoMember(7)]
+        public int ten;
+    }
+}

@@ -1,0 +1,15 @@
+using System.Xml.Serialization;
+using ProtoBuf;
+
+namespace BralaVio.FightCorpse.VO.language
+{
+    [ProtoContract]
+    public class LanVO
+    {
+        [ProtoMember(1)]
+        public string key = string.Empty;
+
+        [ProtoMember(2)]
+        public string value = string.Empty;
+    }
+}

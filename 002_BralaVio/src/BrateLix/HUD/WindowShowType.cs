@@ -1,0 +1,12 @@
+namespace BrateLix.HUD
+{
+    public enum WindowShowType
+    {
+        SHOW,
+        HIDE,  
+        LEFT_RIGHT,
+        RIGHT_LEFT,
+        TOP_BOTTOM,
+        BOTTOM_TOP
+    }
+}

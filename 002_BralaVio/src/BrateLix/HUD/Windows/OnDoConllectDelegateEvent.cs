@@ -1,0 +1,6 @@
+using BrateLix.Scene.Characters;
+
+namespace BrateLix.HUD.Windows
+{
+    public delegate void OnDoConllectDelegateEvent(Character Owner);
+}

@@ -1,0 +1,14 @@
+namespace BrateLix.HUD.Windows
+{
+    public enum TitleType
+    {
+        None,
+        Gold,
+        Cash,
+        Power,
+        Love,
+        ArenaScore,
+        Hounor,
+        FriendNum
+    }
+}

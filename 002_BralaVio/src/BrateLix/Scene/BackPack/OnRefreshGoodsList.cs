@@ -1,0 +1,4 @@
+namespace BrateLix.Scene.BackPack
+{
+    public delegate void OnRefreshGoodsList();
+}

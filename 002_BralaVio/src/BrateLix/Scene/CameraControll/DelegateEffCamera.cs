@@ -1,0 +1,4 @@
+namespace BrateLix.Scene.CameraControll
+{
+    public delegate void DelegateEffCamera();
+}

@@ -1,0 +1,10 @@
+namespace BrateLix.Scene.Chat
+{
+    public enum MessageType
+    {
+        SYSTEM,
+        PUBLIC,
+        GROUP,
+        PRIVATE
+    }
+}

@@ -1,0 +1,4 @@
+/// <summary>
+/// 释放未锁定角色
+/// </summary>
+public delegate void DaleteUnLockCharacter();

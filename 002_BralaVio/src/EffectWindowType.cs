@@ -1,0 +1,9 @@
+public enum EffectWindowType
+{
+    AcceptTask,
+    FinishTask,
+
+    ADD_EXP,
+
+    ROLE_UP_LEVEL
+}

@@ -1,0 +1,3 @@
+using BrateLix.Scene.VO.Fight;
+
+public delegate void FlightResultDelegateEvent(FightVo fightVo);

@@ -1,0 +1,1 @@
+public delegate void LoadingSenceProgressDelegateEvent(string txtMessage, int percent);

@@ -1,0 +1,3 @@
+using UnityEngine;
+
+public delegate void MonsterMoveDelegateEvent(int id, int speed, Vector2 pos);

@@ -1,0 +1,5 @@
+public struct NetWorkData
+{
+    public bool isError;
+    public object content;
+}

@@ -1,0 +1,4 @@
+/// <summary>
+/// 网络返回数据
+/// </summary>
+public delegate void NetWorkDelegateEvent(NetWorkData data);

@@ -1,0 +1,1 @@
+public delegate void OnAddPlayerExpDelegateEvent(int exp , int spirit);

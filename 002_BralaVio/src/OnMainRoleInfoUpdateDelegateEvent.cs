@@ -1,0 +1,4 @@
+/// <summary>
+/// 玩家信息更新事件
+/// </summary>
+public delegate void OnMainRoleInfoUpdateDelegateEvent();

@@ -1,0 +1,3 @@
+using UnityEngine;
+
+public delegate void OnPlayerChangeClipResultDelegateEvent(int id, Vector2 fromPos, int state, int curNum, int totalNum);

@@ -1,0 +1,1 @@
+public delegate void OnPlayerChangeWeaponOrCloth(int type, int pid, int itemId);

@@ -1,0 +1,3 @@
+using UnityEngine;
+
+public delegate void OnPlayerJinZhanDelegateEvent(int id, Vector2 fromPos, float rote, int state);

@@ -1,0 +1,1 @@
+public delegate void OnPlayerMoveByAngleDelegateEvent(int id, int speed, int angle);

@@ -1,0 +1,3 @@
+using UnityEngine;
+
+public delegate void OnPlayerMoveByJoyDelegateEvent(int id, Vector3 fromPos, Vector3 targetPos, int type);

@@ -1,0 +1,3 @@
+using UnityEngine;
+
+public delegate void OnPlayerSwitchWeaponDelegateEvent(int id, Vector2 fromPos, int weaponId, int state);

@@ -1,0 +1,1 @@
+public delegate void OnReFreshTaskDataDelegateEvent(int monsterId, int tipType);

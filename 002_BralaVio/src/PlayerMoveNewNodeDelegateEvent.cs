@@ -1,0 +1,3 @@
+using UnityEngine;
+
+public delegate void PlayerMoveNewNodeDelegateEvent(Vector2 pos);

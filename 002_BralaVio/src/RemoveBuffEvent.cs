@@ -1,0 +1,3 @@
+using BrateLix.Scene.VO.Skill;
+
+public delegate void RemoveBuffEvent(SkillVo skillvo);

@@ -1,0 +1,3 @@
+using BrateLix.Scene.Characters;
+
+public delegate void ShowEffectWindow(EffectWindowType type, Character character);

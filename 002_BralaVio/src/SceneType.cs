@@ -1,5 +1,7 @@
 public enum SceneType
 {
     SinglePlayer,
-    MutlPlayer
+    MutlPlayer,
+    HOME = 0,
+    FIGHT = 0
 }

@@ -5,15 +5,12 @@ using System.Text;
 using UnityEngine;
 
 using BrateLix.Resources;
-using BrateLix.Util;
 
 using DownLoad = Welrinex.GameBase.SDK.DownLoadManager;
 using DownLoadEvent = Welrinex.GameBase.SDK.DownLoadEvent;
 using DownLoadAllEvent = Welrinex.GameBase.SDK.DownLoadAllEvent;
 using DownLoadVO = Welrinex.GameBase.SDK.DownLoadVO;
 using BralaVio.FightCorpse.VO.Version;
-using BralaVio.FightCorpse.Net;
-using BralaVio.FightCorpse.VO.Protocol;
 using BralaVio.FightCorpse.Scene.NewStep;
 
 namespace BrateLix.Core

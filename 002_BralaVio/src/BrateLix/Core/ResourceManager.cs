@@ -7,8 +7,6 @@ using DownLoadAllEvent = Welrinex.GameBase.SDK.DownLoadAllEvent;
 using DownLoadVO = Welrinex.GameBase.SDK.DownLoadVO;
 using LoadTimeOutEvent = Welrinex.GameBase.SDK.LoadTimeOutEvent;
 using ResourceLoadManager = Welrinex.GameBase.SDK.ResourceLoadManager;
-using BralaVio.FightCorpse.Net;
-using UnityEngine.SocialPlatforms;
 using System.IO;
 
 namespace BrateLix.Core

@@ -7,6 +7,7 @@ namespace BrateLix.HUD
         LEFT_RIGHT,
         RIGHT_LEFT,
         TOP_BOTTOM,
-        BOTTOM_TOP
+        BOTTOM_TOP,
+        NOW
     }
 }

@@ -911,6 +911,11 @@ namespace BrateLix.Local
 
         #region 玩家信息
 
+        public int PushGoodsInMail(int type, string title, string content, string goods, int num)
+        {
+            return PushGoodsInMail(type, title, content, goods, num, string.Empty, string.Empty);
+        }
+
         public int PushGoodsInMail(int type, string title, string content, string goods, int num, string skill, string skillpro)
         {
             JsonData mail = new JsonData();
@@ -986,6 +991,11 @@ namespace BrateLix.Local
             JsonData info = getPlayerGoodsInfo(gid);
             info["location"] = C("DELETE");
             M("goods").save();
+        }
+
+        protected int addPlayerSkill(int player_id, int skillId, int level)
+        {
+            return addPlayerSkill(player_id, skillId, level, 0);
         }
 
         protected int addPlayerSkill(int player_id, int skillId, int level, int status)

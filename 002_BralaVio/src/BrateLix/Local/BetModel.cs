@@ -1,26 +1,20 @@
 using System;
 using System.Collections.Generic;
-using BelroLorCore;
-using BelroLorCore.Resource;
 using BrateLix.Scene.VO;
 using BrateLix.Scene.VO.Skill;
 using BrateLix.Common;
 using BrateLix.Scene;
 using BrateLix.Net;
 using BrateLix.Net.Command;
-using BrateLix.Net.Command.SendCMD;
 using BrateLix.Local.DB;
-using BrateLix.Local.Task;
 using LitJson;
 using TorlaNix.Core;
-using BrateLix.Net.Command.ClientCMD;
 using BralaVio.FightCorpse.Configs;
 using BralaVio.FightCorpse.VO;
 using BrateLix.Scene.Skill;
 using BrateLix.Scene.BackPack;
 using BrateLix.Scene.Chat;
 using BralaVio.FightCorpse.Common;
-using BrateLix.Scene.Cache;
 
 namespace BrateLix.Local
 {

@@ -14,7 +14,6 @@ using BralaVio.FightCorpse.Common;
 using BralaVio.FightCorpse.VO;
 using BralaVio.FightCorpse.VO.Equip;
 using BralaVio.FightCorpse.VO.Material;
-using BrateLix.Net.Command.ClientCMD;
 
 
 

@@ -6,10 +6,8 @@ using BrateLix.Scene.Shop.Vo;
 using BrateLix.Local.DB;
 using BrateLix.Local;
 using BrateLix.Net;
-using BralaVio.CMD;
 using BrateLix.Scene.BackPack;
 using BrateLix.Scene.VO.BackPack;
-using BrateLix.Platform;
 namespace BrateLix.Local
 {
 	public class ShopModel : BaseModle

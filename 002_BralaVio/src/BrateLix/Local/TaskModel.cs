@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using LitJson;
 using UnityEngine;
-using BrateLix.Local.Business;
 using BrateLix.Local.DB;
 using BrateLix.Net.Command;
 using BrateLix.Scene.Task;

@@ -14,35 +14,18 @@ using System.Collections.Generic;
 using UnityEngine;
 using BralaVio.FightCorpse.Pay;
 using BrateLix;
-using BrateLix.Effect;
 using BrateLix.HUD;
-using BrateLix.HUD.Components;
 using BrateLix.HUD.Windows;
-using BrateLix.Model.DataVo;
-using BrateLix.Model.ModelsVo;
-using BrateLix.Model.ModelsVo.model;
 using BrateLix.Net;
 using BrateLix.Net.Command;
-using BrateLix.Res;
-using BrateLix.Resource;
 using BrateLix.Resources;
-using BrateLix.Scene.Buffs;
 using BrateLix.Scene.Characters;
-using BrateLix.Scene.Characters.Pet;
-using BrateLix.Scene.Characters.Players;
 using BrateLix.Scene.Common;
-using BrateLix.Scene.Drop;
-using BrateLix.Scene.Equip;
 using BrateLix.Scene.Map;
-using BrateLix.Scene.ModelsManager;
-using BrateLix.Scene.progress;
 using BrateLix.Scene.Skill;
-using BrateLix.Scene.TeamMagee;
 using BrateLix.Scene.VO;
 using BrateLix.Scene.VO.map;
 using BrateLix.Scene.VO.Player;
-using BrateLix.Scene.VO.summon;
-using BrateLix.Scene.VO.Task;
 
 namespace BrateLix.Scene
 {

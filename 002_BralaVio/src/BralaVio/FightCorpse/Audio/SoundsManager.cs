@@ -13,6 +13,8 @@ namespace BralaVio.FightCorpse.Audio
     public class SoundsManager
     {
 
+        public enum AudioType { FB_OVER = 1116 }
+
         private Dictionary<int, AudioVO> _dict;
 
         public SoundsManager()

@@ -12,9 +12,7 @@ using System.IO;
 using ProtoBuf;
 using BrateLix.Net;
 using BralaVio.FightCorpse.Utils;
-using BralaVio.FightCorpse.VO.Chat;
 using BrateLix.Net.Command;
-using BrateLix.LogicHUD;
 
 namespace BralaVio.FightCorpse.Common
 {

@@ -1,10 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
-using Game.Commands;
-using GameBase.Debuger;
 using UnityEngine;
 using BralaVio.FightCorpse.Audio;
-using BralaVio.FightCorpse.Command;
 using BralaVio.FightCorpse.Common;
 using BralaVio.FightCorpse.Configs;
 using BralaVio.FightCorpse.Global;
@@ -14,14 +11,11 @@ using BralaVio.FightCorpse.Scene;
 using BralaVio.FightCorpse.Scene.NewStep;
 using BralaVio.FightCorpse.Scene.OpenFunction;
 using BralaVio.FightCorpse.Scene.Weapon;
-using BralaVio.FightCorpse.SDK.Utils;
-using BralaVio.FightCorpse.Vo.Message;
+using SDK.Utils;
 using BralaVio.FightCorpse.VO.LiBao;
-using BralaVio.FightCorpse.VO.Login;
 using BrateLix;
 using BrateLix.HUD;
 using BrateLix.HUD.Windows;
-using BrateLix.NetWork.Communications;
 using BrateLix.Scene;
 using BrateLix.Scene.BackPack;
 using BrateLix.Scene.Map;
@@ -29,7 +23,6 @@ using BrateLix.Scene.Monster;
 using BrateLix.Scene.Skill;
 using BrateLix.Scene.Task;
 using BrateLix.Scene.VO;
-using BrateLix.Scene.VO.player;
 
 namespace BralaVio.FightCorpse.Main
 {

@@ -1,7 +1,7 @@
 using ProtoBuf;
 using UnityEngine;
 using BralaVio.FightCorpse.Common;
-using BralaVio.FightCorpse.SDK.Android;
+using SDK.Android;
 using BralaVio.FightCorpse.VO.LiBao;
 
 namespace BralaVio.FightCorpse.Pay

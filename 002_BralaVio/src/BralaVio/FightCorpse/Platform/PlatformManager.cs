@@ -1,6 +1,4 @@
 using UnityEngine;
-using BralaVio.FightCorpse.SDK;
-using BralaVio.FightCorpse.SDK.Android;
 
 namespace BralaVio.FightCorpse.Platform
 {

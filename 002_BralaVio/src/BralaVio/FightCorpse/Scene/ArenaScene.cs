@@ -1,10 +1,7 @@
 using UnityEngine;
-using BralaVio.FightCorpse.UI;
 using BrateLix.Scene;
-using BralaVio.FightCorpse.Res;
 using BralaVio.FightCorpse.HUD.Windows;
 using BralaVio.FightCorpse.Utils;
-using BrateLix.Scene.Maps;
 using BralaVio.FightCorpse.Common;
 using BralaVio.FightCorpse.Scene.Characters.OtherPlayer;
 using BralaVio.FightCorpse.Scene.State;
@@ -13,7 +10,6 @@ using BralaVio.FightCorpse.Scene.Flight;
 using BrateLix.Net.Command;
 using BrateLix.Scene.Characters;
 using BrateLix.Scene.Arena;
-using BralaVio.FightCorpse.EndlessPage;
 using BrateLix.Local;
 using BralaVio.FightCorpse.Audio;
 
@@ -21,7 +17,7 @@ namespace BralaVio.FightCorpse.Scene
 {
 	public class ArenaScene : NGameSence
 	{
-		private ArenaAIController playerAIController;
+		private BaseAIController playerAIController;
 		ArenaPanelWindow arenaPanelWindow;
 		OtherPlayerCharacter otherPlayer;
 		bool isDeath = false;
@@ -53,7 +49,7 @@ namespace BralaVio.FightCorpse.Scene
 			NGUITools.SetLayer (otherPlayer.gameObject, LayerMask.NameToLayer ("Monster"));
 			otherPlayer.gameObject.tag = "Monster";
 			
-			playerAIController = otherPlayer.AddState<ArenaAIController> ();
+			playerAIController = otherPlayer.AddState<BaseAIController> ();
 			otherPlayer.playerAIController = playerAIController;
 			playerAIController.isMonster = false;
 			playerAIController.moveSpeed = otherPlayer.moveSpeed;

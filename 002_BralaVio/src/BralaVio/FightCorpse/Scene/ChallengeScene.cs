@@ -9,7 +9,6 @@ using BrateLix.Local;
 using BrateLix.Net.Command;
 using BrateLix.Scene.Challenge;
 using BrateLix.Scene.Characters;
-using BrateLix.Scene.Characters.Player;
 using BrateLix.Scene.Map;
 using BrateLix.Scene.VO.map;
 

@@ -1,62 +1,41 @@
 using BrateLix.Scene.Map;
 using BrateLix.Scene.VO;
-using BrateLix.Net.CMD;
 using BrateLix.Net.Command;
 using BrateLix.Scene;
 using BrateLix.Common;
 using BrateLix.HUD;
-using BrateLix.Scene.Characters.Props;
+using BralaVio.FightCorpse.Scene.Characters.Props;
 using BrateLix.Scene.Characters;
-using BrateLix.Package;
 using BrateLix.Scene.BackPack;
+using BrateLix.Scene.VO.BackPack;
 using BrateLix.Scene.Friend;
 using BrateLix.Scene.VO.map;
-using BrateLix.Common.ErrorCode;
 using System.Collections.Generic;
 using UnityEngine;
-using Gametaste.Devtools;
 using BrateLix.Resources;
-using BrateLix.Common.Log;
 using BrateLix.Scene.CameraControll;
 using BralaVio.FightCorpse.Scene.Animations.Monster;
 using BralaVio.FightCorpse.Scene.Animations.Player;
-using BralaVio.FightCorpse.Scene.Animations.Animation;
 
-using BralaVio.FightCorpse.Network.CMD;
 
 using BralaVio.FightCorpse.Scene.State;
-using BralaVio.FightCorpse.Scene.Characters.AniEvent.Player;
+using BrateLix.Scene.VO.Player;
 using BralaVio.FightCorpse.VO.Role;
 using BralaVio.FightCorpse.Utils;
-using BralaVio.FightCorpse.Scene.Task;
 using BralaVio.FightCorpse.Configs;
 using BrateLix.Scene.Shop;
-using BralaVio.FightCorpse.HUD.Helper;
 using BralaVio.FightCorpse.HUD.DelegateClass;
-using BralaVio.FightCorpse.Configs.Draw;
-using BralaVio.FightCorpse.Configs.Task;
-using BralaVio.FightCorpse.Data.Draw;
-using BralaVio.FightCorpse.Configs.Achieve;
-using BralaVio.FightCorpse.Data.Achieve;
 using BralaVio.FightCorpse.Scene.NewStep;
-using BralaVio.FightCorpse.Configs.NewStep;
-using BralaVio.FightCorpse.Config;
-using BralaVio.FightCorpse.Configs.Laba;
 using BralaVio.FightCorpse.Common;
 using BralaVio.FightCorpse.Scene.Effect;
-using BralaVio.FightCorpse.Scene.Characters.AniEvent.Monster;
+using BrateLix.Scene.Monster;
 using BralaVio.FightCorpse.Audio;
 using BralaVio.FightCorpse.Scene.Characters.Monster;
-using BralaVio.FightCorpse.Config.VIP;
-using BralaVio.FightCorpse.Configs.Fuben;
 using BralaVio.FightCorpse.Scene.Characters.NPC;
-using BralaVio.FightCorpse.Configs.Bounty;
-using BralaVio.FightCorpse.Configs.Wing;
 using BralaVio.FightCorpse.HUD.Windows;
 using BralaVio.FightCorpse.Scene.Flight;
 using BralaVio.FightCorpse.Scene.Characters.Player;
 using BralaVio.FightCorpse.Scene.Characters.OtherPlayer;
-using BralaVio.FightCorpse.Data.Friend;
 
 namespace BralaVio.FightCorpse.Scene
 {
@@ -294,7 +273,7 @@ namespace BralaVio.FightCorpse.Scene
             {
                 if (bossAppera != null)
                 {
-                    Destroy(mBossAppera);
+                    GameObject.Destroy(mBossAppera);
                     mBossAppera = null;
                     boss = null;
 
@@ -339,7 +318,7 @@ namespace BralaVio.FightCorpse.Scene
                 #region 代码只亮boss
                 TweenAlpha.Begin(mControlPanelWindow.gameObject, 0.5f, 1);
                 TweenAlpha.Begin(mJoystick.gameObject, 0.5f, 1);
-                Destroy(mBossEffectMask);
+                GameObject.Destroy(mBossEffectMask);
                 mBossEffectMask = null;
                 _player.UnLockPlayerInput(BrateLix.Scene.Characters.InputType.ALL);
                 #endregion

@@ -1,12 +1,10 @@
 using UnityEngine;
-using BrateLix.Util;
 using BrateLix.Core;
 using BrateLix.Net;
 using BrateLix.Resources;
 using BrateLix.Net.Command;
 using BrateLix.Scene;
 using BrateLix.HUD;
-using BralaVio.FightCorpse.BaseResource;
 using System.Collections.Generic;
 using BralaVio.FightCorpse.HUD.Windows;
 using BralaVio.FightCorpse.Common;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using BrateLix.FightCorpse.HUD.Windows;
 
 namespace BrateLix.HUD.Windows
 {

@@ -9,5 +9,6 @@ namespace BrateLix.HUD.Windows
         UP_SHOW,
         ALPHA_SHOW,
         SCALE_SHOW,
+        NONE,
     }
 }

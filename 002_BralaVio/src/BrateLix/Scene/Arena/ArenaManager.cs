@@ -6,7 +6,6 @@
 using System.Collections.Generic;
 using BrateLix.Scene.VO.Player;
 using BrateLix.Net.Command;
-using BrateLix.Utils;
 
 using BrateLix.Scene.VO.Arena;
 

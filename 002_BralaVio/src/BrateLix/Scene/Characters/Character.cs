@@ -20,7 +20,6 @@ using BrateLix.Scene.VO;
 using BrateLix.Scene.VO.Fight;
 using BrateLix.Scene.Common;
 using BrateLix.Scene.Animations;
-using BrateLix.Scene.State;
 using BrateLix.Scene.Weapon;
 using BrateLix.Scene.VO.Skill;
 namespace BrateLix.Scene.Characters

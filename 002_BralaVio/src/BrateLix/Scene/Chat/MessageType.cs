@@ -5,6 +5,7 @@ namespace BrateLix.Scene.Chat
         SYSTEM,
         PUBLIC,
         GROUP,
-        PRIVATE
+        PRIVATE,
+        CELEBRITY
     }
 }

@@ -2,7 +2,6 @@
  * Data for a pet or partner that follows a player in the scene: owner, ids, name, colour, growth
  * and quality grades, model name, and three standing distances that default to 350, 200 and 100.
  */
-using BrateLix.Scene.Characters.Pet;
 
 namespace BrateLix.Scene.VO
 {

@@ -3,7 +3,6 @@
  * to, a state byte, the player count, an sn number, a new-server flag and a display name. All
  * members are public fields with no logic.
  */
-using BralaVio.FightCorpse.GameData;
 namespace BrateLix.Scene.VO
 {
     public class ServerInfoVo

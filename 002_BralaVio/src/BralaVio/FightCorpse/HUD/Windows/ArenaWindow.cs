@@ -5,7 +5,6 @@ using UnityEngine;
 using BralaVio.FightCorpse.Common;
 using BralaVio.FightCorpse.Scene;
 using BralaVio.FightCorpse.Utils;
-using BrateLix.Full.UI;
 using BrateLix.Local;
 using BrateLix.Net;
 using BrateLix.Net.Command;
@@ -150,7 +149,7 @@ namespace BralaVio.FightCorpse.HUD.Windows {
 						Release();
 						ArenaManager.Instance.OtherPlayerBaseVO = recivData2.userInfo;
 						ArenaManager.Instance.arena_Id = recivData2.arena_id;
-						SceneManager.Instance.RequestEnterScence(SceneType.FIGHT, 601);
+						SceneManager.Instance.RequestEnterScence((int)SceneType.FIGHT, 601);
 					}
 					break;
 				case 49006:

@@ -1,11 +1,7 @@
 using System;
 using System.Collections.Generic;
-using GameBase.LogicModel;
 using BralaVio.FightCorpse.Common;
 using BralaVio.FightCorpse.HUD.DelegateClass;
-using BralaVio.FightCorpse.IView;
-using BralaVio.FightCorpse.Model.Equip;
-using BralaVio.FightCorpse.Model.WeaponModel;
 using BralaVio.FightCorpse.Scene.NewStep;
 using BralaVio.FightCorpse.VO.Equip;
 using BrateLix.HUD;

@@ -1,7 +1,6 @@
 using BrateLix.Net;
 using BrateLix.Net.Command;
 using BrateLix.Scene.VO;
-using BrateLix.Sound;
 using UnityEngine;
 
 namespace BralaVio.FightCorpse.HUD.Windows

@@ -3,8 +3,6 @@ using System;
 using BrateLix.Net;
 using BrateLix.Net.Command;
 using BrateLix.Scene;
-using BrateLix.IO;
-using BrateLix.Scene.Role.Vo;
 using BrateLix.Scene.Shop;
 using BrateLix.HUD.Windows;
 using BrateLix.Scene.Shop.Vo;

@@ -1,8 +1,6 @@
 using Welrinex.GameBase.SDK;
 using UnityEngine;
 using BrateLix.Scene;
-using BrateLix.IO;
-using BrateLix.Scene.Role.Vo;
 using BrateLix.Scene.VO.Challenge;
 using BrateLix.Resources;
 using BrateLix.Scene.Challenge;

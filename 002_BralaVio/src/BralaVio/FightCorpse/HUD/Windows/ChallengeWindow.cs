@@ -6,7 +6,6 @@ using BrateLix.Scene.VO.Challenge;
 using BrateLix.Scene.Challenge;
 using BrateLix.Net.Command;
 using BrateLix.Net;
-using BrateLix.IO;
 using BrateLix.Resources;
 using BralaVio.FightCorpse.Common;
 using BralaVio.FightCorpse.Utils;

@@ -14,11 +14,8 @@ using BrateLix.HUD.Windows;
 using BralaVio.FightCorpse.Scene.Characters.Player;
 using BralaVio.FightCorpse.Scene.Characters;
 
-using BrateLix.Scene.VO.skill;
-using BrateLix.Utils;
 using BralaVio.FightCorpse.Utils;
 using BrateLix.Scene.VO;
-using BrateLix.Events;
 using BrateLix.Scene;
 using BrateLix.Scene.Characters;
 using BrateLix.Scene.Map;

@@ -13,8 +13,6 @@ using BrateLix.Scene.VO;
 using BralaVio.FightCorpse.VO.Role;
 using BralaVio.FightCorpse.Common;
 using System.Collections.Generic;
-using BrateLix.Scene.Characters.role;
-using BrateLix.Scene.VO.Role;
 
 
 namespace BralaVio.FightCorpse.HUD.Windows

@@ -17,18 +17,13 @@ using BrateLix.Net.Command;
 using BrateLix.Net;
 
 
-using BrateLix.Utils.Timer;
 
 using BrateLix.Resources;
 using BrateLix.Scene.VO;
-using BrateLix.Scene.VO.other;
 
 using BrateLix.Scene.VO.BackPack;
-using BrateLix.Scene.VO.city;
 using BrateLix.Scene.BackPack;
-using BrateLix.Scene.VO.Role;
 
-using BrateLix.Scene.Characters.role;
 
 
 namespace BralaVio.FightCorpse.HUD.Windows

@@ -18,7 +18,6 @@ using BrateLix.Net;
 using BrateLix.Net.Command;
 using SDK.Reference;
 using BralaVio.FightCorpse.VO.Equip;
-using BralaVio.FightCorpse.Scene.Equip;
 using BrateLix.Local;
 using BralaVio.FightCorpse.VO.drop;
 

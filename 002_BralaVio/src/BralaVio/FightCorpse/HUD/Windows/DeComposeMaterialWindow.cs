@@ -9,6 +9,7 @@ using BrateLix.Resources;
 using BralaVio.FightCorpse.VO.Equip;
 using BralaVio.FightCorpse.Utils;
 using BrateLix.Scene.BackPack;
+using BrateLix.Scene.VO.BackPack;
 
 namespace BralaVio.FightCorpse.HUD.Windows
 {

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using BrateLix.HUD.HUD;
 using BrateLix.HUD.Windows;
 
 namespace BralaVio.FightCorpse.HUD.Windows

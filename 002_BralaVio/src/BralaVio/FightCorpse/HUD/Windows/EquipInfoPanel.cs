@@ -11,7 +11,6 @@ using BrateLix.HUD;
 using BralaVio.FightCorpse.HUD.Windows;
 using BrateLix.HUD.Windows;
 using BrateLix.Scene;
-using BrateLix.HUD.HUD;
 using BralaVio.FightCorpse.Utils;
 
 namespace BralaVio.FightCorpse.HUD.Windows

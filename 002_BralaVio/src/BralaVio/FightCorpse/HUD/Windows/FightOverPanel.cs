@@ -7,7 +7,6 @@ using BralaVio.FightCorpse.VO.Equip;
 using BrateLix.Scene;
 using BralaVio.FightCorpse.Scene.NewStep;
 using BralaVio.FightCorpse.Common;
-using BrateLix.Scene.VO.Role;
 using BralaVio.FightCorpse.Utils;
 using BrateLix.Net.Command;
 

@@ -1,7 +1,6 @@
 using UnityEngine;
 using BrateLix.Scene.VO.Friend;
 using BralaVio.FightCorpse.Common;
-using BralaVio.FightCorpse.Guild;
 using BralaVio.FightCorpse.HUD.Windows;
 
 namespace BralaVio.FightCorpse.HUD.Windows

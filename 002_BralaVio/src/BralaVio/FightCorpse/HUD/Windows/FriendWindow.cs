@@ -7,7 +7,6 @@ namespace BralaVio.FightCorpse.HUD.Windows
     using BrateLix.HUD.Windows;
     using BrateLix.Scene.VO.Friend;
     using BrateLix.Scene.Friend;
-    using BrateLix.Scene.Proto;
     using BralaVio.FightCorpse.Common;
 
     public class FriendWindow : BaseWindow

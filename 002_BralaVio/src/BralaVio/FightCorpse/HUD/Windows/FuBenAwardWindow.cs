@@ -6,9 +6,7 @@ namespace BralaVio.FightCorpse.HUD.Windows{
 	using BrateLix.Net.Command;
 	using BrateLix.HUD.Windows;
 	using BrateLix.Scene.VO.map;
-	using BrateLix.Scene.Proto;
 	using BrateLix.Scene.Map;
-	using BrateLix.Common.Convert;
 	using BralaVio.FightCorpse.Common;
 	
 	public class FuBenAwardWindow : BaseWindow {

@@ -3,6 +3,7 @@ using BrateLix.HUD.Windows;
 using BrateLix.Resources;
 using BrateLix.Scene;
 using BrateLix.Scene.BackPack;
+using BrateLix.Scene.VO.BackPack;
 using BrateLix.Scene.Monster;
 using BrateLix.Scene.VO;
 using BrateLix.Scene.VO.map;

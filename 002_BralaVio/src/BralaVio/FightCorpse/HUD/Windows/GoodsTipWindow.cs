@@ -1,7 +1,6 @@
 using UnityEngine;
 using BrateLix.HUD;
 using BrateLix.Resources;
-using BrateLix.Utils;
 using BrateLix.HUD.Windows;
 using BrateLix.Scene.VO.BackPack;
 

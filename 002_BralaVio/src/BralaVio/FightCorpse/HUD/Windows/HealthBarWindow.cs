@@ -1,8 +1,6 @@
 using UnityEngine;
-using BralaVio.FightCorpse.VO.Hero;
 using BrateLix.HUD.Windows;
 using BrateLix.Resources;
-using BrateLix.Utils;
 using BrateLix.Scene.Characters;
 
 namespace BralaVio.FightCorpse.HUD.Windows

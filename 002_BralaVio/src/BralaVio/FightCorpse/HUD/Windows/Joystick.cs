@@ -1,8 +1,6 @@
 using System.Collections.Generic;
-using Holoville.HOTween;
 using UnityEngine;
 using BralaVio.FightCorpse.Scene.Flight;
-using BrateLix.FightCorpse.HUD.Windows;
 using BrateLix.HUD.Windows;
 using BrateLix.Scene;
 using BrateLix.Scene.Skill;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using BrateLix.FightCorpse.HUD.Windows;
 using BrateLix.HUD.Windows;
 using BralaVio.FightCorpse.Global;
 

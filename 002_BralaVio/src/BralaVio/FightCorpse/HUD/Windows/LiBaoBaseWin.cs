@@ -1,24 +1,18 @@
 using System;
-using Inter.FightCorpse.VO.DataProvider;
 using UnityEngine;
 using BralaVio.FightCorpse.Common;
 using BralaVio.FightCorpse.VO.Equip;
-using BrateLix.FightCorpse.HUD.Windows;
 using BrateLix.Net;
 using BrateLix.Net.Command;
 using BrateLix.Scene.BackPack;
-using BrateLix.Scene.Config;
 using BrateLix.Scene.VO.BackPack;
-using BrateLix.Scene.VO.WeaponShop;
 using BralaVio.FightCorpse.Scene.NewStep;
 using BralaVio.FightCorpse.Global;
 using BralaVio.FightCorpse.Utils;
 using BrateLix.Scene;
-using BrateLix.FightCorpse.VO.Equip;
 using BralaVio.FightCorpse.VO.LiBao;
 using BrateLix.HUD;
 using BrateLix.HUD.Windows;
-using BrateLix.TD.Scene;
 using SDK.Reference;
 using BrateLix.Resources;
 

@@ -1,7 +1,6 @@
 using UnityEngine;
 using BralaVio.FightCorpse.Common;
 using BrateLix.HUD.Windows;
-using UILib;
 
 namespace BralaVio.FightCorpse.HUD.Windows
 {

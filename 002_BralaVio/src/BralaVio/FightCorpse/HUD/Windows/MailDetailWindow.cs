@@ -1,19 +1,14 @@
 using BralaVio.FightCorpse.Common;
 using BralaVio.FightCorpse.Utils;
-using BrateLix.Dialog;
 using BrateLix.HUD.Windows;
 using BrateLix.Net;
 using BrateLix.Net.Command;
 using BrateLix.Resources;
 using BrateLix.Scene.BackPack;
-using BrateLix.Scene.Factory;
 using BrateLix.Scene.Mail;
-using BrateLix.Scene.Role;
 using BrateLix.Scene.VO.BackPack;
-using BrateLix.Scene.VO.Test;
 using UnityEngine;
 using System;
-using UILib;
 
 namespace BralaVio.FightCorpse.HUD.Windows
 {

@@ -1,18 +1,12 @@
 using System.Collections.Generic;
 using BralaVio.FightCorpse.Common;
 using BralaVio.FightCorpse.HUD.Windows;
-using BrateLix.Dialog;
 using BrateLix.HUD.Windows;
 using BrateLix.Net;
 using BrateLix.Net.Command;
 using BrateLix.Resources;
-using BrateLix.Scene.Factory;
 using BrateLix.Scene.Mail;
-using BrateLix.Scene.Role;
-using BrateLix.Scene.Timer;
-using BrateLix.Scene.VO.Test;
 using UnityEngine;
-using UILib;
 
 namespace BralaVio.FightCorpse.HUD.Windows
 {

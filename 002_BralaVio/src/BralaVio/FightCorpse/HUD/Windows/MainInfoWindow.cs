@@ -5,14 +5,12 @@ using BrateLix.HUD.Windows;
 using BrateLix.Resources;
 using BrateLix.Scene.Characters;
 using BrateLix.Scene.Arena;
-using BrateLix.Scene.CombatScene;
 using BrateLix.Common;
 using Welrinex.GameBase.SDK;
-using BrateLix.SDK;
 using BrateLix.Scene.Map;
 using BralaVio.FightCorpse.Utils;
 using BralaVio.FightCorpse.Common;
-using BralaVio.FightCorpse.NetWork.MessagePack;
+using BrateLix.Scene;
 using BralaVio.FightCorpse.Scene;
 using BrateLix.Scene.Shop;
 

@@ -1,6 +1,5 @@
 using BralaVio.FightCorpse.Common;
 using BralaVio.FightCorpse.HUD.DelegateClass;
-using BralaVio.FightCorpse.HUD.Main;
 using BralaVio.FightCorpse.HUD.Windows;
 using BralaVio.FightCorpse.VO.Equip;
 using BralaVio.FightCorpse.VO.Material;
@@ -12,7 +11,6 @@ using BrateLix.Scene.BackPack;
 using BrateLix.Scene.VO.BackPack;
 using UnityEngine;
 using System.Collections.Generic;
-using BralaVio.FightCorpse.Common.Tip;
 
 namespace BralaVio.FightCorpse.HUD.Windows
 {

@@ -7,7 +7,6 @@ using BralaVio.FightCorpse.Scene;
 using BrateLix.Scene;
 using BralaVio.FightCorpse.VO.Funciton;
 using BralaVio.FightCorpse.Utils;
-using BrateLix.Scene.VO.Map;
 using BrateLix.HUD;
 
 
@@ -135,7 +134,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
 
             boxCollider.size = size;
 
-            if (SceneManager.Instance.CurrentSence.SceneType == BrateLix.Scene.VO.Map.SceneType.HOME)
+            if (SceneManager.Instance.CurrentSence.SceneType == (int)SceneType.HOME)
             {
                 HomeScene hs = (HomeScene)SceneManager.Instance.CurrentSence;
                 hs.mHomeCameraControll.OnDisable();
@@ -238,7 +237,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
             NewStepManager.Instance.newStepWindow = null;
 
 
-            if (SceneManager.Instance.CurrentSence.SceneType == BrateLix.Scene.VO.Map.SceneType.HOME)
+            if (SceneManager.Instance.CurrentSence.SceneType == (int)SceneType.HOME)
             {
                 HomeScene hs = (HomeScene)SceneManager.Instance.CurrentSence;
                 hs.mHomeCameraControll.OnEnable();

@@ -1,37 +1,22 @@
 using System.Collections.Generic;
 using UnityEngine;
 using BrateLix.Scene;
-using BrateLix.HUD.Widget;
 using BrateLix.HUD.Windows;
 using BrateLix.Scene.VO;
 using BralaVio.FightCorpse.Common;
-using BralaVio.FightCorpse.Net.Command.login;
 using BrateLix.Net;
 using BrateLix.Net.Command;
-using Welrinex.GameBase.Global;
 using BralaVio.FightCorpse.Scene;
 using BralaVio.FightCorpse.Configs;
-using BrateLix.Scene.Npc;
-using BrateLix.Scene.Notice.Vo;
-using BrateLix.Scene.Channel;
-using BralaVio.FightCorpse.Net.Command.NoviceGuide;
-using BrateLix.Net.Command.NoviceGuide;
-using BrateLix.Scene.Role;
 using BralaVio.FightCorpse.VO.Role;
-using BralaVio.FightCorpse.Forge;
 
 using BrateLix.Resources;
 using BrateLix.Scene.BackPack;
 using BralaVio.FightCorpse.VO.Equip;
 using BrateLix.Scene.VO.BackPack;
 using BralaVio.FightCorpse.Utils;
-using BralaVio.FightCorpse.Scene.Equip;
-using BralaVio.FightCorpse.Scene.BackPack;
-using BralaVio.FightCorpse.Scene.RoleInfo.Equip.View;
 
 using BralaVio.FightCorpse.VO.Goods;
-using BralaVio.FightCorpse.NoviceGuide;
-using BralaVio.FightCorpse.Net.Command.equip;
 using BralaVio.FightCorpse.Scene.NewStep;
 
 namespace BralaVio.FightCorpse.HUD.Windows

@@ -1,11 +1,8 @@
 using UnityEngine;
 using BrateLix.Resources;
-using BrateLix.HUD.Widget;
 using BrateLix.HUD.Windows;
-using SDK.Common;
 using BralaVio.FightCorpse.Common;
 using BrateLix.Net;
-using BrateLix.Scene.Net.Command.friend;
 using BrateLix.Net.Command;
 using BrateLix.Scene.Friend;
 using BrateLix.Scene.VO.Friend;

@@ -1,18 +1,13 @@
-using Welrinex.GameBase.Global;
 using BrateLix.Scene;
-using BrateLix.Scene.Account;
 using BrateLix.Scene.VO;
 using BrateLix.HUD.Windows;
 using BralaVio.FightCorpse.Common;
-using BrateLix.Scene.Core;
 using UnityEngine;
 using System.Collections.Generic;
 using BralaVio.FightCorpse.Scene;
 using BrateLix.Net.Command;
 using BralaVio.FightCorpse.Configs;
 using BrateLix.Net;
-using BralaVio.FightCorpse.Net.Command;
-using BralaVio.FightCorpse.Scene.Role;
 
 namespace BralaVio.FightCorpse.HUD.Windows
 {

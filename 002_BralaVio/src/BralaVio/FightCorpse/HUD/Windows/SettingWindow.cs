@@ -1,8 +1,6 @@
-using Welrinex.GameBase.Global;
 using SDK.Reference;
 using UnityEngine;
 using BralaVio.FightCorpse.Common;
-using BrateLix.Scene.Core;
 
 namespace BralaVio.FightCorpse.HUD.Windows
 {

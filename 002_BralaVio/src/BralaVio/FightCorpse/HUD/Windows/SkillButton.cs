@@ -1,7 +1,5 @@
 using UnityEngine;
-using BrateLix.Utils;
 using BrateLix.Scene.VO.Skill;
-using ACTION_TYPE = BrateLix.Scene.Action.ACTION_TYPE;
 namespace BralaVio.FightCorpse.HUD.Windows
 {
 	public class SkillButton : MonoBehaviour

@@ -1,14 +1,11 @@
 using UnityEngine;
 using System.Collections.Generic;
-using BrateLix.Net.EventCenter.Enumer;
-using BrateLix.Net.EventCenter;
 using BrateLix.Net.Command;
 using BrateLix.Net;
 using BrateLix.HUD.Windows;
 using BrateLix.Scene.VO.Skill;
 using BrateLix.Scene.Skill;
 using BrateLix.Resources;
-using BrateLix.Logger;
 using BralaVio.FightCorpse.Audio;
 using BralaVio.FightCorpse.HUD.DelegateClass;
 using BralaVio.FightCorpse.HUD.ExtendNGUI;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using BralaVio.FightCorpse.Audio;
 using BralaVio.FightCorpse.Common;
 using BralaVio.FightCorpse.HUD.DelegateClass;
-using BralaVio.FightCorpse.Net.Command;
 using BralaVio.FightCorpse.Scene;
 using BralaVio.FightCorpse.Scene.NewStep;
 using BralaVio.FightCorpse.Utils;

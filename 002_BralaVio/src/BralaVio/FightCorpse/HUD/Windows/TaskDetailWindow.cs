@@ -1,4 +1,3 @@
-using TorlaNix.Container;
 using System;
 using BralaVio.FightCorpse.Common;
 using BralaVio.FightCorpse.Utils;

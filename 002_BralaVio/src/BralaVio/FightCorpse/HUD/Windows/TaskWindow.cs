@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using BrateLix.HUD.App;
 using BrateLix.HUD;
 using BrateLix.HUD.Windows;
 using BrateLix.Resources;

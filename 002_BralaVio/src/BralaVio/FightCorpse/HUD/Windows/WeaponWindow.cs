@@ -6,7 +6,6 @@ namespace BralaVio.FightCorpse.HUD.Windows
 	using UnityEngine;
 	using BralaVio.FightCorpse.Audio;
 	using BralaVio.FightCorpse.Common;
-	using BralaVio.FightCorpse.Equip;
 	using BralaVio.FightCorpse.HUD.DelegateClass;
 	using BralaVio.FightCorpse.Scene.NewStep;
 	using BralaVio.FightCorpse.Utils;
@@ -14,7 +13,6 @@ namespace BralaVio.FightCorpse.HUD.Windows
 	using BralaVio.FightCorpse.VO.Goods;
 	using BrateLix.Net;
 	using BrateLix.Net.Command;
-	using BrateLix.Net.Command.ClientCMD;
 	using BrateLix.Resources;
 	using BrateLix.Scene.BackPack;
 	using BrateLix.Scene.Skill;

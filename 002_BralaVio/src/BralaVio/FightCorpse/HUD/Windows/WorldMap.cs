@@ -3,15 +3,12 @@ using UnityEngine;
 using BralaVio.FightCorpse.Common;
 using BralaVio.FightCorpse.HUD.Buttons;
 using BralaVio.FightCorpse.Scene.NewStep;
-using BralaVio.FightCorpse.Scene.NPC;
 using BralaVio.FightCorpse.Scene.OpenFunction;
 using BralaVio.FightCorpse.VO.Funciton;
 using BrateLix;
-using BrateLix.HUD.Texts;
 using BrateLix.HUD.Windows;
 using BrateLix.Scene;
 using BrateLix.Scene.VO.map;
-using BrateLix.Utils;
 
 namespace BralaVio.FightCorpse.HUD.Windows
 {

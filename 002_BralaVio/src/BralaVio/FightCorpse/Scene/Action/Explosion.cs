@@ -86,7 +86,7 @@ namespace BralaVio.FightCorpse.Scene.Action
 		
 				hiter = GetTargetCharacter(col.gameObject);
 
-				if (hiter.CharacterType == BrateLix.Global.RoleTypeEnum.ROLE_TYPE_PLAYER)
+				if (hiter.CharacterType == CharacterType.PLAYER)
 				{
 					if (isPlayer) continue;
 					isPlayer = true;

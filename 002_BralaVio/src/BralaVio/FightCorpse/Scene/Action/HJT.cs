@@ -97,7 +97,7 @@ namespace BralaVio.FightCorpse.Scene.Action
 				character = GetTargetCharacter(col.gameObject);
 				if (character != null)
 				{	
-					if (character.CharacterType == BrateLix.Global.RoleTypeEnum.ROLE_TYPE_PLAYER)
+					if (character.CharacterType == CharacterType.PLAYER)
 					{
 						if (isPlayer) continue;
 						isPlayer = true;

@@ -51,7 +51,7 @@ namespace BralaVio.FightCorpse.Scene.Action
 			isPlayer = false;
 			foreach (var collider in colliders) {
 				target = GetTargetCharacter (collider.gameObject);
-				if (target.CharacterType == ECharacterType.Player) {
+				if (target.CharacterType == CharacterType.PLAYER) {
 					if (isPlayer) {
 						continue;
 					}					

@@ -2,7 +2,6 @@ namespace BralaVio.FightCorpse.Scene.Drop{
 	using UnityEngine;
 	
 	using BrateLix.Resources;
-	using BrateLix.HUD.Windows.System;
 	using BrateLix.Scene.Characters;
 
 	using BralaVio.FightCorpse.Common;

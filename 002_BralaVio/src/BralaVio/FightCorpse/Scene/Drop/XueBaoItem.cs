@@ -2,7 +2,6 @@ namespace BralaVio.FightCorpse.Scene.Drop{
 	using UnityEngine;
 	using BrateLix.Scene.Characters;
 	using BrateLix.Resources;
-	using BrateLix.HUD.Windows.System;
 
 	using BralaVio.FightCorpse.Common;
 	using BralaVio.FightCorpse.VO.drop;

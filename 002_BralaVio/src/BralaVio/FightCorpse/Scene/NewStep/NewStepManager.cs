@@ -9,7 +9,6 @@ using System.Collections.Generic;
 using BralaVio.FightCorpse.VO.Funciton;
 using UnityEngine;
 using BralaVio.FightCorpse.HUD.Windows;
-using BrateLix.Controller;
 using BrateLix.LocalData;
 using BrateLix.Net.Command;
 using System.IO;

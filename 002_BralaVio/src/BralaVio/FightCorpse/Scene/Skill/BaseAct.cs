@@ -1,20 +1,11 @@
 using UnityEngine;
 using BrateLix.Net.Command;
 using System.Collections.Generic;
-using BrateLix.Utils;
 using BrateLix.Scene;
-using BrateLix.LogUtil;
 using BrateLix.Scene.VO.Skill;
 using BrateLix.Scene.VO.Fight;
-using BrateLix.Scene.VO.Common;
-using BrateLix.Scene.VO.Monster;
 using BrateLix.Scene.Characters;
-using BrateLix.Scene.VO.NPC;
-using BrateLix.Net.Command.SC;
-using BrateLix.Scene.VO.Task;
 using BrateLix.Scene.Effect;
-using BrateLix.Model;
-using BrateLix.Scene.Flight;
 using BrateLix.Scene.VO.Player;
 using BrateLix.Scene.CameraControll;
 using BralaVio.FightCorpse.Scene.Effect;
@@ -23,9 +14,6 @@ using BralaVio.FightCorpse.Common;
 using BralaVio.FightCorpse.Scene.Action;
 using BralaVio.FightCorpse.Scene.Flight;
 using BralaVio.FightCorpse.Audio;
-using BrateLix.Scene.VO.Item;
-using BralaVio.ScriptComponents;
-using BrateLix.Scene.Actor.Character;
 
 namespace BralaVio.FightCorpse.Scene.Skill
 {
@@ -236,7 +224,7 @@ namespace BralaVio.FightCorpse.Scene.Skill
             {
                 if (0 != stepVO.soundId)
                 {
-                    AudioSourceVo vo = SoundsManager.Instance.GetAudioVoById(stepVO.soundId);
+                    AudioVO vo = SoundsManager.Instance.GetAudioVoById(stepVO.soundId);
                     AudioManager.Instance.PlaySound(vo, this.gameObject);
                 }
                 if (stepVO.effect != "0" && stepVO.type != 7)

@@ -3,7 +3,6 @@ using BrateLix.HUD;
 using BralaVio.FightCorpse.Scene.Characters.Player;
 using BrateLix.Scene.VO.Skill;
 using BrateLix.Scene.Skill;
-using BrateLix.Scene.State;
 using BralaVio.FightCorpse.Scene.Characters;
 using BrateLix.Scene.Characters;
 using BralaVio.FightCorpse.HUD.Windows;

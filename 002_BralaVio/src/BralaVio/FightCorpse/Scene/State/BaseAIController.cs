@@ -1,7 +1,6 @@
 using UnityEngine;
 using BralaVio.FightCorpse.Scene.Characters;
 using BrateLix.Scene.VO;
-using BrateLix.Scene.State;
 using System.Collections.Generic;
 using BrateLix.Scene.Characters;
 

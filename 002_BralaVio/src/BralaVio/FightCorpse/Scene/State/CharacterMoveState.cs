@@ -1,6 +1,4 @@
 using UnityEngine;
-using BrateLix.Utils;
-using BrateLix.Scene.State;
 
 namespace BralaVio.FightCorpse.Scene.State
 {

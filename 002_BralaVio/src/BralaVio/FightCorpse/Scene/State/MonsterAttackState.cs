@@ -1,6 +1,5 @@
 using UnityEngine;
 using BralaVio.FightCorpse.Scene.Characters;
-using BrateLix.Scene.State;
 using BralaVio.FightCorpse.Scene.Characters.Player;
 
 namespace BralaVio.FightCorpse.Scene.State

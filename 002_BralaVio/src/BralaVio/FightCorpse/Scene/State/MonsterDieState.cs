@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using BralaVio.FightCorpse.Scene.Characters;
 using BrateLix.Scene.Characters;
-using BrateLix.Scene.State;
 using BralaVio.FightCorpse.Scene.Characters.Player;
 
 namespace BralaVio.FightCorpse.Scene.State

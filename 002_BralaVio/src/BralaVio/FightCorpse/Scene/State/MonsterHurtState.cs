@@ -1,7 +1,6 @@
 using UnityEngine;
 using BralaVio.FightCorpse.Scene.Characters;
 using BrateLix.Scene.Characters;
-using BrateLix.Scene.State;
 using BralaVio.FightCorpse.Scene.Characters.Player;
 using System.Collections.Generic;
 using BrateLix.Scene.VO.Fight;

@@ -7,7 +7,6 @@ using BrateLix.Resources;
 using UnityEngine;
 using BralaVio.FightCorpse.Utils;
 using BralaVio.FightCorpse.Common;
-using BrateLix.Manage;
 using BrateLix.Scene.BackPack;
 using BrateLix.Scene.VO.Skill;
 using BrateLix.Scene.Skill;

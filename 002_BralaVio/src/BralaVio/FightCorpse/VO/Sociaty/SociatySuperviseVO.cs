@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Xml.Serialization;
 using ProtoBuf;
-using BrateLix.Scene.Caches;
 
 namespace BralaVio.FightCorpse.VO.Sociaty
 {

@@ -4,7 +4,6 @@
  */
 using System.Collections.Generic;
 using ProtoBuf;
-using BrateLix.Com;
 
 namespace BrateLix.Scene.VO.Fight
 {

@@ -180,7 +180,7 @@ namespace BralaVio.FightCorpse.Scene.Animations.Player
 		{
 			velocity.y = 0;
 			speed = velocity.magnitude;
-			angle = PlayerAnimation.HorizontalAngle (velocity);
+			angle = PlayerAnimationCtrl.HorizontalAngle (velocity);
 		}
 	}
 }

@@ -10,7 +10,6 @@ using BrateLix.Resources;
 using BrateLix.Scene.Map;
 using BrateLix.Scene.VO;
 using BrateLix.Scene.VO.Skill;
-using BrateLix.Scene.VO.term;
 using BralaVio.FightCorpse.Audio;
 namespace BralaVio.FightCorpse.Scene.Characters.NonLiveThings
 {

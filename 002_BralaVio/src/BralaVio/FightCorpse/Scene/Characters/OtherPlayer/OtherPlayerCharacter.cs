@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Common.ExpressionCommon;
 using BralaVio.FightCorpse.Common;
 using BrateLix.Scene.Skill;
 using BrateLix.Scene.VO.Player;

@@ -31,10 +31,8 @@ using BralaVio.FightCorpse.Scene.State;
 using BralaVio.FightCorpse.Scene.Drop;
 using BralaVio.FightCorpse.HUD.Windows;
 using BralaVio.FightCorpse.VO.Goods;
-using BralaVio.FightCorpse.Scene.Objs;
 using BralaVio.FightCorpse.Audio;
 using BralaVio.FightCorpse.Scene.Flight;
-using BrateLix.Utils;
 using BralaVio.FightCorpse.HUD.DelegateClass;
 using BralaVio.FightCorpse.Scene.State.CommandState;
 

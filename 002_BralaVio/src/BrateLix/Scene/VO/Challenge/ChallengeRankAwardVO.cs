@@ -1,0 +1,8 @@
+namespace BrateLix.Scene.VO.Challenge
+{
+	public class ChallengeRankAwardVO
+	{
+		public string rank = string.Empty;
+		public string award = string.Empty;
+	}
+}

@@ -37,7 +37,7 @@ namespace BralaVio.FightCorpse.Main
 
             HUDManager.Instance.LOADING_TEXT_DEFUALT = "正在加载...";
 
-            NetworkEngine.HTTP_CMD_URL = "http://game-server.example/";
+            NetworkEngine.HTTP_CMD_URL = System.Environment.GetEnvironmentVariable("BRALAVIO_SERVER_URL") ?? "http://game-server.example/";
 
             //初始化武器管理
             SceneManager.Instance.WeaponManager = new NWeaponManager();

@@ -25,7 +25,12 @@ namespace UnityEngine {
 		public static Camera main {
 			get {
 				foreach (Camera c in Live()) if (c.m_go.CompareTag("MainCamera")) return c;
-				return null;
+				if (!PlayerLoop.sceneContentMissing) return null;
+				// The level's content is not loaded (its objects are placeholders): its main camera is a placeholder too.
+				GameObject blank = new GameObject("Main Camera");
+				blank.placeholder = true;
+				blank.tag = "MainCamera";
+				return blank.AddComponent<Camera>();
 			}
 		}
 

@@ -139,6 +139,7 @@ namespace UnityEngine {
 			}
 			GameObject blank = new GameObject(first);
 			blank.placeholder = true;
+			PlayerLoop.sceneContentMissing = true;
 			return slash < 0 ? blank : blank.m_transform.Find(path.Substring(slash + 1)).m_go;
 		}
 	}

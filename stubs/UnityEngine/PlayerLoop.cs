@@ -16,6 +16,8 @@ namespace UnityEngine {
 		static readonly List<InvokeEntry> invokes = new List<InvokeEntry>();
 		static readonly Dictionary<(Type, string), MethodInfo[]> methods = new Dictionary<(Type, string), MethodInfo[]>();
 		internal static AsyncOperation levelLoad;
+		// Set when the game looked up a scene object that the blank level lacks; a new level clears it.
+		internal static bool sceneContentMissing;
 
 		class InvokeEntry { public MonoBehaviour owner; public string method; public float time, repeat; }
 
@@ -61,6 +63,7 @@ namespace UnityEngine {
 			coroutines.Clear();
 			invokes.Clear();
 			levelLoad = null;
+			sceneContentMissing = false;
 			exceptions.Clear();
 			Time.Reset();
 			Resources.Reset();
@@ -180,6 +183,7 @@ namespace UnityEngine {
 			AsyncOperation op = levelLoad;
 			levelLoad = null;
 			foreach (GameObject root in GetRootGameObjects()) if (!root.dontDestroy) DestroyNow(root);
+			sceneContentMissing = false;
 			op.progress = 1f;
 			op.isDone = true;
 		}

@@ -19,7 +19,7 @@ namespace UnityEngine {
 		// A prefab view (<path>.prefab.txt) gives a GameObject template, a data file (<path>.bytes/.txt/.json) a TextAsset;
 		// art that is not there gives a blank placeholder of the asked type (a blank GameObject for a prefab-like asset).
 		public static Object Load(string path, Type systemTypeInstance) {
-			Type type = systemTypeInstance ?? typeof(Object);
+			Type type = systemTypeInstance ?? ArtType(path) ?? typeof(Object);
 			bool objectLike = type == typeof(Object) || type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type);
 			if (objectLike) {
 				GameObject template = Template(path);
@@ -52,6 +52,11 @@ namespace UnityEngine {
 		}
 
 		static string Name(string path) { return path.Substring(path.LastIndexOf('/') + 1); }
+
+		// An empty <path>.controller file marks a blank animator controller, for untyped loads.
+		static Type ArtType(string path) {
+			return File.Exists(Path.Combine(root, path + ".controller")) ? typeof(RuntimeAnimatorController) : null;
+		}
 
 		internal static GameObject Template(string path) {
 			string key = path + "|prefab";

@@ -29,7 +29,7 @@ namespace BralaVio.FightCorpse.Utils
 
 		public static void ShowStar(Transform item, int star)
 		{
-			Transform stars = item.FindChild("star");
+			Transform stars = item.FindChild("Star");
 			if (stars == null) return;
 			stars.gameObject.SetActive(star > 0);
 			for (int i = 1; i < 6; i++)

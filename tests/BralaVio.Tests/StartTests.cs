@@ -1,0 +1,51 @@
+using BralaVio.FightCorpse.HUD.Windows;
+using BralaVio.FightCorpse.Scene;
+using BrateLix.HUD;
+using BrateLix.Scene;
+using BrateLix.Scene.Characters;
+using UnityEngine;
+using Xunit;
+
+namespace BralaVio.Tests {
+	public class StartTests {
+		// A new player: start screen, intro, role creation, home; the next run of the same data reaches home directly.
+		[Fact]
+		public void NewPlayerCreatesARoleAndReachesHomeAndANewRunReturnsHome() {
+			string data = Isolated.Run(typeof(StartTests), nameof(CreateRoleAndReachHome));
+			Isolated.Run(typeof(StartTests), nameof(ReturnHome), data);
+		}
+
+		static void StartGame() {
+			Game.Start();
+			Game.RunUntil(() => RoleManager.Instance.AccountInfo.accountkey != string.Empty);
+			Assert.Equal("1.0", Player.Screen.Find("StartWindow/Anchor/labVersion").GetComponent<UILabel>().text);
+			Game.Tap("StartWindow/Anchor/satrtGameBtn");
+		}
+
+		static void CreateRoleAndReachHome() {
+			StartGame();
+			Game.RunUntil(() => Object.FindObjectOfType<PianTouWindow>() != null);
+			for (int i = 0; i < 3; i++) {
+				Game.Tap("PianTouWindow");
+				Game.Frames(40);
+			}
+			Game.RunUntil(() => Object.FindObjectOfType<CreateRoleWindow>() != null);
+			Game.Frames(100);
+			Game.Tap("sysshuigang");
+			Game.Tap("CreateRoleWindow/Anchor/offset/autoRoleName");
+			string name = Player.Screen.Find("CreateRoleWindow/Anchor/offset/nameInput/Label").GetComponent<UILabel>().text;
+			Assert.NotEqual(string.Empty, name);
+			Game.Tap("CreateRoleWindow/Anchor/offset/createRoleBtn");
+			Game.RunUntil(() => SceneManager.Instance.CurrentSence is HomeScene && Object.FindObjectOfType<HomeInfoWindow>() != null);
+			Assert.NotNull(Object.FindObjectOfType<MainInfoWindow>());
+			Assert.Equal(name, RoleManager.Instance.roleBaseInfo.name);
+			Assert.Equal(1, RoleManager.Instance.roleBaseInfo.sex);
+		}
+
+		static void ReturnHome() {
+			StartGame();
+			Game.RunUntil(() => SceneManager.Instance.CurrentSence is HomeScene && Object.FindObjectOfType<HomeInfoWindow>() != null);
+			Assert.Null(Object.FindObjectOfType<CreateRoleWindow>());
+		}
+	}
+}

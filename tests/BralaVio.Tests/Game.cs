@@ -2,9 +2,11 @@
 // named "GameMain", frames pumped; taps through the Player's touch stand-in.
 using System;
 using System.Threading;
+using BralaVio.FightCorpse.HUD.Windows;
 using BralaVio.FightCorpse.Main;
 using BrateLix.Net;
 using UnityEngine;
+using Object = UnityEngine.Object;
 using Xunit;
 
 namespace BralaVio.Tests {
@@ -43,8 +45,28 @@ namespace BralaVio.Tests {
 			Frames(2);
 		}
 
-		public static GameObject Window(string name) {
-			return GameObject.Find(name);
+		// A new player through the start screen, the intro and role creation (sex 1, a random name) to the home scene.
+		public static void StartAtHome() {
+			Start();
+			RunUntil(() => BrateLix.Scene.Characters.RoleManager.Instance.AccountInfo.accountkey != string.Empty);
+			Tap("StartWindow/Anchor/satrtGameBtn");
+			RunUntil(() => Object.FindObjectOfType<PianTouWindow>() != null);
+			for (int i = 0; i < 3; i++) {
+				Tap("PianTouWindow");
+				Frames(40);
+			}
+			RunUntil(() => Object.FindObjectOfType<CreateRoleWindow>() != null);
+			Frames(100);
+			Tap("sysshuigang");
+			Tap("CreateRoleWindow/Anchor/offset/autoRoleName");
+			Tap("CreateRoleWindow/Anchor/offset/createRoleBtn");
+			AtHome();
+		}
+
+		// Runs frames until the home scene is up with its windows.
+		public static void AtHome() {
+			RunUntil(() => BrateLix.Scene.SceneManager.Instance.CurrentSence is BralaVio.FightCorpse.Scene.HomeScene && Object.FindObjectOfType<HomeInfoWindow>() != null && !BrateLix.Scene.SceneManager.Instance.SceneLoadingShowing());
+			Frames(30);
 		}
 	}
 }

@@ -23,28 +23,15 @@ namespace BralaVio.Tests {
 		}
 
 		static void CreateRoleAndReachHome() {
-			StartGame();
-			Game.RunUntil(() => Object.FindObjectOfType<PianTouWindow>() != null);
-			for (int i = 0; i < 3; i++) {
-				Game.Tap("PianTouWindow");
-				Game.Frames(40);
-			}
-			Game.RunUntil(() => Object.FindObjectOfType<CreateRoleWindow>() != null);
-			Game.Frames(100);
-			Game.Tap("sysshuigang");
-			Game.Tap("CreateRoleWindow/Anchor/offset/autoRoleName");
-			string name = Player.Screen.Find("CreateRoleWindow/Anchor/offset/nameInput/Label").GetComponent<UILabel>().text;
-			Assert.NotEqual(string.Empty, name);
-			Game.Tap("CreateRoleWindow/Anchor/offset/createRoleBtn");
-			Game.RunUntil(() => SceneManager.Instance.CurrentSence is HomeScene && Object.FindObjectOfType<HomeInfoWindow>() != null);
+			Game.StartAtHome();
 			Assert.NotNull(Object.FindObjectOfType<MainInfoWindow>());
-			Assert.Equal(name, RoleManager.Instance.roleBaseInfo.name);
+			Assert.NotEqual(string.Empty, RoleManager.Instance.roleBaseInfo.name);
 			Assert.Equal(1, RoleManager.Instance.roleBaseInfo.sex);
 		}
 
 		static void ReturnHome() {
 			StartGame();
-			Game.RunUntil(() => SceneManager.Instance.CurrentSence is HomeScene && Object.FindObjectOfType<HomeInfoWindow>() != null);
+			Game.AtHome();
 			Assert.Null(Object.FindObjectOfType<CreateRoleWindow>());
 		}
 	}

@@ -31,6 +31,7 @@ namespace BralaVio.Tests {
 
 		static void ReturnHome() {
 			StartGame();
+			Assert.Equal((string)BrateLix.Local.BaseModle.StaticM("zb_user")["accountkey"], RoleManager.Instance.AccountInfo.accountkey);
 			Game.AtHome();
 			Assert.Null(Object.FindObjectOfType<CreateRoleWindow>());
 		}

@@ -155,6 +155,7 @@ namespace GameServer {
 			r["level"] = Int(p.info, "level");
 			r["arena_score"] = p.score;
 			r["state"] = state;
+			r["flight_time"] = 0;
 			return r;
 		}
 

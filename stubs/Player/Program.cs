@@ -91,10 +91,13 @@ namespace BralaVio.Player {
 				Console.Write(text.Length > 0 ? text : "(no open window)\n");
 			} else if (w[0] == "tap" && arg.Length > 0) {
 				if (!Screen.Tap(arg)) Console.WriteLine("tap: no active object at " + arg);
+			} else if (w[0] == "type" && arg.Length > 0) {
+				string[] a = arg.Split(new char[] { ' ' }, 2);
+				if (!Screen.Type(a[0], a.Length > 1 ? a[1] : "")) Console.WriteLine("type: no active input at " + a[0]);
 			} else if (w[0] == "key" && arg == "back") Input.PressKey(KeyCode.Escape);
 			else if (w[0] == "wait" && int.TryParse(arg, out n)) {
 				for (int i = 0; i < n && !Application.isQuitRequested; i++) Frame();
-			} else Console.WriteLine("commands: show | tap <path> | key back | wait <frames> | quit");
+			} else Console.WriteLine("commands: show | tap <path> | type <path> <text> | key back | wait <frames> | quit");
 			return true;
 		}
 

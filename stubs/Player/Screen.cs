@@ -42,6 +42,15 @@ namespace BralaVio.Player {
 			return true;
 		}
 
+		// The keyboard: sets the text of the input field at the path. False when no active input is there.
+		public static bool Type(string path, string text) {
+			GameObject go = Find(path);
+			UIInput input = go != null ? go.GetComponent<UIInput>() : null;
+			if (input == null) return false;
+			input.value = text;
+			return true;
+		}
+
 		// The active object at the path: first from a root, then from an open window named by its first part (with or without "(Clone)").
 		public static GameObject Find(string path) {
 			string[] parts = path.Trim().Trim('/').Split('/');

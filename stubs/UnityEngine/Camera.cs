@@ -51,6 +51,7 @@ namespace UnityEngine {
 			Vector3 dir = orthographic ? tr.forward : near - tr.position;
 			Ray ray = new Ray(near, dir);
 			Physics.lastScreenRay = ray;
+			Physics.lastScreenCamera = this;
 			return ray;
 		}
 

@@ -91,10 +91,12 @@ namespace UnityEngine {
 		public const int DefaultRaycastLayers = -5;
 		public const int AllLayers = -1;
 
-		// Hook of the touch stand-in: the next Raycast of a ray from Camera.ScreenPointToRay whose mask admits this object's layer hits it, once.
+		// Hook of the touch stand-in: the next Raycast of a ray from the main camera's ScreenPointToRay whose mask admits this
+		// object's layer hits it, once. A placeholder scene object's layer is not known (the level is not loaded): any mask admits it.
 		public static GameObject touchHit;
 
 		internal static Ray lastScreenRay;
+		internal static Camera lastScreenCamera;
 		static readonly Dictionary<(int, int), (Collider, Collider)> touching = new Dictionary<(int, int), (Collider, Collider)>();
 
 		internal static void Reset() {
@@ -125,7 +127,8 @@ namespace UnityEngine {
 
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance, int layerMask) {
 			GameObject target = touchHit;
-			if (target != null && SameRay(ray, lastScreenRay) && (layerMask & (1 << target.layer)) != 0) {
+			if (target != null && SameRay(ray, lastScreenRay) && lastScreenCamera != null && lastScreenCamera.CompareTag("MainCamera")
+				&& (target.placeholder || (layerMask & (1 << target.layer)) != 0)) {
 				touchHit = null;
 				Collider c = target.GetComponent<Collider>() ?? target.GetComponentInChildren<Collider>();
 				Vector3 p = c != null ? c.bounds.center : target.transform.position;

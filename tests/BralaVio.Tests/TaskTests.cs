@@ -1,26 +1,66 @@
-using System;
 using BralaVio.FightCorpse.HUD.Windows;
+using BralaVio.FightCorpse.Scene;
+using BrateLix.Local;
+using BrateLix.Scene;
+using BrateLix.Scene.Task;
 using UnityEngine;
 using Xunit;
-using Xunit.Abstractions;
+using Object = UnityEngine.Object;
 
 namespace BralaVio.Tests {
 	public class TaskTests {
-		[Fact]
-		public void Explore() {
-			Isolated.Run(typeof(TaskTests), nameof(ExploreBody));
+		const string Items = "TaskWindow/Anchor/List/listView/listContent/TaskItem";
+
+		static int State(int taskId) {
+			foreach (TaskVO vo in TaskManager.Instance.playerTaskDic.Values) if (vo.task_id == taskId) return vo.state;
+			return -1;
 		}
 
-		static void ExploreBody() {
+		// Draws once (the free tutorial draw) from the home table: raises the "chouka" task to finished.
+		static void Draw() {
+			((HomeScene)SceneManager.Instance.CurrentSence).OnShowBetWindow();
+			Game.Frames(10);
+			Game.Tap("BetWindow/SelTypeAnchor/offset/SelContent/btnGold");
+			Game.Tap("BetWindow/SelTypeAnchor/offset/BetContent/betOneBtn");
+			Game.RunUntil(() => State(102) == TaskState.TASK_FINISH);
+			DailyTests.SkipReveal();
+			Game.Tap("MainInfoWindow/Anchor/windInfo/btnBack");
+		}
+
+		// The tabs list the daily, challenge and achievement tasks; opening the challenge tab marks its new task read
+		// (saved); a draw raises it to finished; its claim button gives the award and takes it off the list.
+		[Fact]
+		public void TabsReadProgressAndClaim() {
+			Isolated.Run(typeof(TaskTests), nameof(TabsAndClaim));
+		}
+
+		static void TabsAndClaim() {
 			Game.StartAtHome();
-			string log = "";
-			foreach (string step in new[] { "NewStepWindow/anchorHand/offset/go/btnClick", "NewStepWindow/anchorHand/offset/go/btnClick", "HomeInfoWindow/Anchor/btnShop", "ShopWindow/Anchor/tabs/btn3", "MainInfoWindow/Anchor/windInfo/btnBack", "HomeInfoWindow/Anchor/btnChongZhi", "MainInfoWindow/Anchor/windInfo/btnBack", "HomeInfoWindow/Anchor/btnDialyCheck", "DialyCheckWindow/btnClose", "zuozi02" }) {
-				bool ok = Player.Screen.Tap(step);
-				Game.Frames(30);
-				log += "=== " + step + " " + ok + " newstep=" + BralaVio.FightCorpse.Scene.NewStep.NewStepManager.Instance.CurStep + "\n" + Player.Screen.Show() + "\nEXC:" + string.Join("\n", PlayerLoop.exceptions) + "\n";
-				PlayerLoop.exceptions.Clear();
-			}
-			System.IO.File.WriteAllText("/tmp/h14/ex2.txt", log);
+			Game.Tap("HomeInfoWindow/Anchor/btnTask");
+			Game.Tap("TaskWindow/Anchor/List/tabs/btnTask");
+			Assert.StartsWith("每日清剿", Player.Screen.Find(Items + "/labName").GetComponent<UILabel>().text);
+			Game.Tap("TaskWindow/Anchor/List/tabs/btnChengJiu");
+			Assert.StartsWith("初次出战", Player.Screen.Find(Items + "/labName").GetComponent<UILabel>().text);
+			Game.Tap("TaskWindow/Anchor/List/tabs/btnChallenge");
+			Assert.StartsWith("今日手气 [33ffff](0/1)", Player.Screen.Find(Items + "/labName").GetComponent<UILabel>().text);
+			Game.RunUntil(() => int.Parse(BaseModle.StaticM("player_task").where(Row(102)).find()["state"].ToString()) == TaskState.TASK_READ);
+			Game.Tap("MainInfoWindow/Anchor/windInfo/btnBack");
+			Draw();
+			int gold = int.Parse(BaseModle.StaticM("player")["gold"].ToString()), armour = ShopTests.Count(60001);
+			Game.Tap("HomeInfoWindow/Anchor/btnTask");
+			Game.Tap("TaskWindow/Anchor/List/tabs/btnChallenge");
+			Game.Tap(Items + "/btnViewInfo");
+			Game.RunUntil(() => Object.FindObjectOfType<GetGoodsWin>() != null);
+			Assert.Equal(gold + 200, BrateLix.Scene.Characters.RoleManager.Instance.roleBaseInfo.gold);
+			Assert.Equal(armour + 1, ShopTests.Count(60001));
+			Assert.Equal(-1, State(102));
+			Assert.Null(Player.Screen.Find(Items));
+		}
+
+		static LitJson.JsonData Row(int taskId) {
+			LitJson.JsonData where = new LitJson.JsonData();
+			where["task_id"] = taskId;
+			return where;
 		}
 	}
 }

@@ -682,6 +682,8 @@ namespace BrateLix.Local
                     SkillModel sdata = new SkillModel();
                     RETURN_DATA["skills"] = sdata.GetPlayerAllSkill();  //获得技能能   
                 }
+                M("player").save();
+                this.SendPlayerInfo();
             }
 
             RETURN_DATA["goods"] = goods;
@@ -706,7 +708,7 @@ namespace BrateLix.Local
                         goodsNum = 0;
                     }
                     goodsInfo["num"] = goodsNum;
-                    goldGive += this.intval(goodsInfo["sell_price"]);
+                    goldGive += this.intval(goodsInfo["sell_price"]) * this.intval(data.goodsNumList[i]);
                     this.array_push<int>(ids, data.goodsIdList[i]);
                     goodsStr += goodsInfo["goods_name"] + ";";
                 }

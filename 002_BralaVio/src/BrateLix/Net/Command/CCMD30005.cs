@@ -4,7 +4,7 @@ using System.Collections.Generic;
 namespace BrateLix.Net.Command {
 	public class CCMD30005 : BaseCommand {
 		public string code = string.Empty;
-		public string price = string.Empty;
+		public string price = "0";
 
 		public override Dictionary<string, string> paramData() {
 			Dictionary<string, string> form = new Dictionary<string, string>();

@@ -264,7 +264,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
             listContent = recommList.transform.FindChild("ListView/ListContent").GetComponent<UITable>();
             foreach (FriendVO item in FriendManager.Instance.recommList)
             {
-                AddFriendItem(2, item);
+                AddFriendItem(3, item);
             }
         }
 

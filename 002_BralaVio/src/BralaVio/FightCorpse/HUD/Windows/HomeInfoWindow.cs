@@ -104,19 +104,19 @@ namespace BralaVio.FightCorpse.HUD.Windows
 			OpenFunctionManager.Instance.ShowFunctionOpenEffect();
 		}
 
-		/// <summary>Function ids of the side buttons: 7 friend, 9 to 15 the others; recharge is always open.</summary>
+		/// <summary>The side button of a function id (FUNCTIONID); chat has no id and is always open.</summary>
 		private GameObject GetFunctionButton(int id)
 		{
 			switch (id)
 			{
-				case 7: return btnFriend;
-				case 9: return btnChat;
-				case 10: return btnShop;
-				case 11: return btnArena;
-				case 12: return btnTask;
-				case 13: return btnChallenge;
-				case 14: return btnMail;
-				case 15: return btnDialyCheck;
+				case FUNCTIONID.FRIEND: return btnFriend;
+				case FUNCTIONID.TASK: return btnTask;
+				case FUNCTIONID.MAIL: return btnMail;
+				case FUNCTIONID.DIALY_CHECK: return btnDialyCheck;
+				case FUNCTIONID.ARENA: return btnArena;
+				case FUNCTIONID.CHALLENG: return btnChallenge;
+				case FUNCTIONID.SHOP: return btnShop;
+				case FUNCTIONID.PAY: return btnChongZhi;
 			}
 			return null;
 		}

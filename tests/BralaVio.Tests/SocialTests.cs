@@ -1,0 +1,294 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using BralaVio.FightCorpse.HUD.Windows;
+using BralaVio.FightCorpse.Main;
+using BrateLix.HUD.Windows;
+using BrateLix.Net;
+using BrateLix.Local;
+using BrateLix.Scene.Characters;
+using BrateLix.Scene.Chat;
+using LitJson;
+using BrateLix.Scene.Friend;
+using UnityEngine;
+using Xunit;
+using Object = UnityEngine.Object;
+
+namespace BralaVio.Tests {
+	public class SocialTests {
+		// One game server for several players: each run of the program (its own data folder) is pointed at it.
+		internal static GameServer.Server Host() {
+			GameServer.Server server = new GameServer.Server(1, null);
+			server.Start(0);
+			Environment.SetEnvironmentVariable("BRALAVIO_SERVER_URL", server.Url);
+			return server;
+		}
+
+		// Inside a run: the program against the hosted server; a new player creates a role with this name and reaches home.
+		internal static void NewPlayer(string name) {
+			new GameObject("GameMain").AddComponent<GameMain>();
+			Game.RunUntil(() => RoleManager.Instance.AccountInfo.accountkey != string.Empty);
+			Game.Tap("StartWindow/Anchor/satrtGameBtn");
+			Game.RunUntil(() => Object.FindObjectOfType<PianTouWindow>() != null);
+			for (int i = 0; i < 3; i++) {
+				Game.Tap("PianTouWindow");
+				Game.Frames(40);
+			}
+			Game.RunUntil(() => Object.FindObjectOfType<CreateRoleWindow>() != null);
+			Game.Frames(100);
+			Game.Tap("sysshuigang");
+			Player.Screen.Find("CreateRoleWindow/Anchor/offset/nameInput").GetComponent<UIInput>().value = name;
+			Game.Tap("CreateRoleWindow/Anchor/offset/createRoleBtn");
+			Game.AtHome();
+		}
+
+		// Inside a run: a returning player (the run's data folder) back at home.
+		internal static void Return() {
+			new GameObject("GameMain").AddComponent<GameMain>();
+			Game.RunUntil(() => RoleManager.Instance.AccountInfo.accountkey != string.Empty);
+			Game.Tap("StartWindow/Anchor/satrtGameBtn");
+			Game.AtHome();
+		}
+
+		// Taps a button and runs frames until the server's answer has been handled.
+		internal static void TapAndWait(GameObject button) {
+			Assert.True(UICamera.Tap(button), "not active: " + button.name);
+			Answered();
+		}
+
+		internal static void TapAndWait(string path) {
+			Assert.True(Player.Screen.Tap(path), "nothing to tap at " + path);
+			Answered();
+		}
+
+		static int Queued(string name) {
+			return ((System.Collections.ICollection)typeof(NetManager).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(NetManager.Instance)).Count;
+		}
+
+		// Runs frames until no command waits or is on its way and every answer has been handled.
+		internal static void Answered() {
+			for (int i = 0, idle = 0; i < 600; i++) {
+				PlayerLoop.RunFrame();
+				idle = NetManager.Instance.isSending || Queued("_netSendCmdQueue") > 0 || Queued("_netRecivCmdQueue") > 0 ? 0 : idle + 1;
+				if (idle > 3) {
+					return;
+				}
+				System.Threading.Thread.Sleep(1);
+			}
+			Assert.Fail("no answer; exceptions: " + string.Join(" | ", PlayerLoop.exceptions) + "\n" + Player.Screen.Show());
+		}
+
+		const string FRIEND = "FriendWindow/Anchor_Content/offset/";
+
+		static FriendItem Item(string name) {
+			FriendWindow w = Object.FindObjectOfType<FriendWindow>();
+			foreach (FriendItem item in w.GetComponentsInChildren<FriendItem>()) {
+				if (item.friendVO.nickname == name) {
+					return item;
+				}
+			}
+			return null;
+		}
+
+		static string Tip() {
+			FlowFontTips tips = Object.FindObjectOfType<FlowFontTips>();
+			return tips == null ? null : tips.labMsg.text;
+		}
+
+		// I5-I10 and #11: two players find each other by name, apply, accept, give love, see each other in the arena
+		// ranking; applying to a friend is refused; one deletes the other; a new application is refused.
+		[Fact]
+		public void TwoPlayersBecomeFriendsGiveLoveDeleteAndRefuse() {
+			GameServer.Server server = Host();
+			try {
+				string a = Isolated.Run(typeof(SocialTests), nameof(AlphaArrives));
+				string b = Isolated.Run(typeof(SocialTests), nameof(BravoFindsAlphaAndApplies));
+				Isolated.Run(typeof(SocialTests), nameof(AlphaAcceptsAndGivesLove), a);
+				Assert.Equal(1, server.State.players.Single(p => GameServer.State.Str(p.info, "nickname") == "Bravo").loveReceived);
+				Isolated.Run(typeof(SocialTests), nameof(BravoSeesAlphaThenDeletesAndApplies), b);
+				Isolated.Run(typeof(SocialTests), nameof(AlphaRefuses), a);
+				Assert.All(server.State.players, p => Assert.Empty(p.friends));
+				Assert.All(server.State.players, p => Assert.Empty(p.applies));
+			} finally {
+				server.Stop();
+			}
+		}
+
+		// I1-I4: a chat message goes out filtered and cut to 50 characters, an empty one not at all; the other player reads
+		// them and the broadcast of a rare draw, and views the item it links.
+		[Fact]
+		public void ChatMessagesAndARareDrawBroadcastReachTheOtherPlayer() {
+			GameServer.Server server = Host();
+			try {
+				Isolated.Run(typeof(SocialTests), nameof(AlphaChats));
+				Assert.Equal(new[] { "hi ** there", new string('x', 50) }, server.State.messages.Where(m => GameServer.State.Int(m, "type") != 4).Select(m => GameServer.State.Str(m, "content")));
+				Isolated.Run(typeof(SocialTests), nameof(BravoReadsAndViewsTheLinkedItem));
+			} finally {
+				server.Stop();
+			}
+		}
+
+		static string[] ChatLines() {
+			return Object.FindObjectOfType<ChatWindow>().messageContent.GetComponentsInChildren<UILabel>().Where(l => l.name == "Labmessage").Select(l => l.text).ToArray();
+		}
+
+		static void Say(string text) {
+			Player.Screen.Find("ChatWindow/Input/Input").GetComponent<UIInput>().value = text;
+			TapAndWait("ChatWindow/Input/Input/btnSend");
+		}
+
+		static void AlphaChats() {
+			NewPlayer("Alpha");
+			TapAndWait("HomeInfoWindow/Anchor/btnChat");
+			Say("   ");
+			Assert.Empty(ChatLines());
+			Say("hi 傻逼 there");
+			Assert.Equal("", Player.Screen.Find("ChatWindow/Input/Input").GetComponent<UIInput>().value);
+			Say(new string('x', 60));
+			Game.Frames(90);
+			Assert.Equal(new[] { "[4fe6f7]Alpha[-]:hi ** there", "[4fe6f7]Alpha[-]:" + new string('x', 50) }, ChatLines());
+			JsonData weapon = BaseModle.StaticM("goods")[0];
+			ChatManager.Instance.SendBetNotice("rare draw", weapon.ToJson());
+			Answered();
+		}
+
+		static void BravoReadsAndViewsTheLinkedItem() {
+			NewPlayer("Bravo");
+			TapAndWait("HomeInfoWindow/Anchor/btnChat");
+			Game.Frames(10);
+			Answered();
+			Assert.Equal(new[] { "[4fe6f7]Alpha[-]:hi ** there", "[4fe6f7]Alpha[-]:" + new string('x', 50), "rare draw" }, ChatLines());
+			GameObject goods = Object.FindObjectOfType<ChatWindow>().messageContent.GetComponentsInChildren<UIEventListener>().Single(l => l.name == "goods").gameObject;
+			TapAndWait(goods);
+			Assert.NotNull(Player.Screen.Find("WeaponTip"));
+		}
+
+		// I11: the mails the game put aside arrive at the next login; one is collected from its detail, the rest all at once.
+		[Fact]
+		public void MailAwardsAreCollectedOneAndAll() {
+			GameServer.Server server = Host();
+			try {
+				string data = Isolated.Run(typeof(SocialTests), nameof(MailsPutAside));
+				Isolated.Run(typeof(SocialTests), nameof(CollectMails), data);
+			} finally {
+				server.Stop();
+			}
+		}
+
+		static void MailsPutAside() {
+			NewPlayer("Alpha");
+			BaseModle modle = new BaseModle();
+			modle.PushGoodsInMail(2, "gold", "100 gold", "1", 100);
+			modle.PushGoodsInMail(2, "cash", "20 cash", "2", 20);
+			modle.PushGoodsInMail(2, "love", "5 love", "4", 5);
+			BaseModle.SaveData(BaseModle.StaticM("mail"), "mail");
+		}
+
+		static int Own(string key) {
+			return int.Parse(BaseModle.StaticM("player")[key].ToString());
+		}
+
+		static string[] MailTitles() {
+			return Object.FindObjectOfType<MailWindow>().listContent.GetComponentsInChildren<UILabel>().Where(l => l.name == "labTitle").Select(l => l.text).ToArray();
+		}
+
+		static void CollectMails() {
+			Return();
+			int gold = Own("gold"), cash = Own("cash"), love = Own("love");
+			TapAndWait("HomeInfoWindow/Anchor/btnMail");
+			Game.Frames(2);
+			Assert.Equal(new[] { "gold", "cash", "love" }, MailTitles());
+			TapAndWait(Object.FindObjectOfType<MailWindow>().listContent.transform.GetChild(0).gameObject);
+			Assert.Equal("100 gold", Player.Screen.Find("MailDetailWindow/Anchor/labContent").GetComponent<UILabel>().text);
+			TapAndWait("MailDetailWindow/Anchor/btnGetAll");
+			Game.Frames(2);
+			Assert.Null(Object.FindObjectOfType<MailDetailWindow>());
+			Assert.Equal(gold + 100, Own("gold"));
+			Assert.Equal(gold + 100, RoleManager.Instance.roleBaseInfo.gold);
+			Assert.Equal(new[] { "cash", "love" }, MailTitles());
+			TapAndWait("MailWindow/Anchor/btnGetAll");
+			Game.Frames(2);
+			Assert.Empty(MailTitles());
+			Assert.Empty(BrateLix.Scene.Mail.MailManager.Instance.mailList);
+			Assert.Equal(cash + 20, Own("cash"));
+			Assert.Equal(love + 5, Own("love"));
+			Assert.NotNull(Object.FindObjectOfType<GetGoodsWin>());
+		}
+
+		static void OpenFriends() {
+			TapAndWait("HomeInfoWindow/Anchor/btnFriend");
+			Assert.NotNull(Object.FindObjectOfType<FriendWindow>());
+		}
+
+		static void AlphaArrives() {
+			NewPlayer("Alpha");
+			OpenFriends();
+			Assert.Empty(FriendManager.Instance.friendList);
+		}
+
+		static void BravoFindsAlphaAndApplies() {
+			NewPlayer("Bravo");
+			OpenFriends();
+			Search("alp");
+			Assert.NotNull(Item("Alpha"));
+			Assert.Null(Item("Bravo"));
+			TapAndWait(FRIEND + "tabs/btn4");
+			TapAndWait(Item("Alpha").btnAdd.gameObject);
+			Assert.Null(Tip());
+		}
+
+		static void AlphaAcceptsAndGivesLove() {
+			Return();
+			OpenFriends();
+			Assert.True(Player.Screen.Find(FRIEND + "tabs/btn3").GetComponent<NoticeItem>().isNotice);
+			TapAndWait(FRIEND + "tabs/btn3");
+			FriendItem bravo = Item("Bravo");
+			Assert.NotNull(bravo);
+			TapAndWait(bravo.btnViewInfo.gameObject);
+			Assert.Contains(FriendManager.Instance.friendList.Values, f => f.nickname == "Bravo");
+			TapAndWait(FRIEND + "tabs/btn1");
+			TapAndWait(Item("Bravo").btnGive.gameObject);
+			TapAndWait(Item("Bravo").btnGive.gameObject);
+			Assert.NotNull(Tip());
+		}
+
+		static void Search(string key) {
+			TapAndWait(FRIEND + "tabs/btn2");
+			Player.Screen.Find(FRIEND + "searchList/Input").GetComponent<UIInput>().value = key;
+			TapAndWait(FRIEND + "searchList/Input/btnSearch");
+		}
+
+		static void BravoSeesAlphaThenDeletesAndApplies() {
+			Return();
+			TapAndWait("HomeInfoWindow/Anchor/btnArena");
+			TapAndWait("ArenaWindow/Anchor/List/tabs/btn2");
+			string[] ranked = Object.FindObjectOfType<ArenaWindow>().listContent.GetComponentsInChildren<UILabel>().Where(l => l.name == "labName").Select(l => l.text).ToArray();
+			Assert.Contains("Alpha", ranked);
+			Assert.Contains("Bravo", ranked);
+			TapAndWait("MainInfoWindow/Anchor/windInfo/btnBack");
+			OpenFriends();
+			Assert.Contains(FriendManager.Instance.friendList.Values, f => f.nickname == "Alpha");
+			Search("Alpha");
+			TapAndWait(Item("Alpha").btnAdd.gameObject);
+			Assert.Equal("You are friends already.", Tip());
+			TapAndWait(FRIEND + "tabs/btn1");
+			TapAndWait(Item("Alpha").btnViewInfo.gameObject);
+			TapAndWait("AlertWin/Anchor/OkBtn");
+			Assert.Empty(FriendManager.Instance.friendList);
+			Assert.Null(Item("Alpha"));
+			Search("Alpha");
+			TapAndWait(Item("Alpha").btnAdd.gameObject);
+		}
+
+		static void AlphaRefuses() {
+			Return();
+			OpenFriends();
+			Assert.Empty(FriendManager.Instance.friendList);
+			TapAndWait(FRIEND + "tabs/btn3");
+			TapAndWait(Item("Bravo").btnGive.gameObject);
+			TapAndWait("AlertWin/Anchor/OkBtn");
+			Assert.Empty(FriendManager.Instance.applyList);
+			Assert.Null(Item("Bravo"));
+		}
+	}
+}

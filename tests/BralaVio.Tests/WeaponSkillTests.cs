@@ -1,0 +1,109 @@
+using BrateLix.Local;
+using BrateLix.Net;
+using BrateLix.Net.Command;
+using BrateLix.Scene.BackPack;
+using BrateLix.Scene.Characters;
+using BrateLix.Scene.Skill;
+using UnityEngine;
+using Xunit;
+using static BralaVio.Tests.BagTests;
+
+namespace BralaVio.Tests {
+	// Jobs E1-E2 (mount, replace, unmount a weapon part) and F1-F2 (view skills, upgrade a skill).
+	public class WeaponSkillTests {
+		const string Holes = "WeaponWindow/WeaponPartPanle/Weapon/Holes/";
+
+		// Mount the part in the open hole, unmount it for 100 gold (shown and saved); a hole above the weapon's level
+		// is refused; unmounting without the gold is refused.
+		[Fact]
+		public void MountAndUnmountAWeaponPart() {
+			Isolated.Run(typeof(WeaponSkillTests), nameof(PartBody));
+		}
+
+		static void PartBody() {
+			Game.StartAtHome();
+			Give(5, 501);
+			int weapon = Goods(30001).id, part = Goods(31001).id;
+			Open("wangge01");
+			Game.Tap(Holes + "0");
+			Game.Tap("WeaponWindow/WeaponPartPanle/Parts/PartsList/scroll/table/0");
+			Game.Tap("WeaponTip/Anchor_TOP/buttons/btn1");
+			Settle();
+			Assert.False(GoodsListManage.Instance.BackPackGoodsList.ContainsKey(part));
+			Assert.Equal(part.ToString(), SavedGoods(weapon)["holes"].ToString().Split('|')[0]);
+
+			int gold = RoleManager.Instance.roleBaseInfo.gold;
+			Game.Tap(Holes + "0");
+			Game.Tap("WeaponTip/Anchor_TOP/buttons/btn1");
+			Game.Tap("AlertWin/Anchor/OkBtn");
+			Settle();
+			Assert.True(GoodsListManage.Instance.BackPackGoodsList.ContainsKey(part));
+			Assert.Equal("0", SavedGoods(weapon)["holes"].ToString().Split('|')[0]);
+			Assert.Equal(gold - 100, RoleManager.Instance.roleBaseInfo.gold);
+			Assert.Equal(gold - 100, Saved("gold"));
+
+			NetManager.Instance.SendData(15301, new CCMD15301 { type = 1, gid = weapon, pid = part, hole_num = 1 });
+			Settle();
+			Assert.Equal("0", SavedGoods(weapon)["holes"].ToString().Split('|')[1]);
+			Assert.True(GoodsListManage.Instance.BackPackGoodsList.ContainsKey(part));
+
+			Game.Tap(Holes + "0");
+			Game.Tap("WeaponWindow/WeaponPartPanle/Parts/PartsList/scroll/table/0");
+			Game.Tap("WeaponTip/Anchor_TOP/buttons/btn1");
+			Settle();
+			LocalManager.Instance.UpdatePlayer("gold", "0");
+			Game.Tap(Holes + "0");
+			Game.Tap("WeaponTip/Anchor_TOP/buttons/btn1");
+			Game.Tap("AlertWin/Anchor/OkBtn");
+			Settle();
+			Assert.Equal(part.ToString(), SavedGoods(weapon)["holes"].ToString().Split('|')[0]);
+			Assert.Empty(PlayerLoop.exceptions);
+		}
+
+		// The tutorial draw (command 15300) gives the sniper rifle with its skill. The skill of the equipped weapon shows in the skill window; upgrading it above the player's level is refused,
+		// within it costs the level's gold.
+		[Fact]
+		public void ViewAndUpgradeASkill() {
+			Isolated.Run(typeof(WeaponSkillTests), nameof(SkillBody));
+		}
+
+		static void SkillBody() {
+			Game.StartAtHome();
+			NetManager.Instance.SendData(15300, new CCMD15300 { type = 1, num = 1 });
+			Settle();
+			BagPackManager.Instance.EquipGoods(Goods(43100).id);
+			Settle();
+			Open("qiangba");
+			Assert.Single(SkillManager.Instance.skillIds);
+			Game.Tap("SkillWindow/Anchor/offset/left/aSkill/" + SkillManager.Instance.skillIds[0]);
+			Assert.Equal("狙击", BagTests.Label("SkillWindow/Anchor/offset/right/labName"));
+			SkillVoLevel(out int id, out int level);
+			Assert.Equal(1, level);
+			int gold = RoleManager.Instance.roleBaseInfo.gold;
+			Game.Tap("SkillWindow/Anchor/offset/right/btnUpgrd");
+			Settle();
+			SkillVoLevel(out id, out level);
+			Assert.Equal(1, level);
+			Assert.Equal(gold, Saved("gold"));
+			LocalManager.Instance.UpdatePlayer("level", "2");
+			Game.Tap("SkillWindow/Anchor/offset/right/btnUpgrd");
+			Settle();
+			SkillVoLevel(out id, out level);
+			Assert.Equal(2, level);
+			Assert.True(RoleManager.Instance.roleBaseInfo.gold < gold);
+			Assert.Equal(RoleManager.Instance.roleBaseInfo.gold, Saved("gold"));
+			gold = RoleManager.Instance.roleBaseInfo.gold;
+			Game.Tap("SkillWindow/Anchor/offset/right/btnUpgrd");
+			Settle();
+			SkillVoLevel(out id, out level);
+			Assert.Equal(2, level);
+			Assert.Equal(gold, Saved("gold"));
+			Assert.Empty(PlayerLoop.exceptions);
+		}
+
+		static void SkillVoLevel(out int id, out int level) {
+			id = SkillManager.Instance.skillIds[0];
+			level = SkillManager.Instance.GetPlayerSkillById(id).level;
+		}
+	}
+}

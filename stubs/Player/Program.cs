@@ -94,10 +94,12 @@ namespace BralaVio.Player {
 			} else if (w[0] == "type" && arg.Length > 0) {
 				string[] a = arg.Split(new char[] { ' ' }, 2);
 				if (!Screen.Type(a[0], a.Length > 1 ? a[1] : "")) Console.WriteLine("type: no active input at " + a[0]);
+			} else if ((w[0] == "press" || w[0] == "release") && arg.Length > 0) {
+				if (!Screen.Press(arg, w[0] == "press")) Console.WriteLine(w[0] + ": no active object at " + arg);
 			} else if (w[0] == "key" && arg == "back") Input.PressKey(KeyCode.Escape);
 			else if (w[0] == "wait" && int.TryParse(arg, out n)) {
 				for (int i = 0; i < n && !Application.isQuitRequested; i++) Frame();
-			} else Console.WriteLine("commands: show | tap <path> | type <path> <text> | key back | wait <frames> | quit");
+			} else Console.WriteLine("commands: show | tap <path> | press <path> | release <path> | type <path> <text> | key back | wait <frames> | quit");
 			return true;
 		}
 

@@ -42,6 +42,15 @@ namespace BralaVio.Player {
 			return true;
 		}
 
+		// A finger held down on (true) or lifted from (false) the NGUI object at the path, as NGUI sends it (OnPress). False when nothing active is there.
+		public static bool Press(string path, bool down) {
+			GameObject go = Find(path);
+			if (go == null) return false;
+			UICamera.currentTouchID = 0;
+			go.SendMessage("OnPress", down, SendMessageOptions.DontRequireReceiver);
+			return true;
+		}
+
 		// The keyboard: sets the text of the input field at the path. False when no active input is there.
 		public static bool Type(string path, string text) {
 			GameObject go = Find(path);

@@ -1,30 +1,257 @@
 using System;
+using System.Collections.Generic;
 using BralaVio.FightCorpse.HUD.Windows;
 using BralaVio.FightCorpse.Scene;
-using BrateLix.HUD;
 using BrateLix.Scene;
 using BrateLix.Scene.Characters;
+using BrateLix.Scene.Map;
+using BrateLix.Scene.VO.map;
+using BrateLix.Scene.VO.Player;
+using BralaVio.FightCorpse.Scene.Characters.Player;
 using UnityEngine;
 using Xunit;
-using Xunit.Abstractions;
 
 namespace BralaVio.Tests {
 	public class DungeonTests {
-		[Fact]
-		public void Probe() {
-			Isolated.Run(typeof(DungeonTests), nameof(ProbeBody));
+		static void TapBuilding(string name) {
+			Game.Tap("gongnengmoxinh/" + name);
+			Game.Frames(20);
 		}
 
-		static void ProbeBody() {
+		static string Label(string path) {
+			return Player.Screen.Find(path).GetComponent<UILabel>().text;
+		}
+
+		static bool Open(string window) {
+			return Player.Screen.Find(window) != null;
+		}
+
+		static MapVO Map(int city, int map) {
+			return MapManager.Instance.GetCityVOById(city).GetMapVo(map);
+		}
+
+		static PlayerBaseVo Role { get { return RoleManager.Instance.roleBaseInfo; } }
+
+		// From home: the map building, the city, the dungeon's row and its start button; runs until the fight's HUD is up.
+		static void EnterDungeon(int city, int map) {
+			TapBuilding("ditu01");
+			Game.Tap("WorldMap/Anchor/cities/city" + city);
+			Game.Tap("FuBenWindow/Anchor_Left/MapList/ScrollView/content/" + map);
+			Game.Tap("FuBenWindow/Anchor_Left/MapInfo/btnStart");
+			Game.RunUntil(() => SceneManager.Instance.CurrentSence is NGameSence && Open("Joystick") && !SceneManager.Instance.SceneLoadingShowing());
+			Game.Frames(2);
+		}
+
+		// Runs the fight with the attack stick held (NGUI's press on its thumb) until done() holds. A monster's act comes in
+		// its Start, the frame after it appears, and a shot landing on it before then throws (a race of the game's own):
+		// so the stick is let go while a monster may appear (no monster up, or a wave's next one due inval = 1 s after the last).
+		internal static void Fight(Func<bool> done) {
+			GameObject stick = Player.Screen.Find("Joystick/Anchor_BottomRight/joystickAttack/thumb");
+			List<Character> monsters = BralaVio.FightCorpse.Scene.State.BaseAIController.monsterList;
+			HashSet<Character> seen = new HashSet<Character>();
+			int frame = 0, lastSpawn = -100;
+			bool held = false;
+			Game.RunUntil(() => {
+				frame++;
+				bool alive = false;
+				foreach (Character m in monsters) {
+					if (m == null || m.IsDeath) continue;
+					alive = true;
+					if (seen.Add(m)) lastSpawn = frame;
+				}
+				bool hold = alive && (frame - lastSpawn < 25 || frame - lastSpawn > 35);
+				if (hold != held && stick != null && stick.activeInHierarchy) {
+					stick.SendMessage("OnPress", hold);
+					held = hold;
+				}
+				return done();
+			}, 20000);
+			Game.Frames(2);
+		}
+
+		static void FightUntil(string window) {
+			Fight(() => Open(window));
+		}
+
+		// A new player: the world map, the first city's dungeon list and details, its difficulty choice, the first dungeon
+		// fought by hand to its end (waves, the second area and its boss, drops), the result with its rewards; back home.
+		[Fact]
+		public void FirstDungeonFromTheWorldMapToItsResult() {
+			Isolated.Run(typeof(DungeonTests), nameof(FirstDungeon));
+		}
+
+		static void FirstDungeon() {
 			Game.StartAtHome();
-			Console.WriteLine(Player.Screen.Show());
 			Game.Tap("NewStepWindow/anchorHand/offset/go/btnClick");
+			TapBuilding("ditu01");
+			Assert.Equal("废弃城区", Label("WorldMap/Anchor/cities/city1/labName"));
+			Game.Tap("WorldMap/Anchor/cities/city1");
+			Assert.Equal("废弃城区", Label("FuBenWindow/Anchor_Left/MapList/top/titleTxt"));
+			Assert.Equal("废弃工厂", Label("FuBenWindow/Anchor_Left/MapInfo/labName"));
+			Assert.Equal("52/52", Label("FuBenWindow/Anchor_Left/MapInfo/Power/labPower"));
+			Assert.Equal(1, Map(1, 101).status_1);
+			Assert.Equal(0, Map(1, 102).status_1);
+			Game.Tap("FuBenWindow/Anchor_Left/MapList/top/btnModel");
+			Assert.False(Player.Screen.Find("FuBenModelWindow/models/model2").GetComponent<UIButton>().enabled);
+			Game.Tap("FuBenModelWindow/models/model1");
+			Assert.False(Open("FuBenModelWindow"));
+			Game.Tap("FuBenWindow/Anchor_Left/MapInfo/btnStart");
+			Game.RunUntil(() => SceneManager.Instance.CurrentSence is NGameSence && Open("Joystick") && !SceneManager.Instance.SceneLoadingShowing());
+			Assert.Equal(52, Role.energy);
+			Game.Tap("ControlPanelWindow/Anchor_BottomLeft/btnAutoAttack");
+			Assert.False(((PlayerCharacter)SceneManager.Instance.CurrentSence.Player).isAutoFlight);
+			int gold = Role.gold;
+			FightUntil("FightOverPanel/Anchor/offset/buttons/back");
+			Assert.NotEqual("0", Label("ControlPanelWindow/Anchor_TopRight/gold/labValue"));
+			Assert.Equal(20, Role.exp);
+			Assert.Equal(2, Map(1, 101).status_1);
+			Assert.Equal(1, Map(1, 102).status_1);
+			Assert.True(Role.gold >= gold + 100);
+			Game.Tap("FightOverPanel/Anchor/offset/buttons/back");
+			Game.AtHome();
+			Assert.Equal("准备好了，出发去战斗吧", Label("NewStepWindow/anchorMessage/message/labMessage"));
+		}
+
+		// The same player on a new run: the first dungeon again on auto-fight, once more, paused and left; the second
+		// dungeon to its card flip, its three stars opening the second city; the first city's star reward. Then the
+		// second city's dungeon: no city follows it, and its result comes all the same.
+		[Fact]
+		public void AutoOnceMoreQuitCardFlipNextCityStarRewardAndTheLastCity() {
+			string data = Isolated.Run(typeof(DungeonTests), nameof(FirstDungeon));
+			Isolated.Run(typeof(DungeonTests), nameof(SecondDungeon), data);
+			Isolated.Run(typeof(DungeonTests), nameof(LastCity), data);
+		}
+
+		static void ReturnHome() {
+			Game.Start();
+			Game.RunUntil(() => RoleManager.Instance.AccountInfo.accountkey != string.Empty);
+			Game.Tap("StartWindow/Anchor/satrtGameBtn");
+			Game.AtHome();
+		}
+
+		static void SecondDungeon() {
+			ReturnHome();
+			Game.Tap("NewStepWindow/anchorHand/offset/go/btnClick");
+			EnterDungeon(1, 101);
+			Game.Tap("ControlPanelWindow/Anchor_BottomLeft/btnAutoAttack");
+			Assert.True(((PlayerCharacter)SceneManager.Instance.CurrentSence.Player).isAutoFlight);
+			Game.RunUntil(() => Open("FightOverPanel/Anchor/offset/buttons/OneMore"), 20000);
+			Assert.Equal(40, Role.exp);
+			Game.Tap("FightOverPanel/Anchor/offset/buttons/OneMore");
+			Game.RunUntil(() => !Open("FightOverPanel") && BralaVio.FightCorpse.Scene.State.BaseAIController.monsterList.Count > 0, 2000);
+			Game.Tap("ControlPanelWindow/Anchor_TopRight/btnFuBen");
+			Assert.Equal(0f, Time.timeScale);
+			Game.Tap("ExitWindow/Anchor/btnContinue");
+			Assert.Equal(1f, Time.timeScale);
+			Game.Tap("ControlPanelWindow/Anchor_TopRight/btnFuBen");
+			Game.Tap("ExitWindow/Anchor/btnExit");
+			Game.AtHome();
+			Assert.Equal(40, Role.exp);
+			EnterDungeon(1, 102);
+			FightUntil("DRemake");
+			Game.Tap("DRemake/Anchor/items/item3");
+			Game.RunUntil(() => Open("GetGoodsWin"));
+			Game.Tap("DRemake/Anchor/btnClose");
+			Game.RunUntil(() => Open("FightOverPanel/Anchor/offset/buttons/back"));
+			Assert.Equal(2, Map(1, 102).status_1);
+			Assert.Equal(3, Map(1, 102).star_1);
+			Assert.True(MapManager.Instance.GetCityVOById(2).isOpened);
+			Assert.Equal(1, Map(2, 201).status_1);
+			Game.Tap("FightOverPanel/Anchor/offset/buttons/back");
+			Game.AtHome();
+			TapBuilding("ditu01");
+			Game.Tap("WorldMap/Anchor/cities/city1");
+			Game.Tap("FuBenWindow/Anchor_Left/MapList/top/btnAward");
+			Assert.Equal("6/18", Label("FuBenAwardWindow/Anchor/sliderProg/labProg"));
+			int cash = Role.cash;
+			Game.Tap("FuBenAwardWindow/Anchor/ListView/ListContent/FubenAwardItem(Clone)/btnAward");
+			Game.RunUntil(() => Open("GetGoodsWin"));
+			Assert.Equal(cash + 60, Role.cash);
+		}
+
+		// After the guide entering costs energy; the player dies, revives once paid, dies again and leaves for home;
+		// too little energy refuses the next entry.
+		[Fact]
+		public void EntryCostsEnergyDeathRevivesOrLeavesAndTooLittleEnergyRefusesEntry() {
+			Isolated.Run(typeof(DungeonTests), nameof(EnergyAndDeath));
+		}
+
+		static void Die() {
+			SceneManager.Instance.CurrentSence.Player.DataVo.hp = 1;
+			Player.Screen.Find("Joystick/Anchor_BottomRight/joystickAttack/thumb").SendMessage("OnPress", false);
+			Game.RunUntil(() => Open("ReLifePanel/Anchor/btnOk"), 3000);
+		}
+
+		static void EnergyAndDeath() {
+			Game.StartAtHome();
+			Game.Tap("NewStepWindow/anchorHand/offset/go/btnClick");
+			BrateLix.Local.DB.MData save = BrateLix.Local.BaseModle.StaticM("player");
+			save["newstep"] = 9999;
+			save["energy"] = 7;
+			save["energy_time"] = (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+			EnterDungeon(1, 101);
+			Assert.Equal(2, Role.energy);
+			Die();
+			Game.Tap("ReLifePanel/Anchor/btnOk");
+			Assert.True(Open("ReLifePanel"));
+			GameObject.Find("GameMain").SendMessage("PayComplete", "14");
+			Game.RunUntil(() => !Open("ReLifePanel") && Open("GetGoodsWin"));
+			Assert.False(SceneManager.Instance.CurrentSence.Player.IsDeath);
+			Game.Tap("GetGoodsWin/clickbg");
+			Die();
+			Game.Tap("ReLifePanel/Anchor/btnCancel");
+			Game.AtHome();
+			TapBuilding("ditu01");
+			Game.Tap("WorldMap/Anchor/cities/city1");
+			Game.Tap("FuBenWindow/Anchor_Left/MapInfo/btnStart");
 			Game.Frames(30);
-			Console.WriteLine(Player.Screen.Show());
-			Game.Tap("gongnengmoxinh/ditu01");
-			Game.Frames(30);
-			Console.WriteLine(Player.Screen.Show());
-			Console.WriteLine("EXC: " + string.Join(" | ", PlayerLoop.exceptions));
+			Assert.Equal("体力不足", Label("FlowFontTips/labMsg"));
+			Assert.IsType<HomeScene>(SceneManager.Instance.CurrentSence);
+		}
+
+		static void LastCity() {
+			ReturnHome();
+			EnterDungeon(2, 201);
+			FightUntil("DRemake");
+			Game.Tap("DRemake/Anchor/btnClose");
+			Game.RunUntil(() => Open("FightOverPanel/Anchor/offset/buttons/back"));
+			Assert.Equal(2, Map(2, 201).status_1);
+			Assert.Null(MapManager.Instance.GetCityVOById(3));
+		}
+
+		// A friend helper: a player without VIP is offered the VIP window; a VIP player gets the friend list (from the
+		// game server; a new player has no friends yet) and enters alone after closing it.
+		[Fact]
+		public void FriendHelperNeedsVipAndAVipPlayerPicksFromTheFriendList() {
+			string data = Isolated.Run(typeof(DungeonTests), nameof(HelperWithoutVip));
+			Isolated.Run(typeof(DungeonTests), nameof(HelperWithVip), data);
+		}
+
+		static void HelperWithoutVip() {
+			Game.StartAtHome();
+			Game.Tap("NewStepWindow/anchorHand/offset/go/btnClick");
+			TapBuilding("ditu01");
+			Game.Tap("WorldMap/Anchor/cities/city1");
+			Game.Tap("FuBenWindow/Anchor_Left/MapInfo/filghtFriend");
+			Assert.Equal("好友助战是VIP特权，是否开通VIP？", Label("AlertWin/Anchor/labMessage"));
+			Game.Tap("AlertWin/Anchor/OkBtn");
+			Assert.True(Open("VipWindow"));
+		}
+
+		static void HelperWithVip() {
+			BrateLix.Local.BaseModle.StaticM("player")["vip"] = 1;
+			ReturnHome();
+			Assert.True(Role.isVip);
+			TapBuilding("ditu01");
+			Game.Tap("WorldMap/Anchor/cities/city1");
+			Game.Tap("FuBenWindow/Anchor_Left/MapInfo/filghtFriend");
+			Game.RunUntil(() => Open("SelectFriendWindow") && !BrateLix.Net.NetManager.Instance.isSending);
+			Game.Frames(10);
+			Assert.Null(Player.Screen.Find("SelectFriendWindow/Anchor/offset/friendList/ListView/ListContent/FriendItem2(Clone)"));
+			Game.Tap("SelectFriendWindow/Anchor/offset/Anchor_TOP/offset/btnClose");
+			Assert.Null(BrateLix.Scene.Friend.FriendManager.Instance.fightFriendVO);
+			Game.Tap("FuBenWindow/Anchor_Left/MapInfo/btnStart");
+			Game.RunUntil(() => SceneManager.Instance.CurrentSence is NGameSence && Open("Joystick"));
 		}
 	}
 }

@@ -963,6 +963,9 @@ namespace BrateLix.Local {
 				int openday = 0;
 				JsonData data = new JsonData();
 				CityVO city = MapManager.Instance.GetCityVOById(city_id);
+				if(city == null) {
+					return;
+				}
 				foreach(MapVO mapvo in city.maps) {
 					data = new JsonData();
 					data ["player_id"] = PLAYER_ID;

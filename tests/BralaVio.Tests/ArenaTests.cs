@@ -1,10 +1,16 @@
+using System.Collections.Generic;
 using System.Linq;
 using BralaVio.FightCorpse.HUD.Windows;
 using BralaVio.FightCorpse.Scene;
+using BralaVio.FightCorpse.Scene.NewStep;
+using BralaVio.FightCorpse.Scene.State;
+using BrateLix.Local;
 using BrateLix.Scene;
 using BrateLix.Scene.Arena;
+using BrateLix.Scene.Challenge;
 using BrateLix.Scene.Characters;
 using UnityEngine;
+
 using Xunit;
 using Object = UnityEngine.Object;
 
@@ -21,7 +27,17 @@ namespace BralaVio.Tests {
 			return null;
 		}
 
-		// K1-K4: the arena overview, its ranking and award view; a challenge of the other player, the fight and its result.
+		static string Label(string path) {
+			return Player.Screen.Find(path).GetComponent<UILabel>().text;
+		}
+
+		// a player past the guide (home then reopens the arena or challenge window on return)
+		static void PastTheGuide() {
+			BaseModle.StaticM("player")["newstep"] = RoleManager.Instance.roleBaseInfo.newstep = NewStepManager.Instance.CurStep = NEW_STEP.STEP_END;
+		}
+
+		// K1-K4: the arena overview, its ranking and award view; challenges of the other player: a fight lost on
+		// time and one won, their results.
 		[Fact]
 		public void APlayerChallengesAnotherInTheArena() {
 			GameServer.Server server = SocialTests.Host();
@@ -40,6 +56,7 @@ namespace BralaVio.Tests {
 
 		static void BravoChallengesAlpha() {
 			SocialTests.NewPlayer("Bravo");
+			PastTheGuide();
 			SocialTests.TapAndWait("HomeInfoWindow/Anchor/btnArena");
 			Assert.Equal("排名：2", Player.Screen.Find("ArenaWindow/Anchor/PlayerMsg/labRank").GetComponent<UILabel>().text);
 			SocialTests.TapAndWait("ArenaWindow/Anchor/List/tabs/btn2");
@@ -53,15 +70,35 @@ namespace BralaVio.Tests {
 			Game.RunUntil(() => SceneManager.Instance.CurrentSence is ArenaScene && !SceneManager.Instance.SceneLoadingShowing());
 			Assert.Equal("Alpha", ArenaManager.Instance.OtherPlayerBaseVO.name);
 			Assert.Equal("Alpha", Player.Screen.Find("ArenaPanelWindow/Anchor_Top/otherPlayerInfoBar/labName").GetComponent<UILabel>().text);
+			// the count-down, then the fight clock runs out (set to its end): lost, shown and saved; back home the arena reopens
+			Game.RunUntil(() => Player.Screen.Find("ArenaPanelWindow/Anchor/labTimer") == null, 600);
+			Object.FindObjectOfType<ArenaPanelWindow>().fightTime = System.DateTime.Now;
+			Game.RunUntil(() => Player.Screen.Find("ArenaResultWindow") != null, 600);
+			Assert.Equal("积分：0", Label("ArenaResultWindow/Anchor/bg/player1/labScore"));
+			Assert.Equal("荣誉：2", Label("ArenaResultWindow/Anchor/bg/player1/labHonour"));
+			Assert.Equal(2, RoleManager.Instance.roleBaseInfo.honour);
+			Assert.Equal("2", BaseModle.StaticM("player")["honour"].ToString());
+			Game.Tap("ArenaResultWindow/Anchor/btnOK");
+			Game.AtHome();
+			SocialTests.Answered();
+			// again: Bravo's shots bring Alpha down and the fight is won
+			SocialTests.TapAndWait(Row("Alpha").Find("buttons/btnViewInfo").gameObject);
+			Game.RunUntil(() => SceneManager.Instance.CurrentSence is ArenaScene && Player.Screen.Find("ArenaPanelWindow/Anchor/labTimer") == null, 600);
+			DungeonTests.Fight(() => Player.Screen.Find("ArenaResultWindow") != null);
+			Assert.Equal("积分：10", Label("ArenaResultWindow/Anchor/bg/player1/labScore"));
+			Assert.Equal("荣誉：10", Label("ArenaResultWindow/Anchor/bg/player1/labHonour"));
+			Assert.Equal(10, RoleManager.Instance.roleBaseInfo.arena_score);
+			Assert.Equal("12", BaseModle.StaticM("player")["honour"].ToString());
 		}
 
-		// K5-K6: the challenge overview and the start of a challenge, which takes one try.
+		// K5-K7: the challenge overview, the start of a challenge, which takes one try, its fight and result.
 		[Fact]
 		public void AChallengeStartsAndTakesATry() {
 			GameServer.Server server = SocialTests.Host();
 			try {
 				Isolated.Run(typeof(ArenaTests), nameof(StartChallenge));
 				Assert.Equal(GameServer.State.CHALLENGE_TIMES - 1, server.State.players.Single().leftTimes);
+				Assert.Equal(1, server.State.players.Single().wave);
 			} finally {
 				server.Stop();
 			}
@@ -69,10 +106,25 @@ namespace BralaVio.Tests {
 
 		static void StartChallenge() {
 			SocialTests.NewPlayer("Alpha");
+			PastTheGuide();
 			SocialTests.TapAndWait("HomeInfoWindow/Anchor/btnChallenge");
 			Assert.Equal("剩余次数：5/5", Player.Screen.Find("ChallengeWindow/Anchor_Content/right/labChallengeTime").GetComponent<UILabel>().text);
 			SocialTests.TapAndWait("ChallengeWindow/Anchor_Content/right/btnChallenge");
 			Game.RunUntil(() => SceneManager.Instance.CurrentSence is ChallengeScene && !SceneManager.Instance.SceneLoadingShowing());
+			// the fight: the area's three monsters shot down, then leaving (Exit) submits the result; the result window, home
+			HashSet<Character> seen = new HashSet<Character>();
+			DungeonTests.Fight(() => { BaseAIController.monsterList.ForEach(m => seen.Add(m)); return seen.Count == 3 && BaseAIController.monsterList.Count == 0; });
+			Game.Tap("ControlPanelWindow/Anchor_TopRight/btnFuBen");
+			Game.Tap("ExitWindow/Anchor/btnExit");
+			Game.RunUntil(() => Player.Screen.Find("ChallengeResultWindow") != null, 600);
+			Assert.Equal("完成1轮", Label("ChallengeResultWindow/Anchor/labLun/value"));
+			int score = ChallengeManager.Instance.playerChallengeInfoVO.score;
+			Assert.Equal("获得积分：" + score, Label("ChallengeResultWindow/Anchor/labScore/value"));
+			Assert.InRange(score, 100, 199);
+			Game.Tap("ChallengeResultWindow/Anchor/btnOK");
+			Game.AtHome();
+			SocialTests.Answered();
+			Assert.StartsWith("剩余次数：4/5", Label("ChallengeWindow/Anchor_Content/right/labChallengeTime"));
 		}
 	}
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using BralaVio.FightCorpse.HUD.Windows;
 using BralaVio.FightCorpse.Scene;
 using BrateLix.Scene;
@@ -7,6 +8,7 @@ using BrateLix.Scene.Characters;
 using BrateLix.Scene.Map;
 using BrateLix.Scene.VO.map;
 using BrateLix.Scene.VO.Player;
+using BralaVio.FightCorpse.Scene.Characters.OtherPlayer;
 using BralaVio.FightCorpse.Scene.Characters.Player;
 using UnityEngine;
 using Xunit;
@@ -219,16 +221,31 @@ namespace BralaVio.Tests {
 			Assert.Null(MapManager.Instance.GetCityVOById(3));
 		}
 
-		// A friend helper: a player without VIP is offered the VIP window; a VIP player gets the friend list (from the
-		// game server; a new player has no friends yet) and enters alone after closing it.
+		// A friend helper: a player without VIP is offered the VIP window; a VIP player picks a friend from the list (from the
+		// game server), the friend's data comes with the entry and the friend fights along in the dungeon.
 		[Fact]
-		public void FriendHelperNeedsVipAndAVipPlayerPicksFromTheFriendList() {
-			string data = Isolated.Run(typeof(DungeonTests), nameof(HelperWithoutVip));
-			Isolated.Run(typeof(DungeonTests), nameof(HelperWithVip), data);
+		public void FriendHelperNeedsVipAndAVipPlayerTakesAFriendAlong() {
+			GameServer.Server server = SocialTests.Host();
+			try {
+				Isolated.Run(typeof(DungeonTests), nameof(FriendArrives));
+				string data = Isolated.Run(typeof(DungeonTests), nameof(HelperWithoutVip));
+				GameServer.Player alpha = server.State.players.Single(p => GameServer.State.Str(p.info, "nickname") == "Alpha");
+				GameServer.Player bravo = server.State.players.Single(p => GameServer.State.Str(p.info, "nickname") == "Bravo");
+				alpha.friends.Add(bravo.uid);
+				bravo.friends.Add(alpha.uid);
+				Isolated.Run(typeof(DungeonTests), nameof(HelperWithVip), data);
+				Assert.True(bravo.helped.ContainsKey(alpha.uid));
+			} finally {
+				server.Stop();
+			}
+		}
+
+		static void FriendArrives() {
+			SocialTests.NewPlayer("Alpha");
 		}
 
 		static void HelperWithoutVip() {
-			Game.StartAtHome();
+			SocialTests.NewPlayer("Bravo");
 			Game.Tap("NewStepWindow/anchorHand/offset/go/btnClick");
 			TapBuilding("ditu01");
 			Game.Tap("WorldMap/Anchor/cities/city1");
@@ -240,18 +257,29 @@ namespace BralaVio.Tests {
 
 		static void HelperWithVip() {
 			BrateLix.Local.BaseModle.StaticM("player")["vip"] = 1;
-			ReturnHome();
+			BrateLix.Local.BaseModle.StaticM("player")["newstep"] = 9999;
+			SocialTests.Return();
+			Game.Tap("DialyCheckWindow/Anchor/btnClose");
 			Assert.True(Role.isVip);
 			TapBuilding("ditu01");
 			Game.Tap("WorldMap/Anchor/cities/city1");
 			Game.Tap("FuBenWindow/Anchor_Left/MapInfo/filghtFriend");
-			Game.RunUntil(() => Open("SelectFriendWindow") && !BrateLix.Net.NetManager.Instance.isSending);
-			Game.Frames(10);
-			Assert.Null(Player.Screen.Find("SelectFriendWindow/Anchor/offset/friendList/ListView/ListContent/FriendItem2(Clone)"));
+			SocialTests.Answered();
+			Game.Tap("SelectFriendWindow/Anchor/offset/friendList/ListView/ListContent/item_0");
+			Assert.Equal("Alpha", BrateLix.Scene.Friend.FriendManager.Instance.fightFriendVO.nickname);
 			Game.Tap("SelectFriendWindow/Anchor/offset/Anchor_TOP/offset/btnClose");
-			Assert.Null(BrateLix.Scene.Friend.FriendManager.Instance.fightFriendVO);
 			Game.Tap("FuBenWindow/Anchor_Left/MapInfo/btnStart");
-			Game.RunUntil(() => SceneManager.Instance.CurrentSence is NGameSence && Open("Joystick"));
+			Game.RunUntil(() => SceneManager.Instance.CurrentSence is NGameSence && Open("Joystick") && !SceneManager.Instance.SceneLoadingShowing());
+			Game.Frames(2);
+			OtherPlayerCharacter friend = UnityEngine.Object.FindObjectOfType<OtherPlayerCharacter>();
+			Assert.Equal("Alpha", friend.NickName);
+			Assert.Null(BrateLix.Scene.Friend.FriendManager.Instance.fightFriendVO);
+			// Bravo does not fire: the friend's shots bring the first monster down
+			List<Character> monsters = BralaVio.FightCorpse.Scene.State.BaseAIController.monsterList;
+			Game.RunUntil(() => monsters.Count > 0);
+			Character monster = monsters[0];
+			Game.RunUntil(() => monster.IsDeath, 900);
+			Assert.False(friend.IsDeath);
 		}
 	}
 }

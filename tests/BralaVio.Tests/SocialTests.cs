@@ -3,12 +3,14 @@ using System.Linq;
 using System.Reflection;
 using BralaVio.FightCorpse.HUD.Windows;
 using BralaVio.FightCorpse.Main;
+using BralaVio.FightCorpse.Configs;
+using BralaVio.FightCorpse.Scene;
+using BralaVio.FightCorpse.VO;
 using BrateLix.HUD.Windows;
 using BrateLix.Net;
 using BrateLix.Local;
+using BrateLix.Scene;
 using BrateLix.Scene.Characters;
-using BrateLix.Scene.Chat;
-using LitJson;
 using BrateLix.Scene.Friend;
 using UnityEngine;
 using Xunit;
@@ -147,8 +149,14 @@ namespace BralaVio.Tests {
 			Say(new string('x', 60));
 			Game.Frames(90);
 			Assert.Equal(new[] { "[4fe6f7]Alpha[-]:hi ** there", "[4fe6f7]Alpha[-]:" + new string('x', 50) }, ChatLines());
-			JsonData weapon = BaseModle.StaticM("goods")[0];
-			ChatManager.Instance.SendBetNotice("rare draw", weapon.ToJson());
+			// a cash draw of the home table, past the guide; the draw's roll of stars set to land on its 5 stars
+			BaseModle.StaticM("player")["newstep"] = 9999;
+			BetGoodsConfigVo cash = BetGoodsConfig.Instance.GetBetGoodsConfig(1);
+			cash.starpro = string.Join(",", cash.star.Split(',').Select(s => s == "5" ? "1" : "0"));
+			((HomeScene)SceneManager.Instance.CurrentSence).OnShowBetWindow();
+			Game.Frames(10);
+			Game.Tap("BetWindow/SelTypeAnchor/offset/SelContent/btnCash");
+			TapAndWait("BetWindow/SelTypeAnchor/offset/BetContent/betOneBtn");
 			Answered();
 		}
 
@@ -157,7 +165,9 @@ namespace BralaVio.Tests {
 			TapAndWait("HomeInfoWindow/Anchor/btnChat");
 			Game.Frames(10);
 			Answered();
-			Assert.Equal(new[] { "[4fe6f7]Alpha[-]:hi ** there", "[4fe6f7]Alpha[-]:" + new string('x', 50), "rare draw" }, ChatLines());
+			string[] lines = ChatLines();
+			Assert.Equal(new[] { "[4fe6f7]Alpha[-]:hi ** there", "[4fe6f7]Alpha[-]:" + new string('x', 50) }, lines.Take(2));
+			Assert.StartsWith("恭喜 Alpha 抽到了 5 星 ", lines[2]);
 			GameObject goods = Object.FindObjectOfType<ChatWindow>().messageContent.GetComponentsInChildren<UIEventListener>().Single(l => l.name == "goods").gameObject;
 			TapAndWait(goods);
 			Assert.NotNull(Player.Screen.Find("WeaponTip"));

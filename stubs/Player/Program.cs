@@ -73,7 +73,7 @@ namespace BralaVio.Player {
 				frames++;
 				string now = Screen.Show();
 				if (now != last) { last = now; same = 0; since.Restart(); } else same++;
-				bool sending = NetManager.Instance.isSending;
+				bool sending = NetManager.Instance.isSending || NetManager.Instance.stopSendData;
 				if (frames >= 60 && same >= 30 && (!sending || since.Elapsed.TotalSeconds > 10)) return;
 				if (sending) Thread.Sleep(1);
 			}

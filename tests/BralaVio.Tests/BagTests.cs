@@ -15,7 +15,7 @@ using Xunit;
 
 namespace BralaVio.Tests {
 	// Jobs C1-C6: the bag, its tip, equipping, selling, decomposing, composing materials, the collection reward.
-	// Windows open as the home buildings' handler opens them (HomeScene.OnClickObject of the tapped building).
+	// Windows open by tapping the home buildings.
 	public class BagTests {
 		public const string Bag = "BagBgWindow/Anchor/offset/bagInfUI/";
 		public const string Cell = Bag + "bagInfo/weaponBox/GoodsListView/ScrollView/PageGrid/weaponList0/";
@@ -35,7 +35,7 @@ namespace BralaVio.Tests {
 		}
 
 		public static void Open(string building) {
-			((HomeScene)SceneManager.Instance.CurrentSence).OnClickObject(GameObject.Find(building));
+			Game.Tap("gongnengmoxinh/" + building);
 			Game.Frames(20);
 		}
 

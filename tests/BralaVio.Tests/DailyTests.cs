@@ -84,7 +84,7 @@ namespace BralaVio.Tests {
 		static void Bet() {
 			Game.StartAtHome();
 			Game.Tap("NewStepWindow/anchorHand/offset/go/btnClick");
-			((HomeScene)SceneManager.Instance.CurrentSence).OnShowBetWindow();
+			BagTests.Open("zuozi02");
 			Game.Frames(10);
 			int goods = BaseModle.StaticM("goods").Count;
 			Game.Tap("BetWindow/SelTypeAnchor/offset/SelContent/btnGold");

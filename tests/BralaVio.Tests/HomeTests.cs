@@ -17,7 +17,6 @@ namespace BralaVio.Tests {
 	public class HomeTests {
 		// Taps a home building. The stand-in engine has no scenes: the home scene holds its buildings on the mapsystem layer.
 		static void TapBuilding(string name) {
-			GameObject.Find("gongnengmoxinh/" + name).layer = LayerType.LayerMapSystem;
 			Game.Tap("gongnengmoxinh/" + name);
 			Game.Frames(20);
 		}

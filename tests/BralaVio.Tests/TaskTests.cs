@@ -18,7 +18,7 @@ namespace BralaVio.Tests {
 
 		// Draws once (the free tutorial draw) from the home table: raises the "chouka" task to finished.
 		static void Draw() {
-			((HomeScene)SceneManager.Instance.CurrentSence).OnShowBetWindow();
+			BagTests.Open("zuozi02");
 			Game.Frames(10);
 			Game.Tap("BetWindow/SelTypeAnchor/offset/SelContent/btnGold");
 			Game.Tap("BetWindow/SelTypeAnchor/offset/BetContent/betOneBtn");

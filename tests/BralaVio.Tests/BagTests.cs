@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using BralaVio.FightCorpse.HUD.Windows;
 using BralaVio.FightCorpse.Scene;
 using BrateLix.Local;
@@ -8,6 +9,7 @@ using BrateLix.Net.Command;
 using BrateLix.Scene;
 using BrateLix.Scene.BackPack;
 using BrateLix.Scene.Characters;
+using BrateLix.Scene.Mail;
 using BrateLix.Scene.VO.BackPack;
 using LitJson;
 using UnityEngine;
@@ -134,7 +136,8 @@ namespace BralaVio.Tests {
 		}
 
 		// Composing 5 stones into one better stone costs 100 gold; too few stones refuse; selling a stack pays per piece;
-		// the collection reward pays its cash once.
+		// the collection reward pays its cash once. A drop claimed with the bag full: the armour goes to a mail, the stones
+		// (materials) still into the bag.
 		[Fact]
 		public void MaterialComposeSellStackAndCollectionReward() {
 			Isolated.Run(typeof(BagTests), nameof(MaterialBody));
@@ -186,6 +189,17 @@ namespace BralaVio.Tests {
 				Settle();
 			}
 			Assert.Equal(cash + 5, Saved("cash"));
+
+			LocalManager.Instance.UpdatePlayer("cell_num", GoodsListManage.Instance.BackPackGoodsList.Values.Count(g => g.type != 4).ToString());
+			int stones = Num(10010), mails = BaseModle.StaticM("mail").Count;
+			Give(1, 104, 106);
+			Assert.Equal(0, Num(60001));
+			Assert.Equal(stones + 2, Num(10010));
+			Assert.Equal("背包已满，物品已发送到邮箱", Label("FlowFontTips/labMsg"));
+			MData mail = BaseModle.StaticM("mail");
+			Assert.Equal(mails + 1, mail.Count);
+			Assert.Equal("60001|1|1", mail[mails]["award"].ToString());
+			Assert.Contains(MailManager.Instance.mailList.Values, m => m.award == "60001|1|1");
 			Assert.Empty(PlayerLoop.exceptions);
 		}
 	}

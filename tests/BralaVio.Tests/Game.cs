@@ -20,15 +20,19 @@ namespace BralaVio.Tests {
 			return new GameObject("GameMain").AddComponent<GameMain>();
 		}
 
-		// Runs frames until done() holds (a server reply may take a moment of real time); fails after maxFrames.
+		// Runs frames until done() holds; frames spent waiting on a server reply or the local save (real time) don't count
+		// against maxFrames, up to a minute of waiting.
 		public static void RunUntil(Func<bool> done, int maxFrames = 3000) {
-			for (int i = 0; i < maxFrames; i++) {
+			System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
+			for (int i = 0; i < maxFrames && clock.Elapsed.TotalSeconds < 60; ) {
 				PlayerLoop.RunFrame();
 				if (done()) {
 					return;
 				}
-				if (NetManager.Instance.isSending) {
-					Thread.Sleep(2);
+				if (NetManager.Instance.isSending || NetManager.Instance.stopSendData) {
+					Thread.Sleep(1);
+				} else {
+					i++;
 				}
 			}
 			Assert.Fail("not reached after " + maxFrames + " frames; exceptions: " + string.Join(" | ", PlayerLoop.exceptions));

@@ -21,7 +21,7 @@ namespace BralaVio.Tests {
 			JsonData reply = JsonMapper.ToObject(LocalManager.Instance.HandleCMD(9000, cmd));
 			Assert.Equal("device-1", (string)reply["accountkey"]);
 			string file = Path.Combine(UnityEngine.Application.persistentDataPath, "zb_user.txt");
-			for (int i = 0; i < 200 && !File.Exists(file); i++) {
+			for (int i = 0; i < 1000 && !File.Exists(file); i++) {
 				Thread.Sleep(10);
 			}
 			Assert.True(File.Exists(file));

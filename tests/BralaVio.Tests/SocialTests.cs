@@ -69,9 +69,10 @@ namespace BralaVio.Tests {
 
 		// Runs frames until no command waits or is on its way and every answer has been handled.
 		internal static void Answered() {
-			for (int i = 0, idle = 0; i < 600; i++) {
+			System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
+			for (int idle = 0; clock.Elapsed.TotalSeconds < 30; ) {
 				PlayerLoop.RunFrame();
-				idle = NetManager.Instance.isSending || Queued("_netSendCmdQueue") > 0 || Queued("_netRecivCmdQueue") > 0 ? 0 : idle + 1;
+				idle = NetManager.Instance.isSending || NetManager.Instance.stopSendData || Queued("_netSendCmdQueue") > 0 || Queued("_netRecivCmdQueue") > 0 ? 0 : idle + 1;
 				if (idle > 3) {
 					return;
 				}

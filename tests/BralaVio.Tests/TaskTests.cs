@@ -1,7 +1,9 @@
+using System.Linq;
 using BralaVio.FightCorpse.HUD.Windows;
 using BralaVio.FightCorpse.Scene;
 using BrateLix.Local;
 using BrateLix.Scene;
+using BrateLix.Scene.BackPack;
 using BrateLix.Scene.Task;
 using UnityEngine;
 using Xunit;
@@ -55,6 +57,33 @@ namespace BralaVio.Tests {
 			Assert.Equal(armour + 1, ShopTests.Count(60001));
 			Assert.Equal(-1, State(102));
 			Assert.Null(Player.Screen.Find(Items));
+		}
+
+		// A claim with the bag full: the local model still gives and saves the award, but its reply carries the full-bag
+		// error, so the player sees only that tip; the reply's gold, goods and task list are not applied.
+		[Fact]
+		public void ClaimWithAFullBagShowsTheTipAndAppliesNothing() {
+			Isolated.Run(typeof(TaskTests), nameof(ClaimFullBag));
+		}
+
+		static void ClaimFullBag() {
+			Game.StartAtHome();
+			Draw();
+			LocalManager.Instance.UpdatePlayer("cell_num", GoodsListManage.Instance.BackPackGoodsList.Values.Count(g => g.type != 4).ToString());
+			int gold = BrateLix.Scene.Characters.RoleManager.Instance.roleBaseInfo.gold, armour = ShopTests.Count(60001);
+			Game.Tap("HomeInfoWindow/Anchor/btnTask");
+			Game.Tap("TaskWindow/Anchor/List/tabs/btnChallenge");
+			Game.Tap(Items + "/btnViewInfo");
+			BagTests.Settle();
+			Assert.Equal("背包已满", BagTests.Label("FlowFontTips/labMsg"));
+			Assert.Null(Object.FindObjectOfType<GetGoodsWin>());
+			Assert.Equal(gold, BrateLix.Scene.Characters.RoleManager.Instance.roleBaseInfo.gold);
+			Assert.Null(BagTests.Goods(60001));
+			Assert.Equal(TaskState.TASK_FINISH, State(102));
+			Assert.NotNull(Player.Screen.Find(Items));
+			Assert.Equal(gold + 200, int.Parse(BaseModle.StaticM("player")["gold"].ToString()));
+			Assert.Equal(armour + 1, ShopTests.Count(60001));
+			Assert.Equal(TaskState.TASK_AWARD, int.Parse(BaseModle.StaticM("player_task").where(Row(102)).find()["state"].ToString()));
 		}
 
 		static LitJson.JsonData Row(int taskId) {

@@ -14,7 +14,8 @@ namespace BralaVio.Tests {
 		const string Holes = "WeaponWindow/WeaponPartPanle/Weapon/Holes/";
 
 		// Mount the part in the open hole, unmount it for 100 gold (shown and saved); a hole above the weapon's level
-		// is refused; unmounting without the gold is refused.
+		// is refused; unmounting without the gold is refused. Replacing: the tip's replace lists the parts of the mounted one's
+		// kind, the chosen one goes in after the confirmation and the old one does not come back to the bag.
 		[Fact]
 		public void MountAndUnmountAWeaponPart() {
 			Isolated.Run(typeof(WeaponSkillTests), nameof(PartBody));
@@ -57,6 +58,21 @@ namespace BralaVio.Tests {
 			Game.Tap("AlertWin/Anchor/OkBtn");
 			Settle();
 			Assert.Equal(part.ToString(), SavedGoods(weapon)["holes"].ToString().Split('|')[0]);
+
+			Give(5, 501);
+			int second = Goods(31001).id;
+			Assert.NotEqual(part, second);
+			Game.Tap(Holes + "0");
+			Game.Tap("WeaponTip/Anchor_TOP/buttons/btn3");
+			Game.Tap("WeaponWindow/WeaponPartPanle/Parts/PartsList/scroll/table/0");
+			Game.Tap("WeaponTip/Anchor_TOP/buttons/btn1");
+			Assert.Equal("确定要替换该配件吗？", BagTests.Label("AlertWin/Anchor/labMessage"));
+			Game.Tap("AlertWin/Anchor/OkBtn");
+			Settle();
+			Assert.Equal(second.ToString(), SavedGoods(weapon)["holes"].ToString().Split('|')[0]);
+			Assert.False(GoodsListManage.Instance.BackPackGoodsList.ContainsKey(second));
+			Assert.False(GoodsListManage.Instance.BackPackGoodsList.ContainsKey(part));
+			Assert.NotEqual("4", SavedGoods(part)["location"].ToString());
 			Assert.Empty(PlayerLoop.exceptions);
 		}
 

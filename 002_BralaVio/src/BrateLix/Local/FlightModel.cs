@@ -1071,6 +1071,9 @@ namespace BrateLix.Local {
 				M("player").save();
 				RETURN_DATA["goods"] = getPlayerGoodsList(goods);
 				RETURN_DATA["gotGoods"] = gotGoods;
+				if(itemId.Count > 0){
+					RETURN_DATA["mail"] = getListByIds("mail", "id", itemId);
+				}
 				SendPlayerInfo();
 			}
 		}

@@ -40,7 +40,7 @@ namespace BralaVio.Tests {
 		// time and one won, their results.
 		[Fact]
 		public void APlayerChallengesAnotherInTheArena() {
-			GameServer.Server server = SocialTests.Host();
+			GameServer.Server server = Game.Host();
 			try {
 				Isolated.Run(typeof(ArenaTests), nameof(AlphaArrives));
 				Isolated.Run(typeof(ArenaTests), nameof(BravoChallengesAlpha));
@@ -80,7 +80,7 @@ namespace BralaVio.Tests {
 			Assert.Equal("2", BaseModle.StaticM("player")["honour"].ToString());
 			Game.Tap("ArenaResultWindow/Anchor/btnOK");
 			Game.AtHome();
-			SocialTests.Answered();
+			Game.Settle();
 			// again: Bravo's shots bring Alpha down and the fight is won
 			SocialTests.TapAndWait(Row("Alpha").Find("buttons/btnViewInfo").gameObject);
 			Game.RunUntil(() => SceneManager.Instance.CurrentSence is ArenaScene && Player.Screen.Find("ArenaPanelWindow/Anchor/labTimer") == null, 600);
@@ -94,7 +94,7 @@ namespace BralaVio.Tests {
 		// K5-K7: the challenge overview, the start of a challenge, which takes one try, its fight and result.
 		[Fact]
 		public void AChallengeStartsAndTakesATry() {
-			GameServer.Server server = SocialTests.Host();
+			GameServer.Server server = Game.Host();
 			try {
 				Isolated.Run(typeof(ArenaTests), nameof(StartChallenge));
 				Assert.Equal(GameServer.State.CHALLENGE_TIMES - 1, server.State.players.Single().leftTimes);
@@ -123,7 +123,7 @@ namespace BralaVio.Tests {
 			Assert.InRange(score, 100, 199);
 			Game.Tap("ChallengeResultWindow/Anchor/btnOK");
 			Game.AtHome();
-			SocialTests.Answered();
+			Game.Settle();
 			Assert.StartsWith("剩余次数：4/5", Label("ChallengeWindow/Anchor_Content/right/labChallengeTime"));
 		}
 	}

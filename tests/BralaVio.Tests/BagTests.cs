@@ -27,13 +27,7 @@ namespace BralaVio.Tests {
 		public static void Give(int dropId, params int[] items) {
 			int code = LocalManager.Instance.MakeLocalDrop(dropId, new List<int>(items));
 			NetManager.Instance.SendData(30005, new CCMD30005 { code = code.ToString() });
-			Settle();
-		}
-
-		// Runs frames until the commands sent have had their replies and the local save has finished (3 idle frames).
-		public static void Settle() {
-			int idle = 0;
-			Game.RunUntil(() => (idle = NetManager.Instance.stopSendData || NetManager.Instance.isSending ? 0 : idle + 1) >= 3);
+			Game.Settle();
 		}
 
 		public static void Open(string building) {
@@ -90,7 +84,7 @@ namespace BralaVio.Tests {
 			Assert.Equal("冲锋枪", Label("WeaponTip/Anchor_TOP/top/txtName"));
 			int hp = RoleManager.Instance.roleBaseInfo.hp;
 			Game.Tap("WeaponTip/Anchor_TOP/buttons/btn1");
-			Settle();
+			Game.Settle();
 			Assert.Equal(40000, RoleManager.Instance.roleBaseInfo.gunBodyId);
 			Assert.Equal(GoodsLocation.Equiping, Goods(40000).location);
 			Assert.Equal(GoodsLocation.BackPack, Goods(30001).location);
@@ -98,11 +92,11 @@ namespace BralaVio.Tests {
 			Game.Tap(Cell + "0");
 			Assert.Equal("头盔", Label("WeaponTip/Anchor_TOP/top/txtName"));
 			Game.Tap("WeaponTip/Anchor_TOP/buttons/btn1");
-			Settle();
+			Game.Settle();
 			Assert.Equal(hp + 59, RoleManager.Instance.roleBaseInfo.hp);
 			Game.Tap("BagBgWindow/Anchor/offset/playerUI/hat/WeaponItem");
 			Game.Tap("WeaponTip/Anchor_TOP/buttons/btn1");
-			Settle();
+			Game.Settle();
 			Assert.Equal(hp, RoleManager.Instance.roleBaseInfo.hp);
 			Assert.Equal(GoodsLocation.BackPack, Goods(62001).location);
 
@@ -114,7 +108,7 @@ namespace BralaVio.Tests {
 			Game.Tap(Cell + "0");
 			Game.Tap(Sel + "btnOK");
 			Game.Tap("AlertWin/Anchor/OkBtn");
-			Settle();
+			Game.Settle();
 			Assert.Equal(gold + 100, RoleManager.Instance.roleBaseInfo.gold);
 			Assert.Equal(gold + 100, Saved("gold"));
 			Assert.False(GoodsListManage.Instance.BackPackGoodsList.ContainsKey(helmet));
@@ -128,7 +122,7 @@ namespace BralaVio.Tests {
 			Game.Tap(Cell + "0");
 			Game.Tap(Sel + "btnOK");
 			Game.Tap("AlertWin/Anchor/OkBtn");
-			Settle();
+			Game.Settle();
 			Assert.Null(Goods(30001));
 			Assert.True(Num(10010) + Num(10012) > stones);
 			Assert.NotNull(Object.FindObjectOfType<DeComposeMaterialWindow>());
@@ -153,7 +147,7 @@ namespace BralaVio.Tests {
 			Game.Tap(list);
 			Game.Tap("MaterialWindow/Anchor/EquipInfoPanel/offset/buttons/btnEquip");
 			Game.Tap(compose + "btnCompose");
-			Settle();
+			Game.Settle();
 			Assert.Equal(0, Num(10010));
 			Assert.Equal(1, Num(10014));
 			Assert.Equal(gold - 100, RoleManager.Instance.roleBaseInfo.gold);
@@ -165,7 +159,7 @@ namespace BralaVio.Tests {
 			Game.Tap(list);
 			Game.Tap("MaterialWindow/Anchor/EquipInfoPanel/offset/buttons/btnEquip");
 			Game.Tap(compose + "btnCompose");
-			Settle();
+			Game.Settle();
 			Assert.Equal(2, Num(10010));
 			Assert.Equal(gold - 100, RoleManager.Instance.roleBaseInfo.gold);
 
@@ -173,7 +167,7 @@ namespace BralaVio.Tests {
 			Game.Tap("MaterialWindow/Anchor/EquipInfoPanel/offset/buttons/btnParts");
 			Player.Screen.Find("InPutNumWin").GetComponentInChildren<UIInput>().value = "2";
 			Game.Tap("InPutNumWin/Anchor/OkBtn");
-			Settle();
+			Game.Settle();
 			Assert.Equal(0, Num(10010));
 			Assert.Equal(gold - 100 + 20, RoleManager.Instance.roleBaseInfo.gold);
 			Back();
@@ -181,12 +175,12 @@ namespace BralaVio.Tests {
 			int cash = RoleManager.Instance.roleBaseInfo.cash;
 			Open("yifugui01");
 			Game.Tap("TuJianWindow/scrollView/listContent/TuJianGunItem_40000/btnAward");
-			Settle();
+			Game.Settle();
 			Assert.Equal(cash + 5, RoleManager.Instance.roleBaseInfo.cash);
 			Assert.Equal(cash + 5, Saved("cash"));
 			if (Player.Screen.Find("TuJianWindow/scrollView/listContent/TuJianGunItem_40000/btnAward") != null) {
 				Game.Tap("TuJianWindow/scrollView/listContent/TuJianGunItem_40000/btnAward");
-				Settle();
+				Game.Settle();
 			}
 			Assert.Equal(cash + 5, Saved("cash"));
 

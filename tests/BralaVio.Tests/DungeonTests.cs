@@ -225,7 +225,7 @@ namespace BralaVio.Tests {
 		// game server), the friend's data comes with the entry and the friend fights along in the dungeon.
 		[Fact]
 		public void FriendHelperNeedsVipAndAVipPlayerTakesAFriendAlong() {
-			GameServer.Server server = SocialTests.Host();
+			GameServer.Server server = Game.Host();
 			try {
 				Isolated.Run(typeof(DungeonTests), nameof(FriendArrives));
 				string data = Isolated.Run(typeof(DungeonTests), nameof(HelperWithoutVip));
@@ -264,7 +264,7 @@ namespace BralaVio.Tests {
 			TapBuilding("ditu01");
 			Game.Tap("WorldMap/Anchor/cities/city1");
 			Game.Tap("FuBenWindow/Anchor_Left/MapInfo/filghtFriend");
-			SocialTests.Answered();
+			Game.Settle();
 			Game.Tap("SelectFriendWindow/Anchor/offset/friendList/ListView/ListContent/item_0");
 			Assert.Equal("Alpha", BrateLix.Scene.Friend.FriendManager.Instance.fightFriendVO.nickname);
 			Game.Tap("SelectFriendWindow/Anchor/offset/Anchor_TOP/offset/btnClose");

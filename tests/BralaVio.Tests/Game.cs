@@ -1,6 +1,7 @@
 // Runs the program as the Player joins it: the game server stand-in on a free loopback port, GameMain on a GameObject
 // named "GameMain", frames pumped; taps through the Player's touch stand-in.
 using System;
+using System.Reflection;
 using System.Threading;
 using BralaVio.FightCorpse.HUD.Windows;
 using BralaVio.FightCorpse.Main;
@@ -13,10 +14,16 @@ namespace BralaVio.Tests {
 	public static class Game {
 		public static GameServer.Server Server;
 
+		// A game server stand-in on a free loopback port, set as the server of the programs started after it.
+		public static GameServer.Server Host() {
+			GameServer.Server server = new GameServer.Server(1, null);
+			server.Start(0);
+			Environment.SetEnvironmentVariable("BRALAVIO_SERVER_URL", server.Url);
+			return server;
+		}
+
 		public static GameMain Start() {
-			Server = new GameServer.Server(1, null);
-			Server.Start(0);
-			Environment.SetEnvironmentVariable("BRALAVIO_SERVER_URL", Server.Url);
+			Server = Host();
 			return new GameObject("GameMain").AddComponent<GameMain>();
 		}
 
@@ -38,6 +45,26 @@ namespace BralaVio.Tests {
 			Assert.Fail("not reached after " + maxFrames + " frames; exceptions: " + string.Join(" | ", PlayerLoop.exceptions));
 		}
 
+		// Runs frames until no command waits or is on its way, every answer has been handled and the local save is done.
+		public static void Settle() {
+			System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
+			for (int idle = 0; clock.Elapsed.TotalSeconds < 30; ) {
+				PlayerLoop.RunFrame();
+				idle = NetManager.Instance.isSending || NetManager.Instance.stopSendData || Queued("_netSendCmdQueue") > 0 || Queued("_netRecivCmdQueue") > 0 ? 0 : idle + 1;
+				if (idle > 3) {
+					return;
+				}
+				if (idle == 0) {
+					Thread.Sleep(1);
+				}
+			}
+			Assert.Fail("no answer; exceptions: " + string.Join(" | ", PlayerLoop.exceptions) + "\n" + Player.Screen.Show());
+		}
+
+		static int Queued(string name) {
+			return ((System.Collections.ICollection)typeof(NetManager).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(NetManager.Instance)).Count;
+		}
+
 		public static void Frames(int n) {
 			for (int i = 0; i < n; i++) {
 				PlayerLoop.RunFrame();
@@ -49,9 +76,8 @@ namespace BralaVio.Tests {
 			Frames(2);
 		}
 
-		// A new player through the start screen, the intro and role creation (sex 1, a random name) to the home scene.
-		public static void StartAtHome() {
-			Start();
+		// From the start screen (GameMain started) through the intro to the create-role window.
+		public static void ToCreateRole() {
 			RunUntil(() => BrateLix.Scene.Characters.RoleManager.Instance.AccountInfo.accountkey != string.Empty);
 			Tap("StartWindow/Anchor/satrtGameBtn");
 			RunUntil(() => Object.FindObjectOfType<PianTouWindow>() != null);
@@ -61,6 +87,12 @@ namespace BralaVio.Tests {
 			}
 			RunUntil(() => Object.FindObjectOfType<CreateRoleWindow>() != null);
 			Frames(100);
+		}
+
+		// A new player through the start screen, the intro and role creation (sex 1, a random name) to the home scene.
+		public static void StartAtHome() {
+			Start();
+			ToCreateRole();
 			Tap("sysshuigang");
 			Tap("CreateRoleWindow/Anchor/offset/autoRoleName");
 			Tap("CreateRoleWindow/Anchor/offset/createRoleBtn");

@@ -18,26 +18,10 @@ using Object = UnityEngine.Object;
 
 namespace BralaVio.Tests {
 	public class SocialTests {
-		// One game server for several players: each run of the program (its own data folder) is pointed at it.
-		internal static GameServer.Server Host() {
-			GameServer.Server server = new GameServer.Server(1, null);
-			server.Start(0);
-			Environment.SetEnvironmentVariable("BRALAVIO_SERVER_URL", server.Url);
-			return server;
-		}
-
 		// Inside a run: the program against the hosted server; a new player creates a role with this name and reaches home.
 		internal static void NewPlayer(string name) {
 			new GameObject("GameMain").AddComponent<GameMain>();
-			Game.RunUntil(() => RoleManager.Instance.AccountInfo.accountkey != string.Empty);
-			Game.Tap("StartWindow/Anchor/satrtGameBtn");
-			Game.RunUntil(() => Object.FindObjectOfType<PianTouWindow>() != null);
-			for (int i = 0; i < 3; i++) {
-				Game.Tap("PianTouWindow");
-				Game.Frames(40);
-			}
-			Game.RunUntil(() => Object.FindObjectOfType<CreateRoleWindow>() != null);
-			Game.Frames(100);
+			Game.ToCreateRole();
 			Game.Tap("sysshuigang");
 			Player.Screen.Find("CreateRoleWindow/Anchor/offset/nameInput").GetComponent<UIInput>().value = name;
 			Game.Tap("CreateRoleWindow/Anchor/offset/createRoleBtn");
@@ -55,30 +39,12 @@ namespace BralaVio.Tests {
 		// Taps a button and runs frames until the server's answer has been handled.
 		internal static void TapAndWait(GameObject button) {
 			Assert.True(UICamera.Tap(button), "not active: " + button.name);
-			Answered();
+			Game.Settle();
 		}
 
 		internal static void TapAndWait(string path) {
 			Assert.True(Player.Screen.Tap(path), "nothing to tap at " + path);
-			Answered();
-		}
-
-		static int Queued(string name) {
-			return ((System.Collections.ICollection)typeof(NetManager).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(NetManager.Instance)).Count;
-		}
-
-		// Runs frames until no command waits or is on its way and every answer has been handled.
-		internal static void Answered() {
-			System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
-			for (int idle = 0; clock.Elapsed.TotalSeconds < 30; ) {
-				PlayerLoop.RunFrame();
-				idle = NetManager.Instance.isSending || NetManager.Instance.stopSendData || Queued("_netSendCmdQueue") > 0 || Queued("_netRecivCmdQueue") > 0 ? 0 : idle + 1;
-				if (idle > 3) {
-					return;
-				}
-				System.Threading.Thread.Sleep(1);
-			}
-			Assert.Fail("no answer; exceptions: " + string.Join(" | ", PlayerLoop.exceptions) + "\n" + Player.Screen.Show());
+			Game.Settle();
 		}
 
 		const string FRIEND = "FriendWindow/Anchor_Content/offset/";
@@ -102,7 +68,7 @@ namespace BralaVio.Tests {
 		// ranking; applying to a friend is refused; one deletes the other; a new application is refused.
 		[Fact]
 		public void TwoPlayersBecomeFriendsGiveLoveDeleteAndRefuse() {
-			GameServer.Server server = Host();
+			GameServer.Server server = Game.Host();
 			try {
 				string a = Isolated.Run(typeof(SocialTests), nameof(AlphaArrives));
 				string b = Isolated.Run(typeof(SocialTests), nameof(BravoFindsAlphaAndApplies));
@@ -121,7 +87,7 @@ namespace BralaVio.Tests {
 		// them and the broadcast of a rare draw, and views the item it links.
 		[Fact]
 		public void ChatMessagesAndARareDrawBroadcastReachTheOtherPlayer() {
-			GameServer.Server server = Host();
+			GameServer.Server server = Game.Host();
 			try {
 				Isolated.Run(typeof(SocialTests), nameof(AlphaChats));
 				Assert.Equal(new[] { "hi ** there", new string('x', 50) }, server.State.messages.Where(m => GameServer.State.Int(m, "type") != 4).Select(m => GameServer.State.Str(m, "content")));
@@ -158,14 +124,14 @@ namespace BralaVio.Tests {
 			Game.Frames(10);
 			Game.Tap("BetWindow/SelTypeAnchor/offset/SelContent/btnCash");
 			TapAndWait("BetWindow/SelTypeAnchor/offset/BetContent/betOneBtn");
-			Answered();
+			Game.Settle();
 		}
 
 		static void BravoReadsAndViewsTheLinkedItem() {
 			NewPlayer("Bravo");
 			TapAndWait("HomeInfoWindow/Anchor/btnChat");
 			Game.Frames(10);
-			Answered();
+			Game.Settle();
 			string[] lines = ChatLines();
 			Assert.Equal(new[] { "[4fe6f7]Alpha[-]:hi ** there", "[4fe6f7]Alpha[-]:" + new string('x', 50) }, lines.Take(2));
 			Assert.StartsWith("恭喜 Alpha 抽到了 5 星 ", lines[2]);
@@ -177,7 +143,7 @@ namespace BralaVio.Tests {
 		// I11: the mails the game put aside arrive at the next login; one is collected from its detail, the rest all at once.
 		[Fact]
 		public void MailAwardsAreCollectedOneAndAll() {
-			GameServer.Server server = Host();
+			GameServer.Server server = Game.Host();
 			try {
 				string data = Isolated.Run(typeof(SocialTests), nameof(MailsPutAside));
 				Isolated.Run(typeof(SocialTests), nameof(CollectMails), data);

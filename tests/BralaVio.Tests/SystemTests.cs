@@ -129,15 +129,7 @@ namespace BralaVio.Tests {
 
 		static void CreateRole() {
 			Game.Start();
-			Game.RunUntil(() => RoleManager.Instance.AccountInfo.accountkey != string.Empty);
-			Game.Tap("StartWindow/Anchor/satrtGameBtn");
-			Game.RunUntil(() => Object.FindObjectOfType<PianTouWindow>() != null);
-			for (int i = 0; i < 3; i++) {
-				Game.Tap("PianTouWindow");
-				Game.Frames(40);
-			}
-			Game.RunUntil(() => Object.FindObjectOfType<CreateRoleWindow>() != null);
-			Game.Frames(100);
+			Game.ToCreateRole();
 			Game.Tap("CreateRoleWindow/Anchor/offset/autoRoleName");
 			Assert.Equal("请选择角色", Label("FlowFontTips/labMsg"));
 			Game.Frames(120);

@@ -74,7 +74,7 @@ namespace BralaVio.Tests {
 			Game.Tap("HomeInfoWindow/Anchor/btnTask");
 			Game.Tap("TaskWindow/Anchor/List/tabs/btnChallenge");
 			Game.Tap(Items + "/btnViewInfo");
-			BagTests.Settle();
+			Game.Settle();
 			Assert.Equal("背包已满", BagTests.Label("FlowFontTips/labMsg"));
 			Assert.Null(Object.FindObjectOfType<GetGoodsWin>());
 			Assert.Equal(gold, BrateLix.Scene.Characters.RoleManager.Instance.roleBaseInfo.gold);

@@ -29,7 +29,7 @@ namespace BralaVio.Tests {
 			Game.Tap(Holes + "0");
 			Game.Tap("WeaponWindow/WeaponPartPanle/Parts/PartsList/scroll/table/0");
 			Game.Tap("WeaponTip/Anchor_TOP/buttons/btn1");
-			Settle();
+			Game.Settle();
 			Assert.False(GoodsListManage.Instance.BackPackGoodsList.ContainsKey(part));
 			Assert.Equal(part.ToString(), SavedGoods(weapon)["holes"].ToString().Split('|')[0]);
 
@@ -37,26 +37,26 @@ namespace BralaVio.Tests {
 			Game.Tap(Holes + "0");
 			Game.Tap("WeaponTip/Anchor_TOP/buttons/btn1");
 			Game.Tap("AlertWin/Anchor/OkBtn");
-			Settle();
+			Game.Settle();
 			Assert.True(GoodsListManage.Instance.BackPackGoodsList.ContainsKey(part));
 			Assert.Equal("0", SavedGoods(weapon)["holes"].ToString().Split('|')[0]);
 			Assert.Equal(gold - 100, RoleManager.Instance.roleBaseInfo.gold);
 			Assert.Equal(gold - 100, Saved("gold"));
 
 			NetManager.Instance.SendData(15301, new CCMD15301 { type = 1, gid = weapon, pid = part, hole_num = 1 });
-			Settle();
+			Game.Settle();
 			Assert.Equal("0", SavedGoods(weapon)["holes"].ToString().Split('|')[1]);
 			Assert.True(GoodsListManage.Instance.BackPackGoodsList.ContainsKey(part));
 
 			Game.Tap(Holes + "0");
 			Game.Tap("WeaponWindow/WeaponPartPanle/Parts/PartsList/scroll/table/0");
 			Game.Tap("WeaponTip/Anchor_TOP/buttons/btn1");
-			Settle();
+			Game.Settle();
 			LocalManager.Instance.UpdatePlayer("gold", "0");
 			Game.Tap(Holes + "0");
 			Game.Tap("WeaponTip/Anchor_TOP/buttons/btn1");
 			Game.Tap("AlertWin/Anchor/OkBtn");
-			Settle();
+			Game.Settle();
 			Assert.Equal(part.ToString(), SavedGoods(weapon)["holes"].ToString().Split('|')[0]);
 
 			Give(5, 501);
@@ -68,7 +68,7 @@ namespace BralaVio.Tests {
 			Game.Tap("WeaponTip/Anchor_TOP/buttons/btn1");
 			Assert.Equal("确定要替换该配件吗？", BagTests.Label("AlertWin/Anchor/labMessage"));
 			Game.Tap("AlertWin/Anchor/OkBtn");
-			Settle();
+			Game.Settle();
 			Assert.Equal(second.ToString(), SavedGoods(weapon)["holes"].ToString().Split('|')[0]);
 			Assert.False(GoodsListManage.Instance.BackPackGoodsList.ContainsKey(second));
 			Assert.False(GoodsListManage.Instance.BackPackGoodsList.ContainsKey(part));
@@ -86,9 +86,9 @@ namespace BralaVio.Tests {
 		static void SkillBody() {
 			Game.StartAtHome();
 			NetManager.Instance.SendData(15300, new CCMD15300 { type = 1, num = 1 });
-			Settle();
+			Game.Settle();
 			BagPackManager.Instance.EquipGoods(Goods(43100).id);
-			Settle();
+			Game.Settle();
 			Open("qiangba");
 			Assert.Single(SkillManager.Instance.skillIds);
 			Game.Tap("SkillWindow/Anchor/offset/left/aSkill/" + SkillManager.Instance.skillIds[0]);
@@ -97,20 +97,20 @@ namespace BralaVio.Tests {
 			Assert.Equal(1, level);
 			int gold = RoleManager.Instance.roleBaseInfo.gold;
 			Game.Tap("SkillWindow/Anchor/offset/right/btnUpgrd");
-			Settle();
+			Game.Settle();
 			SkillVoLevel(out id, out level);
 			Assert.Equal(1, level);
 			Assert.Equal(gold, Saved("gold"));
 			LocalManager.Instance.UpdatePlayer("level", "2");
 			Game.Tap("SkillWindow/Anchor/offset/right/btnUpgrd");
-			Settle();
+			Game.Settle();
 			SkillVoLevel(out id, out level);
 			Assert.Equal(2, level);
 			Assert.True(RoleManager.Instance.roleBaseInfo.gold < gold);
 			Assert.Equal(RoleManager.Instance.roleBaseInfo.gold, Saved("gold"));
 			gold = RoleManager.Instance.roleBaseInfo.gold;
 			Game.Tap("SkillWindow/Anchor/offset/right/btnUpgrd");
-			Settle();
+			Game.Settle();
 			SkillVoLevel(out id, out level);
 			Assert.Equal(2, level);
 			Assert.Equal(gold, Saved("gold"));

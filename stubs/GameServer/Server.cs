@@ -129,7 +129,7 @@ namespace GameServer {
 			State s = State;
 			JsonData r = State.Obj();
 			if (cmd == 20001) {
-				// the game sends no version of its own; a client that names one (query or form "version") that is current gets no files
+				// a client that names its version (query or form "version", StartSence sends the stored one) that is current gets no files
 				int have;
 				bool current = int.TryParse(query["version"] ?? Field(f, "version"), out have) && have >= s.version;
 				JsonData v = State.Obj(), list = State.Arr();

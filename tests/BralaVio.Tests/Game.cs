@@ -14,16 +14,16 @@ namespace BralaVio.Tests {
 	public static class Game {
 		public static GameServer.Server Server;
 
-		// A game server stand-in on a free loopback port, set as the server of the programs started after it.
-		public static GameServer.Server Host() {
-			GameServer.Server server = new GameServer.Server(1, null);
+		// A game server stand-in on a free loopback port (its version and update files folder), set as the server of the programs started after it.
+		public static GameServer.Server Host(int version = 1, string files = null) {
+			GameServer.Server server = new GameServer.Server(version, files);
 			server.Start(0);
 			Environment.SetEnvironmentVariable("BRALAVIO_SERVER_URL", server.Url);
 			return server;
 		}
 
-		public static GameMain Start() {
-			Server = Host();
+		public static GameMain Start(int version = 1, string files = null) {
+			Server = Host(version, files);
 			return new GameObject("GameMain").AddComponent<GameMain>();
 		}
 

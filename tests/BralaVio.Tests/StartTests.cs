@@ -1,8 +1,10 @@
+using System.IO;
 using BralaVio.FightCorpse.HUD.Windows;
 using BralaVio.FightCorpse.Scene;
 using BrateLix.HUD;
 using BrateLix.Scene;
 using BrateLix.Scene.Characters;
+using BrateLix.Scene.VO;
 using UnityEngine;
 using Xunit;
 
@@ -13,6 +15,46 @@ namespace BralaVio.Tests {
 		public void NewPlayerCreatesARoleAndReachesHomeAndANewRunReturnsHome() {
 			string data = Isolated.Run(typeof(StartTests), nameof(CreateRoleAndReachHome));
 			Isolated.Run(typeof(StartTests), nameof(ReturnHome), data);
+		}
+
+		// A server of version 3 with an update file: the first start downloads it and stores the version, the next start downloads none.
+		[Fact]
+		public void AnUpdateIsDownloadedOnceAndANewRunDownloadsNone() {
+			string data = Isolated.NewDataFolder(), file = Path.Combine(data, "u.txt");
+			Directory.CreateDirectory(data + "-files");
+			File.WriteAllText(Path.Combine(data + "-files", "u.txt"), "update");
+			Isolated.Run(typeof(StartTests), nameof(StartAtVersion3), data);
+			Assert.Equal("update", File.ReadAllText(file));
+			File.Delete(file);
+			Isolated.Run(typeof(StartTests), nameof(StartAtVersion3), data);
+			Assert.False(File.Exists(file));
+		}
+
+		static void StartAtVersion3() {
+			Game.Start(3, Application.persistentDataPath + "-files");
+			Game.RunUntil(() => RoleManager.Instance.AccountInfo.accountkey != string.Empty);
+		}
+
+		// The start screen shows the account's server; tapping it lists that server, and a pick sets it and the title.
+		[Fact]
+		public void TheServerTitleListsTheServerAndAPickSetsIt() {
+			Isolated.Run(typeof(StartTests), nameof(PickServer));
+		}
+
+		static void PickServer() {
+			Game.Start();
+			Game.RunUntil(() => RoleManager.Instance.AccountInfo.accountkey != string.Empty);
+			UILabel title = Player.Screen.Find("StartWindow/Anchor/server_title").GetComponent<UILabel>();
+			ServerInfoVo server = RoleManager.Instance.currentServer;
+			Assert.Equal("本地服务器", title.text);
+			Game.Tap("StartWindow/Anchor/server_title");
+			Assert.Equal("本地服务器", Player.Screen.Find("ServerListWindow/Anchor/scroll/itemContent/0/Name").GetComponent<UILabel>().text);
+			RoleManager.Instance.currentServer = null;
+			title.text = string.Empty;
+			Game.Tap("ServerListWindow/Anchor/scroll/itemContent/0");
+			Assert.Same(server, RoleManager.Instance.currentServer);
+			Assert.Equal("本地服务器", title.text);
+			Assert.Null(Object.FindObjectOfType<ServerListWindow>());
 		}
 
 		static void StartGame() {

@@ -46,6 +46,17 @@ namespace BrateLix.Core
             return v;
         }
 
+        /// <summary>
+        /// 本地资源版本：上次更新后写入的版本号，未更新过为0
+        /// </summary>
+        public int GetLocalVersion()
+        {
+            string file = System.IO.Path.Combine(Application.persistentDataPath, _verFileName);
+            if (!System.IO.File.Exists(file))
+                return 0;
+            return BitConverter.ToInt32(System.IO.File.ReadAllBytes(file), 0);
+        }
+
         void LoadedEvent()
         {
             if (_version != 0)

@@ -5,6 +5,7 @@ using BrateLix.Net.Command;
 using BrateLix.Scene;
 using BrateLix.Scene.Characters;
 using BrateLix.Scene.VO;
+using BralaVio.FightCorpse.Common;
 using BralaVio.FightCorpse.Configs;
 using BralaVio.FightCorpse.VO.Role;
 using BralaVio.FightCorpse.HUD.Windows;
@@ -27,7 +28,9 @@ namespace BralaVio.FightCorpse.HUD.Buttons
 			base.OnSceneLoaded();
 			startWindow = ShowWindow("StartWindow").GetComponent<StartWindow>();
 			startWindow.satrtGameBtn.AddComponent<UIEventListener>().onClick = OnStartGame;
-			SendDataToServer(20001);
+			CCMD20001 cmd = new CCMD20001();
+			cmd.version = ResourceDynamicLoad.Instance.GetLocalVersion();
+			SendDataToServer(20001, cmd);
 		}
 
 		public override void OnReceiveServerData(int cmd, BaseCommand data)
@@ -92,7 +95,24 @@ namespace BralaVio.FightCorpse.HUD.Buttons
 			RoleManager.Instance.AccountInfo = data.accountInfo;
 			RoleManager.Instance.currentServer = new ServerInfoVo();
 			RoleManager.Instance.currentServer.sn = data.sn;
+			RoleManager.Instance.currentServer.name = LanguageManager.Instance.GetValueByKey("LOCAL_SERVER");
+			startWindow.server_title.text = RoleManager.Instance.currentServer.name;
+			startWindow.server_title.gameObject.AddComponent<UIEventListener>().onClick = OnServerTitle;
 			canStart = true;
+		}
+
+		private void OnServerTitle(GameObject go)
+		{
+			ServerListWindow serverList = ShowWindow("ServerListWindow").GetComponent<ServerListWindow>();
+			serverList.all_Server_List.Add(RoleManager.Instance.currentServer);
+			serverList.last_Server = RoleManager.Instance.currentServer;
+			serverList.OnServerSelDelegate = OnServerSel;
+		}
+
+		private void OnServerSel(ServerInfoVo server)
+		{
+			RoleManager.Instance.currentServer = server;
+			startWindow.server_title.text = server.name;
 		}
 
 		private void OnStartGame(GameObject go)

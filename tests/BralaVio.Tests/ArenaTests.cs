@@ -120,7 +120,7 @@ namespace BralaVio.Tests {
 			Assert.Equal("完成1轮", Label("ChallengeResultWindow/Anchor/labLun/value"));
 			int score = ChallengeManager.Instance.playerChallengeInfoVO.score;
 			Assert.Equal("获得积分：" + score, Label("ChallengeResultWindow/Anchor/labScore/value"));
-			Assert.InRange(score, 100, 199);
+			Assert.InRange(score, 135, 145);	// a wave 100, the three kills 30, the best streak 5 a kill
 			Game.Tap("ChallengeResultWindow/Anchor/btnOK");
 			Game.AtHome();
 			Game.Settle();

@@ -35,7 +35,7 @@ namespace BralaVio.Tests {
 		static PlayerBaseVo Role { get { return RoleManager.Instance.roleBaseInfo; } }
 
 		// From home: the map building, the city, the dungeon's row and its start button; runs until the fight's HUD is up.
-		static void EnterDungeon(int city, int map) {
+		internal static void EnterDungeon(int city, int map) {
 			TapBuilding("ditu01");
 			Game.Tap("WorldMap/Anchor/cities/city" + city);
 			Game.Tap("FuBenWindow/Anchor_Left/MapList/ScrollView/content/" + map);

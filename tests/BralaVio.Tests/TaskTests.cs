@@ -18,6 +18,11 @@ namespace BralaVio.Tests {
 			return -1;
 		}
 
+		static int Num(int taskId) {
+			foreach (TaskVO vo in TaskManager.Instance.playerTaskDic.Values) if (vo.task_id == taskId) return vo.num;
+			return -1;
+		}
+
 		// Draws once (the free tutorial draw) from the home table: raises the "chouka" task to finished.
 		static void Draw() {
 			BagTests.Open("zuozi02");
@@ -84,6 +89,43 @@ namespace BralaVio.Tests {
 			Assert.Equal(gold + 200, int.Parse(BaseModle.StaticM("player")["gold"].ToString()));
 			Assert.Equal(armour + 1, ShopTests.Count(60001));
 			Assert.Equal(TaskState.TASK_AWARD, int.Parse(BaseModle.StaticM("player_task").where(Row(102)).find()["state"].ToString()));
+		}
+
+		// The daily kill task counts the monsters killed: the first dungeon's five, the second's three, the first again up to
+		// 10 of 10; then it is claimed for its gold.
+		[Fact]
+		public void DailyKillTaskCountsTheDungeonsKillsAndIsClaimedAtTen() {
+			Isolated.Run(typeof(TaskTests), nameof(KillTask));
+		}
+
+		static void Dungeon(int map) {
+			const string Back = "FightOverPanel/Anchor/offset/buttons/back";
+			DungeonTests.EnterDungeon(1, map);
+			DungeonTests.Fight(() => Player.Screen.Find(Back) != null || Player.Screen.Find("DRemake") != null);
+			if (Player.Screen.Find("DRemake") != null) Game.Tap("DRemake/Anchor/btnClose");
+			Game.RunUntil(() => Player.Screen.Find(Back) != null);
+			Game.Tap(Back);
+			Game.AtHome();
+		}
+
+		static void KillTask() {
+			Game.StartAtHome();
+			Game.Tap("NewStepWindow/anchorHand/offset/go/btnClick");
+			Dungeon(101);
+			Assert.Equal(5, Num(101));
+			Game.Tap("NewStepWindow/anchorHand/offset/go/btnClick");
+			Dungeon(102);
+			Assert.Equal(8, Num(101));
+			Dungeon(101);
+			Assert.Equal(TaskState.TASK_FINISH, State(101));
+			int gold = BrateLix.Scene.Characters.RoleManager.Instance.roleBaseInfo.gold;
+			Game.Tap("HomeInfoWindow/Anchor/btnTask");
+			Game.Tap("TaskWindow/Anchor/List/tabs/btnTask");
+			Assert.StartsWith("每日清剿 [33ffff](10/10)", Player.Screen.Find(Items + "/labName").GetComponent<UILabel>().text);
+			Game.Tap(Items + "/btnViewInfo");
+			Game.RunUntil(() => Object.FindObjectOfType<GetGoodsWin>() != null);
+			Assert.Equal(gold + 300, BrateLix.Scene.Characters.RoleManager.Instance.roleBaseInfo.gold);
+			Assert.Equal(-1, State(101));
 		}
 
 		static LitJson.JsonData Row(int taskId) {

@@ -1273,6 +1273,7 @@ namespace BrateLix.Local
                             data.Add(playerTask);
                             break;
                         case "chouka":
+                        case "kill":
                             result = intval(playerTask["num"]) + intval(opPara);
                             if (result >= intval(playerTask["total_num"]))
                             {

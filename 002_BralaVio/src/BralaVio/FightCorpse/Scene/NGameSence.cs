@@ -989,7 +989,6 @@ namespace BralaVio.FightCorpse.Scene
         public override void OnMonsterDeath(int id)
         {
             _skill_monster_num++;
-            base.OnMonsterDeath(id);
         }
         #endregion
 

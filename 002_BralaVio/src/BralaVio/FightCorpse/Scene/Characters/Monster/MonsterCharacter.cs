@@ -381,6 +381,7 @@ namespace BralaVio.FightCorpse.Scene.Characters.Monster
             {
                 isinDie = true;
                 base.OnDie();
+                SceneManager.Instance.CurrentSence.OnMonsterDeath(Id);
 
                 MonsterVo vo = _dataVo as MonsterVo;
                 if (vo.summon != 0)

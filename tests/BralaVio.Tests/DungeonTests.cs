@@ -82,7 +82,7 @@ namespace BralaVio.Tests {
 			Isolated.Run(typeof(DungeonTests), nameof(FirstDungeon));
 		}
 
-		static void FirstDungeon() {
+		internal static void FirstDungeon() {
 			Game.StartAtHome();
 			Game.Tap("NewStepWindow/anchorHand/offset/go/btnClick");
 			TapBuilding("ditu01");
@@ -124,14 +124,14 @@ namespace BralaVio.Tests {
 			Isolated.Run(typeof(DungeonTests), nameof(LastCity), data);
 		}
 
-		static void ReturnHome() {
+		internal static void ReturnHome() {
 			Game.Start();
 			Game.RunUntil(() => RoleManager.Instance.AccountInfo.accountkey != string.Empty);
 			Game.Tap("StartWindow/Anchor/satrtGameBtn");
 			Game.AtHome();
 		}
 
-		static void SecondDungeon() {
+		internal static void SecondDungeon() {
 			ReturnHome();
 			Game.Tap("NewStepWindow/anchorHand/offset/go/btnClick");
 			EnterDungeon(1, 101);

@@ -13,25 +13,31 @@ namespace BralaVio.Tests {
 	public class WeaponSkillTests {
 		const string Holes = "WeaponWindow/WeaponPartPanle/Weapon/Holes/";
 
-		// Mount the part in the open hole, unmount it for 100 gold (shown and saved); a hole above the weapon's level
-		// is refused; unmounting without the gold is refused. Replacing: the tip's replace lists the parts of the mounted one's
-		// kind, the chosen one goes in after the confirmation and the old one does not come back to the bag.
+		// The two parts of the first city's 6-star award (dungeons 101 and 102 played, the award claimed): mount one in the
+		// open hole, unmount it for 100 gold (shown and saved); a hole above the weapon's level is refused; unmounting without
+		// the gold is refused. Replacing: the tip's replace lists the parts of the mounted one's kind, the chosen one goes in
+		// after the confirmation and the old one does not come back to the bag.
 		[Fact]
 		public void MountAndUnmountAWeaponPart() {
-			Isolated.Run(typeof(WeaponSkillTests), nameof(PartBody));
+			string data = Isolated.Run(typeof(DungeonTests), nameof(DungeonTests.FirstDungeon));
+			Isolated.Run(typeof(DungeonTests), nameof(DungeonTests.SecondDungeon), data);
+			Isolated.Run(typeof(WeaponSkillTests), nameof(PartBody), data);
+		}
+
+		static int Hole(int weapon) {
+			return int.Parse(SavedGoods(weapon)["holes"].ToString().Split('|')[0]);
 		}
 
 		static void PartBody() {
-			Game.StartAtHome();
-			Give(5, 501);
-			int weapon = Goods(30001).id, part = Goods(31001).id;
+			DungeonTests.ReturnHome();
 			Open("wangge01");
 			Game.Tap(Holes + "0");
 			Game.Tap("WeaponWindow/WeaponPartPanle/Parts/PartsList/scroll/table/0");
 			Game.Tap("WeaponTip/Anchor_TOP/buttons/btn1");
 			Game.Settle();
+			int weapon = Goods(30001).id, part = Hole(weapon), second = Goods(31001).id;
+			Assert.NotEqual(0, part);
 			Assert.False(GoodsListManage.Instance.BackPackGoodsList.ContainsKey(part));
-			Assert.Equal(part.ToString(), SavedGoods(weapon)["holes"].ToString().Split('|')[0]);
 
 			int gold = RoleManager.Instance.roleBaseInfo.gold;
 			Game.Tap(Holes + "0");
@@ -52,16 +58,15 @@ namespace BralaVio.Tests {
 			Game.Tap("WeaponWindow/WeaponPartPanle/Parts/PartsList/scroll/table/0");
 			Game.Tap("WeaponTip/Anchor_TOP/buttons/btn1");
 			Game.Settle();
+			part = Hole(weapon);
+			second = Goods(31001).id;
 			LocalManager.Instance.UpdatePlayer("gold", "0");
 			Game.Tap(Holes + "0");
 			Game.Tap("WeaponTip/Anchor_TOP/buttons/btn1");
 			Game.Tap("AlertWin/Anchor/OkBtn");
 			Game.Settle();
-			Assert.Equal(part.ToString(), SavedGoods(weapon)["holes"].ToString().Split('|')[0]);
+			Assert.Equal(part, Hole(weapon));
 
-			Give(5, 501);
-			int second = Goods(31001).id;
-			Assert.NotEqual(part, second);
 			Game.Tap(Holes + "0");
 			Game.Tap("WeaponTip/Anchor_TOP/buttons/btn3");
 			Game.Tap("WeaponWindow/WeaponPartPanle/Parts/PartsList/scroll/table/0");
@@ -69,7 +74,7 @@ namespace BralaVio.Tests {
 			Assert.Equal("确定要替换该配件吗？", BagTests.Label("AlertWin/Anchor/labMessage"));
 			Game.Tap("AlertWin/Anchor/OkBtn");
 			Game.Settle();
-			Assert.Equal(second.ToString(), SavedGoods(weapon)["holes"].ToString().Split('|')[0]);
+			Assert.Equal(second, Hole(weapon));
 			Assert.False(GoodsListManage.Instance.BackPackGoodsList.ContainsKey(second));
 			Assert.False(GoodsListManage.Instance.BackPackGoodsList.ContainsKey(part));
 			Assert.NotEqual("4", SavedGoods(part)["location"].ToString());

@@ -19,7 +19,7 @@ namespace UnityEngine {
 		// A prefab view (<path>.prefab.txt) gives a GameObject template, a data file (<path>.bytes/.txt/.json) a TextAsset;
 		// art that is not there gives a blank placeholder of the asked type (a blank GameObject for a prefab-like asset).
 		public static Object Load(string path, Type systemTypeInstance) {
-			Type type = systemTypeInstance ?? ArtType(path) ?? typeof(Object);
+			Type type = systemTypeInstance == null || systemTypeInstance == typeof(Object) ? ArtType(path) ?? typeof(Object) : systemTypeInstance;
 			bool objectLike = type == typeof(Object) || type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type);
 			if (objectLike) {
 				GameObject template = Template(path);

@@ -83,6 +83,34 @@ namespace BralaVio.Tests {
 			}
 		}
 
+		// #19: the info window of a player found by name shows their name, ID, level, attributes and default body, and its
+		// add button applies to them.
+		[Fact]
+		public void AnotherPlayersInfoWindowShowsThemAndApplies() {
+			GameServer.Server server = Game.Host();
+			try {
+				Isolated.Run(typeof(SocialTests), nameof(AlphaArrives));
+				Isolated.Run(typeof(SocialTests), nameof(BravoViewsAlphaAndApplies));
+				Assert.Single(server.State.players.Single(p => GameServer.State.Str(p.info, "nickname") == "Alpha").applies);
+			} finally {
+				server.Stop();
+			}
+		}
+
+		static void BravoViewsAlphaAndApplies() {
+			NewPlayer("Bravo");
+			OpenFriends();
+			Search("Alpha");
+			int id = Item("Alpha").friendVO.player_id;
+			TapAndWait(Item("Alpha").btnViewInfo.gameObject);
+			UserInfoWindow w = Object.FindObjectOfType<UserInfoWindow>();
+			Assert.Equal(new[] { "名字：Alpha", "ID：" + id, "等级：1" }, new[] { w.labName.text, w.labID.text, w.labLevel.text });
+			Assert.StartsWith("攻击 : ", w.labMsg.text);
+			Assert.NotNull(w.PlayerMsg.transform.FindChild("playerBox/body_m(Clone)"));
+			Assert.Empty(PlayerLoop.exceptions);
+			TapAndWait(w.btnAddFriend.gameObject);
+		}
+
 		// I1-I4: a chat message goes out filtered and cut to 50 characters, an empty one not at all; the other player reads
 		// them and the broadcast of a rare draw, and views the item it links.
 		[Fact]

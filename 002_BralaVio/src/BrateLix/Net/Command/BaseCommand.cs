@@ -788,6 +788,7 @@ namespace BrateLix.Net.Command
                 playerBase.arena_rank = ReadInt(userinfo["arena_rank"]);
 
                 playerBase.Cloth = ReadInt(userinfo["cloth"]);
+                playerBase.defCloth = BralaVio.FightCorpse.Configs.RoleBasicConfig.Instance.GetBasicRoleById(playerBase.career, playerBase.sex).bodyUp.basicId;
                 
                 //vip
                 if (ReadInt(userinfo["vip"]) == 1)

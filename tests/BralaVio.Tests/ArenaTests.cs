@@ -91,12 +91,15 @@ namespace BralaVio.Tests {
 			Assert.Equal("12", BaseModle.StaticM("player")["honour"].ToString());
 		}
 
-		// K5-K7: the challenge overview, the start of a challenge, which takes one try, its fight and result.
+		// K5-K7, for a player past the first city's dungeons and star reward (level 3; the challenge opens at level 2): the
+		// challenge overview, the start of a challenge, which takes one try, its fight and result.
 		[Fact]
 		public void AChallengeStartsAndTakesATry() {
+			string data = Isolated.Run(typeof(DungeonTests), nameof(DungeonTests.FirstDungeon));
+			Isolated.Run(typeof(DungeonTests), nameof(DungeonTests.SecondDungeon), data);
 			GameServer.Server server = Game.Host();
 			try {
-				Isolated.Run(typeof(ArenaTests), nameof(StartChallenge));
+				Isolated.Run(typeof(ArenaTests), nameof(StartChallenge), data);
 				Assert.Equal(GameServer.State.CHALLENGE_TIMES - 1, server.State.players.Single().leftTimes);
 				Assert.Equal(1, server.State.players.Single().wave);
 			} finally {
@@ -105,7 +108,7 @@ namespace BralaVio.Tests {
 		}
 
 		static void StartChallenge() {
-			SocialTests.NewPlayer("Alpha");
+			SocialTests.Return();
 			PastTheGuide();
 			SocialTests.TapAndWait("HomeInfoWindow/Anchor/btnChallenge");
 			Assert.Equal("剩余次数：5/5", Player.Screen.Find("ChallengeWindow/Anchor_Content/right/labChallengeTime").GetComponent<UILabel>().text);

@@ -35,7 +35,7 @@ namespace BralaVio.Tests {
 		static PlayerBaseVo Role { get { return RoleManager.Instance.roleBaseInfo; } }
 
 		// From home: the map building, the city, the dungeon's row and its start button; runs until the fight's HUD is up.
-		static void EnterDungeon(int city, int map) {
+		internal static void EnterDungeon(int city, int map) {
 			TapBuilding("ditu01");
 			Game.Tap("WorldMap/Anchor/cities/city" + city);
 			Game.Tap("FuBenWindow/Anchor_Left/MapList/ScrollView/content/" + map);
@@ -75,18 +75,20 @@ namespace BralaVio.Tests {
 			Fight(() => Open(window));
 		}
 
-		// A new player: the world map, the first city's dungeon list and details, its difficulty choice, the first dungeon
-		// fought by hand to its end (waves, the second area and its boss, drops), the result with its rewards; back home.
+		// A new player: the world map (the limited-time city opens at level 3), the first city's dungeon list and details, its
+		// difficulty choice, the first dungeon fought by hand to its end (auto-fight refused until it is passed; waves, the
+		// second area and its boss, drops), the result with its rewards; back home.
 		[Fact]
 		public void FirstDungeonFromTheWorldMapToItsResult() {
 			Isolated.Run(typeof(DungeonTests), nameof(FirstDungeon));
 		}
 
-		static void FirstDungeon() {
+		internal static void FirstDungeon() {
 			Game.StartAtHome();
 			Game.Tap("NewStepWindow/anchorHand/offset/go/btnClick");
 			TapBuilding("ditu01");
 			Assert.Equal("废弃城区", Label("WorldMap/Anchor/cities/city1/labName"));
+			Assert.Equal("3级开放", Label("WorldMap/Anchor/cities/city9999/labName"));
 			Game.Tap("WorldMap/Anchor/cities/city1");
 			Assert.Equal("废弃城区", Label("FuBenWindow/Anchor_Left/MapList/top/titleTxt"));
 			Assert.Equal("废弃工厂", Label("FuBenWindow/Anchor_Left/MapInfo/labName"));
@@ -102,6 +104,7 @@ namespace BralaVio.Tests {
 			Assert.Equal(52, Role.energy);
 			Game.Tap("ControlPanelWindow/Anchor_BottomLeft/btnAutoAttack");
 			Assert.False(((PlayerCharacter)SceneManager.Instance.CurrentSence.Player).isAutoFlight);
+			Assert.Equal("通关该副本后开启自动战斗", Label("FlowFontTips/labMsg"));
 			int gold = Role.gold;
 			FightUntil("FightOverPanel/Anchor/offset/buttons/back");
 			Assert.NotEqual("0", Label("ControlPanelWindow/Anchor_TopRight/gold/labValue"));
@@ -131,7 +134,7 @@ namespace BralaVio.Tests {
 			Game.AtHome();
 		}
 
-		static void SecondDungeon() {
+		internal static void SecondDungeon() {
 			ReturnHome();
 			Game.Tap("NewStepWindow/anchorHand/offset/go/btnClick");
 			EnterDungeon(1, 101);

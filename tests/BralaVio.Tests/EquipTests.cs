@@ -14,8 +14,9 @@ namespace BralaVio.Tests {
 		static int Gold { get { return RoleManager.Instance.roleBaseInfo.gold; } }
 		static int Cash { get { return RoleManager.Instance.roleBaseInfo.cash; } }
 
-		// The starting weapon (equipped): refused below the player's level, then by materials+gold (success or a
-		// failure that still spends them) and by cash; without gold or cash it is refused and nothing is spent.
+		// The starting weapon (equipped), from its tip in the bag (the strengthen building opens at level 3): refused below
+		// the player's level, then by materials+gold (success or a failure that still spends them) and by cash; without gold
+		// or cash it is refused and nothing is spent.
 		[Fact]
 		public void StrengthenWithMaterialsAndCashAndItsRefusals() {
 			Isolated.Run(typeof(EquipTests), nameof(StrengthenBody));
@@ -24,9 +25,9 @@ namespace BralaVio.Tests {
 		static void StrengthenBody() {
 			Game.StartAtHome();
 			Give(1, 106);
-			Open("daojuxiangzi");
-			Game.Tap("SelEquipStrenWindow/SelectPanle/offset/goodsList/WeaponScroll/ListContent/WeaponListItem");
-			Game.Tap("SelEquipStrenWindow/EquipInfoPanel/offset/btnStrengthen");
+			Open("shubao01");
+			Game.Tap("BagBgWindow/Anchor/offset/playerUI/gun1/WeaponItem");
+			Game.Tap("WeaponTip/Anchor_TOP/buttons/btn1");
 			int id = Goods(30001).id;
 			int gold = Gold, stones = Num(10010);
 			Game.Tap(Stren + "btnStreng1");

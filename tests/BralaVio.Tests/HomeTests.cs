@@ -2,7 +2,6 @@ using BralaVio.FightCorpse.Configs;
 using BralaVio.FightCorpse.HUD.Windows;
 using BralaVio.FightCorpse.Scene.NewStep;
 using BralaVio.FightCorpse.Scene.OpenFunction;
-using BralaVio.FightCorpse.VO.Funciton;
 using BrateLix.HUD.Windows;
 using BrateLix.Local;
 using BrateLix.Local.DB;
@@ -45,7 +44,7 @@ namespace BralaVio.Tests {
 			return Label("FlowFontTips/labMsg");
 		}
 
-		// A new player at home: the guide's first step, each building, each side button, the top bar and its buttons.
+		// A new player at home: the guide's first step, each building and side button open at level 1, the top bar and its buttons.
 		[Fact]
 		public void NewPlayerAtHomeTapsTheGuideBuildingsSideButtonsAndTopBar() {
 			Isolated.Run(typeof(HomeTests), nameof(AtHome));
@@ -61,7 +60,7 @@ namespace BralaVio.Tests {
 
 			string[] buildings = { "ditu01", "WorldMap", "shubao01", "BagBgWindow", "zuozi02", "BetWindow", "gongzuotai01", "EquipPolishWindow",
 				"jiazi01", "MaterialWindow", "wangge01", "WeaponWindow", "qiangba", "SkillWindow", "beizi01", "FriendWindow",
-				"daojuxiangzi", "SelEquipStrenWindow", "yifugui01", "TuJianWindow" };
+				"yifugui01", "TuJianWindow" };
 			for (int i = 0; i < buildings.Length; i += 2) {
 				TapBuilding(buildings[i]);
 				Assert.True(Open(buildings[i + 1]), buildings[i] + " opened no " + buildings[i + 1]);
@@ -71,7 +70,7 @@ namespace BralaVio.Tests {
 			Assert.Equal("功能暂未开放，敬请期待", Tip());
 
 			string[] side = { "btnChat", "ChatWindow", "btnShop", "ShopWindow", "btnChongZhi", "CashShopWindow", "btnArena", "ArenaWindow",
-				"btnTask", "TaskWindow", "btnChallenge", "ChallengeWindow", "btnMail", "MailWindow", "btnDialyCheck", "DialyCheckWindow", "btnFriend", "FriendWindow" };
+				"btnTask", "TaskWindow", "btnMail", "MailWindow", "btnDialyCheck", "DialyCheckWindow", "btnFriend", "FriendWindow" };
 			for (int i = 0; i < side.Length; i += 2) {
 				Game.Tap("HomeInfoWindow/Anchor/" + side[i]);
 				Game.Frames(20);
@@ -112,12 +111,10 @@ namespace BralaVio.Tests {
 		static void LockedBuilding() {
 			Game.StartAtHome();
 			Game.Tap("NewStepWindow/anchorHand/offset/go/btnClick");
-			FuncitonLockVO bag = OpenFunctionManager.Instance.GetFuncitonLockVO(FUNCTIONID.BAG);
-			bag.level = 5;
-			bag.isOpen = false;
-			TapBuilding("shubao01");
-			Assert.Equal("5级开放", Tip());
-			Assert.False(Open("BagBgWindow"));
+			Assert.Equal("3级开放", ((BralaVio.FightCorpse.Scene.HomeScene)SceneManager.Instance.CurrentSence).titleList["HOME_TILE_STREN"].txtTitle.text);
+			TapBuilding("daojuxiangzi");
+			Assert.Equal("3级开放", Tip());
+			Assert.False(Open("SelEquipStrenWindow"));
 		}
 
 		// The sound switches of the settings are kept for the next run.
@@ -181,7 +178,8 @@ namespace BralaVio.Tests {
 			Assert.True(Open("DialyCheckWindow"));
 		}
 
-		// A level-up pop-up, then the unlock of the function that level opens: its side button appears.
+		// A level-up at a dungeon's result (its pop-up), then back home, once the dungeon list and world map that reopen are
+		// closed, the unlock of the function that level opens: its side button appears.
 		[Fact]
 		public void ALevelUpOpensTheSideButtonOfTheFunctionItUnlocks() {
 			string data = Isolated.Run(typeof(HomeTests), nameof(NewPlayer));
@@ -191,28 +189,27 @@ namespace BralaVio.Tests {
 		static void LevelUp() {
 			StartScreen();
 			BaseModle.StaticM("player")["newstep"] = NEW_STEP.STEP_END;
-			FuncitonLockVO arena = OpenFunctionManager.Instance.GetFuncitonLockVO(FUNCTIONID.ARENA);
-			arena.level = 2;
-			arena.showeffect = 0;
+			BaseModle.StaticM("player")["exp"] = 90;
 			Game.Tap("StartWindow/Anchor/satrtGameBtn");
 			Game.AtHome();
 			Close("VipWindow");
 			Close("DialyCheckWindow");
-			Assert.False(Open("HomeInfoWindow/Anchor/btnArena"));
-			Assert.True(Open("HomeInfoWindow/Anchor/btnTask"));
+			Assert.False(Open("HomeInfoWindow/Anchor/btnChallenge"));
 
-			Game.Tap("HomeInfoWindow/Anchor/btnTask");
-			RoleManager.Instance.roleBaseInfo.level = 2;
-			SceneManager.Instance.CurrentSence.OnPlayerLevelUp(1, 2);
-			Game.Frames(20);
+			DungeonTests.EnterDungeon(1, 101);
+			DungeonTests.Fight(() => Open("PlayerLevelUpWin"));
 			Assert.Equal("Lv.2", Player.Screen.Find("PlayerLevelUpWin").GetComponent<PlayerLevelUpWin>().labNewLevel.text);
 			Close("PlayerLevelUpWin");
-			Close("TaskWindow");
+			Game.Tap("FightOverPanel/Anchor/offset/buttons/back");
+			Game.AtHome();
+			Assert.False(Open("HomeInfoWindow/Anchor/btnChallenge"));
+			Close("FuBenWindow");
+			Close("WorldMap");
 			Assert.True(Open("LockHomeWindow"));
-			Assert.True(Open("HomeInfoWindow/Anchor/btnArena"));
+			Assert.True(Open("HomeInfoWindow/Anchor/btnChallenge"));
 			Game.Frames(60);
 			Assert.False(Open("LockHomeWindow"));
-			Assert.True(arena.isOpen);
+			Assert.True(OpenFunctionManager.Instance.GetFuncitonLockVO(FUNCTIONID.CHALLENG).isOpen);
 		}
 	}
 }

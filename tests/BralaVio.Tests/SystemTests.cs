@@ -77,8 +77,8 @@ namespace BralaVio.Tests {
 			return (StringWriter)Game.Server.Log;
 		}
 
-		// A reply saying the session is lost logs the player out to the start screen; logging in again reaches home,
-		// and the login is reported to the action log.
+		// A reply saying the session is lost logs the player out to the start screen, with one alert however many replies
+		// say so (the notice polls); logging in again reaches home, and the login is reported to the action log.
 		[Fact]
 		public void ALostSessionLogsOutToTheStartScreenAndTheNextLoginReachesHome() {
 			Isolated.Run(typeof(SystemTests), nameof(Logout));
@@ -91,10 +91,12 @@ namespace BralaVio.Tests {
 			string url = "http://127.0.0.1:" + (new System.Uri(Game.Server.Url).Port + 1) + "/";
 			lost.Prefixes.Add(url);
 			lost.Start();
+			int replies = 0;
 			Task.Run(() => {
 				while (lost.IsListening) {
 					try {
 						HttpListenerContext c = lost.GetContext();
+						System.Threading.Interlocked.Increment(ref replies);
 						byte[] body = Encoding.UTF8.GetBytes("{\"error\":\"NOT_LOGIN\"}");
 						c.Response.OutputStream.Write(body, 0, body.Length);
 						c.Response.Close();
@@ -107,7 +109,11 @@ namespace BralaVio.Tests {
 			NetManager.Instance.HTTP_CMD_URL = url;
 			Game.Tap("HomeInfoWindow/Anchor/btnFriend");
 			Game.RunUntil(() => Open("AlertWin"));
+			// the notice polls get the same reply: still one alert
+			Game.RunUntil(() => replies > 2, 1000);
+			Game.Settle();
 			lost.Close();
+			Assert.Equal(2, Player.Screen.Show().Split("[AlertWin]").Length);
 			NetManager.Instance.HTTP_CMD_URL = game;
 			Assert.Equal("您的账号已在别处登录，请重新登录", Label("AlertWin/Anchor/labMessage"));
 			object account = RoleManager.Instance.AccountInfo;

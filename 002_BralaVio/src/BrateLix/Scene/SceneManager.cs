@@ -736,6 +736,7 @@ namespace BrateLix.Scene
 		{
 			if( !isLogout && isLogin)
 			{
+				isLogout = true;
 				//停止心跳
 				NetManager.Instance.RunHeartBeat(false);
 				currentSence.AlertMessageBox(AlertMessageType.OK, 

@@ -28,26 +28,24 @@ namespace UnityEngine {
 			return roots.ToArray();
 		}
 
-		// One frame: Start where due, FixedUpdate and the physics step, Update, agents, Invoke, coroutines, LateUpdate, then Destroy.
+		// One frame: FixedUpdate and the physics step, Update, agents, Invoke, coroutines, LateUpdate, then Destroy. Start is
+		// due for every live script before each of these passes, so a script made during one (or enabled) gets its Start
+		// before its first FixedUpdate, physics step (trigger messages) or Update, and before the end of the frame.
 		public static void RunFrame() {
 			Time.Advance();
 			if (levelLoad != null) CompleteLevelLoad();
 			if (Time.timeScale > 0f) {
-				foreach (MonoBehaviour b in LiveBehaviours()) {
-					if (!b.live) continue;
-					StartIfDue(b);
-					if (b.live) Call(b, "FixedUpdate");
-				}
+				StartDue();
+				foreach (MonoBehaviour b in LiveBehaviours()) if (b.live && b.started) Call(b, "FixedUpdate");
+				StartDue();
 				Physics.Step(PlayerLoop.fixedStep * Time.timeScale);
 			}
-			foreach (MonoBehaviour b in LiveBehaviours()) {
-				if (!b.live) continue;
-				StartIfDue(b);
-				if (b.live) Call(b, "Update");
-			}
+			StartDue();
+			foreach (MonoBehaviour b in LiveBehaviours()) if (b.live && b.started) Call(b, "Update");
 			NavMeshAgent.Step(Time.deltaTime);
 			RunInvokes();
 			RunCoroutines();
+			StartDue();
 			foreach (MonoBehaviour b in LiveBehaviours()) if (b.live && b.started) Call(b, "LateUpdate");
 			ProcessDestroys();
 		}
@@ -79,10 +77,14 @@ namespace UnityEngine {
 			return list;
 		}
 
-		static void StartIfDue(MonoBehaviour b) {
-			if (b.started) return;
-			b.started = true;
-			Call(b, "Start");
+		// Start on every live script that has had none, those made by a Start included.
+		static void StartDue() {
+			for (List<MonoBehaviour> due; (due = LiveBehaviours().FindAll(b => !b.started)).Count > 0; )
+				foreach (MonoBehaviour b in due)
+					if (b.live && !b.started) {
+						b.started = true;
+						Call(b, "Start");
+					}
 		}
 
 		internal static List<GameObject> Subtree(GameObject go) {

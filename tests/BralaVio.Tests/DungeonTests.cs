@@ -44,30 +44,10 @@ namespace BralaVio.Tests {
 			Game.Frames(2);
 		}
 
-		// Runs the fight with the attack stick held (NGUI's press on its thumb) until done() holds. A monster's act comes in
-		// its Start, the frame after it appears, and a shot landing on it before then throws (a race of the game's own):
-		// so the stick is let go while a monster may appear (no monster up, or a wave's next one due inval = 1 s after the last).
+		// Runs the fight with the attack stick held (NGUI's press on its thumb) until done() holds.
 		internal static void Fight(Func<bool> done) {
-			GameObject stick = Player.Screen.Find("Joystick/Anchor_BottomRight/joystickAttack/thumb");
-			List<Character> monsters = BralaVio.FightCorpse.Scene.State.BaseAIController.monsterList;
-			HashSet<Character> seen = new HashSet<Character>();
-			int frame = 0, lastSpawn = -100;
-			bool held = false;
-			Game.RunUntil(() => {
-				frame++;
-				bool alive = false;
-				foreach (Character m in monsters) {
-					if (m == null || m.IsDeath) continue;
-					alive = true;
-					if (seen.Add(m)) lastSpawn = frame;
-				}
-				bool hold = alive && (frame - lastSpawn < 25 || frame - lastSpawn > 35);
-				if (hold != held && stick != null && stick.activeInHierarchy) {
-					stick.SendMessage("OnPress", hold);
-					held = hold;
-				}
-				return done();
-			}, 20000);
+			Player.Screen.Find("Joystick/Anchor_BottomRight/joystickAttack/thumb").SendMessage("OnPress", true);
+			Game.RunUntil(done, 20000);
 			Game.Frames(2);
 		}
 

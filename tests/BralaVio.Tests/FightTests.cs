@@ -1,9 +1,11 @@
 using BralaVio.FightCorpse.Common;
 using BralaVio.FightCorpse.Scene;
+using BralaVio.FightCorpse.Scene.Characters.Monster;
 using BralaVio.FightCorpse.Scene.Characters.Player;
 using BralaVio.FightCorpse.Scene.Flight;
 using BralaVio.FightCorpse.Scene.State;
 using BralaVio.FightCorpse.VO.drop;
+using BrateLix.Net.Command;
 using BrateLix.Scene;
 using BrateLix.Scene.Characters;
 using BrateLix.Scene.Monster;
@@ -130,7 +132,8 @@ namespace BralaVio.Tests {
 			Isolated.Run(typeof(FightTests), nameof(Controls));
 		}
 
-		static void Controls() {
+		// A new player into the first dungeon, until its HUD is up.
+		static PlayerCharacter EnterFirstDungeon() {
 			Game.StartAtHome();
 			Game.Tap("NewStepWindow/anchorHand/offset/go/btnClick");
 			Game.Tap("gongnengmoxinh/ditu01");
@@ -138,7 +141,11 @@ namespace BralaVio.Tests {
 			Game.Tap("FuBenWindow/Anchor_Left/MapInfo/btnStart");
 			Game.RunUntil(() => SceneManager.Instance.CurrentSence is NGameSence && Open("Joystick") && !SceneManager.Instance.SceneLoadingShowing());
 			Game.Frames(2);
-			PlayerCharacter player = (PlayerCharacter)SceneManager.Instance.CurrentSence.Player;
+			return (PlayerCharacter)SceneManager.Instance.CurrentSence.Player;
+		}
+
+		static void Controls() {
+			PlayerCharacter player = EnterFirstDungeon();
 			// the move stick: a finger down on the move area, then sliding right
 			GameObject area = Player.Screen.Find("Joystick/moveAera");
 			UICamera.currentCamera = Object.FindObjectOfType<UICamera>().GetComponent<Camera>();
@@ -174,6 +181,30 @@ namespace BralaVio.Tests {
 			// switching to the rifle's weapon (subtype 101)
 			player.SwitchWeapon(101);
 			Assert.Equal(101, player.CurrentWeapon.Id);
+		}
+
+		// A monster shot before its Start (which adds its skills), as when the FixedUpdate that makes monsters runs before
+		// the role's, which shoots: those shots take no hit and nothing throws; once started, the attack stick brings its hp down.
+		[Fact]
+		public void MonsterShotBeforeItsStartTakesNoHitThenTakesShots() {
+			Isolated.Run(typeof(FightTests), nameof(ShotBeforeStart));
+		}
+
+		static void ShotBeforeStart() {
+			PlayerCharacter player = EnterFirstDungeon();
+			SCMD12007 made = new SCMD12007();
+			made.c_typeId = 1001;
+			made.b_y = 3;
+			made.h_lev = 1;
+			SceneManager.Instance.OnAddMonster(made);
+			MonsterCharacter monster = Object.FindObjectOfType<MonsterCharacter>();
+			int hp = monster.DataVo.hp;
+			for (int i = 0; i < 3; i++) {
+				player.UserSkill(10001, 1);
+			}
+			Assert.Equal(hp, monster.DataVo.hp);
+			DungeonTests.Fight(() => monster.DataVo.hp < hp);
+			Assert.Empty(PlayerLoop.exceptions);
 		}
 
 	}

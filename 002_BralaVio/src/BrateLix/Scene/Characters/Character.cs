@@ -643,6 +643,11 @@ namespace BrateLix.Scene.Characters
         /// </summary>
         public virtual void OnBeHiter(SkillVo skillvo, HitedVo hitedVo)
         {
+            // The skills come in Start (InitSkill): a character hit before its Start takes no hit.
+            if (_skillHit == null)
+            {
+                return;
+            }
             if (hitedVo.hitedhp > 0 && hitedVo.damage > 0)
             {
                 if (skillvo != null && skillvo.hitid != 0)

@@ -74,6 +74,4 @@ public class UIEventListener : MonoBehaviour {
 	void OnClick() { if (onClick != null) onClick(gameObject); }
 
 	void OnPress(bool isPressed) { if (onPress != null) onPress(gameObject, isPressed); }
-
-	void OnDrag(Vector2 delta) { if (onDrag != null) onDrag(gameObject, delta); }
 }

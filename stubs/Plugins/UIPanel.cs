@@ -29,7 +29,7 @@ public class UIDrawCall : MonoBehaviour {
 public class UIRoot : MonoBehaviour { }
 
 public class UIAnchor : MonoBehaviour {
-	public enum Side { BottomLeft, Left, TopLeft, Top, TopRight, Right, BottomRight, Bottom, Center }
+	public enum Side { BottomLeft, TopLeft, Top, TopRight, Right, BottomRight, Bottom, Center }
 
 	public Camera uiCamera;
 	public Side side = Side.Center;

@@ -29,7 +29,7 @@ public class UIWidget : UIRect {
 }
 
 public class UIBasicSprite : UIWidget {
-	public enum Type { Simple, Sliced, Tiled, Filled }
+	public enum Type { Simple, Sliced }
 
 	[SerializeField] protected Type mType = Type.Simple;
 	[SerializeField] protected float mFillAmount = 1f;
@@ -52,9 +52,9 @@ public class UITexture : UIBasicSprite {
 }
 
 public class UILabel : UIWidget {
-	public enum Effect { None, Shadow, Outline }
+	public enum Effect { None, Shadow }
 
-	public enum Overflow { ShrinkContent, ClampContent, ResizeFreely, ResizeHeight }
+	public enum Overflow { ShrinkContent, ResizeFreely }
 
 	[SerializeField] protected string mText = "";
 	[SerializeField] protected Object mFont;

@@ -4,7 +4,7 @@ using System.Collections;
 using UnityEngine;
 
 public class iTween : MonoBehaviour {
-	public enum EaseType { easeOutExpo, linear }
+	public enum EaseType { linear }
 
 	public static class Defaults {
 		public static int cameraFadeDepth = 999999;

@@ -12,7 +12,7 @@ namespace UnityEngine {
 		internal AnimationClip() { }
 	}
 
-	public enum WrapMode { Default = 0, Once = 1, Clamp = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
+	public enum WrapMode { Once = 1 }
 
 	public sealed class Animator : Behaviour {
 		[NonSerialized] readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
@@ -45,7 +45,6 @@ namespace UnityEngine {
 		public AudioClip clip { get; set; }
 		public float volume { get; set; } = 1f;
 		public bool loop { get; set; }
-		public bool mute { get; set; }
 		public bool isPlaying { get; private set; }
 		public void Play() { isPlaying = clip != null; }
 		public void Stop() { isPlaying = false; }

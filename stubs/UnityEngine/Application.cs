@@ -29,13 +29,6 @@ namespace UnityEngine {
 
 		public static void Quit() { isQuitRequested = true; }
 
-		// Host: forget the quit request and the data folder, e.g. between tests that point BRALAVIO_DATA_PATH elsewhere.
-		public static void Reset() {
-			isQuitRequested = false;
-			_persistentDataPath = null;
-			PlayerPrefs.Reset();
-		}
-
 		private static string FolderSetting(string variable, string defaultFolder) {
 			string path = Environment.GetEnvironmentVariable(variable);
 			return Path.GetFullPath(string.IsNullOrEmpty(path) ? Path.Combine(AppContext.BaseDirectory, defaultFolder) : path);

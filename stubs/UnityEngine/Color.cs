@@ -1,5 +1,4 @@
 // Stand-in of the Unity engine: Color (RGBA floats) and the named colors the code uses.
-using System.Globalization;
 
 namespace UnityEngine {
 	public struct Color {
@@ -21,10 +20,6 @@ namespace UnityEngine {
 		public static Color Lerp(Color a, Color b, float t) {
 			t = Mathf.Clamp01(t);
 			return new Color(a.r + (b.r - a.r) * t, a.g + (b.g - a.g) * t, a.b + (b.b - a.b) * t, a.a + (b.a - a.a) * t);
-		}
-
-		public override string ToString() {
-			return string.Format(CultureInfo.InvariantCulture, "RGBA({0:F3}, {1:F3}, {2:F3}, {3:F3})", r, g, b, a);
 		}
 	}
 }

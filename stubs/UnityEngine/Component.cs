@@ -13,8 +13,6 @@ namespace UnityEngine {
 		public bool CompareTag(string tag) { return m_go.CompareTag(tag); }
 
 		public T GetComponent<T>() where T : Component { return m_go.GetComponent<T>(); }
-		public Component GetComponent(Type type) { return m_go.GetComponent(type); }
-		public Component GetComponent(string type) { return m_go.GetComponent(type); }
 		public T[] GetComponents<T>() where T : Component { return m_go.GetComponents<T>(); }
 		public T GetComponentInChildren<T>() where T : Component { return m_go.GetComponentInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>() where T : Component { return m_go.GetComponentsInChildren<T>(); }
@@ -25,15 +23,8 @@ namespace UnityEngine {
 		public Collider collider { get { return m_go.collider; } }
 		public Camera camera { get { return m_go.camera; } }
 		public Animation animation { get { return m_go.animation; } }
-		public ParticleSystem particleSystem { get { return m_go.particleSystem; } }
-		public GUITexture guiTexture { get { return m_go.guiTexture; } }
 
 		public void SendMessage(string methodName) { m_go.SendMessage(methodName); }
-		public void SendMessage(string methodName, object value) { m_go.SendMessage(methodName, value); }
-		public void SendMessage(string methodName, object value, SendMessageOptions options) { m_go.SendMessage(methodName, value, options); }
-		public void BroadcastMessage(string methodName) { m_go.BroadcastMessage(methodName); }
-		public void BroadcastMessage(string methodName, object parameter) { m_go.BroadcastMessage(methodName, parameter); }
-		public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options) { m_go.BroadcastMessage(methodName, parameter, options); }
 	}
 
 	public class Behaviour : Component {

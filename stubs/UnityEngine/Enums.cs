@@ -7,20 +7,14 @@ namespace UnityEngine {
 
 	public enum NetworkReachability {
 		NotReachable = 0,
-		ReachableViaCarrierDataNetwork = 1,
 		ReachableViaLocalAreaNetwork = 2
 	}
 
 	public enum KeyCode {
-		None = 0,
 		Escape = 27
 	}
 
 	public enum TouchPhase {
-		Began = 0,
-		Moved = 1,
-		Stationary = 2,
-		Ended = 3,
-		Canceled = 4
+		Ended = 3
 	}
 }

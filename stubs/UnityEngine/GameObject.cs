@@ -72,11 +72,6 @@ namespace UnityEngine {
 			return null;
 		}
 
-		public Component GetComponent(string type) {
-			Type t = TypeFinder.Find(type);
-			return t == null ? null : GetComponent(t);
-		}
-
 		static bool Invented(Type t) {
 			string a = t.Assembly.GetName().Name;
 			return (a == "UnityEngine" || a == "Plugins") && !t.IsAbstract && typeof(Component).IsAssignableFrom(t);
@@ -119,12 +114,6 @@ namespace UnityEngine {
 		public void SendMessage(string methodName) { PlayerLoop.SendMessage(this, methodName, null, SendMessageOptions.RequireReceiver); }
 		public void SendMessage(string methodName, object value) { PlayerLoop.SendMessage(this, methodName, value, SendMessageOptions.RequireReceiver); }
 		public void SendMessage(string methodName, object value, SendMessageOptions options) { PlayerLoop.SendMessage(this, methodName, value, options); }
-
-		public void BroadcastMessage(string methodName) { BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-		public void BroadcastMessage(string methodName, object parameter) { BroadcastMessage(methodName, parameter, SendMessageOptions.RequireReceiver); }
-		public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options) {
-			foreach (GameObject go in PlayerLoop.Subtree(this)) PlayerLoop.SendMessage(go, methodName, parameter, SendMessageOptions.DontRequireReceiver);
-		}
 
 		public static GameObject Find(string name) {
 			string path = name.TrimStart('/');

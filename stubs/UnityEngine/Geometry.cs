@@ -49,8 +49,6 @@ namespace UnityEngine {
 	}
 
 	public struct Plane {
-		public Vector3 normal { get; set; }
-		public float distance { get; set; }
 	}
 
 	public struct RaycastHit {

@@ -37,10 +37,6 @@ namespace UnityEngine {
 
 	internal class JavaUnityPlayer {
 		public JavaActivity currentActivity { get { return JavaActivity.Current; } }
-
-		public void UnitySendMessage(string gameObjectName, string methodName, string message) {
-			JavaSide.SendMessage(gameObjectName, methodName, message);
-		}
 	}
 
 	// com.unity3d.player.UnityPlayerActivity

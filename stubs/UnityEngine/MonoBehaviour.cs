@@ -7,14 +7,10 @@ namespace UnityEngine {
 		[NonSerialized] internal bool awoken, started, live;
 
 		public Coroutine StartCoroutine(IEnumerator routine) { return PlayerLoop.StartCoroutine(this, routine); }
-		public void StopCoroutine(IEnumerator routine) { PlayerLoop.StopCoroutines(this, routine); }
-		public void StopAllCoroutines() { PlayerLoop.StopCoroutines(this, null); }
 
 		public void Invoke(string methodName, float time) { PlayerLoop.AddInvoke(this, methodName, time, -1f); }
 		public void InvokeRepeating(string methodName, float time, float repeatRate) { PlayerLoop.AddInvoke(this, methodName, time, repeatRate); }
-		public void CancelInvoke() { PlayerLoop.CancelInvoke(this, null); }
 		public void CancelInvoke(string methodName) { PlayerLoop.CancelInvoke(this, methodName); }
-		public bool IsInvoking(string methodName) { return PlayerLoop.IsInvoking(this, methodName); }
 	}
 
 	public class YieldInstruction { }

@@ -11,9 +11,6 @@ namespace UnityEngine {
 		public float angularSpeed { get; set; } = 120f;
 		public float stoppingDistance { get; set; }
 
-		public Vector3 destination { get { return m_destination; } set { SetDestination(value); } }
-		public float remainingDistance { get { return hasPath ? Vector3.Distance(transform.position, m_destination) : 0f; } }
-
 		public bool SetDestination(Vector3 target) {
 			m_destination = target;
 			hasPath = true;
@@ -22,7 +19,6 @@ namespace UnityEngine {
 		}
 
 		public void Stop() { stopped = true; }
-		public void Resume() { stopped = false; }
 
 		internal static void Step(float dt) {
 			foreach (GameObject go in PlayerLoop.all.ToArray()) {

@@ -4,16 +4,15 @@ using System.Collections.Generic;
 using System.Reflection;
 
 namespace UnityEngine {
-	public enum ForceMode { Force = 0, Impulse = 1, VelocityChange = 2, Acceleration = 5 }
+	public enum ForceMode { Force = 0, Acceleration = 5 }
 
 	[Flags]
 	public enum RigidbodyConstraints {
-		None = 0, FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8,
-		FreezeRotationX = 16, FreezeRotationY = 32, FreezeRotationZ = 64,
-		FreezePosition = 14, FreezeRotation = 112, FreezeAll = 126
+		FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8,
+		FreezeRotation = 112, FreezeAll = 126
 	}
 
-	public enum RigidbodyInterpolation { None = 0, Interpolate = 1, Extrapolate = 2 }
+	public enum RigidbodyInterpolation { Interpolate = 1 }
 
 	public sealed class PhysicMaterial : Object {
 		internal PhysicMaterial() { }
@@ -83,13 +82,10 @@ namespace UnityEngine {
 			else if (mode == ForceMode.Force) velocity = velocity + force * Time.fixedDeltaTime;
 			else velocity = velocity + force;
 		}
-
-		public void MovePosition(Vector3 position) { transform.position = position; }
 	}
 
 	public sealed class Physics {
 		public const int DefaultRaycastLayers = -5;
-		public const int AllLayers = -1;
 
 		// Hook of the touch stand-in: the next Raycast of a ray from the main camera's ScreenPointToRay whose mask admits this
 		// object's layer hits it, once. A placeholder scene object's layer is not known (the level is not loaded): any mask admits it.
@@ -98,11 +94,6 @@ namespace UnityEngine {
 		internal static Ray lastScreenRay;
 		internal static Camera lastScreenCamera;
 		static readonly Dictionary<(int, int), (Collider, Collider)> touching = new Dictionary<(int, int), (Collider, Collider)>();
-
-		internal static void Reset() {
-			touchHit = null;
-			touching.Clear();
-		}
 
 		static List<Collider> Colliders() {
 			List<Collider> list = new List<Collider>();
@@ -114,8 +105,6 @@ namespace UnityEngine {
 		}
 
 		static bool InMask(Collider c, int mask) { return (mask & (1 << c.m_go.layer)) != 0; }
-
-		public static Collider[] OverlapSphere(Vector3 position, float radius) { return OverlapSphere(position, radius, AllLayers); }
 
 		public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask) {
 			List<Collider> list = new List<Collider>();

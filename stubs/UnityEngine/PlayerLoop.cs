@@ -52,24 +52,6 @@ namespace UnityEngine {
 			ProcessDestroys();
 		}
 
-		// Clears the world: every object, coroutine, invoke, pending load, loaded asset and the clock.
-		public static void Reset() {
-			foreach (GameObject go in all) {
-				go.destroyed = true;
-				foreach (Component c in go.components) c.destroyed = true;
-			}
-			all.Clear();
-			pendingDestroy.Clear();
-			coroutines.Clear();
-			invokes.Clear();
-			levelLoad = null;
-			sceneContentMissing = false;
-			exceptions.Clear();
-			Time.Reset();
-			Resources.Reset();
-			Physics.Reset();
-		}
-
 		static List<MonoBehaviour> LiveBehaviours() {
 			List<MonoBehaviour> list = new List<MonoBehaviour>();
 			foreach (GameObject go in all) {
@@ -328,10 +310,6 @@ namespace UnityEngine {
 
 		internal static void CancelInvoke(MonoBehaviour owner, string method) {
 			invokes.RemoveAll(e => e.owner == (object)owner && (method == null || e.method == method));
-		}
-
-		internal static bool IsInvoking(MonoBehaviour owner, string method) {
-			return invokes.Exists(e => e.owner == (object)owner && e.method == method);
 		}
 
 		static void RunInvokes() {

@@ -50,14 +50,6 @@ namespace UnityEngine {
 			}
 		}
 
-		// Host: forget the loaded values; the next call reads the file under the current persistentDataPath.
-		public static void Reset() {
-			lock (Sync) {
-				_prefs = null;
-				_file = null;
-			}
-		}
-
 		private static void Set(string key, object value) {
 			lock (Sync) {
 				Prefs()[key] = value;

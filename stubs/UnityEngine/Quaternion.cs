@@ -1,6 +1,5 @@
 // Stand-in of the Unity engine: Quaternion (rotations, Unity's Z-X-Y Euler order, left-handed), computed for real.
 using System;
-using System.Globalization;
 
 namespace UnityEngine {
 	public struct Quaternion {
@@ -124,8 +123,5 @@ namespace UnityEngine {
 			return x.Equals(q.x) && y.Equals(q.y) && z.Equals(q.z) && w.Equals(q.w);
 		}
 		public override int GetHashCode() { return x.GetHashCode() ^ (y.GetHashCode() << 2) ^ (z.GetHashCode() >> 2) ^ (w.GetHashCode() >> 1); }
-		public override string ToString() {
-			return string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1}, {2:F1}, {3:F1})", x, y, z, w);
-		}
 	}
 }

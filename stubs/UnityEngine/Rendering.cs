@@ -4,9 +4,7 @@ using System;
 namespace UnityEngine {
 	public class Renderer : Component {
 		[NonSerialized] Material m_material;
-		bool m_enabled = true;
 
-		public bool enabled { get { return m_enabled; } set { m_enabled = value; } }
 		public bool castShadows { get; set; } = true;
 		public bool receiveShadows { get; set; } = true;
 		public bool useLightProbes { get; set; }
@@ -50,7 +48,7 @@ namespace UnityEngine {
 		internal Font() { }
 	}
 
-	public enum FontStyle { Normal = 0, Bold = 1, Italic = 2, BoldAndItalic = 3 }
+	public enum FontStyle { Normal = 0 }
 
 	public class GUIElement : Behaviour { }
 

@@ -3,16 +3,11 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
-using System.Text;
 
 namespace UnityEngine {
 	public sealed class Resources {
 		internal static string root = Path.Combine(AppContext.BaseDirectory, "Resources");
 		static readonly Dictionary<string, Object> cache = new Dictionary<string, Object>();
-
-		internal static void Reset() { cache.Clear(); }
-
-		public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
 
 		public static Object Load(string path) { return Load(path, typeof(Object)); }
 
@@ -87,7 +82,6 @@ namespace UnityEngine {
 		readonly byte[] data;
 		internal TextAsset(byte[] data) { this.data = data; }
 		public byte[] bytes { get { return data; } }
-		public string text { get { return Encoding.UTF8.GetString(data).TrimStart('\uFEFF'); } }
 	}
 
 	public sealed class AssetBundle : Object {

@@ -16,13 +16,5 @@ namespace UnityEngine {
 			time += deltaTime;
 			realtimeSinceStartup += PlayerLoop.fixedStep;
 		}
-
-		internal static void Reset() {
-			scale = 1f;
-			time = 0f;
-			realtimeSinceStartup = 0f;
-			frameCount = 0;
-			deltaTime = PlayerLoop.fixedStep;
-		}
 	}
 }

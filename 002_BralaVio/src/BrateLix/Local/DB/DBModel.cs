@@ -224,10 +224,6 @@ namespace BrateLix.Local.DB
 		/// 获取当前数据Count
 		/// </summary>
 		/// <value>The count.</value>
-		public void RemoveAt(int index){
-			((IList)this).RemoveAt(index);
-		}
-
 		new public int Count{
 			get{
 				if(IsNull){
@@ -235,6 +231,10 @@ namespace BrateLix.Local.DB
 				}
 				return base.Count;
 			}
+		}
+
+		public void RemoveAt(int index){
+			((IList)this).RemoveAt(index);
 		}
 
 

@@ -92,7 +92,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
                     GoodsBasic goodVO = GoodsListManage.Instance.getBasicGood(contentType);
                     if (goodVO != null)
                     {
-                        if (!goodVO.isEquip())
+                        if (!EquipManager.Instance.isEquip(goodVO.type))
                         {
                             goodsIcon.mainTexture = goodVO.goodsIcon(); ;
                             goodsIcon.width = goodsIcon.height = 78;

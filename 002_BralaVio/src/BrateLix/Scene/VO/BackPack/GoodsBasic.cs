@@ -100,11 +100,5 @@ namespace BrateLix.Scene.VO.BackPack
 			}
 			return null;
 		}
-
-		public bool isEquip()
-		{
-			return type == (int)EquipType.WEAPON || type == (int)EquipType.DEF_EQUIP || type == (int)EquipType.PART
-				|| type == (int)EquipType.RING || type == (int)EquipType.WING || type == (int)EquipType.CORNER;
-		}
 	}
 }

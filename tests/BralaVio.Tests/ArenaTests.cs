@@ -27,10 +27,6 @@ namespace BralaVio.Tests {
 			return null;
 		}
 
-		static string Label(string path) {
-			return Player.Screen.Find(path).GetComponent<UILabel>().text;
-		}
-
 		// a player past the guide (home then reopens the arena or challenge window on return)
 		static void PastTheGuide() {
 			BaseModle.StaticM("player")["newstep"] = RoleManager.Instance.roleBaseInfo.newstep = NewStepManager.Instance.CurStep = NEW_STEP.STEP_END;
@@ -58,7 +54,7 @@ namespace BralaVio.Tests {
 			SocialTests.NewPlayer("Bravo");
 			PastTheGuide();
 			SocialTests.TapAndWait("HomeInfoWindow/Anchor/btnArena");
-			Assert.Equal("排名：2", Player.Screen.Find("ArenaWindow/Anchor/PlayerMsg/labRank").GetComponent<UILabel>().text);
+			Assert.Equal("排名：2", Game.Label("ArenaWindow/Anchor/PlayerMsg/labRank"));
 			SocialTests.TapAndWait("ArenaWindow/Anchor/List/tabs/btn2");
 			Assert.NotNull(Row("Alpha"));
 			Assert.NotNull(Row("Bravo"));
@@ -69,13 +65,13 @@ namespace BralaVio.Tests {
 			SocialTests.TapAndWait(Row("Alpha").Find("buttons/btnViewInfo").gameObject);
 			Game.RunUntil(() => SceneManager.Instance.CurrentSence is ArenaScene && !SceneManager.Instance.SceneLoadingShowing());
 			Assert.Equal("Alpha", ArenaManager.Instance.OtherPlayerBaseVO.name);
-			Assert.Equal("Alpha", Player.Screen.Find("ArenaPanelWindow/Anchor_Top/otherPlayerInfoBar/labName").GetComponent<UILabel>().text);
+			Assert.Equal("Alpha", Game.Label("ArenaPanelWindow/Anchor_Top/otherPlayerInfoBar/labName"));
 			// the count-down, then the fight clock runs out (set to its end): lost, shown and saved; back home the arena reopens
-			Game.RunUntil(() => Player.Screen.Find("ArenaPanelWindow/Anchor/labTimer") == null, 600);
+			Game.RunUntil(() => !Game.Open("ArenaPanelWindow/Anchor/labTimer"), 600);
 			Object.FindObjectOfType<ArenaPanelWindow>().fightTime = System.DateTime.Now;
-			Game.RunUntil(() => Player.Screen.Find("ArenaResultWindow") != null, 600);
-			Assert.Equal("积分：0", Label("ArenaResultWindow/Anchor/bg/player1/labScore"));
-			Assert.Equal("荣誉：2", Label("ArenaResultWindow/Anchor/bg/player1/labHonour"));
+			Game.RunUntil(() => Game.Open("ArenaResultWindow"), 600);
+			Assert.Equal("积分：0", Game.Label("ArenaResultWindow/Anchor/bg/player1/labScore"));
+			Assert.Equal("荣誉：2", Game.Label("ArenaResultWindow/Anchor/bg/player1/labHonour"));
 			Assert.Equal(2, RoleManager.Instance.roleBaseInfo.honour);
 			Assert.Equal("2", BaseModle.StaticM("player")["honour"].ToString());
 			Game.Tap("ArenaResultWindow/Anchor/btnOK");
@@ -83,10 +79,10 @@ namespace BralaVio.Tests {
 			Game.Settle();
 			// again: Bravo's shots bring Alpha down and the fight is won
 			SocialTests.TapAndWait(Row("Alpha").Find("buttons/btnViewInfo").gameObject);
-			Game.RunUntil(() => SceneManager.Instance.CurrentSence is ArenaScene && Player.Screen.Find("ArenaPanelWindow/Anchor/labTimer") == null, 600);
-			DungeonTests.Fight(() => Player.Screen.Find("ArenaResultWindow") != null);
-			Assert.Equal("积分：10", Label("ArenaResultWindow/Anchor/bg/player1/labScore"));
-			Assert.Equal("荣誉：10", Label("ArenaResultWindow/Anchor/bg/player1/labHonour"));
+			Game.RunUntil(() => SceneManager.Instance.CurrentSence is ArenaScene && !Game.Open("ArenaPanelWindow/Anchor/labTimer"), 600);
+			DungeonTests.Fight(() => Game.Open("ArenaResultWindow"));
+			Assert.Equal("积分：10", Game.Label("ArenaResultWindow/Anchor/bg/player1/labScore"));
+			Assert.Equal("荣誉：10", Game.Label("ArenaResultWindow/Anchor/bg/player1/labHonour"));
 			Assert.Equal(10, RoleManager.Instance.roleBaseInfo.arena_score);
 			Assert.Equal("12", BaseModle.StaticM("player")["honour"].ToString());
 		}
@@ -108,7 +104,7 @@ namespace BralaVio.Tests {
 			SocialTests.NewPlayer("Alpha");
 			PastTheGuide();
 			SocialTests.TapAndWait("HomeInfoWindow/Anchor/btnChallenge");
-			Assert.Equal("剩余次数：5/5", Player.Screen.Find("ChallengeWindow/Anchor_Content/right/labChallengeTime").GetComponent<UILabel>().text);
+			Assert.Equal("剩余次数：5/5", Game.Label("ChallengeWindow/Anchor_Content/right/labChallengeTime"));
 			SocialTests.TapAndWait("ChallengeWindow/Anchor_Content/right/btnChallenge");
 			Game.RunUntil(() => SceneManager.Instance.CurrentSence is ChallengeScene && !SceneManager.Instance.SceneLoadingShowing());
 			// the fight: the area's three monsters shot down, then leaving (Exit) submits the result; the result window, home
@@ -116,15 +112,15 @@ namespace BralaVio.Tests {
 			DungeonTests.Fight(() => { BaseAIController.monsterList.ForEach(m => seen.Add(m)); return seen.Count == 3 && BaseAIController.monsterList.Count == 0; });
 			Game.Tap("ControlPanelWindow/Anchor_TopRight/btnFuBen");
 			Game.Tap("ExitWindow/Anchor/btnExit");
-			Game.RunUntil(() => Player.Screen.Find("ChallengeResultWindow") != null, 600);
-			Assert.Equal("完成1轮", Label("ChallengeResultWindow/Anchor/labLun/value"));
+			Game.RunUntil(() => Game.Open("ChallengeResultWindow"), 600);
+			Assert.Equal("完成1轮", Game.Label("ChallengeResultWindow/Anchor/labLun/value"));
 			int score = ChallengeManager.Instance.playerChallengeInfoVO.score;
-			Assert.Equal("获得积分：" + score, Label("ChallengeResultWindow/Anchor/labScore/value"));
+			Assert.Equal("获得积分：" + score, Game.Label("ChallengeResultWindow/Anchor/labScore/value"));
 			Assert.InRange(score, 100, 199);
 			Game.Tap("ChallengeResultWindow/Anchor/btnOK");
 			Game.AtHome();
 			Game.Settle();
-			Assert.StartsWith("剩余次数：4/5", Label("ChallengeWindow/Anchor_Content/right/labChallengeTime"));
+			Assert.StartsWith("剩余次数：4/5", Game.Label("ChallengeWindow/Anchor_Content/right/labChallengeTime"));
 		}
 	}
 }

@@ -30,11 +30,6 @@ namespace BralaVio.Tests {
 			Game.Settle();
 		}
 
-		public static void Open(string building) {
-			Game.Tap("gongnengmoxinh/" + building);
-			Game.Frames(20);
-		}
-
 		public static void Back() {
 			Game.Tap("MainInfoWindow/Anchor/windInfo/btnBack");
 			Game.Frames(20);
@@ -57,14 +52,6 @@ namespace BralaVio.Tests {
 			return null;
 		}
 
-		public static int Saved(string field) {
-			return int.Parse(BaseModle.StaticM("player")[field].ToString());
-		}
-
-		public static string Label(string path) {
-			return Player.Screen.Find(path).GetComponent<UILabel>().text;
-		}
-
 		[Fact]
 		public void BagTabsTipEquipSellAndDecompose() {
 			Isolated.Run(typeof(BagTests), nameof(BagBody));
@@ -74,14 +61,14 @@ namespace BralaVio.Tests {
 			Game.StartAtHome();
 			Give(4, 402);
 			Give(1, 104, 105);
-			Open("shubao01");
+			Game.TapBuilding("shubao01");
 			Game.Tap(Bag + "tabs/btn4");
 			GoodsListView view = Object.FindObjectOfType<BagWindow>().bagInfo;
 			Assert.Empty(view.goodsList);
 			Game.Tap(Bag + "tabs/btn1");
 			Assert.Single(view.goodsList);
 			Game.Tap(Cell + "0");
-			Assert.Equal("冲锋枪", Label("WeaponTip/Anchor_TOP/top/txtName"));
+			Assert.Equal("冲锋枪", Game.Label("WeaponTip/Anchor_TOP/top/txtName"));
 			int hp = RoleManager.Instance.roleBaseInfo.hp;
 			Game.Tap("WeaponTip/Anchor_TOP/buttons/btn1");
 			Game.Settle();
@@ -90,7 +77,7 @@ namespace BralaVio.Tests {
 			Assert.Equal(GoodsLocation.BackPack, Goods(30001).location);
 			Game.Tap(Bag + "tabs/btn3");
 			Game.Tap(Cell + "0");
-			Assert.Equal("头盔", Label("WeaponTip/Anchor_TOP/top/txtName"));
+			Assert.Equal("头盔", Game.Label("WeaponTip/Anchor_TOP/top/txtName"));
 			Game.Tap("WeaponTip/Anchor_TOP/buttons/btn1");
 			Game.Settle();
 			Assert.Equal(hp + 59, RoleManager.Instance.roleBaseInfo.hp);
@@ -110,7 +97,7 @@ namespace BralaVio.Tests {
 			Game.Tap("AlertWin/Anchor/OkBtn");
 			Game.Settle();
 			Assert.Equal(gold + 100, RoleManager.Instance.roleBaseInfo.gold);
-			Assert.Equal(gold + 100, Saved("gold"));
+			Assert.Equal(gold + 100, Game.Saved("gold"));
 			Assert.False(GoodsListManage.Instance.BackPackGoodsList.ContainsKey(helmet));
 			Assert.False(GoodsListManage.Instance.BackPackGoodsList.ContainsKey(armour));
 			Assert.Equal("0", SavedGoods(armour)["num"].ToString());
@@ -140,7 +127,7 @@ namespace BralaVio.Tests {
 		static void MaterialBody() {
 			Game.StartAtHome();
 			Give(4, 402);
-			Open("jiazi01");
+			Game.TapBuilding("jiazi01");
 			int gold = RoleManager.Instance.roleBaseInfo.gold;
 			const string list = "MaterialWindow/Anchor/List/listView/listContent/WeaponItem";
 			const string compose = "MaterialWindow/Anchor/ComposetPanle/ComposeContent/";
@@ -151,7 +138,7 @@ namespace BralaVio.Tests {
 			Assert.Equal(0, Num(10010));
 			Assert.Equal(1, Num(10014));
 			Assert.Equal(gold - 100, RoleManager.Instance.roleBaseInfo.gold);
-			Assert.Equal(gold - 100, Saved("gold"));
+			Assert.Equal(gold - 100, Game.Saved("gold"));
 
 			Give(1, 106);
 			Game.Tap("MaterialWindow/Anchor/List/tabs/btn2");
@@ -173,23 +160,23 @@ namespace BralaVio.Tests {
 			Back();
 
 			int cash = RoleManager.Instance.roleBaseInfo.cash;
-			Open("yifugui01");
+			Game.TapBuilding("yifugui01");
 			Game.Tap("TuJianWindow/scrollView/listContent/TuJianGunItem_40000/btnAward");
 			Game.Settle();
 			Assert.Equal(cash + 5, RoleManager.Instance.roleBaseInfo.cash);
-			Assert.Equal(cash + 5, Saved("cash"));
-			if (Player.Screen.Find("TuJianWindow/scrollView/listContent/TuJianGunItem_40000/btnAward") != null) {
+			Assert.Equal(cash + 5, Game.Saved("cash"));
+			if (Game.Open("TuJianWindow/scrollView/listContent/TuJianGunItem_40000/btnAward")) {
 				Game.Tap("TuJianWindow/scrollView/listContent/TuJianGunItem_40000/btnAward");
 				Game.Settle();
 			}
-			Assert.Equal(cash + 5, Saved("cash"));
+			Assert.Equal(cash + 5, Game.Saved("cash"));
 
 			LocalManager.Instance.UpdatePlayer("cell_num", GoodsListManage.Instance.BackPackGoodsList.Values.Count(g => g.type != 4).ToString());
 			int stones = Num(10010), mails = BaseModle.StaticM("mail").Count;
 			Give(1, 104, 106);
 			Assert.Equal(0, Num(60001));
 			Assert.Equal(stones + 2, Num(10010));
-			Assert.Equal("背包已满，物品已发送到邮箱", Label("FlowFontTips/labMsg"));
+			Assert.Equal("背包已满，物品已发送到邮箱", Game.Tip());
 			MData mail = BaseModle.StaticM("mail");
 			Assert.Equal(mails + 1, mail.Count);
 			Assert.Equal("60001|1|1", mail[mails]["award"].ToString());

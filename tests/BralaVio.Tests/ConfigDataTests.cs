@@ -3,7 +3,6 @@ using BralaVio.FightCorpse.Common;
 using BralaVio.FightCorpse.Configs;
 using BralaVio.FightCorpse.Scene.OpenFunction;
 using BrateLix.Scene.BackPack;
-using BrateLix.Scene.Characters;
 using BrateLix.Scene.Map;
 using BrateLix.Scene.Monster;
 using BrateLix.Scene.Skill;
@@ -20,8 +19,7 @@ namespace BralaVio.Tests {
 		}
 
 		static void StartUp() {
-			Game.Start();
-			Game.RunUntil(() => RoleManager.Instance.AccountInfo.accountkey != string.Empty);
+			Game.StartScreen();
 			Assert.True(MainManager.Instance.isInitData);
 			Assert.Equal(100, GoodsListManage.Instance.getBasicGood(30001).subtype);
 			Assert.NotNull(EquipManager.Instance.GetMPlayerLevelAndExp(1));

@@ -14,10 +14,6 @@ using Object = UnityEngine.Object;
 
 namespace BralaVio.Tests {
 	public class DailyTests {
-		static int Saved(string key) {
-			return int.Parse(BaseModle.StaticM("player")[key].ToString());
-		}
-
 		// The row the first check-in of this month gives (day 1), from the same date source the game keys check-in by.
 		static BasicDialyCheckVO FirstRow() {
 			foreach (BasicDialyCheckVO vo in DialyCheckManager.Instance.DialyCheckDic.Values)
@@ -36,7 +32,7 @@ namespace BralaVio.Tests {
 			BasicDialyCheckVO row = FirstRow();
 			Assert.True(row != null, "dialycheck.json has no rows for this month");
 			Assert.Equal("1|1000", row.goods);
-			int gold = Saved("gold");
+			int gold = Game.Saved("gold");
 			Game.Tap("HomeInfoWindow/Anchor/btnDialyCheck");
 			Game.Tap("DialyCheckWindow/Anchor/scroll/content/DialyCheckItem");
 			Game.RunUntil(() => Object.FindObjectOfType<GetGoodsWin>() != null);
@@ -45,8 +41,8 @@ namespace BralaVio.Tests {
 			again.id = int.Parse(row.year.ToString() + row.month + 2);
 			NetManager.Instance.SendData(61000, again);
 			Game.Frames(30);
-			Assert.Equal(gold + 1000, Saved("gold"));
-			Assert.Equal(0, Saved("cash") - RoleManager.Instance.roleBaseInfo.cash);
+			Assert.Equal(gold + 1000, Game.Saved("gold"));
+			Assert.Equal(0, Game.Saved("cash") - RoleManager.Instance.roleBaseInfo.cash);
 			Assert.Equal(1, BaseModle.StaticM("player_dialycheck").Count);
 		}
 
@@ -59,10 +55,10 @@ namespace BralaVio.Tests {
 		static void VipCheckIn() {
 			Game.StartAtHome();
 			BaseModle.StaticM("player")["vip"] = 1;
-			int gold = Saved("gold");
+			int gold = Game.Saved("gold");
 			Game.Tap("HomeInfoWindow/Anchor/btnDialyCheck");
 			Game.Tap("DialyCheckWindow/Anchor/scroll/content/DialyCheckItem");
-			Game.RunUntil(() => Saved("gold") == gold + 2000);
+			Game.RunUntil(() => Game.Saved("gold") == gold + 2000);
 		}
 
 		// Bet draws from the home table: the tutorial draw is free; then one gold draw costs 1000 and gives goods; a ticket draw takes
@@ -77,20 +73,20 @@ namespace BralaVio.Tests {
 			Game.RunUntil(() => {
 				Player.Screen.Tap("BetWindow/SelTypeAnchor/offset/btnSkip");
 				Player.Screen.Tap("BetWindow/gunInfo");
-				return Player.Screen.Find("BetWindow/SelTypeAnchor/offset/BetContent/betMaterialBtn") != null;
+				return Game.Open("BetWindow/SelTypeAnchor/offset/BetContent/betMaterialBtn");
 			}, 600);
 		}
 
 		static void Bet() {
 			Game.StartAtHome();
 			Game.Tap("NewStepWindow/anchorHand/offset/go/btnClick");
-			BagTests.Open("zuozi02");
+			Game.TapBuilding("zuozi02");
 			Game.Frames(10);
 			int goods = BaseModle.StaticM("goods").Count;
 			Game.Tap("BetWindow/SelTypeAnchor/offset/SelContent/btnGold");
 			Game.Tap("BetWindow/SelTypeAnchor/offset/BetContent/betOneBtn");
 			Game.RunUntil(() => ShopTests.Count(40000) == 1);
-			Assert.Equal(5000, Saved("gold"));
+			Assert.Equal(5000, Game.Saved("gold"));
 			SkipReveal();
 			BaseModle.StaticM("player")["newstep"] = 9999;
 			Game.Tap("BetWindow/SelTypeAnchor/offset/BetContent/betOneBtn");
@@ -100,11 +96,11 @@ namespace BralaVio.Tests {
 			int tickets = ShopTests.Count(10006);
 			Game.Tap("BetWindow/SelTypeAnchor/offset/BetContent/betMaterialBtn");
 			Game.RunUntil(() => ShopTests.Count(10006) == tickets - 1);
-			Assert.Equal(4000, Saved("gold"));
+			Assert.Equal(4000, Game.Saved("gold"));
 			SkipReveal();
 			Game.Tap("BetWindow/SelTypeAnchor/offset/BetContent/betTenBtn");
-			Game.RunUntil(() => Player.Screen.Find("JinBiLiBao") != null);
-			Assert.Equal(4000, Saved("gold"));
+			Game.RunUntil(() => Game.Open("JinBiLiBao"));
+			Assert.Equal(4000, Game.Saved("gold"));
 		}
 	}
 }

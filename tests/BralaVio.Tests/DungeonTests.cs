@@ -7,7 +7,6 @@ using BrateLix.Scene;
 using BrateLix.Scene.Characters;
 using BrateLix.Scene.Map;
 using BrateLix.Scene.VO.map;
-using BrateLix.Scene.VO.Player;
 using BralaVio.FightCorpse.Scene.Characters.OtherPlayer;
 using BralaVio.FightCorpse.Scene.Characters.Player;
 using UnityEngine;
@@ -15,33 +14,8 @@ using Xunit;
 
 namespace BralaVio.Tests {
 	public class DungeonTests {
-		static void TapBuilding(string name) {
-			Game.Tap("gongnengmoxinh/" + name);
-			Game.Frames(20);
-		}
-
-		static string Label(string path) {
-			return Player.Screen.Find(path).GetComponent<UILabel>().text;
-		}
-
-		static bool Open(string window) {
-			return Player.Screen.Find(window) != null;
-		}
-
 		static MapVO Map(int city, int map) {
 			return MapManager.Instance.GetCityVOById(city).GetMapVo(map);
-		}
-
-		static PlayerBaseVo Role { get { return RoleManager.Instance.roleBaseInfo; } }
-
-		// From home: the map building, the city, the dungeon's row and its start button; runs until the fight's HUD is up.
-		static void EnterDungeon(int city, int map) {
-			TapBuilding("ditu01");
-			Game.Tap("WorldMap/Anchor/cities/city" + city);
-			Game.Tap("FuBenWindow/Anchor_Left/MapList/ScrollView/content/" + map);
-			Game.Tap("FuBenWindow/Anchor_Left/MapInfo/btnStart");
-			Game.RunUntil(() => SceneManager.Instance.CurrentSence is NGameSence && Open("Joystick") && !SceneManager.Instance.SceneLoadingShowing());
-			Game.Frames(2);
 		}
 
 		// Runs the fight with the attack stick held (NGUI's press on its thumb) until done() holds. A monster's act comes in
@@ -72,7 +46,7 @@ namespace BralaVio.Tests {
 		}
 
 		static void FightUntil(string window) {
-			Fight(() => Open(window));
+			Fight(() => Game.Open(window));
 		}
 
 		// A new player: the world map, the first city's dungeon list and details, its difficulty choice, the first dungeon
@@ -85,33 +59,33 @@ namespace BralaVio.Tests {
 		static void FirstDungeon() {
 			Game.StartAtHome();
 			Game.Tap("NewStepWindow/anchorHand/offset/go/btnClick");
-			TapBuilding("ditu01");
-			Assert.Equal("废弃城区", Label("WorldMap/Anchor/cities/city1/labName"));
+			Game.TapBuilding("ditu01");
+			Assert.Equal("废弃城区", Game.Label("WorldMap/Anchor/cities/city1/labName"));
 			Game.Tap("WorldMap/Anchor/cities/city1");
-			Assert.Equal("废弃城区", Label("FuBenWindow/Anchor_Left/MapList/top/titleTxt"));
-			Assert.Equal("废弃工厂", Label("FuBenWindow/Anchor_Left/MapInfo/labName"));
-			Assert.Equal("52/52", Label("FuBenWindow/Anchor_Left/MapInfo/Power/labPower"));
+			Assert.Equal("废弃城区", Game.Label("FuBenWindow/Anchor_Left/MapList/top/titleTxt"));
+			Assert.Equal("废弃工厂", Game.Label("FuBenWindow/Anchor_Left/MapInfo/labName"));
+			Assert.Equal("52/52", Game.Label("FuBenWindow/Anchor_Left/MapInfo/Power/labPower"));
 			Assert.Equal(1, Map(1, 101).status_1);
 			Assert.Equal(0, Map(1, 102).status_1);
 			Game.Tap("FuBenWindow/Anchor_Left/MapList/top/btnModel");
 			Assert.False(Player.Screen.Find("FuBenModelWindow/models/model2").GetComponent<UIButton>().enabled);
 			Game.Tap("FuBenModelWindow/models/model1");
-			Assert.False(Open("FuBenModelWindow"));
+			Assert.False(Game.Open("FuBenModelWindow"));
 			Game.Tap("FuBenWindow/Anchor_Left/MapInfo/btnStart");
-			Game.RunUntil(() => SceneManager.Instance.CurrentSence is NGameSence && Open("Joystick") && !SceneManager.Instance.SceneLoadingShowing());
-			Assert.Equal(52, Role.energy);
+			Game.InDungeon();
+			Assert.Equal(52, Game.Role.energy);
 			Game.Tap("ControlPanelWindow/Anchor_BottomLeft/btnAutoAttack");
 			Assert.False(((PlayerCharacter)SceneManager.Instance.CurrentSence.Player).isAutoFlight);
-			int gold = Role.gold;
+			int gold = Game.Role.gold;
 			FightUntil("FightOverPanel/Anchor/offset/buttons/back");
-			Assert.NotEqual("0", Label("ControlPanelWindow/Anchor_TopRight/gold/labValue"));
-			Assert.Equal(20, Role.exp);
+			Assert.NotEqual("0", Game.Label("ControlPanelWindow/Anchor_TopRight/gold/labValue"));
+			Assert.Equal(20, Game.Role.exp);
 			Assert.Equal(2, Map(1, 101).status_1);
 			Assert.Equal(1, Map(1, 102).status_1);
-			Assert.True(Role.gold >= gold + 100);
+			Assert.True(Game.Role.gold >= gold + 100);
 			Game.Tap("FightOverPanel/Anchor/offset/buttons/back");
 			Game.AtHome();
-			Assert.Equal("准备好了，出发去战斗吧", Label("NewStepWindow/anchorMessage/message/labMessage"));
+			Assert.Equal("准备好了，出发去战斗吧", Game.Label("NewStepWindow/anchorMessage/message/labMessage"));
 		}
 
 		// The same player on a new run: the first dungeon again on auto-fight, once more, paused and left; the second
@@ -124,23 +98,16 @@ namespace BralaVio.Tests {
 			Isolated.Run(typeof(DungeonTests), nameof(LastCity), data);
 		}
 
-		static void ReturnHome() {
-			Game.Start();
-			Game.RunUntil(() => RoleManager.Instance.AccountInfo.accountkey != string.Empty);
-			Game.Tap("StartWindow/Anchor/satrtGameBtn");
-			Game.AtHome();
-		}
-
 		static void SecondDungeon() {
-			ReturnHome();
+			Game.ReturnHome();
 			Game.Tap("NewStepWindow/anchorHand/offset/go/btnClick");
-			EnterDungeon(1, 101);
+			Game.EnterDungeon(1, 101);
 			Game.Tap("ControlPanelWindow/Anchor_BottomLeft/btnAutoAttack");
 			Assert.True(((PlayerCharacter)SceneManager.Instance.CurrentSence.Player).isAutoFlight);
-			Game.RunUntil(() => Open("FightOverPanel/Anchor/offset/buttons/OneMore"), 20000);
-			Assert.Equal(40, Role.exp);
+			Game.RunUntil(() => Game.Open("FightOverPanel/Anchor/offset/buttons/OneMore"), 20000);
+			Assert.Equal(40, Game.Role.exp);
 			Game.Tap("FightOverPanel/Anchor/offset/buttons/OneMore");
-			Game.RunUntil(() => !Open("FightOverPanel") && BralaVio.FightCorpse.Scene.State.BaseAIController.monsterList.Count > 0, 2000);
+			Game.RunUntil(() => !Game.Open("FightOverPanel") && BralaVio.FightCorpse.Scene.State.BaseAIController.monsterList.Count > 0, 2000);
 			Game.Tap("ControlPanelWindow/Anchor_TopRight/btnFuBen");
 			Assert.Equal(0f, Time.timeScale);
 			Game.Tap("ExitWindow/Anchor/btnContinue");
@@ -148,27 +115,27 @@ namespace BralaVio.Tests {
 			Game.Tap("ControlPanelWindow/Anchor_TopRight/btnFuBen");
 			Game.Tap("ExitWindow/Anchor/btnExit");
 			Game.AtHome();
-			Assert.Equal(40, Role.exp);
-			EnterDungeon(1, 102);
+			Assert.Equal(40, Game.Role.exp);
+			Game.EnterDungeon(1, 102);
 			FightUntil("DRemake");
 			Game.Tap("DRemake/Anchor/items/item3");
-			Game.RunUntil(() => Open("GetGoodsWin"));
+			Game.RunUntil(() => Game.Open("GetGoodsWin"));
 			Game.Tap("DRemake/Anchor/btnClose");
-			Game.RunUntil(() => Open("FightOverPanel/Anchor/offset/buttons/back"));
+			Game.RunUntil(() => Game.Open("FightOverPanel/Anchor/offset/buttons/back"));
 			Assert.Equal(2, Map(1, 102).status_1);
 			Assert.Equal(3, Map(1, 102).star_1);
 			Assert.True(MapManager.Instance.GetCityVOById(2).isOpened);
 			Assert.Equal(1, Map(2, 201).status_1);
 			Game.Tap("FightOverPanel/Anchor/offset/buttons/back");
 			Game.AtHome();
-			TapBuilding("ditu01");
+			Game.TapBuilding("ditu01");
 			Game.Tap("WorldMap/Anchor/cities/city1");
 			Game.Tap("FuBenWindow/Anchor_Left/MapList/top/btnAward");
-			Assert.Equal("6/18", Label("FuBenAwardWindow/Anchor/sliderProg/labProg"));
-			int cash = Role.cash;
+			Assert.Equal("6/18", Game.Label("FuBenAwardWindow/Anchor/sliderProg/labProg"));
+			int cash = Game.Role.cash;
 			Game.Tap("FuBenAwardWindow/Anchor/ListView/ListContent/FubenAwardItem(Clone)/btnAward");
-			Game.RunUntil(() => Open("GetGoodsWin"));
-			Assert.Equal(cash + 60, Role.cash);
+			Game.RunUntil(() => Game.Open("GetGoodsWin"));
+			Assert.Equal(cash + 60, Game.Role.cash);
 		}
 
 		// After the guide entering costs energy; the player dies, revives once paid, dies again and leaves for home;
@@ -181,7 +148,7 @@ namespace BralaVio.Tests {
 		static void Die() {
 			SceneManager.Instance.CurrentSence.Player.DataVo.hp = 1;
 			Player.Screen.Find("Joystick/Anchor_BottomRight/joystickAttack/thumb").SendMessage("OnPress", false);
-			Game.RunUntil(() => Open("ReLifePanel/Anchor/btnOk"), 3000);
+			Game.RunUntil(() => Game.Open("ReLifePanel/Anchor/btnOk"), 3000);
 		}
 
 		static void EnergyAndDeath() {
@@ -191,32 +158,32 @@ namespace BralaVio.Tests {
 			save["newstep"] = 9999;
 			save["energy"] = 7;
 			save["energy_time"] = (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
-			EnterDungeon(1, 101);
-			Assert.Equal(2, Role.energy);
+			Game.EnterDungeon(1, 101);
+			Assert.Equal(2, Game.Role.energy);
 			Die();
 			Game.Tap("ReLifePanel/Anchor/btnOk");
-			Assert.True(Open("ReLifePanel"));
+			Assert.True(Game.Open("ReLifePanel"));
 			GameObject.Find("GameMain").SendMessage("PayComplete", "14");
-			Game.RunUntil(() => !Open("ReLifePanel") && Open("GetGoodsWin"));
+			Game.RunUntil(() => !Game.Open("ReLifePanel") && Game.Open("GetGoodsWin"));
 			Assert.False(SceneManager.Instance.CurrentSence.Player.IsDeath);
 			Game.Tap("GetGoodsWin/clickbg");
 			Die();
 			Game.Tap("ReLifePanel/Anchor/btnCancel");
 			Game.AtHome();
-			TapBuilding("ditu01");
+			Game.TapBuilding("ditu01");
 			Game.Tap("WorldMap/Anchor/cities/city1");
 			Game.Tap("FuBenWindow/Anchor_Left/MapInfo/btnStart");
 			Game.Frames(30);
-			Assert.Equal("体力不足", Label("FlowFontTips/labMsg"));
+			Assert.Equal("体力不足", Game.Tip());
 			Assert.IsType<HomeScene>(SceneManager.Instance.CurrentSence);
 		}
 
 		static void LastCity() {
-			ReturnHome();
-			EnterDungeon(2, 201);
+			Game.ReturnHome();
+			Game.EnterDungeon(2, 201);
 			FightUntil("DRemake");
 			Game.Tap("DRemake/Anchor/btnClose");
-			Game.RunUntil(() => Open("FightOverPanel/Anchor/offset/buttons/back"));
+			Game.RunUntil(() => Game.Open("FightOverPanel/Anchor/offset/buttons/back"));
 			Assert.Equal(2, Map(2, 201).status_1);
 			Assert.Null(MapManager.Instance.GetCityVOById(3));
 		}
@@ -247,21 +214,21 @@ namespace BralaVio.Tests {
 		static void HelperWithoutVip() {
 			SocialTests.NewPlayer("Bravo");
 			Game.Tap("NewStepWindow/anchorHand/offset/go/btnClick");
-			TapBuilding("ditu01");
+			Game.TapBuilding("ditu01");
 			Game.Tap("WorldMap/Anchor/cities/city1");
 			Game.Tap("FuBenWindow/Anchor_Left/MapInfo/filghtFriend");
-			Assert.Equal("好友助战是VIP特权，是否开通VIP？", Label("AlertWin/Anchor/labMessage"));
+			Assert.Equal("好友助战是VIP特权，是否开通VIP？", Game.Label("AlertWin/Anchor/labMessage"));
 			Game.Tap("AlertWin/Anchor/OkBtn");
-			Assert.True(Open("VipWindow"));
+			Assert.True(Game.Open("VipWindow"));
 		}
 
 		static void HelperWithVip() {
 			BrateLix.Local.BaseModle.StaticM("player")["vip"] = 1;
 			BrateLix.Local.BaseModle.StaticM("player")["newstep"] = 9999;
-			SocialTests.Return();
+			Game.ReturnHome(false);
 			Game.Tap("DialyCheckWindow/Anchor/btnClose");
-			Assert.True(Role.isVip);
-			TapBuilding("ditu01");
+			Assert.True(Game.Role.isVip);
+			Game.TapBuilding("ditu01");
 			Game.Tap("WorldMap/Anchor/cities/city1");
 			Game.Tap("FuBenWindow/Anchor_Left/MapInfo/filghtFriend");
 			Game.Settle();
@@ -269,8 +236,7 @@ namespace BralaVio.Tests {
 			Assert.Equal("Alpha", BrateLix.Scene.Friend.FriendManager.Instance.fightFriendVO.nickname);
 			Game.Tap("SelectFriendWindow/Anchor/offset/Anchor_TOP/offset/btnClose");
 			Game.Tap("FuBenWindow/Anchor_Left/MapInfo/btnStart");
-			Game.RunUntil(() => SceneManager.Instance.CurrentSence is NGameSence && Open("Joystick") && !SceneManager.Instance.SceneLoadingShowing());
-			Game.Frames(2);
+			Game.InDungeon();
 			OtherPlayerCharacter friend = UnityEngine.Object.FindObjectOfType<OtherPlayerCharacter>();
 			Assert.Equal("Alpha", friend.NickName);
 			Assert.Null(BrateLix.Scene.Friend.FriendManager.Instance.fightFriendVO);

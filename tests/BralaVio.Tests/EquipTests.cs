@@ -24,7 +24,7 @@ namespace BralaVio.Tests {
 		static void StrengthenBody() {
 			Game.StartAtHome();
 			Give(1, 106);
-			Open("daojuxiangzi");
+			Game.TapBuilding("daojuxiangzi");
 			Game.Tap("SelEquipStrenWindow/SelectPanle/offset/goodsList/WeaponScroll/ListContent/WeaponListItem");
 			Game.Tap("SelEquipStrenWindow/EquipInfoPanel/offset/btnStrengthen");
 			int id = Goods(30001).id;
@@ -56,7 +56,7 @@ namespace BralaVio.Tests {
 			Game.Settle();
 			Game.Frames(50);
 			Assert.Equal(cash - 5 * (n + 1), Cash);
-			Assert.Equal(cash - 5 * (n + 1), Saved("cash"));
+			Assert.Equal(cash - 5 * (n + 1), Game.Saved("cash"));
 			Assert.Equal((n + 1).ToString(), SavedGoods(id)["stren_num"].ToString());
 			Assert.True(RoleManager.Instance.roleBaseInfo.attack > atk);
 
@@ -85,7 +85,7 @@ namespace BralaVio.Tests {
 			Game.StartAtHome();
 			Give(4, 403, 404);
 			int id = Goods(30001).id;
-			Open("shubao01");
+			Game.TapBuilding("shubao01");
 			Game.Tap("BagBgWindow/Anchor/offset/playerUI/gun1/WeaponItem");
 			Game.Tap("WeaponTip/Anchor_TOP/buttons/btn3");
 			Game.Tap("UpStarWindow/Anchor/offset/btnOK");
@@ -97,7 +97,7 @@ namespace BralaVio.Tests {
 			Assert.Equal("2", SavedGoods(id)["star"].ToString());
 			Back();
 
-			Open("gongzuotai01");
+			Game.TapBuilding("gongzuotai01");
 			int cash = Cash;
 			Game.Tap(Polish + "Bottom/material/btnTrain");
 			Game.Settle();
@@ -108,11 +108,11 @@ namespace BralaVio.Tests {
 			Assert.Equal(cash - 200, Cash);
 			string offered = SavedGoods(id)["new_polish_pro"].ToString();
 			Assert.NotEqual("", offered);
-			Assert.NotEqual("无\n无\n", BagTests.Label(Polish + "up/rightPro/labNewMsg"));
+			Assert.NotEqual("无\n无\n", Game.Label(Polish + "up/rightPro/labNewMsg"));
 			Game.Tap(Polish + "up/btnRepleace");
 			Game.Settle();
 			Assert.Equal(offered, SavedGoods(id)["polish_pro"].ToString());
-			Assert.NotEqual("无\n无\n", BagTests.Label(Polish + "up/leftPro/labNowMsg"));
+			Assert.NotEqual("无\n无\n", Game.Label(Polish + "up/leftPro/labNowMsg"));
 			Assert.Empty(PlayerLoop.exceptions);
 		}
 	}

@@ -1,5 +1,4 @@
 using BralaVio.FightCorpse.Common;
-using BralaVio.FightCorpse.Scene;
 using BralaVio.FightCorpse.Scene.Characters.Player;
 using BralaVio.FightCorpse.Scene.Flight;
 using BralaVio.FightCorpse.Scene.State;
@@ -119,12 +118,8 @@ namespace BralaVio.Tests {
 			Assert.Equal(1 + (int)(10 * role.maxHp * 0.01f), role.hp);
 		}
 
-		static bool Open(string path) {
-			return Player.Screen.Find(path) != null;
-		}
-
-		// In the first dungeon: the move stick walks the role, the attack stick fires at the nearest monster, monsters
-		// come up and bite, reload, a skill, switching weapon.
+		// In the first dungeon with the sniper rifle equipped: the fight takes the equipped gun, the move stick walks the role,
+		// the attack stick fires at the nearest monster, monsters come up and bite, reload, the rifle's skill.
 		[Fact]
 		public void StickMovesAndFiresReloadSkillAndWeaponSwitch() {
 			Isolated.Run(typeof(FightTests), nameof(Controls));
@@ -133,12 +128,22 @@ namespace BralaVio.Tests {
 		static void Controls() {
 			Game.StartAtHome();
 			Game.Tap("NewStepWindow/anchorHand/offset/go/btnClick");
-			Game.Tap("gongnengmoxinh/ditu01");
-			Game.Tap("WorldMap/Anchor/cities/city1");
-			Game.Tap("FuBenWindow/Anchor_Left/MapInfo/btnStart");
-			Game.RunUntil(() => SceneManager.Instance.CurrentSence is NGameSence && Open("Joystick") && !SceneManager.Instance.SceneLoadingShowing());
-			Game.Frames(2);
+			// the guide's cash draw gives the sniper rifle (subtype 103) with its skill; it is equipped from the bag
+			Game.TapBuilding("zuozi02");
+			Game.Tap("BetWindow/SelTypeAnchor/offset/SelContent/btnCash");
+			Game.Tap("BetWindow/SelTypeAnchor/offset/BetContent/betOneBtn");
+			Game.RunUntil(() => BagTests.Goods(43100) != null);
+			DailyTests.SkipReveal();
+			Game.Tap("MainInfoWindow/Anchor/windInfo/btnBack");
+			Game.TapBuilding("shubao01");
+			Game.Tap(BagTests.Bag + "tabs/btn1");
+			Game.Tap(BagTests.Cell + "0");
+			Game.Tap("WeaponTip/Anchor_TOP/buttons/btn1");
+			Game.Settle();
+			BagTests.Back();
+			Game.EnterDungeon(1, 101);
 			PlayerCharacter player = (PlayerCharacter)SceneManager.Instance.CurrentSence.Player;
+			Assert.Equal(103, player.CurrentWeapon.Id);
 			// the move stick: a finger down on the move area, then sliding right
 			GameObject area = Player.Screen.Find("Joystick/moveAera");
 			UICamera.currentCamera = Object.FindObjectOfType<UICamera>().GetComponent<Camera>();
@@ -164,16 +169,16 @@ namespace BralaVio.Tests {
 			// reload: the magazine is full (the role's weapon counts never fall), so nothing starts
 			Game.Tap("Joystick/Anchor_BottomRight/btnReset");
 			Assert.Equal("36363636/36363636", Player.Screen.Find("Joystick/Anchor_BottomRight/btnReset/lblBulletNum").GetComponent<UILabel>().text);
-			// a skill (what a skill button does): the sniper shot hits the monster ahead
+			// the rifle's skill button (it takes once the bite's hold on the role is over): the sniper shot hits the monster ahead
 			Game.RunUntil(() => BaseAIController.monsterList.Exists(m => !m.IsDeath));
 			monster = BaseAIController.monsterList.Find(m => !m.IsDeath);
 			hp = monster.DataVo.hp;
-			player.LookTo(monster.transform.position);
-			player.UserSkill(20001, 1);
+			Game.RunUntil(() => {
+				player.LookTo(monster.transform.position);
+				Player.Screen.Tap("Joystick/Anchor_BottomRight/skills/btnSkill1");
+				return player.isInSkill;
+			}, 300);
 			Game.RunUntil(() => monster.DataVo.hp < hp || monster.IsDeath, 60);
-			// switching to the rifle's weapon (subtype 101)
-			player.SwitchWeapon(101);
-			Assert.Equal(101, player.CurrentWeapon.Id);
 		}
 
 	}

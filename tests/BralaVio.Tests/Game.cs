@@ -5,7 +5,13 @@ using System.Reflection;
 using System.Threading;
 using BralaVio.FightCorpse.HUD.Windows;
 using BralaVio.FightCorpse.Main;
+using BralaVio.FightCorpse.Scene;
+using BrateLix.HUD.Windows;
+using BrateLix.Local;
 using BrateLix.Net;
+using BrateLix.Scene;
+using BrateLix.Scene.Characters;
+using BrateLix.Scene.VO.Player;
 using UnityEngine;
 using Object = UnityEngine.Object;
 using Xunit;
@@ -22,9 +28,26 @@ namespace BralaVio.Tests {
 			return server;
 		}
 
-		public static GameMain Start() {
-			Server = Host();
+		// GameMain started on a GameObject named "GameMain"; host: against a game server of its own, else against the one
+		// hosted outside the run.
+		public static GameMain Start(bool host = true) {
+			if (host) {
+				Server = Host();
+			}
 			return new GameObject("GameMain").AddComponent<GameMain>();
+		}
+
+		// The start screen up with the config data loaded and the account read, before the start button is tapped.
+		public static void StartScreen(bool host = true) {
+			Start(host);
+			RunUntil(() => RoleManager.Instance.AccountInfo.accountkey != string.Empty);
+		}
+
+		// A returning player (the run's data folder) from the start screen back at home.
+		public static void ReturnHome(bool host = true) {
+			StartScreen(host);
+			Tap("StartWindow/Anchor/satrtGameBtn");
+			AtHome();
 		}
 
 		// Runs frames until done() holds; frames spent waiting on a server reply or the local save (real time) don't count
@@ -78,7 +101,7 @@ namespace BralaVio.Tests {
 
 		// From the start screen (GameMain started) through the intro to the create-role window.
 		public static void ToCreateRole() {
-			RunUntil(() => BrateLix.Scene.Characters.RoleManager.Instance.AccountInfo.accountkey != string.Empty);
+			RunUntil(() => RoleManager.Instance.AccountInfo.accountkey != string.Empty);
 			Tap("StartWindow/Anchor/satrtGameBtn");
 			RunUntil(() => Object.FindObjectOfType<PianTouWindow>() != null);
 			for (int i = 0; i < 3; i++) {
@@ -101,8 +124,50 @@ namespace BralaVio.Tests {
 
 		// Runs frames until the home scene is up with its windows.
 		public static void AtHome() {
-			RunUntil(() => BrateLix.Scene.SceneManager.Instance.CurrentSence is BralaVio.FightCorpse.Scene.HomeScene && Object.FindObjectOfType<HomeInfoWindow>() != null && !BrateLix.Scene.SceneManager.Instance.SceneLoadingShowing());
+			RunUntil(() => SceneManager.Instance.CurrentSence is HomeScene && Object.FindObjectOfType<HomeInfoWindow>() != null && !SceneManager.Instance.SceneLoadingShowing());
 			Frames(30);
+		}
+
+		// Taps a home building. The stand-in engine has no scenes: the home scene holds its buildings on the mapsystem layer.
+		public static void TapBuilding(string name) {
+			Tap("gongnengmoxinh/" + name);
+			Frames(20);
+		}
+
+		// From home: the map building, the city, the dungeon's row and its start button, into the fight.
+		public static void EnterDungeon(int city, int map) {
+			TapBuilding("ditu01");
+			Tap("WorldMap/Anchor/cities/city" + city);
+			Tap("FuBenWindow/Anchor_Left/MapList/ScrollView/content/" + map);
+			Tap("FuBenWindow/Anchor_Left/MapInfo/btnStart");
+			InDungeon();
+		}
+
+		// Runs frames until the dungeon's fight is up with its HUD.
+		public static void InDungeon() {
+			RunUntil(() => SceneManager.Instance.CurrentSence is NGameSence && Open("Joystick") && !SceneManager.Instance.SceneLoadingShowing());
+			Frames(2);
+		}
+
+		public static bool Open(string path) {
+			return Player.Screen.Find(path) != null;
+		}
+
+		public static string Label(string path) {
+			return Player.Screen.Find(path).GetComponent<UILabel>().text;
+		}
+
+		// The tip that flows up, or null.
+		public static string Tip() {
+			FlowFontTips tips = Object.FindObjectOfType<FlowFontTips>();
+			return tips == null ? null : tips.labMsg.text;
+		}
+
+		public static PlayerBaseVo Role { get { return RoleManager.Instance.roleBaseInfo; } }
+
+		// A number of the player's saved row.
+		public static int Saved(string field) {
+			return int.Parse(BaseModle.StaticM("player")[field].ToString());
 		}
 	}
 }

@@ -15,16 +15,6 @@ using Xunit;
 
 namespace BralaVio.Tests {
 	public class HomeTests {
-		// Taps a home building. The stand-in engine has no scenes: the home scene holds its buildings on the mapsystem layer.
-		static void TapBuilding(string name) {
-			Game.Tap("gongnengmoxinh/" + name);
-			Game.Frames(20);
-		}
-
-		static bool Open(string window) {
-			return Player.Screen.Find(window) != null;
-		}
-
 		// Closes the window by the top bar's back button when it is a full-screen one, else by its own close button.
 		static void Close(string window) {
 			BaseWindow w = Player.Screen.Find(window).GetComponent<BaseWindow>();
@@ -34,15 +24,7 @@ namespace BralaVio.Tests {
 				Assert.True(UICamera.Tap(w.closeBtn.gameObject));
 			}
 			Game.Frames(20);
-			Assert.False(Open(window), window + " still open");
-		}
-
-		static string Label(string path) {
-			return Player.Screen.Find(path).GetComponent<UILabel>().text;
-		}
-
-		static string Tip() {
-			return Label("FlowFontTips/labMsg");
+			Assert.False(Game.Open(window), window + " still open");
 		}
 
 		// A new player at home: the guide's first step, each building, each side button, the top bar and its buttons.
@@ -53,54 +35,54 @@ namespace BralaVio.Tests {
 
 		static void AtHome() {
 			Game.StartAtHome();
-			Assert.Equal("欢迎来到基地，点击屏幕继续", Label("NewStepWindow/anchorMessage/message/labMessage"));
-			Assert.False(Open("VipWindow"));
+			Assert.Equal("欢迎来到基地，点击屏幕继续", Game.Label("NewStepWindow/anchorMessage/message/labMessage"));
+			Assert.False(Game.Open("VipWindow"));
 			Game.Tap("NewStepWindow/anchorHand/offset/go/btnClick");
-			Assert.False(Open("NewStepWindow"));
+			Assert.False(Game.Open("NewStepWindow"));
 			Assert.False(NewStepManager.Instance.IsNewStep());
 
 			string[] buildings = { "ditu01", "WorldMap", "shubao01", "BagBgWindow", "zuozi02", "BetWindow", "gongzuotai01", "EquipPolishWindow",
 				"jiazi01", "MaterialWindow", "wangge01", "WeaponWindow", "qiangba", "SkillWindow", "beizi01", "FriendWindow",
 				"daojuxiangzi", "SelEquipStrenWindow", "yifugui01", "TuJianWindow" };
 			for (int i = 0; i < buildings.Length; i += 2) {
-				TapBuilding(buildings[i]);
-				Assert.True(Open(buildings[i + 1]), buildings[i] + " opened no " + buildings[i + 1]);
+				Game.TapBuilding(buildings[i]);
+				Assert.True(Game.Open(buildings[i + 1]), buildings[i] + " opened no " + buildings[i + 1]);
 				Close(buildings[i + 1]);
 			}
-			TapBuilding("shadai01");
-			Assert.Equal("功能暂未开放，敬请期待", Tip());
+			Game.TapBuilding("shadai01");
+			Assert.Equal("功能暂未开放，敬请期待", Game.Tip());
 
 			string[] side = { "btnChat", "ChatWindow", "btnShop", "ShopWindow", "btnChongZhi", "CashShopWindow", "btnArena", "ArenaWindow",
 				"btnTask", "TaskWindow", "btnChallenge", "ChallengeWindow", "btnMail", "MailWindow", "btnDialyCheck", "DialyCheckWindow", "btnFriend", "FriendWindow" };
 			for (int i = 0; i < side.Length; i += 2) {
 				Game.Tap("HomeInfoWindow/Anchor/" + side[i]);
 				Game.Frames(20);
-				Assert.True(Open(side[i + 1]), side[i] + " opened no " + side[i + 1]);
+				Assert.True(Game.Open(side[i + 1]), side[i] + " opened no " + side[i + 1]);
 				Close(side[i + 1]);
 			}
 
 			PlayerBaseVo role = RoleManager.Instance.roleBaseInfo;
-			Assert.Equal(role.name, Label("MainInfoWindow/Anchor/playerInfo/labName"));
-			Assert.Equal("Lv1", Label("MainInfoWindow/Anchor/playerInfo/labLevel"));
-			Assert.Equal(role.gold.ToString(), Label("MainInfoWindow/Anchor/valueInfo/gold/labValue"));
-			Assert.Equal(role.cash.ToString(), Label("MainInfoWindow/Anchor/valueInfo/cash/labValue"));
-			Assert.Equal(role.energy + "/" + role.max_energy, Label("MainInfoWindow/Anchor/valueInfo/energy/labValue"));
+			Assert.Equal(role.name, Game.Label("MainInfoWindow/Anchor/playerInfo/labName"));
+			Assert.Equal("Lv1", Game.Label("MainInfoWindow/Anchor/playerInfo/labLevel"));
+			Assert.Equal(role.gold.ToString(), Game.Label("MainInfoWindow/Anchor/valueInfo/gold/labValue"));
+			Assert.Equal(role.cash.ToString(), Game.Label("MainInfoWindow/Anchor/valueInfo/cash/labValue"));
+			Assert.Equal(role.energy + "/" + role.max_energy, Game.Label("MainInfoWindow/Anchor/valueInfo/energy/labValue"));
 			Game.Tap("MainInfoWindow/Anchor/valueInfo/gold/btnAdd");
-			Assert.True(Open("JinBiLiBao"));
+			Assert.True(Game.Open("JinBiLiBao"));
 			Close("JinBiLiBao");
 			Game.Tap("MainInfoWindow/Anchor/valueInfo/cash/btnAdd");
-			Assert.True(Open("CashShopWindow"));
+			Assert.True(Game.Open("CashShopWindow"));
 			Close("CashShopWindow");
 			Game.Tap("MainInfoWindow/Anchor/valueInfo/energy/btnAdd");
 			Assert.Equal(1, Player.Screen.Find("ShopWindow").GetComponent<ShopWindow>().startIndex);
 			Close("ShopWindow");
 			Game.Tap("MainInfoWindow/Anchor/playerInfo");
 			Game.Frames(20);
-			Assert.True(Open("BagBgWindow"));
+			Assert.True(Game.Open("BagBgWindow"));
 			Assert.EndsWith(role.name, Player.Screen.Find("PlayerInfoWindow").GetComponent<PlayerInfoWindow>().labName.text);
 			Close("BagBgWindow");
 			Game.Tap("MainInfoWindow/Anchor/btnSetting");
-			Assert.True(Open("SettingWindow"));
+			Assert.True(Game.Open("SettingWindow"));
 		}
 
 		// A building whose function the player's level has not reached shows the level it opens at, and opens nothing.
@@ -115,9 +97,9 @@ namespace BralaVio.Tests {
 			FuncitonLockVO bag = OpenFunctionManager.Instance.GetFuncitonLockVO(FUNCTIONID.BAG);
 			bag.level = 5;
 			bag.isOpen = false;
-			TapBuilding("shubao01");
-			Assert.Equal("5级开放", Tip());
-			Assert.False(Open("BagBgWindow"));
+			Game.TapBuilding("shubao01");
+			Assert.Equal("5级开放", Game.Tip());
+			Assert.False(Game.Open("BagBgWindow"));
 		}
 
 		// The sound switches of the settings are kept for the next run.
@@ -133,8 +115,8 @@ namespace BralaVio.Tests {
 			Game.Tap("MainInfoWindow/Anchor/btnSetting");
 			Game.Tap("SettingWindow/Anchor/btnBGMusic");
 			Game.Tap("SettingWindow/Anchor/btnMusic");
-			Assert.True(Open("SettingWindow/Anchor/btnBGMusic/OFF"));
-			Assert.False(Open("SettingWindow/Anchor/btnMusic/ON"));
+			Assert.True(Game.Open("SettingWindow/Anchor/btnBGMusic/OFF"));
+			Assert.False(Game.Open("SettingWindow/Anchor/btnMusic/ON"));
 		}
 
 		static void SoundsStayOff() {
@@ -156,14 +138,8 @@ namespace BralaVio.Tests {
 			Game.StartAtHome();
 		}
 
-		// The start screen up with data loaded and the account read, before the start button is tapped.
-		static void StartScreen() {
-			Game.Start();
-			Game.RunUntil(() => RoleManager.Instance.AccountInfo.accountkey != string.Empty);
-		}
-
 		static void ReturnAfterTenMinutes() {
-			StartScreen();
+			Game.StartScreen();
 			MData player = BaseModle.StaticM("player");
 			string name = (string)player["nickname"];
 			player["newstep"] = NEW_STEP.STEP_END;
@@ -173,12 +149,12 @@ namespace BralaVio.Tests {
 			Game.AtHome();
 			Assert.Equal(name, RoleManager.Instance.roleBaseInfo.name);
 			Assert.Equal(12, RoleManager.Instance.roleBaseInfo.energy);
-			Assert.StartsWith("12/52 ", Label("MainInfoWindow/Anchor/valueInfo/energy/labValue"));
-			Assert.False(Open("NewStepWindow"));
-			Assert.True(Open("VipWindow"));
-			Assert.False(Open("DialyCheckWindow"));
+			Assert.StartsWith("12/52 ", Game.Label("MainInfoWindow/Anchor/valueInfo/energy/labValue"));
+			Assert.False(Game.Open("NewStepWindow"));
+			Assert.True(Game.Open("VipWindow"));
+			Assert.False(Game.Open("DialyCheckWindow"));
 			Close("VipWindow");
-			Assert.True(Open("DialyCheckWindow"));
+			Assert.True(Game.Open("DialyCheckWindow"));
 		}
 
 		// A level-up pop-up, then the unlock of the function that level opens: its side button appears.
@@ -189,7 +165,7 @@ namespace BralaVio.Tests {
 		}
 
 		static void LevelUp() {
-			StartScreen();
+			Game.StartScreen();
 			BaseModle.StaticM("player")["newstep"] = NEW_STEP.STEP_END;
 			FuncitonLockVO arena = OpenFunctionManager.Instance.GetFuncitonLockVO(FUNCTIONID.ARENA);
 			arena.level = 2;
@@ -198,8 +174,8 @@ namespace BralaVio.Tests {
 			Game.AtHome();
 			Close("VipWindow");
 			Close("DialyCheckWindow");
-			Assert.False(Open("HomeInfoWindow/Anchor/btnArena"));
-			Assert.True(Open("HomeInfoWindow/Anchor/btnTask"));
+			Assert.False(Game.Open("HomeInfoWindow/Anchor/btnArena"));
+			Assert.True(Game.Open("HomeInfoWindow/Anchor/btnTask"));
 
 			Game.Tap("HomeInfoWindow/Anchor/btnTask");
 			RoleManager.Instance.roleBaseInfo.level = 2;
@@ -208,10 +184,10 @@ namespace BralaVio.Tests {
 			Assert.Equal("Lv.2", Player.Screen.Find("PlayerLevelUpWin").GetComponent<PlayerLevelUpWin>().labNewLevel.text);
 			Close("PlayerLevelUpWin");
 			Close("TaskWindow");
-			Assert.True(Open("LockHomeWindow"));
-			Assert.True(Open("HomeInfoWindow/Anchor/btnArena"));
+			Assert.True(Game.Open("LockHomeWindow"));
+			Assert.True(Game.Open("HomeInfoWindow/Anchor/btnArena"));
 			Game.Frames(60);
-			Assert.False(Open("LockHomeWindow"));
+			Assert.False(Game.Open("LockHomeWindow"));
 			Assert.True(arena.isOpen);
 		}
 	}

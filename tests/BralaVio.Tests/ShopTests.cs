@@ -4,7 +4,6 @@ using BralaVio.FightCorpse.HUD.Windows;
 using BrateLix.Local;
 using BrateLix.Local.DB;
 using BrateLix.Scene.Characters;
-using BrateLix.Scene.VO.Player;
 using LitJson;
 using UnityEngine;
 using Xunit;
@@ -42,8 +41,6 @@ namespace BralaVio.Tests {
 			Assert.Equal(cloth, RoleManager.Instance.roleBaseInfo.Cloth);
 		}
 
-		static PlayerBaseVo Role { get { return RoleManager.Instance.roleBaseInfo; } }
-
 		// Goods of the bag with that id (a row a piece for gear, num for materials).
 		internal static int Count(int goodsId) {
 			int n = 0;
@@ -64,7 +61,7 @@ namespace BralaVio.Tests {
 
 		static void UnpaidPurchases() {
 			Game.StartAtHome();
-						int cash = Role.cash, gold = Role.gold, energy = Role.energy, potions = Count(10000);
+						int cash = Game.Role.cash, gold = Game.Role.gold, energy = Game.Role.energy, potions = Count(10000);
 			Game.Tap("HomeInfoWindow/Anchor/btnShop");
 			Game.Tap("ShopWindow/Anchor/List/listView/listContent/ShopItem/btnBuy");
 			Game.Frames(30);
@@ -82,8 +79,8 @@ namespace BralaVio.Tests {
 			Game.Frames(5);
 			Game.Tap("JinBiLiBao/Anchor/btnGet");
 			Game.Frames(30);
-			Assert.Equal(new[] { cash, gold, energy }, new[] { Role.cash, Role.gold, Role.energy });
-			Assert.False(Role.isVip);
+			Assert.Equal(new[] { cash, gold, energy }, new[] { Game.Role.cash, Game.Role.gold, Game.Role.energy });
+			Assert.False(Game.Role.isVip);
 			Assert.Equal(potions, Count(10000));
 			Assert.False(BrateLix.Scene.SceneManager.Instance.SceneLoadingShowing());
 			Assert.Empty(PlayerLoop.exceptions);
@@ -98,25 +95,25 @@ namespace BralaVio.Tests {
 		static void PaidPurchases() {
 			Game.StartAtHome();
 			PaidBilling.Install();
-						int cash = Role.cash, gold = Role.gold, potions = Count(10000);
+						int cash = Game.Role.cash, gold = Game.Role.gold, potions = Count(10000);
 			Game.Tap("HomeInfoWindow/Anchor/btnShop");
 			Game.Tap("ShopWindow/Anchor/List/listView/listContent/ShopItem/btnBuy");
 			Game.RunUntil(() => Count(10000) == potions + 1);
-			Assert.Equal(2 * Role.max_energy, Role.energy);
+			Assert.Equal(2 * Game.Role.max_energy, Game.Role.energy);
 			Game.Tap("MainInfoWindow/Anchor/windInfo/btnBack");
 			Game.Tap("HomeInfoWindow/Anchor/btnChongZhi");
 			Game.Tap("CashShopWindow/Anchor/listView/listContent/CashShopItem");
-			Game.RunUntil(() => Role.cash == cash + 120);
+			Game.RunUntil(() => Game.Role.cash == cash + 120);
 			Game.Tap("MainInfoWindow/Anchor/windInfo/btnBack");
 			((BralaVio.FightCorpse.Scene.HomeScene)BrateLix.Scene.SceneManager.Instance.CurrentSence).OnShowVIPWin();
 			Game.Frames(5);
 			Game.Tap("VipWindow/Anchor/btnOK");
-			Game.RunUntil(() => Role.isVip);
-			Assert.Equal(cash + 120 + 300, Role.cash);
+			Game.RunUntil(() => Game.Role.isVip);
+			Assert.Equal(cash + 120 + 300, Game.Role.cash);
 			BrateLix.Scene.SceneManager.Instance.CurrentSence.CheckBuyGold();
 			Game.Frames(5);
 			Game.Tap("JinBiLiBao/Anchor/btnGet");
-			Game.RunUntil(() => Role.gold == gold + 50000);
+			Game.RunUntil(() => Game.Role.gold == gold + 50000);
 		}
 
 		// The not-enough-currency offers: a cash buy beyond the player's cash offers the diamond pack.
@@ -135,10 +132,10 @@ namespace BralaVio.Tests {
 			Game.RunUntil(() => Object.FindObjectOfType<LiBaoBaseWin>() != null);
 			Assert.NotNull(Player.Screen.Find("ZuanShiLiBao"));
 			Assert.Equal(0, Count(50001));
-			int gold = Role.gold, cash = 10, stones = Count(10010);
+			int gold = Game.Role.gold, cash = 10, stones = Count(10010);
 			GameObject.Find("GameMain").SendMessage("ShowGift", "1801|1802|1803");
 			Game.RunUntil(() => Count(10010) == stones + 2);
-			Assert.Equal(new[] { gold + 1000, cash + 50 }, new[] { Role.gold, Role.cash });
+			Assert.Equal(new[] { gold + 1000, cash + 50 }, new[] { Game.Role.gold, Game.Role.cash });
 			Game.RunUntil(() => Object.FindObjectOfType<GetGoodsWin>() != null);
 		}
 	}

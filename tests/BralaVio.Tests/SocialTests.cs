@@ -2,11 +2,9 @@ using System;
 using System.Linq;
 using System.Reflection;
 using BralaVio.FightCorpse.HUD.Windows;
-using BralaVio.FightCorpse.Main;
 using BralaVio.FightCorpse.Configs;
 using BralaVio.FightCorpse.Scene;
 using BralaVio.FightCorpse.VO;
-using BrateLix.HUD.Windows;
 using BrateLix.Net;
 using BrateLix.Local;
 using BrateLix.Scene;
@@ -20,19 +18,11 @@ namespace BralaVio.Tests {
 	public class SocialTests {
 		// Inside a run: the program against the hosted server; a new player creates a role with this name and reaches home.
 		internal static void NewPlayer(string name) {
-			new GameObject("GameMain").AddComponent<GameMain>();
+			Game.Start(false);
 			Game.ToCreateRole();
 			Game.Tap("sysshuigang");
 			Player.Screen.Find("CreateRoleWindow/Anchor/offset/nameInput").GetComponent<UIInput>().value = name;
 			Game.Tap("CreateRoleWindow/Anchor/offset/createRoleBtn");
-			Game.AtHome();
-		}
-
-		// Inside a run: a returning player (the run's data folder) back at home.
-		internal static void Return() {
-			new GameObject("GameMain").AddComponent<GameMain>();
-			Game.RunUntil(() => RoleManager.Instance.AccountInfo.accountkey != string.Empty);
-			Game.Tap("StartWindow/Anchor/satrtGameBtn");
 			Game.AtHome();
 		}
 
@@ -57,11 +47,6 @@ namespace BralaVio.Tests {
 				}
 			}
 			return null;
-		}
-
-		static string Tip() {
-			FlowFontTips tips = Object.FindObjectOfType<FlowFontTips>();
-			return tips == null ? null : tips.labMsg.text;
 		}
 
 		// I5-I10 and #11: two players find each other by name, apply, accept, give love, see each other in the arena
@@ -161,34 +146,30 @@ namespace BralaVio.Tests {
 			BaseModle.SaveData(BaseModle.StaticM("mail"), "mail");
 		}
 
-		static int Own(string key) {
-			return int.Parse(BaseModle.StaticM("player")[key].ToString());
-		}
-
 		static string[] MailTitles() {
 			return Object.FindObjectOfType<MailWindow>().listContent.GetComponentsInChildren<UILabel>().Where(l => l.name == "labTitle").Select(l => l.text).ToArray();
 		}
 
 		static void CollectMails() {
-			Return();
-			int gold = Own("gold"), cash = Own("cash"), love = Own("love");
+			Game.ReturnHome(false);
+			int gold = Game.Saved("gold"), cash = Game.Saved("cash"), love = Game.Saved("love");
 			TapAndWait("HomeInfoWindow/Anchor/btnMail");
 			Game.Frames(2);
 			Assert.Equal(new[] { "gold", "cash", "love" }, MailTitles());
 			TapAndWait(Object.FindObjectOfType<MailWindow>().listContent.transform.GetChild(0).gameObject);
-			Assert.Equal("100 gold", Player.Screen.Find("MailDetailWindow/Anchor/labContent").GetComponent<UILabel>().text);
+			Assert.Equal("100 gold", Game.Label("MailDetailWindow/Anchor/labContent"));
 			TapAndWait("MailDetailWindow/Anchor/btnGetAll");
 			Game.Frames(2);
 			Assert.Null(Object.FindObjectOfType<MailDetailWindow>());
-			Assert.Equal(gold + 100, Own("gold"));
+			Assert.Equal(gold + 100, Game.Saved("gold"));
 			Assert.Equal(gold + 100, RoleManager.Instance.roleBaseInfo.gold);
 			Assert.Equal(new[] { "cash", "love" }, MailTitles());
 			TapAndWait("MailWindow/Anchor/btnGetAll");
 			Game.Frames(2);
 			Assert.Empty(MailTitles());
 			Assert.Empty(BrateLix.Scene.Mail.MailManager.Instance.mailList);
-			Assert.Equal(cash + 20, Own("cash"));
-			Assert.Equal(love + 5, Own("love"));
+			Assert.Equal(cash + 20, Game.Saved("cash"));
+			Assert.Equal(love + 5, Game.Saved("love"));
 			Assert.NotNull(Object.FindObjectOfType<GetGoodsWin>());
 		}
 
@@ -211,11 +192,11 @@ namespace BralaVio.Tests {
 			Assert.Null(Item("Bravo"));
 			TapAndWait(FRIEND + "tabs/btn4");
 			TapAndWait(Item("Alpha").btnAdd.gameObject);
-			Assert.Null(Tip());
+			Assert.Null(Game.Tip());
 		}
 
 		static void AlphaAcceptsAndGivesLove() {
-			Return();
+			Game.ReturnHome(false);
 			OpenFriends();
 			Assert.True(Player.Screen.Find(FRIEND + "tabs/btn3").GetComponent<NoticeItem>().isNotice);
 			TapAndWait(FRIEND + "tabs/btn3");
@@ -226,7 +207,7 @@ namespace BralaVio.Tests {
 			TapAndWait(FRIEND + "tabs/btn1");
 			TapAndWait(Item("Bravo").btnGive.gameObject);
 			TapAndWait(Item("Bravo").btnGive.gameObject);
-			Assert.NotNull(Tip());
+			Assert.NotNull(Game.Tip());
 		}
 
 		static void Search(string key) {
@@ -236,7 +217,7 @@ namespace BralaVio.Tests {
 		}
 
 		static void BravoSeesAlphaThenDeletesAndApplies() {
-			Return();
+			Game.ReturnHome(false);
 			TapAndWait("HomeInfoWindow/Anchor/btnArena");
 			TapAndWait("ArenaWindow/Anchor/List/tabs/btn2");
 			string[] ranked = Object.FindObjectOfType<ArenaWindow>().listContent.GetComponentsInChildren<UILabel>().Where(l => l.name == "labName").Select(l => l.text).ToArray();
@@ -247,7 +228,7 @@ namespace BralaVio.Tests {
 			Assert.Contains(FriendManager.Instance.friendList.Values, f => f.nickname == "Alpha");
 			Search("Alpha");
 			TapAndWait(Item("Alpha").btnAdd.gameObject);
-			Assert.Equal("You are friends already.", Tip());
+			Assert.Equal("You are friends already.", Game.Tip());
 			TapAndWait(FRIEND + "tabs/btn1");
 			TapAndWait(Item("Alpha").btnViewInfo.gameObject);
 			TapAndWait("AlertWin/Anchor/OkBtn");
@@ -258,7 +239,7 @@ namespace BralaVio.Tests {
 		}
 
 		static void AlphaRefuses() {
-			Return();
+			Game.ReturnHome(false);
 			OpenFriends();
 			Assert.Empty(FriendManager.Instance.friendList);
 			TapAndWait(FRIEND + "tabs/btn3");

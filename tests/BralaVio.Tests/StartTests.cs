@@ -3,6 +3,7 @@ using BralaVio.FightCorpse.Scene;
 using BrateLix.HUD;
 using BrateLix.Scene;
 using BrateLix.Scene.Characters;
+using SDK.Reference;
 using UnityEngine;
 using Xunit;
 
@@ -15,13 +16,6 @@ namespace BralaVio.Tests {
 			Isolated.Run(typeof(StartTests), nameof(ReturnHome), data);
 		}
 
-		static void StartGame() {
-			Game.Start();
-			Game.RunUntil(() => RoleManager.Instance.AccountInfo.accountkey != string.Empty);
-			Assert.Equal("1.0", Player.Screen.Find("StartWindow/Anchor/labVersion").GetComponent<UILabel>().text);
-			Game.Tap("StartWindow/Anchor/satrtGameBtn");
-		}
-
 		static void CreateRoleAndReachHome() {
 			Game.StartAtHome();
 			Assert.NotNull(Object.FindObjectOfType<MainInfoWindow>());
@@ -30,8 +24,10 @@ namespace BralaVio.Tests {
 		}
 
 		static void ReturnHome() {
-			StartGame();
+			Game.StartScreen();
+			Assert.Equal(GiftManager.Instance.GetVersion(), Game.Label("StartWindow/Anchor/labVersion"));
 			Assert.Equal((string)BrateLix.Local.BaseModle.StaticM("zb_user")["accountkey"], RoleManager.Instance.AccountInfo.accountkey);
+			Game.Tap("StartWindow/Anchor/satrtGameBtn");
 			Game.AtHome();
 			Assert.Null(Object.FindObjectOfType<CreateRoleWindow>());
 		}

@@ -14,14 +14,6 @@ using Xunit;
 
 namespace BralaVio.Tests {
 	public class SystemTests {
-		static bool Open(string window) {
-			return Player.Screen.Find(window) != null;
-		}
-
-		static string Label(string path) {
-			return Player.Screen.Find(path).GetComponent<UILabel>().text;
-		}
-
 		// The Android back key quits through the Android side.
 		[Fact]
 		public void TheBackKeyQuits() {
@@ -49,19 +41,19 @@ namespace BralaVio.Tests {
 			int port = new System.Uri(Game.Server.Url).Port;
 			Game.Server.Stop();
 			Game.Tap("HomeInfoWindow/Anchor/btnFriend");
-			Game.RunUntil(() => Open("NetErrorWindow"));
-			Assert.Equal("网络连接失败，请检查网络后重试", Label("NetErrorWindow/Anchor/labMessage"));
+			Game.RunUntil(() => Game.Open("NetErrorWindow"));
+			Assert.Equal("网络连接失败，请检查网络后重试", Game.Label("NetErrorWindow/Anchor/labMessage"));
 			Game.Tap("NetErrorWindow/Anchor/btnOK");
-			Game.RunUntil(() => Open("NetErrorWindow"));
+			Game.RunUntil(() => Game.Open("NetErrorWindow"));
 			StringWriter log = Restart(port);
 			Game.Tap("NetErrorWindow/Anchor/btnOK");
 			Game.RunUntil(() => !NetManager.Instance.isSending && log.ToString().Contains("cmd=15600"));
-			Assert.False(Open("NetErrorWindow"));
+			Assert.False(Game.Open("NetErrorWindow"));
 
 			Game.Tap("MainInfoWindow/Anchor/windInfo/btnBack");
 			Game.Server.Stop();
 			Game.Tap("HomeInfoWindow/Anchor/btnFriend");
-			Game.RunUntil(() => Open("NetErrorWindow"));
+			Game.RunUntil(() => Game.Open("NetErrorWindow"));
 			Game.Tap("NetErrorWindow/Anchor/btnCancel");
 			Assert.False(NetManager.Instance.isSending);
 			Game.Tap("MainInfoWindow/Anchor/windInfo/btnBack");
@@ -106,10 +98,10 @@ namespace BralaVio.Tests {
 			string game = NetManager.Instance.HTTP_CMD_URL;
 			NetManager.Instance.HTTP_CMD_URL = url;
 			Game.Tap("HomeInfoWindow/Anchor/btnFriend");
-			Game.RunUntil(() => Open("AlertWin"));
+			Game.RunUntil(() => Game.Open("AlertWin"));
 			lost.Close();
 			NetManager.Instance.HTTP_CMD_URL = game;
-			Assert.Equal("您的账号已在别处登录，请重新登录", Label("AlertWin/Anchor/labMessage"));
+			Assert.Equal("您的账号已在别处登录，请重新登录", Game.Label("AlertWin/Anchor/labMessage"));
 			object account = RoleManager.Instance.AccountInfo;
 			Game.Tap("AlertWin/Anchor/OkBtn");
 			Game.RunUntil(() => SceneManager.Instance.CurrentSence is StartSence && RoleManager.Instance.AccountInfo != account);
@@ -131,13 +123,13 @@ namespace BralaVio.Tests {
 			Game.Start();
 			Game.ToCreateRole();
 			Game.Tap("CreateRoleWindow/Anchor/offset/autoRoleName");
-			Assert.Equal("请选择角色", Label("FlowFontTips/labMsg"));
+			Assert.Equal("请选择角色", Game.Tip());
 			Game.Frames(120);
 			Game.Tap("sysshuigang2");
 			UILabel name = Player.Screen.Find("CreateRoleWindow/Anchor/offset/nameInput/Label").GetComponent<UILabel>();
 			name.text = "小傻逼";
 			Game.Tap("CreateRoleWindow/Anchor/offset/createRoleBtn");
-			Assert.Equal("角色名不合法，请重新输入", Label("FlowFontTips/labMsg"));
+			Assert.Equal("角色名不合法，请重新输入", Game.Tip());
 			Game.Frames(150);
 			Assert.True(BaseModle.StaticM("player").IsNull);
 			Game.Tap("CreateRoleWindow/Anchor/offset/autoRoleName");

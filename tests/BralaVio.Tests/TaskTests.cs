@@ -20,7 +20,7 @@ namespace BralaVio.Tests {
 
 		// Draws once (the free tutorial draw) from the home table: raises the "chouka" task to finished.
 		static void Draw() {
-			BagTests.Open("zuozi02");
+			Game.TapBuilding("zuozi02");
 			Game.Frames(10);
 			Game.Tap("BetWindow/SelTypeAnchor/offset/SelContent/btnGold");
 			Game.Tap("BetWindow/SelTypeAnchor/offset/BetContent/betOneBtn");
@@ -40,15 +40,15 @@ namespace BralaVio.Tests {
 			Game.StartAtHome();
 			Game.Tap("HomeInfoWindow/Anchor/btnTask");
 			Game.Tap("TaskWindow/Anchor/List/tabs/btnTask");
-			Assert.StartsWith("每日清剿", Player.Screen.Find(Items + "/labName").GetComponent<UILabel>().text);
+			Assert.StartsWith("每日清剿", Game.Label(Items + "/labName"));
 			Game.Tap("TaskWindow/Anchor/List/tabs/btnChengJiu");
-			Assert.StartsWith("初次出战", Player.Screen.Find(Items + "/labName").GetComponent<UILabel>().text);
+			Assert.StartsWith("初次出战", Game.Label(Items + "/labName"));
 			Game.Tap("TaskWindow/Anchor/List/tabs/btnChallenge");
-			Assert.StartsWith("今日手气 [33ffff](0/1)", Player.Screen.Find(Items + "/labName").GetComponent<UILabel>().text);
+			Assert.StartsWith("今日手气 [33ffff](0/1)", Game.Label(Items + "/labName"));
 			Game.RunUntil(() => int.Parse(BaseModle.StaticM("player_task").where(Row(102)).find()["state"].ToString()) == TaskState.TASK_READ);
 			Game.Tap("MainInfoWindow/Anchor/windInfo/btnBack");
 			Draw();
-			int gold = int.Parse(BaseModle.StaticM("player")["gold"].ToString()), armour = ShopTests.Count(60001);
+			int gold = Game.Saved("gold"), armour = ShopTests.Count(60001);
 			Game.Tap("HomeInfoWindow/Anchor/btnTask");
 			Game.Tap("TaskWindow/Anchor/List/tabs/btnChallenge");
 			Game.Tap(Items + "/btnViewInfo");
@@ -75,13 +75,13 @@ namespace BralaVio.Tests {
 			Game.Tap("TaskWindow/Anchor/List/tabs/btnChallenge");
 			Game.Tap(Items + "/btnViewInfo");
 			Game.Settle();
-			Assert.Equal("背包已满", BagTests.Label("FlowFontTips/labMsg"));
+			Assert.Equal("背包已满", Game.Tip());
 			Assert.Null(Object.FindObjectOfType<GetGoodsWin>());
 			Assert.Equal(gold, BrateLix.Scene.Characters.RoleManager.Instance.roleBaseInfo.gold);
 			Assert.Null(BagTests.Goods(60001));
 			Assert.Equal(TaskState.TASK_FINISH, State(102));
 			Assert.NotNull(Player.Screen.Find(Items));
-			Assert.Equal(gold + 200, int.Parse(BaseModle.StaticM("player")["gold"].ToString()));
+			Assert.Equal(gold + 200, Game.Saved("gold"));
 			Assert.Equal(armour + 1, ShopTests.Count(60001));
 			Assert.Equal(TaskState.TASK_AWARD, int.Parse(BaseModle.StaticM("player_task").where(Row(102)).find()["state"].ToString()));
 		}

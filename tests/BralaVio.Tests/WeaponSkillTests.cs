@@ -25,7 +25,7 @@ namespace BralaVio.Tests {
 			Game.StartAtHome();
 			Give(5, 501);
 			int weapon = Goods(30001).id, part = Goods(31001).id;
-			Open("wangge01");
+			Game.TapBuilding("wangge01");
 			Game.Tap(Holes + "0");
 			Game.Tap("WeaponWindow/WeaponPartPanle/Parts/PartsList/scroll/table/0");
 			Game.Tap("WeaponTip/Anchor_TOP/buttons/btn1");
@@ -41,7 +41,7 @@ namespace BralaVio.Tests {
 			Assert.True(GoodsListManage.Instance.BackPackGoodsList.ContainsKey(part));
 			Assert.Equal("0", SavedGoods(weapon)["holes"].ToString().Split('|')[0]);
 			Assert.Equal(gold - 100, RoleManager.Instance.roleBaseInfo.gold);
-			Assert.Equal(gold - 100, Saved("gold"));
+			Assert.Equal(gold - 100, Game.Saved("gold"));
 
 			NetManager.Instance.SendData(15301, new CCMD15301 { type = 1, gid = weapon, pid = part, hole_num = 1 });
 			Game.Settle();
@@ -66,7 +66,7 @@ namespace BralaVio.Tests {
 			Game.Tap("WeaponTip/Anchor_TOP/buttons/btn3");
 			Game.Tap("WeaponWindow/WeaponPartPanle/Parts/PartsList/scroll/table/0");
 			Game.Tap("WeaponTip/Anchor_TOP/buttons/btn1");
-			Assert.Equal("确定要替换该配件吗？", BagTests.Label("AlertWin/Anchor/labMessage"));
+			Assert.Equal("确定要替换该配件吗？", Game.Label("AlertWin/Anchor/labMessage"));
 			Game.Tap("AlertWin/Anchor/OkBtn");
 			Game.Settle();
 			Assert.Equal(second.ToString(), SavedGoods(weapon)["holes"].ToString().Split('|')[0]);
@@ -89,10 +89,10 @@ namespace BralaVio.Tests {
 			Game.Settle();
 			BagPackManager.Instance.EquipGoods(Goods(43100).id);
 			Game.Settle();
-			Open("qiangba");
+			Game.TapBuilding("qiangba");
 			Assert.Single(SkillManager.Instance.skillIds);
 			Game.Tap("SkillWindow/Anchor/offset/left/aSkill/" + SkillManager.Instance.skillIds[0]);
-			Assert.Equal("狙击", BagTests.Label("SkillWindow/Anchor/offset/right/labName"));
+			Assert.Equal("狙击", Game.Label("SkillWindow/Anchor/offset/right/labName"));
 			SkillVoLevel(out int id, out int level);
 			Assert.Equal(1, level);
 			int gold = RoleManager.Instance.roleBaseInfo.gold;
@@ -100,20 +100,20 @@ namespace BralaVio.Tests {
 			Game.Settle();
 			SkillVoLevel(out id, out level);
 			Assert.Equal(1, level);
-			Assert.Equal(gold, Saved("gold"));
+			Assert.Equal(gold, Game.Saved("gold"));
 			LocalManager.Instance.UpdatePlayer("level", "2");
 			Game.Tap("SkillWindow/Anchor/offset/right/btnUpgrd");
 			Game.Settle();
 			SkillVoLevel(out id, out level);
 			Assert.Equal(2, level);
 			Assert.True(RoleManager.Instance.roleBaseInfo.gold < gold);
-			Assert.Equal(RoleManager.Instance.roleBaseInfo.gold, Saved("gold"));
+			Assert.Equal(RoleManager.Instance.roleBaseInfo.gold, Game.Saved("gold"));
 			gold = RoleManager.Instance.roleBaseInfo.gold;
 			Game.Tap("SkillWindow/Anchor/offset/right/btnUpgrd");
 			Game.Settle();
 			SkillVoLevel(out id, out level);
 			Assert.Equal(2, level);
-			Assert.Equal(gold, Saved("gold"));
+			Assert.Equal(gold, Game.Saved("gold"));
 			Assert.Empty(PlayerLoop.exceptions);
 		}
 

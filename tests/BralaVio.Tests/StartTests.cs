@@ -5,6 +5,7 @@ using BrateLix.HUD;
 using BrateLix.Scene;
 using BrateLix.Scene.Characters;
 using BrateLix.Scene.VO;
+using SDK.Reference;
 using UnityEngine;
 using Xunit;
 
@@ -31,8 +32,8 @@ namespace BralaVio.Tests {
 		}
 
 		static void StartAtVersion3() {
-			Game.Start(3, Application.persistentDataPath + "-files");
-			Game.RunUntil(() => RoleManager.Instance.AccountInfo.accountkey != string.Empty);
+			Game.Server = Game.Host(3, Application.persistentDataPath + "-files");
+			Game.StartScreen(false);
 		}
 
 		// The start screen shows the account's server; tapping it lists that server, and a pick sets it and the title.
@@ -42,8 +43,7 @@ namespace BralaVio.Tests {
 		}
 
 		static void PickServer() {
-			Game.Start();
-			Game.RunUntil(() => RoleManager.Instance.AccountInfo.accountkey != string.Empty);
+			Game.StartScreen();
 			UILabel title = Player.Screen.Find("StartWindow/Anchor/server_title").GetComponent<UILabel>();
 			ServerInfoVo server = RoleManager.Instance.currentServer;
 			Assert.Equal("本地服务器", title.text);
@@ -57,13 +57,6 @@ namespace BralaVio.Tests {
 			Assert.Null(Object.FindObjectOfType<ServerListWindow>());
 		}
 
-		static void StartGame() {
-			Game.Start();
-			Game.RunUntil(() => RoleManager.Instance.AccountInfo.accountkey != string.Empty);
-			Assert.Equal("1.0", Player.Screen.Find("StartWindow/Anchor/labVersion").GetComponent<UILabel>().text);
-			Game.Tap("StartWindow/Anchor/satrtGameBtn");
-		}
-
 		static void CreateRoleAndReachHome() {
 			Game.StartAtHome();
 			Assert.NotNull(Object.FindObjectOfType<MainInfoWindow>());
@@ -72,8 +65,10 @@ namespace BralaVio.Tests {
 		}
 
 		static void ReturnHome() {
-			StartGame();
+			Game.StartScreen();
+			Assert.Equal(GiftManager.Instance.GetVersion(), Game.Label("StartWindow/Anchor/labVersion"));
 			Assert.Equal((string)BrateLix.Local.BaseModle.StaticM("zb_user")["accountkey"], RoleManager.Instance.AccountInfo.accountkey);
+			Game.Tap("StartWindow/Anchor/satrtGameBtn");
 			Game.AtHome();
 			Assert.Null(Object.FindObjectOfType<CreateRoleWindow>());
 		}

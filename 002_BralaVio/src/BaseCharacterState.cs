@@ -11,27 +11,27 @@ using BrateLix.Scene.Characters;
 
 public class BaseCharacterState : MonoBehaviour
 {
-	public Character owner;
-	public BaseAnimationCtrl animationContrl;
-	public List<BaseCharacterState> mLockStateList = new List<BaseCharacterState>();
-	/// <summary>Set while automatic play moves the character, so the state leaves the body alone.</summary>
-	public bool stopRun;
+    public Character owner;
+    public BaseAnimationCtrl animationContrl;
+    public List<BaseCharacterState> mLockStateList = new List<BaseCharacterState>();
+    /// <summary>Set while automatic play moves the character, so the state leaves the body alone.</summary>
+    public bool stopRun;
 
-	public virtual void StartState()
-	{
-	}
+    public virtual void StartState()
+    {
+    }
 
-	public virtual void EndState()
-	{
-	}
+    public virtual void EndState()
+    {
+    }
 
-	public virtual void Lock()
-	{
-		enabled = false;
-	}
+    public virtual void Lock()
+    {
+        enabled = false;
+    }
 
-	public virtual void UnLock()
-	{
-		enabled = true;
-	}
+    public virtual void UnLock()
+    {
+        enabled = true;
+    }
 }

@@ -1,6 +1,6 @@
 public enum MoveAniType
 {
-	Left = 0,
-	Back = 1,
-	Right = 2
+    Left = 0,
+    Back = 1,
+    Right = 2
 }

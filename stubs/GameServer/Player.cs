@@ -3,8 +3,10 @@ using System;
 using System.Collections.Generic;
 using LitJson;
 
-namespace GameServer {
-	public class Player {
+namespace GameServer
+{
+	public class Player
+	{
 		public int uid;
 		public string session;
 		public JsonData info;	// pi: the player table

@@ -2,12 +2,16 @@
 using System;
 using System.Threading;
 
-namespace GameServer {
-	public static class Program {
-		public static void Main(string[] args) {
+namespace GameServer
+{
+	public static class Program
+	{
+		public static void Main(string[] args)
+		{
 			int port = 8090, version = 1;
 			string files = null;
-			for (int i = 0; i + 1 < args.Length; i++) {
+			for (int i = 0; i + 1 < args.Length; i++)
+			{
 				if (args[i] == "--port") port = int.Parse(args[++i]);
 				else if (args[i] == "--version") version = int.Parse(args[++i]);
 				else if (args[i] == "--files") files = args[++i];

@@ -10,21 +10,26 @@ using System.Text;
 using System.Threading.Tasks;
 using LitJson;
 
-namespace GameServer {
-	public class Server {
+namespace GameServer
+{
+	public class Server
+	{
 		private HttpListener listener;
 		public readonly State State = new State();
 		public string Url { get; private set; }
 		public TextWriter Log;
 
-		public Server(int version, string filesDir) {
+		public Server(int version, string filesDir)
+		{
 			State.version = version;
 			State.filesDir = filesDir;
 		}
 
 		// port 0 takes a free one
-		public void Start(int port) {
-			if (port == 0) {
+		public void Start(int port)
+		{
+			if (port == 0)
+			{
 				TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
 				probe.Start();
 				port = ((IPEndPoint)probe.LocalEndpoint).Port;
@@ -38,70 +43,92 @@ namespace GameServer {
 			Task.Run(Loop);
 		}
 
-		public void Stop() {
+		public void Stop()
+		{
 			listener.Close();
 		}
 
-		private async Task Loop() {
-			while (listener.IsListening) {
+		private async Task Loop()
+		{
+			while (listener.IsListening)
+			{
 				HttpListenerContext ctx;
-				try {
+				try
+				{
 					ctx = await listener.GetContextAsync();
-				} catch (Exception) {
+				}
+				catch (Exception)
+				{
 					break;
 				}
 				Serve(ctx);
 			}
 		}
 
-		private void Serve(HttpListenerContext ctx) {
+		private void Serve(HttpListenerContext ctx)
+		{
 			int status = 200;
 			string type = "application/json; charset=utf-8";
 			byte[] body;
-			try {
+			try
+			{
 				string path = ctx.Request.Url.AbsolutePath;
-				if (path.StartsWith("/files/")) {
+				if (path.StartsWith("/files/"))
+				{
 					string root = Path.GetFullPath(State.filesDir ?? ".") + Path.DirectorySeparatorChar;
 					string file = Path.GetFullPath(Path.Combine(root, Uri.UnescapeDataString(path.Substring(7))));
-					if (State.filesDir != null && file.StartsWith(root) && File.Exists(file)) {
+					if (State.filesDir != null && file.StartsWith(root) && File.Exists(file))
+					{
 						body = File.ReadAllBytes(file);
 						type = "application/octet-stream";
-					} else {
+					}
+					else
+					{
 						status = 404;
 						body = Encoding.UTF8.GetBytes("no such file");
 					}
-				} else {
+				}
+				else
+				{
 					Dictionary<string, string> form = ReadForm(ctx.Request);
 					int cmd;
 					string reply = int.TryParse(ctx.Request.QueryString["cmd"], out cmd) ? Handle(cmd, ctx.Request.QueryString, form) : null;
-					if (reply == null) {
+					if (reply == null)
+					{
 						status = 404;
 						reply = "unknown command";
 					}
 					if (Log != null) Log.WriteLine("c=" + ctx.Request.QueryString["c"] + " cmd=" + cmd + " session=" + Field(form, "session_id") + " -> " + reply);
 					body = Encoding.UTF8.GetBytes(reply);
 				}
-			} catch (Exception e) {
+			}
+			catch (Exception e)
+			{
 				status = 500;
 				body = Encoding.UTF8.GetBytes(e.ToString());
 				if (Log != null) Log.WriteLine(e);
 			}
-			try {
+			try
+			{
 				ctx.Response.StatusCode = status;
 				ctx.Response.ContentType = type;
 				ctx.Response.ContentLength64 = body.Length;
 				ctx.Response.OutputStream.Write(body, 0, body.Length);
 				ctx.Response.Close();
-			} catch (Exception) {
+			}
+			catch (Exception)
+			{
 			}
 		}
 
-		private static Dictionary<string, string> ReadForm(HttpListenerRequest request) {
+		private static Dictionary<string, string> ReadForm(HttpListenerRequest request)
+		{
 			Dictionary<string, string> form = new Dictionary<string, string>();
 			if (!request.HasEntityBody) return form;
 			string text;
 			using (StreamReader reader = new StreamReader(request.InputStream, Encoding.UTF8)) text = reader.ReadToEnd();
-			foreach (string pair in text.Split('&', StringSplitOptions.RemoveEmptyEntries)) {
+			foreach (string pair in text.Split('&', StringSplitOptions.RemoveEmptyEntries))
+			{
 				int eq = pair.IndexOf('=');
 				string key = WebUtility.UrlDecode(eq < 0 ? pair : pair.Substring(0, eq));
 				form[key] = eq < 0 ? string.Empty : WebUtility.UrlDecode(pair.Substring(eq + 1));
@@ -109,32 +136,38 @@ namespace GameServer {
 			return form;
 		}
 
-		private static string Field(Dictionary<string, string> form, string key) {
+		private static string Field(Dictionary<string, string> form, string key)
+		{
 			string v;
 			return form.TryGetValue(key, out v) ? v : string.Empty;
 		}
 
-		private static int IntField(Dictionary<string, string> form, string key) {
+		private static int IntField(Dictionary<string, string> form, string key)
+		{
 			int v;
 			return int.TryParse(Field(form, key), out v) ? v : 0;
 		}
 
-		private static string Error(string text) {
+		private static string Error(string text)
+		{
 			JsonData r = State.Obj();
 			r["error"] = text;
 			return r.ToJson();
 		}
 
-		private string Handle(int cmd, NameValueCollection query, Dictionary<string, string> f) {
+		private string Handle(int cmd, NameValueCollection query, Dictionary<string, string> f)
+		{
 			State s = State;
 			JsonData r = State.Obj();
-			if (cmd == 20001) {
+			if (cmd == 20001)
+			{
 				// a client that names its version (query or form "version", StartSence sends the stored one) that is current gets no files
 				int have;
 				bool current = int.TryParse(query["version"] ?? Field(f, "version"), out have) && have >= s.version;
 				JsonData v = State.Obj(), list = State.Arr();
 				List<string> files = current ? new List<string>() : s.Files();
-				for (int i = 0; i < files.Count; i++) {
+				for (int i = 0; i < files.Count; i++)
+				{
 					JsonData file = State.Obj();
 					file["id"] = i + 1;
 					file["type"] = Path.GetExtension(files[i]).TrimStart('.');
@@ -153,7 +186,8 @@ namespace GameServer {
 			Player p = s.GetPlayer(session != string.Empty ? session : "pid:" + Field(f, "pid"));
 			s.TakeTables(p, Field(f, "pi"), Field(f, "ei"), Field(f, "pa"));
 			Player o = s.Find(IntField(f, "uid"));
-			switch (cmd) {
+			switch (cmd)
+			{
 				case 15500:	// notices and chat after message "id", newest first; applications not yet seen
 				case 15501:	// chat "message" of "type"
 					if (cmd == 15501 && Field(f, "message").Trim() != string.Empty) AddMessage(p, IntField(f, "type"), Field(f, "message").Trim(), string.Empty);
@@ -185,7 +219,8 @@ namespace GameServer {
 				case 15603:	// "type" 0 applications seen, 1 accept "uid", 2 refuse "uid"
 					int act = IntField(f, "type");
 					r["type"] = 2;
-					if (act == 0) {
+					if (act == 0)
+					{
 						foreach (int a in p.applies.Keys.ToList()) p.applies[a] = 3;
 						r["friend_apply"] = Applies(p, false);
 						break;
@@ -195,7 +230,8 @@ namespace GameServer {
 					p.applies.Remove(o.uid);
 					JsonData gone = s.UserRow(o, act == 1 ? 1 : 2, "player_id");
 					r["friend_apply"] = Rows(new[] { gone });
-					if (act == 1) {
+					if (act == 1)
+					{
 						o.applies.Remove(p.uid);
 						p.friends.Add(o.uid);
 						o.friends.Add(p.uid);
@@ -205,7 +241,8 @@ namespace GameServer {
 					}
 					break;
 				case 15604:	// delete friend "uid"
-					if (o != null && p.friends.Remove(o.uid)) {
+					if (o != null && p.friends.Remove(o.uid))
+					{
 						o.friends.Remove(p.uid);
 						o.gone.Add(p.uid);
 						JsonData exFriend = s.UserRow(o, 1, "friend_id");
@@ -235,7 +272,8 @@ namespace GameServer {
 				case 30006:	// broadcast of a rare draw: "message", "goodsInfo" = the goods row
 					string link = string.Empty;
 					string info = Field(f, "goodsInfo").Trim();
-					if (info.StartsWith("{")) {
+					if (info.StartsWith("{"))
+					{
 						JsonData linked = State.GoodsRow(JsonMapper.ToObject(info));
 						int gid = s.NextId();
 						s.linkedGoods[gid] = linked;
@@ -275,7 +313,8 @@ namespace GameServer {
 					o.records.Insert(0, new ArenaRecord { id = s.NextId(), opponent = p.uid, win = won ? 1 : 0 });
 					if (p.records.Count > 20) p.records.RemoveAt(20);
 					if (o.records.Count > 20) o.records.RemoveAt(20);
-					if (won) {
+					if (won)
+					{
 						p.beaten.Add(o.uid);
 						foreach (ArenaRecord avenged in p.records.Where(x => x.id == done.revengeOf)) avenged.win = 2;
 					}
@@ -293,7 +332,8 @@ namespace GameServer {
 				case 49003:	// arena: info and lists
 				case 49006:	// new opponents
 				case 49007:	// the restored challenge count
-					if (cmd == 49006) {
+					if (cmd == 49006)
+					{
 						if (p.freshUntil > DateTime.UtcNow) return Error("The opponents cannot be changed yet.");
 						s.PickOpponents(p);
 						p.freshUntil = DateTime.UtcNow.AddSeconds(State.FRESH_TIME);
@@ -313,11 +353,13 @@ namespace GameServer {
 					break;
 				case 59001:	// challenge info and ranking
 				case 59003:	// challenge result: DES("wave|maxKill|kills")
-					if (cmd == 59003) {
+					if (cmd == 59003)
+					{
 						int[] v = State.Decrypt(Field(f, "result")).Split('|').Select(x => int.Parse(x.Trim())).ToArray();
 						int score = v[0] * 100 + (v.Length > 2 ? v[2] * 10 : 0) + (v.Length > 1 ? v[1] * 5 : 0);
 						p.sumTimes++;
-						if (v[0] > p.wave || (v[0] == p.wave && score > p.bestScore)) {
+						if (v[0] > p.wave || (v[0] == p.wave && score > p.bestScore))
+						{
 							p.wave = v[0];
 							p.bestScore = score;
 						}
@@ -352,7 +394,8 @@ namespace GameServer {
 			return r.ToJson();
 		}
 
-		private void AddMessage(Player p, int type, string content, string goodsinfo) {
+		private void AddMessage(Player p, int type, string content, string goodsinfo)
+		{
 			JsonData m = State.Obj();
 			m["id"] = State.NextId();
 			m["uid"] = p.uid;
@@ -365,14 +408,16 @@ namespace GameServer {
 			State.messages.Add(m);
 		}
 
-		private static JsonData Rows(IEnumerable<JsonData> rows) {
+		private static JsonData Rows(IEnumerable<JsonData> rows)
+		{
 			JsonData list = State.Arr();
 			foreach (JsonData row in rows) list.Add(row);
 			return list;
 		}
 
 		// friend row; flight_time = seconds until the friend can be taken along into a dungeon again
-		private JsonData FriendRow(Player p, Player friend, string idKey) {
+		private JsonData FriendRow(Player p, Player friend, string idKey)
+		{
 			JsonData row = State.UserRow(friend, 0, idKey);
 			DateTime at;
 			row["flight_time"] = p.helped.TryGetValue(friend.uid, out at) ? Math.Max(0, (int)(at.AddHours(State.HELPER_HOURS) - DateTime.UtcNow).TotalSeconds) : 0;
@@ -380,9 +425,11 @@ namespace GameServer {
 		}
 
 		// the friends, then once each the friends that have gone (state 1)
-		private JsonData Friends(Player p, string idKey) {
+		private JsonData Friends(Player p, string idKey)
+		{
 			List<JsonData> rows = p.friends.Select(State.Find).Where(x => x != null).Select(x => FriendRow(p, x, idKey)).ToList();
-			foreach (Player x in p.gone.Select(State.Find).Where(x => x != null)) {
+			foreach (Player x in p.gone.Select(State.Find).Where(x => x != null))
+			{
 				JsonData row = State.UserRow(x, 1, idKey);
 				row["flight_time"] = 0;
 				rows.Add(row);
@@ -391,19 +438,22 @@ namespace GameServer {
 			return Rows(rows);
 		}
 
-		private JsonData Applies(Player p, bool unseenOnly) {
+		private JsonData Applies(Player p, bool unseenOnly)
+		{
 			return Rows(p.applies.Where(a => !unseenOnly || a.Value == 0).Select(a => new { who = State.Find(a.Key), a.Value })
 				.Where(a => a.who != null).Select(a => State.UserRow(a.who, a.Value, "player_id")));
 		}
 
 		// named players that are neither friends nor in an application with this one, nearest level first
-		private JsonData Recommended(Player p, string idKey) {
+		private JsonData Recommended(Player p, string idKey)
+		{
 			int level = State.Int(p.info, "level");
 			return Rows(State.Named().Where(x => x != p && !p.friends.Contains(x.uid) && !p.applies.ContainsKey(x.uid) && !x.applies.ContainsKey(p.uid))
 				.OrderBy(x => Math.Abs(State.Int(x.info, "level") - level)).ThenBy(x => x.uid).Take(10).Select(x => State.UserRow(x, 0, idKey)));
 		}
 
-		private JsonData ArenaRow(Player x, int id, int state, int win) {
+		private JsonData ArenaRow(Player x, int id, int state, int win)
+		{
 			JsonData row = State.UserRow(x, state, "player_id");
 			row["id"] = id;
 			row["win"] = win;

@@ -7,8 +7,10 @@ using System.Security.Cryptography;
 using System.Text;
 using LitJson;
 
-namespace GameServer {
-	public class State {
+namespace GameServer
+{
+	public class State
+	{
 		public const int ARENA_RESTORE = 1800, CHALLENGE_TIMES = 5, CHALLENGE_RESTORE = 3600, FRESH_TIME = 60, OPPONENTS = 4;
 		public const int FIGHT_MINUTES = 3, HELPER_HOURS = 24, MESSAGES = 30, FRIENDS_MAX = 50;
 		static readonly string[] USER_INTS = { "gold", "cash", "sex", "career", "hp", "level", "exp", "exp_lim", "def", "hit", "dodge", "crit", "ten",
@@ -36,24 +38,29 @@ namespace GameServer {
 
 		public int NextId() { return ++nextId; }
 
-		public Player GetPlayer(string session) {
+		public Player GetPlayer(string session)
+		{
 			Player p = players.FirstOrDefault(x => x.session == session);
-			if (p == null) {
+			if (p == null)
+			{
 				p = new Player { uid = players.Count + 1, session = session };
 				players.Add(p);
 			}
 			return p;
 		}
 
-		public Player Find(int uid) {
+		public Player Find(int uid)
+		{
 			return players.FirstOrDefault(x => x.uid == uid && x.info != null);
 		}
 
 		public IEnumerable<Player> Named() { return players.Where(x => x.info != null); }
 
 		// pi, ei, pa as NetManager sends them: the tables as JSON, DES-encrypted the game's way, in hex.
-		public void TakeTables(Player p, string pi, string ei, string pa) {
-			if (!string.IsNullOrEmpty(pi)) {
+		public void TakeTables(Player p, string pi, string ei, string pa)
+		{
+			if (!string.IsNullOrEmpty(pi))
+			{
 				bool first = p.info == null;
 				p.info = Decode(pi);
 				p.honour = Int(p.info, "honour");
@@ -63,25 +70,30 @@ namespace GameServer {
 			if (!string.IsNullOrEmpty(pa)) p.attr = Decode(pa);
 		}
 
-		JsonData Decode(string hex) {
+		JsonData Decode(string hex)
+		{
 			string text = Decrypt(hex).Trim();
 			return text == string.Empty ? null : JsonMapper.ToObject(text);
 		}
 
-		public static string Decrypt(string hex) {
+		public static string Decrypt(string hex)
+		{
 			byte[] data = Convert.FromHexString(hex);
-			using (DES des = DES.Create()) {
+			using (DES des = DES.Create())
+			{
 				des.Key = des.IV = Encoding.ASCII.GetBytes(DES_KEY);
 				return Encoding.UTF8.GetString(des.DecryptCbc(data, des.IV));
 			}
 		}
 
-		public static int Int(JsonData data, string key) {
+		public static int Int(JsonData data, string key)
+		{
 			if (data == null || !data.IsObject || !data.Keys.Contains(key)) return 0;
 			return Int(data[key]);
 		}
 
-		public static int Int(JsonData v) {
+		public static int Int(JsonData v)
+		{
 			if (v == null) return 0;
 			if (v.IsInt) return (int)v;
 			if (v.IsLong) return (int)(long)v;
@@ -91,7 +103,8 @@ namespace GameServer {
 			return v.IsString && double.TryParse((string)v, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out d) ? (int)d : 0;
 		}
 
-		public static string Str(JsonData data, string key) {
+		public static string Str(JsonData data, string key)
+		{
 			if (data == null || !data.IsObject || !data.Keys.Contains(key) || data[key] == null) return string.Empty;
 			return data[key].IsString ? (string)data[key] : data[key].ToJson();
 		}
@@ -99,14 +112,16 @@ namespace GameServer {
 		public static JsonData Obj() { JsonData d = new JsonData(); d.SetJsonType(JsonType.Object); return d; }
 		public static JsonData Arr() { JsonData d = new JsonData(); d.SetJsonType(JsonType.Array); return d; }
 
-		public IEnumerable<JsonData> EquipRows(Player p) {
+		public IEnumerable<JsonData> EquipRows(Player p)
+		{
 			if (p.equip == null) yield break;
 			if (p.equip.IsArray) { for (int i = 0; i < p.equip.Count; i++) yield return p.equip[i]; }
 			else if (p.equip.IsObject && p.equip.Keys.Contains("goods_id")) yield return p.equip;
 		}
 
 		// one goods row with every key BaseCommand.PaseGoodsInfo reads
-		public static JsonData GoodsRow(JsonData src) {
+		public static JsonData GoodsRow(JsonData src)
+		{
 			JsonData row = Obj();
 			foreach (string k in GOODS_INTS) row[k] = Int(src, k);
 			foreach (string k in GOODS_STRINGS) row[k] = Str(src, k);
@@ -114,7 +129,8 @@ namespace GameServer {
 		}
 
 		// the player row as BaseCommand.PaseUserInfo reads it, made from pi/ei/pa as the game's BaseModle.getPlayerInfo makes its own
-		public JsonData UserInfo(Player p) {
+		public JsonData UserInfo(Player p)
+		{
 			JsonData u = Obj();
 			u["id"] = p.uid;
 			u["nickname"] = Str(p.info, "nickname");
@@ -127,18 +143,22 @@ namespace GameServer {
 			weapon["parts"] = string.Empty;
 			int cloth = Int(p.info, "cloth");
 			JsonData goods = Arr();
-			foreach (JsonData g in EquipRows(p)) {
+			foreach (JsonData g in EquipRows(p))
+			{
 				int type = Int(g, "type"), sub = Int(g, "subtype");
-				if (type == 1 && sub > 99 && sub < 106) {
+				if (type == 1 && sub > 99 && sub < 106)
+				{
 					weapon["gunbody"] = Int(g, "goods_id").ToString();
 					weapon["parts"] = Str(g, "parts");
-				} else if (type == 5 && sub == 6) cloth = Int(g, "goods_id");
+				}
+				else if (type == 5 && sub == 6) cloth = Int(g, "goods_id");
 				goods.Add(GoodsRow(g));
 			}
 			u["weapon"] = weapon;
 			u["cloth"] = cloth;
 			u["goods"] = goods;
-			if (p.attr != null && p.attr.IsObject) {
+			if (p.attr != null && p.attr.IsObject)
+			{
 				JsonData a = Obj();
 				foreach (string k in ATTR_INTS) a[k] = Int(p.attr, k);
 				u["addtion_attribute"] = a;
@@ -147,7 +167,8 @@ namespace GameServer {
 		}
 
 		// a user row of the friend and arena lists (SCMD15600 "list", SCMD49003); idKey names the id as each list reads it
-		public JsonData UserRow(Player p, int state, string idKey) {
+		public JsonData UserRow(Player p, int state, string idKey)
+		{
 			JsonData r = Obj();
 			r[idKey] = p.uid;
 			r["nickname"] = Str(p.info, "nickname");
@@ -159,20 +180,24 @@ namespace GameServer {
 			return r;
 		}
 
-		public List<Player> Ranking() {
+		public List<Player> Ranking()
+		{
 			return Named().OrderByDescending(x => x.score).ThenBy(x => x.uid).ToList();
 		}
 
 		public int Rank(Player p) { return p.info == null ? 0 : Ranking().IndexOf(p) + 1; }
 
-		public List<Player> ChallengeRanking() {
+		public List<Player> ChallengeRanking()
+		{
 			return Named().Where(x => x.sumTimes > 0).OrderByDescending(x => x.wave).ThenByDescending(x => x.bestScore).ThenBy(x => x.uid).ToList();
 		}
 
 		// counts that come back one every period up to max; returns the seconds to the next one (0 when full)
-		public static int Restore(ref int num, ref DateTime since, int max, int period) {
+		public static int Restore(ref int num, ref DateTime since, int max, int period)
+		{
 			DateTime now = DateTime.UtcNow;
-			if (num < 0 || num >= max) {
+			if (num < 0 || num >= max)
+			{
 				if (num < 0 || num > max) num = max;
 				since = now;
 				return 0;
@@ -180,22 +205,26 @@ namespace GameServer {
 			int n = (int)((now - since).TotalSeconds / period);
 			num = Math.Min(max, num + n);
 			since = since.AddSeconds(n * period);
-			if (num >= max) {
+			if (num >= max)
+			{
 				since = now;
 				return 0;
 			}
 			return Math.Max(1, period - (int)(now - since).TotalSeconds);
 		}
 
-		public int ArenaTime(Player p) {
+		public int ArenaTime(Player p)
+		{
 			return Restore(ref p.arenaNum, ref p.arenaSince, Math.Max(1, Int(p.info, "arena_max_num")), ARENA_RESTORE);
 		}
 
-		public int ChallengeTime(Player p) {
+		public int ChallengeTime(Player p)
+		{
 			return Restore(ref p.leftTimes, ref p.leftSince, CHALLENGE_TIMES, CHALLENGE_RESTORE);
 		}
 
-		public void PickOpponents(Player p) {
+		public void PickOpponents(Player p)
+		{
 			int rank = Rank(p);
 			List<Player> others = Ranking().Where(x => x != p).ToList();
 			Random random = new Random();
@@ -204,7 +233,8 @@ namespace GameServer {
 		}
 
 		// the update files: every file under filesDir, by its path relative to it
-		public List<string> Files() {
+		public List<string> Files()
+		{
 			if (string.IsNullOrEmpty(filesDir) || !Directory.Exists(filesDir)) return new List<string>();
 			return Directory.GetFiles(filesDir, "*", SearchOption.AllDirectories)
 				.Select(f => Path.GetRelativePath(filesDir, f).Replace('\\', '/')).OrderBy(f => f, StringComparer.Ordinal).ToList();

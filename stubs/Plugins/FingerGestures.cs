@@ -1,7 +1,8 @@
 // Replacement of the FingerGestures plug-in (v2 style): FingerGestures finger events, GestureRecognizer, DragGestureRecognizer, SwipeGestureRecognizer.
 using UnityEngine;
 
-public class FingerGestures : MonoBehaviour {
+public class FingerGestures : MonoBehaviour
+{
 	public delegate void FingerDownEventHandler(int fingerIndex, Vector2 fingerPos);
 	public delegate void FingerUpEventHandler(int fingerIndex, Vector2 fingerPos, float timeHeldDown);
 	public delegate void FingerMoveEventHandler(int fingerIndex, Vector2 fingerPos);
@@ -12,18 +13,23 @@ public class FingerGestures : MonoBehaviour {
 	public static event FingerMoveEventHandler OnFingerMoveBegin { add { } remove { } }
 
 	// The host's touch stand-in raises these.
-	public static void RaiseFingerDown(int finger, Vector2 pos) {
+	public static void RaiseFingerDown(int finger, Vector2 pos)
+	{
 		if (OnFingerDown != null) OnFingerDown(finger, pos);
 	}
 
-	public static void RaiseFingerUp(int finger, Vector2 pos, float timeHeldDown) {
+	public static void RaiseFingerUp(int finger, Vector2 pos, float timeHeldDown)
+	{
 		if (OnFingerUp != null) OnFingerUp(finger, pos, timeHeldDown);
 	}
 }
 
-public class GestureRecognizer : MonoBehaviour { }
+public class GestureRecognizer : MonoBehaviour
+{
+}
 
-public class DragGestureRecognizer : GestureRecognizer {
+public class DragGestureRecognizer : GestureRecognizer
+{
 	public delegate void DragEventHandler(DragGestureRecognizer source);
 
 	public event DragEventHandler OnDragBegin { add { } remove { } }
@@ -33,4 +39,6 @@ public class DragGestureRecognizer : GestureRecognizer {
 	public Vector2 MoveDelta { get; private set; }
 }
 
-public class SwipeGestureRecognizer : GestureRecognizer { }
+public class SwipeGestureRecognizer : GestureRecognizer
+{
+}

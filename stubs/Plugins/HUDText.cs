@@ -2,8 +2,10 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-public class HUDText : MonoBehaviour {
-	class Entry {
+public class HUDText : MonoBehaviour
+{
+	class Entry
+	{
 		public float time;
 		public float stay;
 		public float dir;
@@ -15,7 +17,8 @@ public class HUDText : MonoBehaviour {
 	readonly List<Entry> mList = new List<Entry>();
 
 	// The game's form: text, colour, seconds to stay, sideways drift and font size. Each entry is a label below this object.
-	public void Add(object obj, Color c, float stayDuration, float dir, int fontSize) {
+	public void Add(object obj, Color c, float stayDuration, float dir, int fontSize)
+	{
 		if (!enabled) return;
 		Entry e = new Entry();
 		e.time = Time.time;
@@ -28,16 +31,20 @@ public class HUDText : MonoBehaviour {
 		mList.Add(e);
 	}
 
-	void OnDisable() {
+	void OnDisable()
+	{
 		foreach (Entry e in mList) if (e.label != null) Object.Destroy(e.label.gameObject);
 		mList.Clear();
 	}
 
-	void Update() {
-		for (int i = mList.Count - 1; i >= 0; i--) {
+	void Update()
+	{
+		for (int i = mList.Count - 1; i >= 0; i--)
+		{
 			Entry e = mList[i];
 			float t = Time.time - e.time - e.stay;
-			if (e.label == null || t > Life) {
+			if (e.label == null || t > Life)
+			{
 				if (e.label != null) Object.Destroy(e.label.gameObject);
 				mList.RemoveAt(i);
 				continue;
@@ -49,18 +56,21 @@ public class HUDText : MonoBehaviour {
 	}
 }
 
-public class HUDRoot : MonoBehaviour {
+public class HUDRoot : MonoBehaviour
+{
 	public static GameObject go;
 
 	void Awake() { go = gameObject; }
 }
 
-public class UIFollowTarget : MonoBehaviour {
+public class UIFollowTarget : MonoBehaviour
+{
 	public Transform target;
 	public bool mIsVisible;
 
 	// Visible while the target is in the active scene; nothing is projected on a screen here.
-	void Update() {
+	void Update()
+	{
 		mIsVisible = target != null && target.gameObject.activeInHierarchy;
 	}
 }

@@ -2,8 +2,10 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-public class UICamera : MonoBehaviour {
-	public class MouseOrTouch {
+public class UICamera : MonoBehaviour
+{
+	public class MouseOrTouch
+	{
 		public Vector2 pos;
 		public Vector2 delta;
 		public GameObject current;
@@ -21,7 +23,8 @@ public class UICamera : MonoBehaviour {
 
 	void OnDestroy() { list.Remove(this); }
 
-	public static MouseOrTouch GetTouch(int id) {
+	public static MouseOrTouch GetTouch(int id)
+	{
 		MouseOrTouch t;
 		if (!touches.TryGetValue(id, out t)) touches[id] = t = new MouseOrTouch();
 		return t;
@@ -29,7 +32,8 @@ public class UICamera : MonoBehaviour {
 
 	// The host's touch stand-in: one finger taps go as NGUI sends it, OnPress(true), OnPress(false), then OnClick.
 	// UIEventListener and the object's own scripts receive them. False when go is not active.
-	public static bool Tap(GameObject go) {
+	public static bool Tap(GameObject go)
+	{
 		if (!NGUITools.GetActive(go)) return false;
 		currentCamera = FindCameraForLayer(go.layer);
 		currentTouchID = 0;
@@ -46,13 +50,16 @@ public class UICamera : MonoBehaviour {
 		return true;
 	}
 
-	static void Notify(GameObject go, string funcName, object obj) {
+	static void Notify(GameObject go, string funcName, object obj)
+	{
 		if (NGUITools.GetActive(go)) go.SendMessage(funcName, obj, SendMessageOptions.DontRequireReceiver);
 	}
 
-	static Camera FindCameraForLayer(int layer) {
+	static Camera FindCameraForLayer(int layer)
+	{
 		Camera first = null;
-		foreach (UICamera uc in list) {
+		foreach (UICamera uc in list)
+		{
 			Camera cam = uc.GetComponent<Camera>();
 			if (cam == null || !uc.enabled || !uc.gameObject.activeInHierarchy) continue;
 			if ((cam.cullingMask & (1 << layer)) != 0) return cam;
@@ -62,7 +69,8 @@ public class UICamera : MonoBehaviour {
 	}
 }
 
-public class UIEventListener : MonoBehaviour {
+public class UIEventListener : MonoBehaviour
+{
 	public delegate void VoidDelegate(GameObject go);
 	public delegate void BoolDelegate(GameObject go, bool state);
 	public delegate void VectorDelegate(GameObject go, Vector2 delta);

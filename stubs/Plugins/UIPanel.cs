@@ -1,7 +1,8 @@
 // Replacement of the NGUI plug-in: UIPanel, UIDrawCall, UIRoot, UIAnchor, UIStretch, UIViewport, UIAtlas, UIFont (state only).
 using UnityEngine;
 
-public class UIPanel : UIRect {
+public class UIPanel : UIRect
+{
 	[SerializeField] float mAlpha = 1f;
 	[SerializeField] int mDepth;
 	[SerializeField] UIDrawCall.Clipping mClipping = UIDrawCall.Clipping.None;
@@ -22,33 +23,48 @@ public class UIPanel : UIRect {
 	public Vector2 clipOffset { get { return mClipOffset; } set { mClipOffset = value; } }
 }
 
-public class UIDrawCall : MonoBehaviour {
-	public enum Clipping { None = 0, SoftClip = 3 }
+public class UIDrawCall : MonoBehaviour
+{
+	public enum Clipping
+	{
+		None = 0, SoftClip = 3
+	}
 }
 
-public class UIRoot : MonoBehaviour { }
+public class UIRoot : MonoBehaviour
+{
+}
 
-public class UIAnchor : MonoBehaviour {
-	public enum Side { BottomLeft, TopLeft, Top, TopRight, Right, BottomRight, Bottom, Center }
+public class UIAnchor : MonoBehaviour
+{
+	public enum Side
+	{
+		BottomLeft, TopLeft, Top, TopRight, Right, BottomRight, Bottom, Center
+	}
 
 	public Camera uiCamera;
 	public Side side = Side.Center;
 	public Vector2 pixelOffset = Vector2.zero;
 }
 
-public class UIStretch : MonoBehaviour {
+public class UIStretch : MonoBehaviour
+{
 	public Vector2 borderPadding = Vector2.zero;
 }
 
-public class UIViewport : MonoBehaviour {
+public class UIViewport : MonoBehaviour
+{
 	public Camera sourceCamera;
 	public Transform topLeft;
 	public Transform bottomRight;
 }
 
-public class UIAtlas : MonoBehaviour { }
+public class UIAtlas : MonoBehaviour
+{
+}
 
-public class UIFont : MonoBehaviour {
+public class UIFont : MonoBehaviour
+{
 	[SerializeField] Font mDynamicFont;
 	[SerializeField] int mDynamicFontSize = 16;
 	[SerializeField] FontStyle mDynamicFontStyle = FontStyle.Normal;

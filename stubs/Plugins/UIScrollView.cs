@@ -2,7 +2,8 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-public class UIScrollView : MonoBehaviour {
+public class UIScrollView : MonoBehaviour
+{
 	public delegate void OnDragNotification();
 
 	public OnDragNotification onDragFinished;
@@ -12,14 +13,16 @@ public class UIScrollView : MonoBehaviour {
 	public UIPanel panel { get { return GetComponent<UIPanel>(); } }
 
 	// The content starts where the view was made; ResetPosition brings it back there.
-	void Awake() {
+	void Awake()
+	{
 		UIPanel p = panel;
 		if (p == null) p = gameObject.AddComponent<UIPanel>();
 		mStartPos = transform.localPosition;
 		mStartOffset = p.clipOffset;
 	}
 
-	public void ResetPosition() {
+	public void ResetPosition()
+	{
 		SpringPanel sp = GetComponent<SpringPanel>();
 		if (sp != null) sp.enabled = false;
 		transform.localPosition = mStartPos;
@@ -27,26 +30,31 @@ public class UIScrollView : MonoBehaviour {
 		if (p != null) p.clipOffset = mStartOffset;
 	}
 
-	public void MoveRelative(Vector3 relative) {
+	public void MoveRelative(Vector3 relative)
+	{
 		transform.localPosition = transform.localPosition + relative;
 		UIPanel p = panel;
 		if (p != null) p.clipOffset = new Vector2(p.clipOffset.x - relative.x, p.clipOffset.y - relative.y);
 	}
 }
 
-public class UIDragScrollView : MonoBehaviour {
+public class UIDragScrollView : MonoBehaviour
+{
 	public UIScrollView scrollView;
 }
 
-public class SpringPanel : MonoBehaviour {
+public class SpringPanel : MonoBehaviour
+{
 	public Vector3 target = Vector3.zero;
 	public float strength = 10f;
 
 	// Moves the panel's content toward the target by 1 - e^(-strength * dt) of the way each frame, the clip offset the other way.
-	void Update() {
+	void Update()
+	{
 		Vector3 before = transform.localPosition;
 		Vector3 after = Vector3.Lerp(before, target, 1f - (float)System.Math.Exp(-strength * Time.deltaTime));
-		if ((after - target).sqrMagnitude < 0.0001f) {
+		if ((after - target).sqrMagnitude < 0.0001f)
+		{
 			after = target;
 			enabled = false;
 		}
@@ -55,7 +63,8 @@ public class SpringPanel : MonoBehaviour {
 		if (p != null) p.clipOffset = new Vector2(p.clipOffset.x - (after.x - before.x), p.clipOffset.y - (after.y - before.y));
 	}
 
-	public static SpringPanel Begin(GameObject go, Vector3 pos, float strength) {
+	public static SpringPanel Begin(GameObject go, Vector3 pos, float strength)
+	{
 		SpringPanel sp = go.GetComponent<SpringPanel>();
 		if (sp == null) sp = go.AddComponent<SpringPanel>();
 		sp.target = pos;
@@ -65,11 +74,13 @@ public class SpringPanel : MonoBehaviour {
 	}
 }
 
-public class UICenterOnChild : MonoBehaviour {
+public class UICenterOnChild : MonoBehaviour
+{
 	public float springStrength = 8f;
 
 	// Springs the panel so that the active child nearest to the centre of its clip region sits in the centre.
-	public void Recenter() {
+	public void Recenter()
+	{
 		UIPanel panel = NGUITools.FindInParents<UIPanel>(gameObject);
 		if (panel == null) return;
 		Transform pt = panel.transform;
@@ -77,12 +88,14 @@ public class UICenterOnChild : MonoBehaviour {
 		Vector3 center = new Vector3(cr.x + panel.clipOffset.x, cr.y + panel.clipOffset.y, 0f);
 		Vector3 best = Vector3.zero;
 		float min = float.MaxValue;
-		for (int i = 0; i < transform.childCount; i++) {
+		for (int i = 0; i < transform.childCount; i++)
+		{
 			Transform t = transform.GetChild(i);
 			if (!t.gameObject.activeInHierarchy) continue;
 			Vector3 p = pt.InverseTransformPoint(t.position);
 			float d = (p.x - center.x) * (p.x - center.x) + (p.y - center.y) * (p.y - center.y);
-			if (d < min) {
+			if (d < min)
+			{
 				min = d;
 				best = p;
 			}
@@ -92,7 +105,8 @@ public class UICenterOnChild : MonoBehaviour {
 	}
 }
 
-public class UITable : UIWidgetContainer {
+public class UITable : UIWidgetContainer
+{
 	public int columns;
 	public Vector2 padding = Vector2.zero;
 	public bool sorted;
@@ -100,30 +114,36 @@ public class UITable : UIWidgetContainer {
 	public bool keepWithinPanel;
 	bool mReposition;
 
-	public bool repositionNow {
-		set {
+	public bool repositionNow
+	{
+		set
+		{
 			if (!value) return;
 			mReposition = true;
 			enabled = true;
 		}
 	}
 
-	void Start() {
+	void Start()
+	{
 		Reposition();
 		enabled = false;
 	}
 
-	void LateUpdate() {
+	void LateUpdate()
+	{
 		if (mReposition) Reposition();
 		enabled = false;
 	}
 
 	// Lays the children out left to right in rows of `columns` (one row when 0), each cell as wide as its column's widest
 	// child and as high as its row's highest, padded on every side; rows go down. Sorted by name when `sorted` is set.
-	public void Reposition() {
+	public void Reposition()
+	{
 		mReposition = false;
 		List<Transform> children = new List<Transform>();
-		for (int i = 0; i < transform.childCount; i++) {
+		for (int i = 0; i < transform.childCount; i++)
+		{
 			Transform t = transform.GetChild(i);
 			if (!hideInactive || t.gameObject.activeSelf) children.Add(t);
 		}
@@ -134,7 +154,8 @@ public class UITable : UIWidgetContainer {
 		Box[] r = new Box[n];
 		float[] colMin = new float[cols], colW = new float[cols], rowH = new float[rows];
 		for (int i = 0; i < cols; i++) colMin[i] = float.MaxValue;
-		for (int i = 0; i < n; i++) {
+		for (int i = 0; i < n; i++)
+		{
 			r[i] = Bounds(children[i], !hideInactive);
 			int x = i % cols, y = i / cols;
 			colMin[x] = Mathf.Min(colMin[x], r[i].xMin);
@@ -142,14 +163,16 @@ public class UITable : UIWidgetContainer {
 			rowH[y] = Mathf.Max(rowH[y], r[i].height);
 		}
 		float xOffset = 0f, yOffset = 0f;
-		for (int i = 0; i < n; i++) {
+		for (int i = 0; i < n; i++)
+		{
 			int x = i % cols, y = i / cols;
 			Vector3 pos = children[i].localPosition;
 			pos.x = xOffset + padding.x - colMin[x];
 			pos.y = -yOffset - padding.y - r[i].yMax - (rowH[y] - r[i].height) * 0.5f;
 			children[i].localPosition = pos;
 			xOffset += colW[x] + padding.x * 2f;
-			if (x == cols - 1) {
+			if (x == cols - 1)
+			{
 				xOffset = 0f;
 				yOffset += rowH[y] + padding.y * 2f;
 			}
@@ -157,11 +180,14 @@ public class UITable : UIWidgetContainer {
 	}
 
 	// The rectangle the widgets below t cover, in t's parent's units (t's scale applied); a centred pivot is assumed.
-	static Box Bounds(Transform t, bool considerInactive) {
+	static Box Bounds(Transform t, bool considerInactive)
+	{
 		float xMin = float.MaxValue, yMin = float.MaxValue, xMax = float.MinValue, yMax = float.MinValue;
-		foreach (UIWidget w in t.GetComponentsInChildren<UIWidget>(considerInactive)) {
+		foreach (UIWidget w in t.GetComponentsInChildren<UIWidget>(considerInactive))
+		{
 			if (!considerInactive && !w.enabled) continue;
-			for (int c = 0; c < 4; c++) {
+			for (int c = 0; c < 4; c++)
+			{
 				Vector3 p = new Vector3((c % 2 == 0 ? -0.5f : 0.5f) * w.width, (c < 2 ? -0.5f : 0.5f) * w.height, 0f);
 				for (Transform k = w.transform; k != t; k = k.parent) p = k.localPosition + k.localRotation * Scale(k.localScale, p);
 				p = Scale(t.localScale, p);
@@ -172,7 +198,8 @@ public class UITable : UIWidgetContainer {
 		return xMin > xMax ? new Box() : new Box { xMin = xMin, yMin = yMin, xMax = xMax, yMax = yMax };
 	}
 
-	struct Box {
+	struct Box
+	{
 		public float xMin, yMin, xMax, yMax;
 		public float width { get { return xMax - xMin; } }
 		public float height { get { return yMax - yMin; } }
@@ -181,19 +208,24 @@ public class UITable : UIWidgetContainer {
 	static Vector3 Scale(Vector3 a, Vector3 b) { return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z); }
 }
 
-public class UIDraggableCamera : MonoBehaviour { }
+public class UIDraggableCamera : MonoBehaviour
+{
+}
 
-public class UIDragCamera : MonoBehaviour {
+public class UIDragCamera : MonoBehaviour
+{
 	public UIDraggableCamera draggableCamera;
 }
 
-public class UIDragDropItem : MonoBehaviour {
+public class UIDragDropItem : MonoBehaviour
+{
 	Transform mParent;
 
 	protected virtual void Start() { mParent = transform.parent; }
 
 	// Dropped on nothing that takes it: the item goes back under the parent it came from.
-	protected virtual void OnDragDropRelease(GameObject surface) {
+	protected virtual void OnDragDropRelease(GameObject surface)
+	{
 		if (mParent != null) transform.parent = mParent;
 	}
 }

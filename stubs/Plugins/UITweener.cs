@@ -1,25 +1,31 @@
 // Replacement of the NGUI plug-in: UITweener and TweenPosition, TweenScale, TweenAlpha, TweenColor (value moves to the target over the duration).
 using UnityEngine;
 
-public abstract class UITweener : MonoBehaviour {
+public abstract class UITweener : MonoBehaviour
+{
 	public float duration = 1f;
 	float mFactor;
 
 	// Linear, once: each frame moves the factor by deltaTime / duration; at 1 the tween samples its end and disables itself.
-	void Update() {
+	void Update()
+	{
 		mFactor += duration > 0f ? Time.deltaTime / duration : 1f;
-		if (mFactor >= 1f) {
+		if (mFactor >= 1f)
+		{
 			mFactor = 1f;
 			OnUpdate(1f);
 			enabled = false;
-		} else {
+		}
+		else
+		{
 			OnUpdate(mFactor);
 		}
 	}
 
 	protected abstract void OnUpdate(float factor);
 
-	protected static T Begin<T>(GameObject go, float duration) where T : UITweener {
+	protected static T Begin<T>(GameObject go, float duration) where T : UITweener
+	{
 		T comp = go.GetComponent<T>();
 		if (comp == null) comp = go.AddComponent<T>();
 		comp.duration = duration;
@@ -28,20 +34,23 @@ public abstract class UITweener : MonoBehaviour {
 		return comp;
 	}
 
-	protected void SampleIfInstant() {
+	protected void SampleIfInstant()
+	{
 		if (duration > 0f) return;
 		OnUpdate(1f);
 		enabled = false;
 	}
 }
 
-public class TweenPosition : UITweener {
+public class TweenPosition : UITweener
+{
 	public Vector3 from;
 	public Vector3 to;
 
 	protected override void OnUpdate(float f) { transform.localPosition = from * (1f - f) + to * f; }
 
-	public static TweenPosition Begin(GameObject go, float duration, Vector3 pos) {
+	public static TweenPosition Begin(GameObject go, float duration, Vector3 pos)
+	{
 		TweenPosition comp = Begin<TweenPosition>(go, duration);
 		comp.from = go.transform.localPosition;
 		comp.to = pos;
@@ -50,13 +59,15 @@ public class TweenPosition : UITweener {
 	}
 }
 
-public class TweenScale : UITweener {
+public class TweenScale : UITweener
+{
 	public Vector3 from = Vector3.one;
 	public Vector3 to = Vector3.one;
 
 	protected override void OnUpdate(float f) { transform.localScale = from * (1f - f) + to * f; }
 
-	public static TweenScale Begin(GameObject go, float duration, Vector3 scale) {
+	public static TweenScale Begin(GameObject go, float duration, Vector3 scale)
+	{
 		TweenScale comp = Begin<TweenScale>(go, duration);
 		comp.from = go.transform.localScale;
 		comp.to = scale;
@@ -65,24 +76,28 @@ public class TweenScale : UITweener {
 	}
 }
 
-public class TweenAlpha : UITweener {
+public class TweenAlpha : UITweener
+{
 	public float from = 1f;
 	public float to = 1f;
 	float mAlpha = 1f;
 
-	UIRect Target() {
+	UIRect Target()
+	{
 		UIRect r = GetComponent<UIRect>();
 		return r != null ? r : GetComponentInChildren<UIRect>();
 	}
 
-	public float value {
+	public float value
+	{
 		get { UIRect r = Target(); return r != null ? r.alpha : mAlpha; }
 		set { UIRect r = Target(); if (r != null) r.alpha = value; else mAlpha = value; }
 	}
 
 	protected override void OnUpdate(float f) { value = Mathf.Lerp(from, to, f); }
 
-	public static TweenAlpha Begin(GameObject go, float duration, float alpha) {
+	public static TweenAlpha Begin(GameObject go, float duration, float alpha)
+	{
 		TweenAlpha comp = Begin<TweenAlpha>(go, duration);
 		comp.from = comp.value;
 		comp.to = alpha;
@@ -91,14 +106,17 @@ public class TweenAlpha : UITweener {
 	}
 }
 
-public class TweenColor : UITweener {
+public class TweenColor : UITweener
+{
 	public Color from = Color.white;
 	public Color to = Color.white;
 	Color mColor = Color.white;
 
 	// A widget on the object, else its renderer's material, else a widget below it.
-	public Color value {
-		get {
+	public Color value
+	{
+		get
+		{
 			UIWidget w = GetComponent<UIWidget>();
 			if (w != null) return w.color;
 			Renderer ren = GetComponent<Renderer>();
@@ -106,7 +124,8 @@ public class TweenColor : UITweener {
 			w = GetComponentInChildren<UIWidget>();
 			return w != null ? w.color : mColor;
 		}
-		set {
+		set
+		{
 			UIWidget w = GetComponent<UIWidget>();
 			Renderer ren = w == null ? GetComponent<Renderer>() : null;
 			if (w != null) w.color = value;
@@ -118,7 +137,8 @@ public class TweenColor : UITweener {
 
 	protected override void OnUpdate(float f) { value = Color.Lerp(from, to, f); }
 
-	public static TweenColor Begin(GameObject go, float duration, Color color) {
+	public static TweenColor Begin(GameObject go, float duration, Color color)
+	{
 		TweenColor comp = Begin<TweenColor>(go, duration);
 		comp.from = comp.value;
 		comp.to = color;

@@ -1,7 +1,8 @@
 // Replacement of the NGUI plug-in: UIRect, UIWidget, UIBasicSprite, UISprite, UITexture, UILabel (widgets keep their state).
 using UnityEngine;
 
-public class UIRect : MonoBehaviour {
+public class UIRect : MonoBehaviour
+{
 	float mAlpha = 1f;
 
 	public virtual float alpha { get { return mAlpha; } set { mAlpha = value; } }
@@ -11,7 +12,8 @@ public class UIRect : MonoBehaviour {
 	public UIRect parent { get { return transform.parent == null ? null : NGUITools.FindInParents<UIRect>(transform.parent.gameObject); } }
 }
 
-public class UIWidget : UIRect {
+public class UIWidget : UIRect
+{
 	[SerializeField] protected Color mColor = Color.white;
 	[SerializeField] protected int mDepth;
 	[SerializeField] protected int mWidth = 100;
@@ -28,8 +30,12 @@ public class UIWidget : UIRect {
 	public int height { get { return mHeight; } set { mHeight = Mathf.Max(value, 2); } }
 }
 
-public class UIBasicSprite : UIWidget {
-	public enum Type { Simple, Sliced }
+public class UIBasicSprite : UIWidget
+{
+	public enum Type
+	{
+		Simple, Sliced
+	}
 
 	[SerializeField] protected Type mType = Type.Simple;
 	[SerializeField] protected float mFillAmount = 1f;
@@ -39,22 +45,31 @@ public class UIBasicSprite : UIWidget {
 	public float fillAmount { get { return mFillAmount; } set { mFillAmount = Mathf.Clamp01(value); } }
 }
 
-public class UISprite : UIBasicSprite {
+public class UISprite : UIBasicSprite
+{
 	[SerializeField] protected string mSpriteName;
 
 	public string spriteName { get { return mSpriteName; } set { mSpriteName = value; } }
 }
 
-public class UITexture : UIBasicSprite {
+public class UITexture : UIBasicSprite
+{
 	[SerializeField] protected Texture mTexture;
 
 	public Texture mainTexture { get { return mTexture; } set { mTexture = value; } }
 }
 
-public class UILabel : UIWidget {
-	public enum Effect { None, Shadow }
+public class UILabel : UIWidget
+{
+	public enum Effect
+	{
+		None, Shadow
+	}
 
-	public enum Overflow { ShrinkContent, ResizeFreely }
+	public enum Overflow
+	{
+		ShrinkContent, ResizeFreely
+	}
 
 	[SerializeField] protected string mText = "";
 	[SerializeField] protected Object mFont;

@@ -3,10 +3,15 @@ using System;
 using System.Collections;
 using UnityEngine;
 
-public class iTween : MonoBehaviour {
-	public enum EaseType { linear }
+public class iTween : MonoBehaviour
+{
+	public enum EaseType
+	{
+		linear
+	}
 
-	public static class Defaults {
+	public static class Defaults
+	{
 		public static int cameraFadeDepth = 999999;
 	}
 
@@ -20,9 +25,11 @@ public class iTween : MonoBehaviour {
 	Vector3[] path;
 	Color cFrom, cTo;
 
-	public static Hashtable Hash(params object[] args) {
+	public static Hashtable Hash(params object[] args)
+	{
 		Hashtable h = new Hashtable();
-		if (args.Length % 2 != 0) {
+		if (args.Length % 2 != 0)
+		{
 			Debug.Log("Tween Error: Hash requires an even number of arguments!");
 			return null;
 		}
@@ -37,7 +44,8 @@ public class iTween : MonoBehaviour {
 	// Jumps to the given place at once, then moves back to where it was.
 	public static void MoveFrom(GameObject target, Hashtable args) { Launch(target, "movefrom", args); }
 
-	public static void MoveUpdate(GameObject target, Vector3 position, float time) {
+	public static void MoveUpdate(GameObject target, Vector3 position, float time)
+	{
 		Transform t = target.transform;
 		t.position = Vector3.Lerp(t.position, position, time > 0f ? Time.deltaTime / time : 1f);
 	}
@@ -48,7 +56,8 @@ public class iTween : MonoBehaviour {
 
 	public static void ColorTo(GameObject target, Color color, float time) { Launch(target, "color", Hash("color", color, "time", time)); }
 
-	public static void Stop(GameObject target) {
+	public static void Stop(GameObject target)
+	{
 		foreach (iTween t in target.GetComponents<iTween>()) t.Dispose();
 	}
 
@@ -56,7 +65,8 @@ public class iTween : MonoBehaviour {
 	public static Texture2D CameraTexture(Color color) { return new Texture2D(1, 1); }
 
 	// The full-screen fade, a GUITexture in front of everything, clear until faded.
-	public static GameObject CameraFadeAdd() {
+	public static GameObject CameraFadeAdd()
+	{
 		if (cameraFade != null) return cameraFade;
 		cameraFade = new GameObject("iTween Camera Fade");
 		cameraFade.transform.position = new Vector3(0.5f, 0.5f, Defaults.cameraFadeDepth);
@@ -66,14 +76,16 @@ public class iTween : MonoBehaviour {
 		return cameraFade;
 	}
 
-	public static void CameraFadeTo(float amount, float time) {
+	public static void CameraFadeTo(float amount, float time)
+	{
 		if (cameraFade == null) return;
 		Color c = GetColor(cameraFade);
 		c.a = amount;
 		ColorTo(cameraFade, c, time);
 	}
 
-	public static void CameraFadeFrom(float amount, float time) {
+	public static void CameraFadeFrom(float amount, float time)
+	{
 		if (cameraFade == null) return;
 		Color c = GetColor(cameraFade), start = c;
 		start.a = amount;
@@ -86,7 +98,8 @@ public class iTween : MonoBehaviour {
 	public static void DrawPath(Vector3[] path, Color color) { }
 
 	// A new tween replaces a running one of the same kind on the object.
-	static void Launch(GameObject target, string kind, Hashtable args) {
+	static void Launch(GameObject target, string kind, Hashtable args)
+	{
 		if (target == null || args == null) return;
 		foreach (iTween old in target.GetComponents<iTween>()) if (old.kind == kind || old.kind + "from" == kind || old.kind == kind + "from") old.Dispose();
 		iTween tw = target.AddComponent<iTween>();
@@ -100,16 +113,19 @@ public class iTween : MonoBehaviour {
 
 	static float Number(Hashtable args, string key, float def) { return args.Contains(key) ? Convert.ToSingle(args[key]) : def; }
 
-	void Dispose() {
+	void Dispose()
+	{
 		kind = null;
 		enabled = false;
 		Destroy(this);
 	}
 
 	// Start values are taken when the tween starts, after its delay.
-	void Begin() {
+	void Begin()
+	{
 		Transform t = transform;
-		switch (kind) {
+		switch (kind)
+		{
 		case "move":
 		case "movefrom":
 			from = t.position;
@@ -120,7 +136,8 @@ public class iTween : MonoBehaviour {
 			if (args.Contains("y")) to.y = Number(args, "y", 0f);
 			if (args.Contains("z")) to.z = Number(args, "z", 0f);
 			Vector3[] p = args["path"] as Vector3[];
-			if (p != null && p.Length > 0) {
+			if (p != null && p.Length > 0)
+			{
 				bool toPath = !args.Contains("movetopath") || (bool)args["movetopath"];
 				path = new Vector3[p.Length + (toPath ? 3 : 2)];
 				if (toPath) path[1] = from;
@@ -130,7 +147,8 @@ public class iTween : MonoBehaviour {
 				to = p[p.Length - 1];
 				if (path.Length < 4) path = null;
 			}
-			if (kind == "movefrom") {
+			if (kind == "movefrom")
+			{
 				Vector3 x = from;
 				from = to;
 				to = x;
@@ -152,9 +170,11 @@ public class iTween : MonoBehaviour {
 		}
 	}
 
-	void Update() {
+	void Update()
+	{
 		if (kind == null) return;
-		if (!started) {
+		if (!started)
+		{
 			waited += Time.deltaTime;
 			if (waited < delay) return;
 			started = true;
@@ -166,14 +186,19 @@ public class iTween : MonoBehaviour {
 		if (p >= 1f) Complete();
 	}
 
-	void Apply(float p, float e) {
+	void Apply(float p, float e)
+	{
 		Transform t = transform;
-		switch (kind) {
+		switch (kind)
+		{
 		case "move":
 		case "movefrom":
-			if (path == null) {
+			if (path == null)
+			{
 				t.position = from + (to - from) * e;
-			} else {
+			}
+			else
+			{
 				t.position = PathPoint(e);
 				if (args["orienttopath"] is bool && (bool)args["orienttopath"] && e < 1f) t.LookAt(PathPoint(Mathf.Min(e + 0.05f, 1f)));
 			}
@@ -192,7 +217,8 @@ public class iTween : MonoBehaviour {
 	}
 
 	// A Catmull-Rom spline through the path points (ends extended by mirroring).
-	Vector3 PathPoint(float u) {
+	Vector3 PathPoint(float u)
+	{
 		int sections = path.Length - 3;
 		int i = Mathf.Min((int)(u * sections), sections - 1);
 		float s = u * sections - i;
@@ -200,7 +226,8 @@ public class iTween : MonoBehaviour {
 		return 0.5f * ((-a + 3f * b - 3f * c + d) * (s * s * s) + (2f * a - 5f * b + 4f * c - d) * (s * s) + (-a + c) * s + 2f * b);
 	}
 
-	void Complete() {
+	void Complete()
+	{
 		string oncomplete = args["oncomplete"] as string;
 		GameObject target = args["oncompletetarget"] as GameObject;
 		if (target == null) target = gameObject;
@@ -209,14 +236,16 @@ public class iTween : MonoBehaviour {
 		if (!string.IsNullOrEmpty(oncomplete)) target.SendMessage(oncomplete, param, SendMessageOptions.DontRequireReceiver);
 	}
 
-	static Color GetColor(GameObject go) {
+	static Color GetColor(GameObject go)
+	{
 		GUITexture gt = go.GetComponent<GUITexture>();
 		if (gt != null) return gt.color;
 		Renderer ren = go.GetComponent<Renderer>();
 		return ren != null && ren.material != null ? ren.material.color : Color.white;
 	}
 
-	static void SetColor(GameObject go, Color c) {
+	static void SetColor(GameObject go, Color c)
+	{
 		GUITexture gt = go.GetComponent<GUITexture>();
 		Renderer ren = go.GetComponent<Renderer>();
 		if (gt != null) gt.color = c;

@@ -2,14 +2,17 @@
 using System;
 using System.Reflection;
 
-namespace UnityEngine {
+namespace UnityEngine
+{
 	public delegate void AndroidJavaRunnable();
 
-	public class AndroidJavaObject : IDisposable {
+	public class AndroidJavaObject : IDisposable
+	{
 		private readonly string _className;
 		private readonly object _java;
 
-		internal AndroidJavaObject(string className, object java) {
+		internal AndroidJavaObject(string className, object java)
+		{
 			_className = className;
 			_java = java;
 		}
@@ -21,8 +24,10 @@ namespace UnityEngine {
 		public void CallStatic(string methodName, params object[] args) { Invoke(methodName, args); }
 		public ReturnType CallStatic<ReturnType>(string methodName, params object[] args) { return FromJava<ReturnType>(Invoke(methodName, args)); }
 
-		public FieldType GetStatic<FieldType>(string fieldName) {
-			if (_java != null) {
+		public FieldType GetStatic<FieldType>(string fieldName)
+		{
+			if (_java != null)
+			{
 				PropertyInfo p = _java.GetType().GetProperty(fieldName);
 				if (p != null) return FromJava<FieldType>(p.GetValue(_java));
 			}
@@ -30,17 +35,22 @@ namespace UnityEngine {
 			return default(FieldType);
 		}
 
-		public void Dispose() {
+		public void Dispose()
+		{
 		}
 
-		private object Invoke(string methodName, object[] args) {
+		private object Invoke(string methodName, object[] args)
+		{
 			args = args ?? new object[0];
-			if (_java != null) {
-				foreach (MethodInfo m in _java.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance)) {
+			if (_java != null)
+			{
+				foreach (MethodInfo m in _java.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance))
+				{
 					ParameterInfo[] ps = m.GetParameters();
 					if (m.Name != methodName || ps.Length != args.Length) continue;
 					object[] values = new object[args.Length];
-					for (int i = 0; i < args.Length; i++) {
+					for (int i = 0; i < args.Length; i++)
+					{
 						object a = args[i] is AndroidJavaObject ? ((AndroidJavaObject)args[i]).JavaObject : args[i];
 						values[i] = a == null || ps[i].ParameterType.IsInstanceOfType(a) ? a : Convert.ChangeType(a, ps[i].ParameterType);
 					}
@@ -51,15 +61,18 @@ namespace UnityEngine {
 			return null;
 		}
 
-		private static T FromJava<T>(object value) {
+		private static T FromJava<T>(object value)
+		{
 			if (value == null) return default(T);
 			if (typeof(T) == typeof(AndroidJavaObject)) return (T)(object)new AndroidJavaObject(value.GetType().Name, value);
 			return value is T ? (T)value : (T)Convert.ChangeType(value, typeof(T));
 		}
 	}
 
-	public class AndroidJavaClass : AndroidJavaObject {
-		public AndroidJavaClass(string className) : base(className, JavaSide.FindClass(className)) {
+	public class AndroidJavaClass : AndroidJavaObject
+	{
+		public AndroidJavaClass(string className) : base(className, JavaSide.FindClass(className))
+		{
 		}
 	}
 }

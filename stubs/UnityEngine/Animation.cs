@@ -3,18 +3,25 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 
-namespace UnityEngine {
-	public sealed class RuntimeAnimatorController : Object {
+namespace UnityEngine
+{
+	public sealed class RuntimeAnimatorController : Object
+	{
 		internal RuntimeAnimatorController() { }
 	}
 
-	public sealed class AnimationClip : Object {
+	public sealed class AnimationClip : Object
+	{
 		internal AnimationClip() { }
 	}
 
-	public enum WrapMode { Once = 1 }
+	public enum WrapMode
+	{
+		Once = 1
+	}
 
-	public sealed class Animator : Behaviour {
+	public sealed class Animator : Behaviour
+	{
 		[NonSerialized] readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
 		[NonSerialized] readonly Dictionary<int, float> layerWeights = new Dictionary<int, float>();
 
@@ -30,18 +37,21 @@ namespace UnityEngine {
 		public void SetLayerWeight(int layerIndex, float weight) { layerWeights[layerIndex] = weight; }
 	}
 
-	public sealed class Animation : Behaviour, IEnumerable {
+	public sealed class Animation : Behaviour, IEnumerable
+	{
 		public WrapMode wrapMode { get; set; }
 		public bool isPlaying { get; private set; }
 		public bool Play(string animation) { isPlaying = true; return true; }
 		public IEnumerator GetEnumerator() { yield break; }
 	}
 
-	public sealed class AudioClip : Object {
+	public sealed class AudioClip : Object
+	{
 		internal AudioClip() { }
 	}
 
-	public sealed class AudioSource : Behaviour {
+	public sealed class AudioSource : Behaviour
+	{
 		public AudioClip clip { get; set; }
 		public float volume { get; set; } = 1f;
 		public bool loop { get; set; }
@@ -53,5 +63,7 @@ namespace UnityEngine {
 		public void PlayOneShot(AudioClip clip, float volumeScale) { lastOneShot = clip; }
 	}
 
-	public sealed class AudioListener : Behaviour { }
+	public sealed class AudioListener : Behaviour
+	{
+	}
 }

@@ -2,14 +2,19 @@
 using System;
 using System.IO;
 
-namespace UnityEngine {
-	public sealed partial class Application {
+namespace UnityEngine
+{
+	public sealed partial class Application
+	{
 		private static string _persistentDataPath;
 
-		public static string persistentDataPath {
-			get {
+		public static string persistentDataPath
+		{
+			get
+			{
 				string path = FolderSetting("BRALAVIO_DATA_PATH", "persistent");
-				if (path != _persistentDataPath) {
+				if (path != _persistentDataPath)
+				{
 					Directory.CreateDirectory(path);
 					_persistentDataPath = path;
 				}
@@ -29,7 +34,8 @@ namespace UnityEngine {
 
 		public static void Quit() { isQuitRequested = true; }
 
-		private static string FolderSetting(string variable, string defaultFolder) {
+		private static string FolderSetting(string variable, string defaultFolder)
+		{
 			string path = Environment.GetEnvironmentVariable(variable);
 			return Path.GetFullPath(string.IsNullOrEmpty(path) ? Path.Combine(AppContext.BaseDirectory, defaultFolder) : path);
 		}

@@ -1,7 +1,9 @@
 // Stand-in of the Unity engine: Color (RGBA floats) and the named colors the code uses.
 
-namespace UnityEngine {
-	public struct Color {
+namespace UnityEngine
+{
+	public struct Color
+	{
 		public float r;
 		public float g;
 		public float b;
@@ -17,7 +19,8 @@ namespace UnityEngine {
 		public static Color white { get { return new Color(1f, 1f, 1f, 1f); } }
 		public static Color yellow { get { return new Color(1f, 0.921568632f, 0.0156862754f, 1f); } }
 
-		public static Color Lerp(Color a, Color b, float t) {
+		public static Color Lerp(Color a, Color b, float t)
+		{
 			t = Mathf.Clamp01(t);
 			return new Color(a.r + (b.r - a.r) * t, a.g + (b.g - a.g) * t, a.b + (b.b - a.b) * t, a.a + (b.a - a.a) * t);
 		}

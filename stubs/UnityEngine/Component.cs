@@ -1,8 +1,10 @@
 // Stand-in of the Unity engine: Component (what sits on a GameObject) and Behaviour (a component that can be enabled).
 using System;
 
-namespace UnityEngine {
-	public class Component : Object {
+namespace UnityEngine
+{
+	public class Component : Object
+	{
 		[NonSerialized] internal GameObject m_go;
 		[NonSerialized] internal bool dying;
 
@@ -27,10 +29,12 @@ namespace UnityEngine {
 		public void SendMessage(string methodName) { m_go.SendMessage(methodName); }
 	}
 
-	public class Behaviour : Component {
+	public class Behaviour : Component
+	{
 		internal bool m_enabled = true;
 
-		public bool enabled {
+		public bool enabled
+		{
 			get { return m_enabled; }
 			set { if (m_enabled == value) return; m_enabled = value; PlayerLoop.Refresh(this); }
 		}

@@ -2,10 +2,15 @@
 using System;
 using System.Collections.Generic;
 
-namespace UnityEngine {
-	public enum SendMessageOptions { RequireReceiver = 0, DontRequireReceiver = 1 }
+namespace UnityEngine
+{
+	public enum SendMessageOptions
+	{
+		RequireReceiver = 0, DontRequireReceiver = 1
+	}
 
-	public sealed class GameObject : Object {
+	public sealed class GameObject : Object
+	{
 		[NonSerialized] internal readonly List<Component> components = new List<Component>();
 		[NonSerialized] internal Transform m_transform;
 		[NonSerialized] internal bool m_active = true, inScene, placeholder, dontDestroy, dying;
@@ -16,7 +21,8 @@ namespace UnityEngine {
 
 		public GameObject(string name) : this(name, true) { }
 
-		internal GameObject(string name, bool inScene) {
+		internal GameObject(string name, bool inScene)
+		{
 			this.name = name;
 			m_transform = new Transform();
 			m_transform.m_go = this;
@@ -32,11 +38,13 @@ namespace UnityEngine {
 		public bool CompareTag(string tag) { return m_tag == tag; }
 
 		public bool activeSelf { get { return m_active; } }
-		public bool activeInHierarchy {
+		public bool activeInHierarchy
+		{
 			get { return m_active && !dying && (m_transform.m_parent == null || m_transform.m_parent.m_go.activeInHierarchy); }
 		}
 
-		public void SetActive(bool value) {
+		public void SetActive(bool value)
+		{
 			if (m_active == value) return;
 			m_active = value;
 			PlayerLoop.Refresh(this);
@@ -44,20 +52,23 @@ namespace UnityEngine {
 
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 
-		public Component AddComponent(string className) {
+		public Component AddComponent(string className)
+		{
 			Type t = TypeFinder.Find(className);
 			if (t == null) { Console.Error.WriteLine("AddComponent: no component type named " + className); return null; }
 			return AddComponent(t);
 		}
 
-		public Component AddComponent(Type componentType) {
+		public Component AddComponent(Type componentType)
+		{
 			if (componentType == typeof(Transform)) return null;
 			Component c = Attach(componentType);
 			PlayerLoop.Refresh(c);
 			return c;
 		}
 
-		internal Component Attach(Type componentType) {
+		internal Component Attach(Type componentType)
+		{
 			Component c = (Component)Activator.CreateInstance(componentType, true);
 			c.m_go = this;
 			components.Add(c);
@@ -66,24 +77,28 @@ namespace UnityEngine {
 
 		public T GetComponent<T>() where T : Component { return (T)GetComponent(typeof(T)); }
 
-		public Component GetComponent(Type type) {
+		public Component GetComponent(Type type)
+		{
 			foreach (Component c in components) if (type.IsInstanceOfType(c) && !c.destroyed) return c;
 			if (placeholder && Invented(type)) return AddComponent(type);
 			return null;
 		}
 
-		static bool Invented(Type t) {
+		static bool Invented(Type t)
+		{
 			string a = t.Assembly.GetName().Name;
 			return (a == "UnityEngine" || a == "Plugins") && !t.IsAbstract && typeof(Component).IsAssignableFrom(t);
 		}
 
-		public T[] GetComponents<T>() where T : Component {
+		public T[] GetComponents<T>() where T : Component
+		{
 			List<T> list = new List<T>();
 			foreach (Component c in components) if (c is T && !c.destroyed) list.Add((T)c);
 			return list.ToArray();
 		}
 
-		public T GetComponentInChildren<T>() where T : Component {
+		public T GetComponentInChildren<T>() where T : Component
+		{
 			T[] all = GetComponentsInChildren<T>();
 			if (all.Length > 0) return all[0];
 			return placeholder && activeInHierarchy ? GetComponent<T>() : null;
@@ -91,13 +106,15 @@ namespace UnityEngine {
 
 		public T[] GetComponentsInChildren<T>() where T : Component { return GetComponentsInChildren<T>(false); }
 
-		public T[] GetComponentsInChildren<T>(bool includeInactive) where T : Component {
+		public T[] GetComponentsInChildren<T>(bool includeInactive) where T : Component
+		{
 			List<T> list = new List<T>();
 			Collect(this, includeInactive, list);
 			return list.ToArray();
 		}
 
-		static void Collect<T>(GameObject go, bool includeInactive, List<T> list) where T : Component {
+		static void Collect<T>(GameObject go, bool includeInactive, List<T> list) where T : Component
+		{
 			if (!includeInactive && !go.activeInHierarchy) return;
 			foreach (Component c in go.components) if (c is T && !c.destroyed) list.Add((T)c);
 			foreach (Transform child in go.m_transform.children) Collect(child.m_go, includeInactive, list);
@@ -115,11 +132,13 @@ namespace UnityEngine {
 		public void SendMessage(string methodName, object value) { PlayerLoop.SendMessage(this, methodName, value, SendMessageOptions.RequireReceiver); }
 		public void SendMessage(string methodName, object value, SendMessageOptions options) { PlayerLoop.SendMessage(this, methodName, value, options); }
 
-		public static GameObject Find(string name) {
+		public static GameObject Find(string name)
+		{
 			string path = name.TrimStart('/');
 			int slash = path.IndexOf('/');
 			string first = slash < 0 ? path : path.Substring(0, slash);
-			foreach (GameObject go in PlayerLoop.all.ToArray()) {
+			foreach (GameObject go in PlayerLoop.all.ToArray())
+			{
 				if (go.name != first || !go.activeInHierarchy) continue;
 				if (slash < 0) return go;
 				if (go.m_transform.m_parent != null) continue;

@@ -1,8 +1,10 @@
 // Stand-in of the Unity engine: Bounds, Ray, Plane and RaycastHit, computed for real.
 using System;
 
-namespace UnityEngine {
-	public struct Bounds {
+namespace UnityEngine
+{
+	public struct Bounds
+	{
 		public Bounds(Vector3 center, Vector3 size) { this.center = center; this.size = size; }
 
 		public Vector3 center { get; set; }
@@ -11,17 +13,21 @@ namespace UnityEngine {
 		public Vector3 min { get { return center - extents; } }
 		public Vector3 max { get { return center + extents; } }
 
-		public bool Intersects(Bounds o) {
+		public bool Intersects(Bounds o)
+		{
 			Vector3 a = min, b = max, c = o.min, d = o.max;
 			return a.x <= d.x && b.x >= c.x && a.y <= d.y && b.y >= c.y && a.z <= d.z && b.z >= c.z;
 		}
-		public bool IntersectRay(Ray ray, out float distance) {
+		public bool IntersectRay(Ray ray, out float distance)
+		{
 			Vector3 o = ray.origin, dir = ray.direction, a = min, b = max;
 			double tmin = double.NegativeInfinity, tmax = double.PositiveInfinity;
 			float[] ov = { o.x, o.y, o.z }, dv = { dir.x, dir.y, dir.z }, av = { a.x, a.y, a.z }, bv = { b.x, b.y, b.z };
 			distance = 0f;
-			for (int i = 0; i < 3; i++) {
-				if (Math.Abs(dv[i]) < 1E-12f) {
+			for (int i = 0; i < 3; i++)
+			{
+				if (Math.Abs(dv[i]) < 1E-12f)
+				{
 					if (ov[i] < av[i] || ov[i] > bv[i]) return false;
 					continue;
 				}
@@ -36,7 +42,8 @@ namespace UnityEngine {
 		}
 	}
 
-	public struct Ray {
+	public struct Ray
+	{
 		private Vector3 _origin;
 		private Vector3 _direction;
 
@@ -48,10 +55,12 @@ namespace UnityEngine {
 		public Vector3 GetPoint(float distance) { return _origin + _direction * distance; }
 	}
 
-	public struct Plane {
+	public struct Plane
+	{
 	}
 
-	public struct RaycastHit {
+	public struct RaycastHit
+	{
 		public Vector3 point { get; set; }
 		public Vector3 normal { get; set; }
 		public float distance { get; set; }

@@ -2,13 +2,16 @@
 using System;
 using System.Collections.Generic;
 
-namespace UnityEngine {
-	public struct Touch {
+namespace UnityEngine
+{
+	public struct Touch
+	{
 		public Vector2 position { get; set; }
 		public TouchPhase phase { get; set; }
 	}
 
-	public static class Input {
+	public static class Input
+	{
 		// key or button -> the frame (Time.frameCount) during which it is down / up
 		private static readonly Dictionary<KeyCode, int> _keysDown = new Dictionary<KeyCode, int>();
 		private static readonly Dictionary<int, int> _buttonsDown = new Dictionary<int, int>();
@@ -18,7 +21,8 @@ namespace UnityEngine {
 		public static int touchCount { get { return 0; } }
 		public static Vector3 mousePosition { get; set; }
 
-		public static Touch GetTouch(int index) {
+		public static Touch GetTouch(int index)
+		{
 			throw new ArgumentException("Index out of bounds.");
 		}
 
@@ -33,7 +37,8 @@ namespace UnityEngine {
 		public static void PressMouseButton(int button, Vector3 position) { mousePosition = position; _buttonsDown[button] = Time.frameCount + 1; }
 		public static void ReleaseMouseButton(int button, Vector3 position) { mousePosition = position; _buttonsUp[button] = Time.frameCount + 1; }
 
-		private static bool ThisFrame<T>(Dictionary<T, int> events, T key) {
+		private static bool ThisFrame<T>(Dictionary<T, int> events, T key)
+		{
 			int frame;
 			return events.TryGetValue(key, out frame) && frame == Time.frameCount;
 		}

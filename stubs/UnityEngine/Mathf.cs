@@ -1,8 +1,10 @@
 // Stand-in of the Unity engine: Mathf, float math as Unity answers it.
 using System;
 
-namespace UnityEngine {
-	public static class Mathf {
+namespace UnityEngine
+{
+	public static class Mathf
+	{
 		public const float PI = 3.14159274f;
 		public const float Infinity = float.PositiveInfinity;
 		public const float Deg2Rad = PI / 180f;
@@ -21,12 +23,14 @@ namespace UnityEngine {
 		public static int Max(int a, int b) { return a > b ? a : b; }
 		public static float Clamp01(float value) { return Clamp(value, 0f, 1f); }
 		public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
-		public static float Clamp(float value, float min, float max) {
+		public static float Clamp(float value, float min, float max)
+		{
 			if (value < min) return min;
 			if (value > max) return max;
 			return value;
 		}
-		public static float DeltaAngle(float current, float target) {
+		public static float DeltaAngle(float current, float target)
+		{
 			float d = (target - current) % 360f;
 			if (d < 0f) d += 360f;
 			if (d > 180f) d -= 360f;

@@ -2,8 +2,10 @@
 using System;
 using System.Collections;
 
-namespace UnityEngine {
-	public class MonoBehaviour : Behaviour {
+namespace UnityEngine
+{
+	public class MonoBehaviour : Behaviour
+	{
 		[NonSerialized] internal bool awoken, started, live;
 
 		public Coroutine StartCoroutine(IEnumerator routine) { return PlayerLoop.StartCoroutine(this, routine); }
@@ -13,14 +15,18 @@ namespace UnityEngine {
 		public void CancelInvoke(string methodName) { PlayerLoop.CancelInvoke(this, methodName); }
 	}
 
-	public class YieldInstruction { }
+	public class YieldInstruction
+	{
+	}
 
-	public sealed class WaitForSeconds : YieldInstruction {
+	public sealed class WaitForSeconds : YieldInstruction
+	{
 		internal readonly float seconds;
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
 
-	public sealed class Coroutine : YieldInstruction {
+	public sealed class Coroutine : YieldInstruction
+	{
 		internal MonoBehaviour owner;
 		internal IEnumerator routine;
 		internal object waitFor;
@@ -30,7 +36,8 @@ namespace UnityEngine {
 		internal Coroutine() { }
 	}
 
-	public class AsyncOperation : YieldInstruction {
+	public class AsyncOperation : YieldInstruction
+	{
 		public bool isDone { get; internal set; }
 		public float progress { get; internal set; }
 	}

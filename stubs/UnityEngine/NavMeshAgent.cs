@@ -1,8 +1,10 @@
 // Stand-in of the Unity engine: NavMeshAgent, walking straight to its destination at its speed (no navigation mesh).
 using System;
 
-namespace UnityEngine {
-	public sealed class NavMeshAgent : Behaviour {
+namespace UnityEngine
+{
+	public sealed class NavMeshAgent : Behaviour
+	{
 		[NonSerialized] bool hasPath, stopped;
 		[NonSerialized] Vector3 m_destination;
 
@@ -11,7 +13,8 @@ namespace UnityEngine {
 		public float angularSpeed { get; set; } = 120f;
 		public float stoppingDistance { get; set; }
 
-		public bool SetDestination(Vector3 target) {
+		public bool SetDestination(Vector3 target)
+		{
 			m_destination = target;
 			hasPath = true;
 			stopped = false;
@@ -20,10 +23,13 @@ namespace UnityEngine {
 
 		public void Stop() { stopped = true; }
 
-		internal static void Step(float dt) {
-			foreach (GameObject go in PlayerLoop.all.ToArray()) {
+		internal static void Step(float dt)
+		{
+			foreach (GameObject go in PlayerLoop.all.ToArray())
+			{
 				if (!go.activeInHierarchy) continue;
-				foreach (Component c in go.components.ToArray()) {
+				foreach (Component c in go.components.ToArray())
+				{
 					NavMeshAgent a = c as NavMeshAgent;
 					if (a == null || a.destroyed || !a.m_enabled || !a.hasPath || a.stopped) continue;
 					Transform t = a.transform;

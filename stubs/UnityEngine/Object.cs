@@ -2,8 +2,10 @@
 using System;
 using System.Collections.Generic;
 
-namespace UnityEngine {
-	public class Object {
+namespace UnityEngine
+{
+	public class Object
+	{
 		static int nextId;
 		[NonSerialized] internal int id = ++nextId;
 		[NonSerialized] string m_name;
@@ -15,7 +17,8 @@ namespace UnityEngine {
 
 		public static implicit operator bool(Object exists) { return !IsNull(exists); }
 
-		public static bool operator ==(Object x, Object y) {
+		public static bool operator ==(Object x, Object y)
+		{
 			bool xn = IsNull(x), yn = IsNull(y);
 			if (xn || yn) return xn && yn;
 			return ReferenceEquals(x, y);
@@ -23,7 +26,8 @@ namespace UnityEngine {
 
 		public static bool operator !=(Object x, Object y) { return !(x == y); }
 
-		public override bool Equals(object other) {
+		public override bool Equals(object other)
+		{
 			if (other != null && !(other is Object)) return false;
 			return this == (Object)other;
 		}
@@ -42,15 +46,18 @@ namespace UnityEngine {
 
 		public static void DestroyObject(Object obj) { PlayerLoop.Destroy(obj); }
 
-		public static void DontDestroyOnLoad(Object target) {
+		public static void DontDestroyOnLoad(Object target)
+		{
 			GameObject go = target as GameObject ?? (target is Component ? ((Component)target).gameObject : null);
 			if (go != null) go.transform.root.gameObject.dontDestroy = true;
 		}
 
 		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
 
-		public static Object FindObjectOfType(Type type) {
-			foreach (GameObject go in PlayerLoop.all) {
+		public static Object FindObjectOfType(Type type)
+		{
+			foreach (GameObject go in PlayerLoop.all)
+			{
 				if (!go.activeInHierarchy) continue;
 				if (type.IsInstanceOfType(go)) return go;
 				foreach (Component c in go.components) if (type.IsInstanceOfType(c) && !c.destroyed) return c;

@@ -3,30 +3,42 @@ using System;
 using System.Collections.Generic;
 using System.Reflection;
 
-namespace UnityEngine {
-	public enum ForceMode { Force = 0, Acceleration = 5 }
+namespace UnityEngine
+{
+	public enum ForceMode
+	{
+		Force = 0, Acceleration = 5
+	}
 
 	[Flags]
-	public enum RigidbodyConstraints {
+	public enum RigidbodyConstraints
+	{
 		FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8,
 		FreezeRotation = 112, FreezeAll = 126
 	}
 
-	public enum RigidbodyInterpolation { Interpolate = 1 }
+	public enum RigidbodyInterpolation
+	{
+		Interpolate = 1
+	}
 
-	public sealed class PhysicMaterial : Object {
+	public sealed class PhysicMaterial : Object
+	{
 		internal PhysicMaterial() { }
 	}
 
-	public class Collider : Component {
+	public class Collider : Component
+	{
 		bool m_enabled = true;
 
 		public bool enabled { get { return m_enabled; } set { m_enabled = value; } }
 		public bool isTrigger { get; set; }
 		public PhysicMaterial material { get; set; }
 
-		public Bounds bounds {
-			get {
+		public Bounds bounds
+		{
+			get
+			{
 				Vector3 e = Extents();
 				Vector3 s = transform.lossyScale;
 				return new Bounds(transform.TransformPoint(LocalCenter()), new Vector3(Math.Abs(e.x * s.x), Math.Abs(e.y * s.y), Math.Abs(e.z * s.z)) * 2f);
@@ -38,8 +50,10 @@ namespace UnityEngine {
 
 		internal bool Live { get { return !destroyed && m_enabled && m_go.inScene && m_go.activeInHierarchy; } }
 
-		internal Rigidbody attachedRigidbody {
-			get {
+		internal Rigidbody attachedRigidbody
+		{
+			get
+			{
 				for (Transform t = transform; t != null; t = t.m_parent)
 					foreach (Component c in t.m_go.components) if (c is Rigidbody && !c.destroyed) return (Rigidbody)c;
 				return null;
@@ -47,21 +61,24 @@ namespace UnityEngine {
 		}
 	}
 
-	public sealed class BoxCollider : Collider {
+	public sealed class BoxCollider : Collider
+	{
 		public Vector3 center { get; set; }
 		public Vector3 size { get; set; } = Vector3.one;
 		internal override Vector3 LocalCenter() { return center; }
 		internal override Vector3 Extents() { return size * 0.5f; }
 	}
 
-	public sealed class SphereCollider : Collider {
+	public sealed class SphereCollider : Collider
+	{
 		public Vector3 center { get; set; }
 		public float radius { get; set; } = 0.5f;
 		internal override Vector3 LocalCenter() { return center; }
 		internal override Vector3 Extents() { return new Vector3(radius, radius, radius); }
 	}
 
-	public sealed class CapsuleCollider : Collider {
+	public sealed class CapsuleCollider : Collider
+	{
 		public Vector3 center { get; set; }
 		public float radius { get; set; } = 0.5f;
 		public float height { get; set; } = 2f;
@@ -69,7 +86,8 @@ namespace UnityEngine {
 		internal override Vector3 Extents() { return new Vector3(radius, Math.Max(height * 0.5f, radius), radius); }
 	}
 
-	public sealed class Rigidbody : Component {
+	public sealed class Rigidbody : Component
+	{
 		public Vector3 velocity { get; set; }
 		public bool isKinematic { get; set; }
 		public bool useGravity { get; set; } = true;
@@ -77,14 +95,16 @@ namespace UnityEngine {
 		public RigidbodyConstraints constraints { get; set; }
 		public RigidbodyInterpolation interpolation { get; set; }
 
-		public void AddForce(Vector3 force, ForceMode mode) {
+		public void AddForce(Vector3 force, ForceMode mode)
+		{
 			if (mode == ForceMode.Acceleration) velocity = velocity + force * Time.fixedDeltaTime;
 			else if (mode == ForceMode.Force) velocity = velocity + force * Time.fixedDeltaTime;
 			else velocity = velocity + force;
 		}
 	}
 
-	public sealed class Physics {
+	public sealed class Physics
+	{
 		public const int DefaultRaycastLayers = -5;
 
 		// Hook of the touch stand-in: the next Raycast of a ray from the main camera's ScreenPointToRay whose mask admits this
@@ -95,9 +115,11 @@ namespace UnityEngine {
 		internal static Camera lastScreenCamera;
 		static readonly Dictionary<(int, int), (Collider, Collider)> touching = new Dictionary<(int, int), (Collider, Collider)>();
 
-		static List<Collider> Colliders() {
+		static List<Collider> Colliders()
+		{
 			List<Collider> list = new List<Collider>();
-			foreach (GameObject go in PlayerLoop.all) {
+			foreach (GameObject go in PlayerLoop.all)
+			{
 				if (!go.activeInHierarchy) continue;
 				foreach (Component c in go.components) if (c is Collider && ((Collider)c).Live) list.Add((Collider)c);
 			}
@@ -106,7 +128,8 @@ namespace UnityEngine {
 
 		static bool InMask(Collider c, int mask) { return (mask & (1 << c.m_go.layer)) != 0; }
 
-		public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask) {
+		public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask)
+		{
 			List<Collider> list = new List<Collider>();
 			foreach (Collider c in Colliders()) if (InMask(c, layerMask) && Distance(c.bounds, position) <= radius) list.Add(c);
 			return list.ToArray();
@@ -114,10 +137,12 @@ namespace UnityEngine {
 
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo) { return Raycast(ray, out hitInfo, Mathf.Infinity, DefaultRaycastLayers); }
 
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance, int layerMask) {
+		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance, int layerMask)
+		{
 			GameObject target = touchHit;
 			if (target != null && SameRay(ray, lastScreenRay) && lastScreenCamera != null && lastScreenCamera.CompareTag("MainCamera")
-				&& (target.placeholder || (layerMask & (1 << target.layer)) != 0)) {
+				&& (target.placeholder || (layerMask & (1 << target.layer)) != 0))
+			{
 				touchHit = null;
 				Collider c = target.GetComponent<Collider>() ?? target.GetComponentInChildren<Collider>();
 				Vector3 p = c != null ? c.bounds.center : target.transform.position;
@@ -127,20 +152,25 @@ namespace UnityEngine {
 			return Cast(ray, 0f, distance, layerMask, out hitInfo);
 		}
 
-		public static bool Linecast(Vector3 start, Vector3 end, out RaycastHit hitInfo, int layerMask) {
+		public static bool Linecast(Vector3 start, Vector3 end, out RaycastHit hitInfo, int layerMask)
+		{
 			return Cast(new Ray(start, end - start), 0f, Vector3.Distance(start, end), layerMask, out hitInfo);
 		}
 
-		public static bool CapsuleCast(Vector3 point1, Vector3 point2, float radius, Vector3 direction, out RaycastHit hitInfo, float distance, int layerMask) {
+		public static bool CapsuleCast(Vector3 point1, Vector3 point2, float radius, Vector3 direction, out RaycastHit hitInfo, float distance, int layerMask)
+		{
 			return Cast(new Ray((point1 + point2) * 0.5f, direction), radius + Vector3.Distance(point1, point2) * 0.5f, distance, layerMask, out hitInfo);
 		}
 
-		public static RaycastHit[] CapsuleCastAll(Vector3 point1, Vector3 point2, float radius, Vector3 direction, float distance, int layerMask) {
+		public static RaycastHit[] CapsuleCastAll(Vector3 point1, Vector3 point2, float radius, Vector3 direction, float distance, int layerMask)
+		{
 			return CastAll(new Ray((point1 + point2) * 0.5f, direction), radius + Vector3.Distance(point1, point2) * 0.5f, distance, layerMask).ToArray();
 		}
 
-		public static bool CheckCapsule(Vector3 start, Vector3 end, float radius, int layermask) {
-			foreach (Collider c in Colliders()) {
+		public static bool CheckCapsule(Vector3 start, Vector3 end, float radius, int layermask)
+		{
+			foreach (Collider c in Colliders())
+			{
 				if (!InMask(c, layermask)) continue;
 				Bounds b = c.bounds;
 				Vector3 d = end - start;
@@ -150,7 +180,8 @@ namespace UnityEngine {
 			return false;
 		}
 
-		static bool Cast(Ray ray, float inflate, float distance, int layerMask, out RaycastHit hitInfo) {
+		static bool Cast(Ray ray, float inflate, float distance, int layerMask, out RaycastHit hitInfo)
+		{
 			List<RaycastHit> hits = CastAll(ray, inflate, distance, layerMask);
 			hitInfo = new RaycastHit();
 			if (hits.Count == 0) return false;
@@ -159,9 +190,11 @@ namespace UnityEngine {
 			return true;
 		}
 
-		static List<RaycastHit> CastAll(Ray ray, float inflate, float distance, int layerMask) {
+		static List<RaycastHit> CastAll(Ray ray, float inflate, float distance, int layerMask)
+		{
 			List<RaycastHit> hits = new List<RaycastHit>();
-			foreach (Collider c in Colliders()) {
+			foreach (Collider c in Colliders())
+			{
 				if (!InMask(c, layerMask)) continue;
 				Bounds b = c.bounds;
 				b.size = b.size + Vector3.one * (inflate * 2f);
@@ -171,7 +204,8 @@ namespace UnityEngine {
 			return hits;
 		}
 
-		static float Distance(Bounds b, Vector3 p) {
+		static float Distance(Bounds b, Vector3 p)
+		{
 			Vector3 a = b.min, z = b.max;
 			Vector3 q = new Vector3(Mathf.Clamp(p.x, a.x, z.x), Mathf.Clamp(p.y, a.y, z.y), Mathf.Clamp(p.z, a.z, z.z));
 			return Vector3.Distance(p, q);
@@ -181,14 +215,16 @@ namespace UnityEngine {
 
 		static readonly MemberInfo hitCollider = FindColliderMember();
 
-		static MemberInfo FindColliderMember() {
+		static MemberInfo FindColliderMember()
+		{
 			const BindingFlags f = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
 			foreach (FieldInfo fi in typeof(RaycastHit).GetFields(f)) if (fi.FieldType == typeof(Collider)) return fi;
 			foreach (PropertyInfo pi in typeof(RaycastHit).GetProperties(f)) if (pi.PropertyType == typeof(Collider) && pi.GetSetMethod(true) != null) return pi;
 			return null;
 		}
 
-		static RaycastHit MakeHit(Collider c, Vector3 point, float distance, Vector3 normal) {
+		static RaycastHit MakeHit(Collider c, Vector3 point, float distance, Vector3 normal)
+		{
 			RaycastHit h = new RaycastHit();
 			h.point = point;
 			h.distance = distance;
@@ -200,10 +236,13 @@ namespace UnityEngine {
 		}
 
 		// One fixed step: rigidbodies move by their velocity, then trigger pairs that begin or end to overlap get OnTriggerEnter/OnTriggerExit.
-		internal static void Step(float dt) {
-			foreach (GameObject go in PlayerLoop.all.ToArray()) {
+		internal static void Step(float dt)
+		{
+			foreach (GameObject go in PlayerLoop.all.ToArray())
+			{
 				if (!go.activeInHierarchy) continue;
-				foreach (Component c in go.components.ToArray()) {
+				foreach (Component c in go.components.ToArray())
+				{
 					Rigidbody r = c as Rigidbody;
 					if (r == null || r.destroyed || r.isKinematic) continue;
 					Vector3 v = r.velocity;
@@ -217,7 +256,8 @@ namespace UnityEngine {
 			List<Collider> cs = Colliders();
 			Dictionary<(int, int), (Collider, Collider)> now = new Dictionary<(int, int), (Collider, Collider)>();
 			for (int i = 0; i < cs.Count; i++)
-				for (int j = i + 1; j < cs.Count; j++) {
+				for (int j = i + 1; j < cs.Count; j++)
+				{
 					Collider a = cs[i], b = cs[j];
 					if (!a.isTrigger && !b.isTrigger) continue;
 					Rigidbody ra = a.attachedRigidbody, rb = b.attachedRigidbody;
@@ -232,7 +272,8 @@ namespace UnityEngine {
 			foreach (KeyValuePair<(int, int), (Collider, Collider)> p in now) touching[p.Key] = p.Value;
 		}
 
-		static void Notify((Collider, Collider) p, string message) {
+		static void Notify((Collider, Collider) p, string message)
+		{
 			if (p.Item1.Live) PlayerLoop.SendMessage(p.Item1.m_go, message, p.Item2, SendMessageOptions.DontRequireReceiver);
 			if (p.Item2.Live) PlayerLoop.SendMessage(p.Item2.m_go, message, p.Item1, SendMessageOptions.DontRequireReceiver);
 		}

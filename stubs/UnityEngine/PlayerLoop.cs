@@ -4,8 +4,10 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
 
-namespace UnityEngine {
-	public static class PlayerLoop {
+namespace UnityEngine
+{
+	public static class PlayerLoop
+	{
 		public const float fixedStep = 1f / 30f;
 		// Exceptions thrown by game code inside messages, coroutines and invokes: logged and kept here, as Unity logs them and goes on.
 		public static readonly List<Exception> exceptions = new List<Exception>();
@@ -19,10 +21,14 @@ namespace UnityEngine {
 		// Set when the game looked up a scene object that the blank level lacks; a new level clears it.
 		internal static bool sceneContentMissing;
 
-		class InvokeEntry { public MonoBehaviour owner; public string method; public float time, repeat; }
+		class InvokeEntry
+		{
+			public MonoBehaviour owner; public string method; public float time, repeat;
+		}
 
 		// The scene's root GameObjects (parent null), in creation order.
-		public static GameObject[] GetRootGameObjects() {
+		public static GameObject[] GetRootGameObjects()
+		{
 			List<GameObject> roots = new List<GameObject>();
 			foreach (GameObject go in all) if (go.m_transform.m_parent == null) roots.Add(go);
 			return roots.ToArray();
@@ -31,10 +37,12 @@ namespace UnityEngine {
 		// One frame: FixedUpdate and the physics step, Update, agents, Invoke, coroutines, LateUpdate, then Destroy. Start is
 		// due for every live script before each of these passes, so a script made during one (or enabled) gets its Start
 		// before its first FixedUpdate, physics step (trigger messages) or Update, and before the end of the frame.
-		public static void RunFrame() {
+		public static void RunFrame()
+		{
 			Time.Advance();
 			if (levelLoad != null) CompleteLevelLoad();
-			if (Time.timeScale > 0f) {
+			if (Time.timeScale > 0f)
+			{
 				StartDue();
 				foreach (MonoBehaviour b in LiveBehaviours()) if (b.live && b.started) Call(b, "FixedUpdate");
 				StartDue();
@@ -50,9 +58,11 @@ namespace UnityEngine {
 			ProcessDestroys();
 		}
 
-		static List<MonoBehaviour> LiveBehaviours() {
+		static List<MonoBehaviour> LiveBehaviours()
+		{
 			List<MonoBehaviour> list = new List<MonoBehaviour>();
-			foreach (GameObject go in all) {
+			foreach (GameObject go in all)
+			{
 				if (!go.activeInHierarchy) continue;
 				foreach (Component c in go.components) if (c is MonoBehaviour && ((MonoBehaviour)c).live) list.Add((MonoBehaviour)c);
 			}
@@ -60,39 +70,46 @@ namespace UnityEngine {
 		}
 
 		// Start on every live script that has had none, those made by a Start included.
-		static void StartDue() {
+		static void StartDue()
+		{
 			for (List<MonoBehaviour> due; (due = LiveBehaviours().FindAll(b => !b.started)).Count > 0; )
 				foreach (MonoBehaviour b in due)
-					if (b.live && !b.started) {
+					if (b.live && !b.started)
+					{
 						b.started = true;
 						Call(b, "Start");
 					}
 		}
 
-		internal static List<GameObject> Subtree(GameObject go) {
+		internal static List<GameObject> Subtree(GameObject go)
+		{
 			List<GameObject> list = new List<GameObject>();
 			AddSubtree(go, list);
 			return list;
 		}
 
-		static void AddSubtree(GameObject go, List<GameObject> list) {
+		static void AddSubtree(GameObject go, List<GameObject> list)
+		{
 			list.Add(go);
 			foreach (Transform t in go.m_transform.children.ToArray()) AddSubtree(t.m_go, list);
 		}
 
 		// Brings the lifecycle of every script under go in line with its state: Awake on first activation, OnEnable/OnDisable.
-		internal static void Refresh(GameObject go) {
+		internal static void Refresh(GameObject go)
+		{
 			if (!go.inScene || go.destroyed) return;
 			foreach (GameObject g in Subtree(go))
 				foreach (Component c in g.components.ToArray()) Refresh(c);
 		}
 
-		internal static void Refresh(Component c) {
+		internal static void Refresh(Component c)
+		{
 			MonoBehaviour b = c as MonoBehaviour;
 			if (b == null || b.destroyed || !b.m_go.inScene) return;
 			GameObject go = b.m_go;
 			bool active = go.activeInHierarchy && !b.dying;
-			if (active && !b.awoken) {
+			if (active && !b.awoken)
+			{
 				b.awoken = true;
 				Call(b, "Awake");
 				if (b.destroyed) return;
@@ -104,52 +121,63 @@ namespace UnityEngine {
 			if (!go.activeInHierarchy) StopCoroutines(b, null);
 		}
 
-		internal static void Destroy(Object obj) {
+		internal static void Destroy(Object obj)
+		{
 			if (ReferenceEquals(obj, null) || obj.destroyed) return;
 			GameObject go = obj is GameObject ? (GameObject)obj : obj is Component ? ((Component)obj).m_go : null;
 			if (go != null && !go.inScene) { Console.Error.WriteLine("Destroying assets is not permitted: " + obj.name); return; }
 			if (!pendingDestroy.Contains(obj)) pendingDestroy.Add(obj);
 		}
 
-		static void ProcessDestroys() {
-			while (pendingDestroy.Count > 0) {
+		static void ProcessDestroys()
+		{
+			while (pendingDestroy.Count > 0)
+			{
 				Object[] list = pendingDestroy.ToArray();
 				pendingDestroy.Clear();
 				foreach (Object o in list) DestroyNow(o);
 			}
 		}
 
-		internal static void DestroyNow(Object o) {
+		internal static void DestroyNow(Object o)
+		{
 			if (o.destroyed) return;
 			if (o is GameObject) DestroyGameObject((GameObject)o);
 			else if (o is Transform) Console.Error.WriteLine("Can't destroy Transform component of " + o.name);
-			else if (o is Component) {
+			else if (o is Component)
+			{
 				Component c = (Component)o;
 				c.dying = true;
 				Retire(c);
 				c.m_go.components.Remove(c);
-			} else o.destroyed = true;
+			}
+			else o.destroyed = true;
 		}
 
-		static void DestroyGameObject(GameObject go) {
+		static void DestroyGameObject(GameObject go)
+		{
 			go.dying = true;
 			List<GameObject> tree = Subtree(go);
 			foreach (GameObject g in tree)
-				foreach (Component c in g.components.ToArray()) {
+				foreach (Component c in g.components.ToArray())
+				{
 					MonoBehaviour b = c as MonoBehaviour;
 					if (b != null && b.live) { b.live = false; Call(b, "OnDisable"); }
 				}
 			foreach (GameObject g in tree) foreach (Component c in g.components.ToArray()) Retire(c);
 			if (go.m_transform.m_parent != null) go.m_transform.m_parent.children.Remove(go.m_transform);
-			foreach (GameObject g in tree) {
+			foreach (GameObject g in tree)
+			{
 				all.Remove(g);
 				g.destroyed = true;
 			}
 		}
 
-		static void Retire(Component c) {
+		static void Retire(Component c)
+		{
 			MonoBehaviour b = c as MonoBehaviour;
-			if (b != null && !b.destroyed) {
+			if (b != null && !b.destroyed)
+			{
 				if (b.live) { b.live = false; Call(b, "OnDisable"); }
 				if (b.awoken) Call(b, "OnDestroy");
 				StopCoroutines(b, null);
@@ -158,12 +186,14 @@ namespace UnityEngine {
 			c.destroyed = true;
 		}
 
-		internal static AsyncOperation LoadLevelAsync(string levelName) {
+		internal static AsyncOperation LoadLevelAsync(string levelName)
+		{
 			levelLoad = new AsyncOperation();
 			return levelLoad;
 		}
 
-		static void CompleteLevelLoad() {
+		static void CompleteLevelLoad()
+		{
 			AsyncOperation op = levelLoad;
 			levelLoad = null;
 			foreach (GameObject root in GetRootGameObjects()) if (!root.dontDestroy) DestroyNow(root);
@@ -174,12 +204,14 @@ namespace UnityEngine {
 
 		// ---- messages by reflection (private, protected or public, inherited; 0 or 1 argument)
 
-		static MethodInfo[] Methods(Type type, string name) {
+		static MethodInfo[] Methods(Type type, string name)
+		{
 			MethodInfo[] found;
 			if (methods.TryGetValue((type, name), out found)) return found;
 			List<MethodInfo> list = new List<MethodInfo>();
 			for (Type k = type; k != null && k != typeof(MonoBehaviour); k = k.BaseType)
-				foreach (MethodInfo m in k.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
+				foreach (MethodInfo m in k.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				{
 					if (m.Name != name || m.IsGenericMethodDefinition || m.GetParameters().Length > 1) continue;
 					bool hidden = false;
 					foreach (MethodInfo e in list) if (SameParameters(e, m)) hidden = true;
@@ -190,12 +222,14 @@ namespace UnityEngine {
 			return found;
 		}
 
-		static bool SameParameters(MethodInfo a, MethodInfo b) {
+		static bool SameParameters(MethodInfo a, MethodInfo b)
+		{
 			ParameterInfo[] pa = a.GetParameters(), pb = b.GetParameters();
 			return pa.Length == pb.Length && (pa.Length == 0 || pa[0].ParameterType == pb[0].ParameterType);
 		}
 
-		static MethodInfo Pick(MethodInfo[] ms, object value) {
+		static MethodInfo Pick(MethodInfo[] ms, object value)
+		{
 			if (value != null)
 				foreach (MethodInfo m in ms) if (m.GetParameters().Length == 1 && m.GetParameters()[0].ParameterType.IsInstanceOfType(value)) return m;
 			foreach (MethodInfo m in ms) if (m.GetParameters().Length == 0) return m;
@@ -206,29 +240,38 @@ namespace UnityEngine {
 
 		internal static bool Call(MonoBehaviour b, string name) { return Call(b, name, null); }
 
-		static bool Call(MonoBehaviour b, string name, object value) {
+		static bool Call(MonoBehaviour b, string name, object value)
+		{
 			MethodInfo m = Pick(Methods(b.GetType(), name), value);
 			if (m == null) return false;
-			try {
+			try
+			{
 				object r = m.Invoke(b, m.GetParameters().Length == 1 ? new object[] { value } : null);
 				if (r is IEnumerator) StartCoroutine(b, (IEnumerator)r);
-			} catch (TargetInvocationException e) {
+			}
+			catch (TargetInvocationException e)
+			{
 				Report(e.InnerException ?? e);
-			} catch (ArgumentException e) {
+			}
+			catch (ArgumentException e)
+			{
 				Report(e);
 			}
 			return true;
 		}
 
-		internal static void Report(Exception e) {
+		internal static void Report(Exception e)
+		{
 			exceptions.Add(e);
 			Console.Error.WriteLine(e.ToString());
 		}
 
-		internal static void SendMessage(GameObject go, string name, object value, SendMessageOptions options) {
+		internal static void SendMessage(GameObject go, string name, object value, SendMessageOptions options)
+		{
 			if (go.destroyed || !go.activeInHierarchy) return;
 			bool received = false;
-			foreach (Component c in go.components.ToArray()) {
+			foreach (Component c in go.components.ToArray())
+			{
 				MonoBehaviour b = c as MonoBehaviour;
 				if (b != null && !b.destroyed && Call(b, name, value)) received = true;
 			}
@@ -238,9 +281,11 @@ namespace UnityEngine {
 
 		// ---- coroutines
 
-		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine) {
+		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
+		{
 			if (routine == null) return null;
-			if (owner.destroyed || !owner.m_go.inScene || !owner.m_go.activeInHierarchy) {
+			if (owner.destroyed || !owner.m_go.inScene || !owner.m_go.activeInHierarchy)
+			{
 				Console.Error.WriteLine("Coroutine couldn't be started because the the game object '" + owner.m_go.name + "' is inactive!");
 				return null;
 			}
@@ -252,11 +297,15 @@ namespace UnityEngine {
 			return co;
 		}
 
-		static void Step(Coroutine co) {
+		static void Step(Coroutine co)
+		{
 			bool more;
-			try {
+			try
+			{
 				more = co.routine.MoveNext();
-			} catch (Exception e) {
+			}
+			catch (Exception e)
+			{
 				Report(e);
 				more = false;
 			}
@@ -268,25 +317,30 @@ namespace UnityEngine {
 			else if (y is IEnumerator) co.waitFor = StartCoroutine(co.owner, (IEnumerator)y);
 		}
 
-		static void Finish(Coroutine co) {
+		static void Finish(Coroutine co)
+		{
 			co.done = true;
 			coroutines.Remove(co);
 		}
 
-		static bool Ready(Coroutine co) {
+		static bool Ready(Coroutine co)
+		{
 			object y = co.waitFor;
 			if (y is Coroutine) return ((Coroutine)y).done;
 			if (y is WaitForSeconds) return Time.time >= co.resumeAt && Time.frameCount > co.yieldFrame;
 			if (y is AsyncOperation) return ((AsyncOperation)y).isDone;
-			if (y != null) {
+			if (y != null)
+			{
 				PropertyInfo p = y.GetType().GetProperty("isDone", BindingFlags.Public | BindingFlags.Instance);
 				if (p != null && p.PropertyType == typeof(bool)) return (bool)p.GetValue(y);
 			}
 			return Time.frameCount > co.yieldFrame;
 		}
 
-		static void RunCoroutines() {
-			foreach (Coroutine co in coroutines.ToArray()) {
+		static void RunCoroutines()
+		{
+			foreach (Coroutine co in coroutines.ToArray())
+			{
 				if (co.done) continue;
 				MonoBehaviour b = co.owner;
 				if (b.destroyed || b.dying || !b.m_go.activeInHierarchy) { Finish(co); continue; }
@@ -294,14 +348,16 @@ namespace UnityEngine {
 			}
 		}
 
-		internal static void StopCoroutines(MonoBehaviour owner, IEnumerator routine) {
+		internal static void StopCoroutines(MonoBehaviour owner, IEnumerator routine)
+		{
 			foreach (Coroutine co in coroutines.ToArray())
 				if (co.owner == (object)owner && (routine == null || co.routine == routine)) Finish(co);
 		}
 
 		// ---- Invoke
 
-		internal static void AddInvoke(MonoBehaviour owner, string method, float time, float repeat) {
+		internal static void AddInvoke(MonoBehaviour owner, string method, float time, float repeat)
+		{
 			InvokeEntry e = new InvokeEntry();
 			e.owner = owner;
 			e.method = method;
@@ -310,12 +366,15 @@ namespace UnityEngine {
 			invokes.Add(e);
 		}
 
-		internal static void CancelInvoke(MonoBehaviour owner, string method) {
+		internal static void CancelInvoke(MonoBehaviour owner, string method)
+		{
 			invokes.RemoveAll(e => e.owner == (object)owner && (method == null || e.method == method));
 		}
 
-		static void RunInvokes() {
-			foreach (InvokeEntry e in invokes.ToArray()) {
+		static void RunInvokes()
+		{
+			foreach (InvokeEntry e in invokes.ToArray())
+			{
 				if (!invokes.Contains(e)) continue;
 				if (e.owner.destroyed) { invokes.Remove(e); continue; }
 				if (Time.time < e.time) continue;
@@ -323,9 +382,12 @@ namespace UnityEngine {
 				MethodInfo m = null;
 				foreach (MethodInfo c in Methods(e.owner.GetType(), e.method)) if (c.GetParameters().Length == 0) { m = c; break; }
 				if (m == null) { Console.Error.WriteLine("Trying to Invoke method: " + e.owner.GetType().Name + "." + e.method + " couldn't be called."); continue; }
-				try {
+				try
+				{
 					m.Invoke(e.owner, null);
-				} catch (TargetInvocationException x) {
+				}
+				catch (TargetInvocationException x)
+				{
 					Report(x.InnerException ?? x);
 				}
 			}

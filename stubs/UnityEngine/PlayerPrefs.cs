@@ -5,8 +5,10 @@ using System.Globalization;
 using System.IO;
 using System.Text;
 
-namespace UnityEngine {
-	public static class PlayerPrefs {
+namespace UnityEngine
+{
+	public static class PlayerPrefs
+	{
 		private const string FileName = "playerprefs.txt";
 		private static readonly object Sync = new object();
 		private static Dictionary<string, object> _prefs;
@@ -15,17 +17,20 @@ namespace UnityEngine {
 		public static bool HasKey(string key) { return Prefs().ContainsKey(key); }
 
 		public static int GetInt(string key) { return GetInt(key, 0); }
-		public static int GetInt(string key, int defaultValue) {
+		public static int GetInt(string key, int defaultValue)
+		{
 			object v;
 			return Prefs().TryGetValue(key, out v) && v is int ? (int)v : defaultValue;
 		}
 
-		public static float GetFloat(string key) {
+		public static float GetFloat(string key)
+		{
 			object v;
 			return Prefs().TryGetValue(key, out v) && v is float ? (float)v : 0f;
 		}
 
-		public static string GetString(string key) {
+		public static string GetString(string key)
+		{
 			object v;
 			return Prefs().TryGetValue(key, out v) && v is string ? (string)v : string.Empty;
 		}
@@ -34,11 +39,14 @@ namespace UnityEngine {
 		public static void SetFloat(string key, float value) { Set(key, value); }
 		public static void SetString(string key, string value) { Set(key, value ?? string.Empty); }
 
-		public static void Save() {
-			lock (Sync) {
+		public static void Save()
+		{
+			lock (Sync)
+			{
 				Dictionary<string, object> prefs = Prefs();
 				StringBuilder sb = new StringBuilder();
-				foreach (KeyValuePair<string, object> p in prefs) {
+				foreach (KeyValuePair<string, object> p in prefs)
+				{
 					string type = p.Value is int ? "int" : p.Value is float ? "float" : "string";
 					string value = p.Value is float ? ((float)p.Value).ToString("R", CultureInfo.InvariantCulture)
 						: Convert.ToString(p.Value, CultureInfo.InvariantCulture);
@@ -50,21 +58,27 @@ namespace UnityEngine {
 			}
 		}
 
-		private static void Set(string key, object value) {
-			lock (Sync) {
+		private static void Set(string key, object value)
+		{
+			lock (Sync)
+			{
 				Prefs()[key] = value;
 				Save();
 			}
 		}
 
-		private static Dictionary<string, object> Prefs() {
-			lock (Sync) {
+		private static Dictionary<string, object> Prefs()
+		{
+			lock (Sync)
+			{
 				string file = Path.Combine(Application.persistentDataPath, FileName);
 				if (_prefs != null && file == _file) return _prefs;
 				_file = file;
 				_prefs = new Dictionary<string, object>();
-				if (File.Exists(file)) {
-					foreach (string line in File.ReadAllLines(file, Encoding.UTF8)) {
+				if (File.Exists(file))
+				{
+					foreach (string line in File.ReadAllLines(file, Encoding.UTF8))
+					{
 						string[] f = line.Split('\t');
 						if (f.Length != 3) continue;
 						string key = Unescape(f[0]), value = Unescape(f[2]);
@@ -79,18 +93,24 @@ namespace UnityEngine {
 			}
 		}
 
-		private static string Escape(string s) {
+		private static string Escape(string s)
+		{
 			return s.Replace("\\", "\\\\").Replace("\t", "\\t").Replace("\n", "\\n").Replace("\r", "\\r");
 		}
 
-		private static string Unescape(string s) {
+		private static string Unescape(string s)
+		{
 			StringBuilder sb = new StringBuilder(s.Length);
-			for (int i = 0; i < s.Length; i++) {
+			for (int i = 0; i < s.Length; i++)
+			{
 				char c = s[i];
-				if (c == '\\' && i + 1 < s.Length) {
+				if (c == '\\' && i + 1 < s.Length)
+				{
 					char n = s[++i];
 					sb.Append(n == 't' ? '\t' : n == 'n' ? '\n' : n == 'r' ? '\r' : n);
-				} else {
+				}
+				else
+				{
 					sb.Append(c);
 				}
 			}

@@ -19,21 +19,29 @@ using System.IO;
 using System.Reflection;
 using System.Text;
 
-namespace UnityEngine {
-	internal static class PrefabView {
-		class Assignment { public GameObject node; public string target, member, value; public int line; }
+namespace UnityEngine
+{
+	internal static class PrefabView
+	{
+		class Assignment
+		{
+			public GameObject node; public string target, member, value; public int line;
+		}
 
-		internal static GameObject Load(string file, Action<GameObject> loaded) {
+		internal static GameObject Load(string file, Action<GameObject> loaded)
+		{
 			string[] lines = File.ReadAllLines(file);
 			GameObject root = null, current = null;
 			List<GameObject> stack = new List<GameObject>();
 			List<Assignment> assignments = new List<Assignment>();
-			for (int i = 0; i < lines.Length; i++) {
+			for (int i = 0; i < lines.Length; i++)
+			{
 				string raw = lines[i].Replace("\t", "  ");
 				string s = raw.Trim();
 				if (s.Length == 0 || s.StartsWith("#")) continue;
 				string where = file + ":" + (i + 1) + ": ";
-				if (s.StartsWith("@")) {
+				if (s.StartsWith("@"))
+				{
 					int eq = s.IndexOf('='), dot = eq < 0 ? -1 : s.LastIndexOf('.', eq);
 					if (current == null || eq < 0 || dot < 0) throw new FormatException(where + "expected @ComponentType.member = value under a node");
 					Assignment a = new Assignment();
@@ -48,10 +56,13 @@ namespace UnityEngine {
 				int depth = (raw.Length - raw.TrimStart(' ').Length) / 2;
 				int colon = s.IndexOf(':');
 				GameObject go = new GameObject(colon < 0 ? s : s.Substring(0, colon).Trim(), false);
-				if (depth == 0) {
+				if (depth == 0)
+				{
 					if (root != null) throw new FormatException(where + "a view holds one root node");
 					root = go;
-				} else {
+				}
+				else
+				{
 					if (root == null || depth > stack.Count) throw new FormatException(where + "node indented too deep");
 					Transform parent = stack[depth - 1].m_transform;
 					go.m_transform.m_parent = parent;
@@ -61,7 +72,8 @@ namespace UnityEngine {
 				stack.Add(go);
 				current = go;
 				if (colon < 0) continue;
-				foreach (string part in s.Substring(colon + 1).Split(',')) {
+				foreach (string part in s.Substring(colon + 1).Split(','))
+				{
 					string name = part.Trim();
 					if (name.Length == 0) continue;
 					Type t = TypeFinder.Find(name);
@@ -71,19 +83,25 @@ namespace UnityEngine {
 			}
 			if (root == null) throw new FormatException(file + ": empty view");
 			loaded(root);
-			foreach (Assignment a in assignments) {
-				try {
+			foreach (Assignment a in assignments)
+			{
+				try
+				{
 					Apply(root, a);
-				} catch (Exception e) {
+				}
+				catch (Exception e)
+				{
 					throw new FormatException(file + ":" + a.line + ": " + e.Message, e);
 				}
 			}
 			return root;
 		}
 
-		static void Apply(GameObject root, Assignment a) {
+		static void Apply(GameObject root, Assignment a)
+		{
 			GameObject go = a.node;
-			if (a.target == "GameObject") {
+			if (a.target == "GameObject")
+			{
 				if (a.member == "active") go.m_active = (bool)Value(a.value, typeof(bool), root);
 				else if (a.member == "layer") go.layer = (int)Value(a.value, typeof(int), root);
 				else if (a.member == "tag") go.tag = (string)Value(a.value, typeof(string), root);
@@ -96,7 +114,8 @@ namespace UnityEngine {
 			foreach (Component k in go.components) if (t.IsInstanceOfType(k)) { c = k; break; }
 			if (c == null) throw new FormatException("node " + go.name + " has no " + a.target);
 			const BindingFlags f = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
-			for (Type k = c.GetType(); k != null; k = k.BaseType) {
+			for (Type k = c.GetType(); k != null; k = k.BaseType)
+			{
 				FieldInfo fi = k.GetField(a.member, f);
 				if (fi != null) { fi.SetValue(c, Value(a.value, fi.FieldType, root)); return; }
 				PropertyInfo pi = k.GetProperty(a.member, f);
@@ -105,19 +124,23 @@ namespace UnityEngine {
 			throw new FormatException(a.target + " has no member " + a.member);
 		}
 
-		static object Value(string v, Type type, GameObject root) {
+		static object Value(string v, Type type, GameObject root)
+		{
 			v = v.Trim();
 			if (v == "null") return null;
-			if (v.StartsWith("\"")) {
+			if (v.StartsWith("\""))
+			{
 				if (type != typeof(string) && type != typeof(object)) throw new FormatException("a string given to a " + type.Name);
 				return Unquote(v);
 			}
-			if (v.StartsWith("[")) {
+			if (v.StartsWith("["))
+			{
 				if (!v.EndsWith("]")) throw new FormatException("unclosed list " + v);
 				List<string> items = Split(v.Substring(1, v.Length - 2));
 				Type e = type.IsArray ? type.GetElementType() : type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>) ? type.GetGenericArguments()[0] : null;
 				if (e == null) throw new FormatException("a list given to a " + type.Name);
-				if (type.IsArray) {
+				if (type.IsArray)
+				{
 					Array arr = Array.CreateInstance(e, items.Count);
 					for (int i = 0; i < items.Count; i++) arr.SetValue(Value(items[i], e, root), i);
 					return arr;
@@ -126,7 +149,8 @@ namespace UnityEngine {
 				foreach (string item in items) list.Add(Value(item, e, root));
 				return list;
 			}
-			if (v.StartsWith("(")) {
+			if (v.StartsWith("("))
+			{
 				if (!v.EndsWith(")")) throw new FormatException("unclosed tuple " + v);
 				List<string> parts = Split(v.Substring(1, v.Length - 2));
 				object[] args = new object[parts.Count];
@@ -136,7 +160,8 @@ namespace UnityEngine {
 				if (ctor == null) throw new FormatException(type.Name + " has no constructor of " + parts.Count + " floats");
 				return ctor.Invoke(args);
 			}
-			if (v.StartsWith("&")) {
+			if (v.StartsWith("&"))
+			{
 				string body = v.Substring(1);
 				int colon = body.IndexOf(':');
 				string path = colon < 0 ? body : body.Substring(0, colon);
@@ -149,7 +174,8 @@ namespace UnityEngine {
 				if (c == null) throw new FormatException(path + " has no " + ct.Name);
 				return Fit(c, type);
 			}
-			if (v.StartsWith("$")) {
+			if (v.StartsWith("$"))
+			{
 				Type asked = type == typeof(Object) ? typeof(GameObject) : type;
 				return Fit(Resources.Load(v.Substring(1), asked), type);
 			}
@@ -159,9 +185,11 @@ namespace UnityEngine {
 			throw new FormatException("cannot read " + v + " as a " + type.Name);
 		}
 
-		static object Fit(Object o, Type type) {
+		static object Fit(Object o, Type type)
+		{
 			if (o == null || type.IsInstanceOfType(o)) return o;
-			if (o is GameObject && typeof(Component).IsAssignableFrom(type)) {
+			if (o is GameObject && typeof(Component).IsAssignableFrom(type))
+			{
 				Component c = ((GameObject)o).GetComponent(type);
 				if (c == null) throw new FormatException(o.name + " has no " + type.Name);
 				return c;
@@ -170,12 +198,15 @@ namespace UnityEngine {
 			throw new FormatException(o.name + " is not a " + type.Name);
 		}
 
-		static string Unquote(string v) {
+		static string Unquote(string v)
+		{
 			if (v.Length < 2 || !v.EndsWith("\"")) throw new FormatException("unclosed string " + v);
 			StringBuilder b = new StringBuilder();
-			for (int i = 1; i < v.Length - 1; i++) {
+			for (int i = 1; i < v.Length - 1; i++)
+			{
 				char c = v[i];
-				if (c == '\\' && i + 1 < v.Length - 1) {
+				if (c == '\\' && i + 1 < v.Length - 1)
+				{
 					c = v[++i];
 					if (c == 'n') c = '\n';
 				}
@@ -185,11 +216,13 @@ namespace UnityEngine {
 		}
 
 		// Splits at the commas that are outside quotes, brackets and parentheses.
-		static List<string> Split(string s) {
+		static List<string> Split(string s)
+		{
 			List<string> parts = new List<string>();
 			int depth = 0, start = 0;
 			bool quoted = false;
-			for (int i = 0; i < s.Length; i++) {
+			for (int i = 0; i < s.Length; i++)
+			{
 				char c = s[i];
 				if (quoted) { if (c == '\\') i++; else if (c == '"') quoted = false; continue; }
 				if (c == '"') quoted = true;

@@ -3,10 +3,14 @@
 using System;
 using System.IO;
 
-namespace UnityEngine {
-	public sealed class SystemInfo {
-		public static string deviceUniqueIdentifier {
-			get {
+namespace UnityEngine
+{
+	public sealed class SystemInfo
+	{
+		public static string deviceUniqueIdentifier
+		{
+			get
+			{
 				string file = Path.Combine(Application.persistentDataPath, "device_id");
 				if (!File.Exists(file)) File.WriteAllText(file, Guid.NewGuid().ToString("N"));
 				return File.ReadAllText(file).Trim();

@@ -3,10 +3,15 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 
-namespace UnityEngine {
-	public enum Space { Self = 1 }
+namespace UnityEngine
+{
+	public enum Space
+	{
+		Self = 1
+	}
 
-	public class Transform : Component, IEnumerable {
+	public class Transform : Component, IEnumerable
+	{
 		[NonSerialized] internal Transform m_parent;
 		[NonSerialized] internal readonly List<Transform> children = new List<Transform>();
 		[NonSerialized] internal Vector3 lp = Vector3.zero, ls = Vector3.one;
@@ -14,9 +19,11 @@ namespace UnityEngine {
 
 		internal Transform() { }
 
-		public Transform parent {
+		public Transform parent
+		{
 			get { return m_parent; }
-			set {
+			set
+			{
 				if (value == m_parent) return;
 				for (Transform t = value; t != null; t = t.m_parent) if (t == this) return;
 				Vector3 p = position, s = lossyScale;
@@ -36,12 +43,15 @@ namespace UnityEngine {
 		public int childCount { get { return children.Count; } }
 		public Transform GetChild(int index) { return children[index]; }
 
-		public Transform Find(string name) {
+		public Transform Find(string name)
+		{
 			Transform t = this;
-			foreach (string part in name.Split('/')) {
+			foreach (string part in name.Split('/'))
+			{
 				Transform next = null;
 				foreach (Transform c in t.children) if (c.m_go.name == part) { next = c; break; }
-				if (next == null) {
+				if (next == null)
+				{
 					if (!t.m_go.placeholder) return null;
 					GameObject blank = new GameObject(part, t.m_go.inScene);
 					blank.placeholder = true;
@@ -57,7 +67,8 @@ namespace UnityEngine {
 
 		public Transform FindChild(string name) { return Find(name); }
 
-		public IEnumerator GetEnumerator() {
+		public IEnumerator GetEnumerator()
+		{
 			for (int i = 0; i < children.Count; i++) yield return children[i];
 		}
 
@@ -66,12 +77,14 @@ namespace UnityEngine {
 		public Vector3 localScale { get { return ls; } set { ls = value; } }
 		public Vector3 localEulerAngles { get { return lr.eulerAngles; } set { lr = Quaternion.Euler(value); } }
 
-		public Vector3 position {
+		public Vector3 position
+		{
 			get { return m_parent == null ? lp : m_parent.TransformPoint(lp); }
 			set { lp = m_parent == null ? value : m_parent.InverseTransformPoint(value); }
 		}
 
-		public Quaternion rotation {
+		public Quaternion rotation
+		{
 			get { return m_parent == null ? lr : m_parent.rotation * lr; }
 			set { lr = m_parent == null ? value : Quaternion.Inverse(m_parent.rotation) * value; }
 		}
@@ -84,7 +97,8 @@ namespace UnityEngine {
 
 		public Vector3 TransformPoint(Vector3 p) { return position + rotation * Mul(lossyScale, p); }
 
-		public Vector3 InverseTransformPoint(Vector3 p) {
+		public Vector3 InverseTransformPoint(Vector3 p)
+		{
 			Vector3 v = Quaternion.Inverse(rotation) * (p - position), s = lossyScale;
 			return new Vector3(Div(v.x, s.x), Div(v.y, s.y), Div(v.z, s.z));
 		}
@@ -93,24 +107,28 @@ namespace UnityEngine {
 		public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
 
 		public void Translate(Vector3 translation) { Translate(translation, Space.Self); }
-		public void Translate(Vector3 translation, Space relativeTo) {
+		public void Translate(Vector3 translation, Space relativeTo)
+		{
 			position = position + (relativeTo == Space.Self ? TransformDirection(translation) : translation);
 		}
 
 		public void Rotate(float xAngle, float yAngle, float zAngle) { Rotate(new Vector3(xAngle, yAngle, zAngle), Space.Self); }
 		public void Rotate(Vector3 eulerAngles) { Rotate(eulerAngles, Space.Self); }
-		public void Rotate(Vector3 eulerAngles, Space relativeTo) {
+		public void Rotate(Vector3 eulerAngles, Space relativeTo)
+		{
 			Quaternion q = Quaternion.Euler(eulerAngles);
 			if (relativeTo == Space.Self) lr = lr * q; else rotation = q * rotation;
 		}
-		public void Rotate(Vector3 axis, float angle, Space relativeTo) {
+		public void Rotate(Vector3 axis, float angle, Space relativeTo)
+		{
 			Quaternion q = Quaternion.AngleAxis(angle, axis);
 			if (relativeTo == Space.Self) lr = lr * q; else rotation = q * rotation;
 		}
 
 		public void LookAt(Transform target) { LookAt(target.position, Vector3.up); }
 		public void LookAt(Vector3 worldPosition) { LookAt(worldPosition, Vector3.up); }
-		public void LookAt(Vector3 worldPosition, Vector3 worldUp) {
+		public void LookAt(Vector3 worldPosition, Vector3 worldUp)
+		{
 			Vector3 d = worldPosition - position;
 			if (d.sqrMagnitude > 0f) rotation = Quaternion.LookRotation(d, worldUp);
 		}

@@ -14,13 +14,18 @@ using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
 
-namespace BralaVio.Tests {
-	public class ArenaTests {
-		static Transform Row(string name) {
+namespace BralaVio.Tests
+{
+	public class ArenaTests
+	{
+		static Transform Row(string name)
+		{
 			ArenaWindow w = Object.FindObjectOfType<ArenaWindow>();
-			foreach (Transform row in w.listContent.transform) {
+			foreach (Transform row in w.listContent.transform)
+			{
 				Transform label = row.Find("labName");
-				if (label != null && label.GetComponent<UILabel>().text == name) {
+				if (label != null && label.GetComponent<UILabel>().text == name)
+				{
 					return row;
 				}
 			}
@@ -28,29 +33,36 @@ namespace BralaVio.Tests {
 		}
 
 		// a player past the guide (home then reopens the arena or challenge window on return)
-		static void PastTheGuide() {
+		static void PastTheGuide()
+		{
 			BaseModle.StaticM("player")["newstep"] = RoleManager.Instance.roleBaseInfo.newstep = NewStepManager.Instance.CurStep = NEW_STEP.STEP_END;
 		}
 
 		// K1-K4: the arena overview, its ranking and award view; challenges of the other player: a fight lost on
 		// time and one won, their results.
 		[Fact]
-		public void APlayerChallengesAnotherInTheArena() {
+		public void APlayerChallengesAnotherInTheArena()
+		{
 			GameServer.Server server = Game.Host();
-			try {
+			try
+			{
 				Isolated.Run(typeof(ArenaTests), nameof(AlphaArrives));
 				Isolated.Run(typeof(ArenaTests), nameof(BravoChallengesAlpha));
-			} finally {
+			}
+			finally
+			{
 				server.Stop();
 			}
 		}
 
-		static void AlphaArrives() {
+		static void AlphaArrives()
+		{
 			SocialTests.NewPlayer("Alpha");
 			SocialTests.TapAndWait("HomeInfoWindow/Anchor/btnArena");
 		}
 
-		static void BravoChallengesAlpha() {
+		static void BravoChallengesAlpha()
+		{
 			SocialTests.NewPlayer("Bravo");
 			PastTheGuide();
 			SocialTests.TapAndWait("HomeInfoWindow/Anchor/btnArena");
@@ -90,20 +102,25 @@ namespace BralaVio.Tests {
 		// K5-K7, for a player past the first city's dungeons and star reward (level 3; the challenge opens at level 2): the
 		// challenge overview, the start of a challenge, which takes one try, its fight and result.
 		[Fact]
-		public void AChallengeStartsAndTakesATry() {
+		public void AChallengeStartsAndTakesATry()
+		{
 			string data = Isolated.Run(typeof(DungeonTests), nameof(DungeonTests.FirstDungeon));
 			Isolated.Run(typeof(DungeonTests), nameof(DungeonTests.SecondDungeon), data);
 			GameServer.Server server = Game.Host();
-			try {
+			try
+			{
 				Isolated.Run(typeof(ArenaTests), nameof(StartChallenge), data);
 				Assert.Equal(GameServer.State.CHALLENGE_TIMES - 1, server.State.players.Single().leftTimes);
 				Assert.Equal(1, server.State.players.Single().wave);
-			} finally {
+			}
+			finally
+			{
 				server.Stop();
 			}
 		}
 
-		static void StartChallenge() {
+		static void StartChallenge()
+		{
 			Game.ReturnHome(false);
 			PastTheGuide();
 			SocialTests.TapAndWait("HomeInfoWindow/Anchor/btnChallenge");

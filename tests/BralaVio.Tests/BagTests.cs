@@ -15,49 +15,58 @@ using LitJson;
 using UnityEngine;
 using Xunit;
 
-namespace BralaVio.Tests {
+namespace BralaVio.Tests
+{
 	// Jobs C1-C6: the bag, its tip, equipping, selling, decomposing, composing materials, the collection reward.
 	// Windows open by tapping the home buildings.
-	public class BagTests {
+	public class BagTests
+	{
 		public const string Bag = "BagBgWindow/Anchor/offset/bagInfUI/";
 		public const string Cell = Bag + "bagInfo/weaponBox/GoodsListView/ScrollView/PageGrid/weaponList0/";
 		public const string Sel = "BagBgWindow/Anchor/offset/SelGoodsContent/";
 
 		// Gives goods by the game's own drop-code path (LocalManager.MakeLocalDrop + command 30005).
-		public static void Give(int dropId, params int[] items) {
+		public static void Give(int dropId, params int[] items)
+		{
 			int code = LocalManager.Instance.MakeLocalDrop(dropId, new List<int>(items));
 			NetManager.Instance.SendData(30005, new CCMD30005 { code = code.ToString() });
 			Game.Settle();
 		}
 
-		public static void Back() {
+		public static void Back()
+		{
 			Game.Tap("MainInfoWindow/Anchor/windInfo/btnBack");
 			Game.Frames(20);
 		}
 
-		public static GoodsInfo Goods(int goodsId) {
+		public static GoodsInfo Goods(int goodsId)
+		{
 			foreach (GoodsInfo g in GoodsListManage.Instance.BackPackGoodsList.Values) if (g.goods_id == goodsId) return g;
 			foreach (GoodsInfo g in GoodsListManage.Instance.CurEquipGoodsList.Values) if (g.goods_id == goodsId) return g;
 			return null;
 		}
 
-		public static int Num(int goodsId) {
+		public static int Num(int goodsId)
+		{
 			GoodsInfo g = Goods(goodsId);
 			return g == null ? 0 : g.num;
 		}
 
-		public static JsonData SavedGoods(int id) {
+		public static JsonData SavedGoods(int id)
+		{
 			MData goods = BaseModle.StaticM("goods");
 			for (int i = 0; i < goods.Count; i++) if (goods[i]["id"].ToString() == id.ToString()) return goods[i];
 			return null;
 		}
 
 		[Fact]
-		public void BagTabsTipEquipSellAndDecompose() {
+		public void BagTabsTipEquipSellAndDecompose()
+		{
 			Isolated.Run(typeof(BagTests), nameof(BagBody));
 		}
 
-		static void BagBody() {
+		static void BagBody()
+		{
 			Game.StartAtHome();
 			Give(4, 402);
 			Give(1, 104, 105);
@@ -120,11 +129,13 @@ namespace BralaVio.Tests {
 		// the collection reward pays its cash once. A drop claimed with the bag full: the armour goes to a mail, the stones
 		// (materials) still into the bag.
 		[Fact]
-		public void MaterialComposeSellStackAndCollectionReward() {
+		public void MaterialComposeSellStackAndCollectionReward()
+		{
 			Isolated.Run(typeof(BagTests), nameof(MaterialBody));
 		}
 
-		static void MaterialBody() {
+		static void MaterialBody()
+		{
 			Game.StartAtHome();
 			Give(4, 402);
 			Game.TapBuilding("jiazi01");
@@ -165,7 +176,8 @@ namespace BralaVio.Tests {
 			Game.Settle();
 			Assert.Equal(cash + 5, RoleManager.Instance.roleBaseInfo.cash);
 			Assert.Equal(cash + 5, Game.Saved("cash"));
-			if (Game.Open("TuJianWindow/scrollView/listContent/TuJianGunItem_40000/btnAward")) {
+			if (Game.Open("TuJianWindow/scrollView/listContent/TuJianGunItem_40000/btnAward"))
+			{
 				Game.Tap("TuJianWindow/scrollView/listContent/TuJianGunItem_40000/btnAward");
 				Game.Settle();
 			}

@@ -9,16 +9,20 @@ using BrateLix.Scene.Skill;
 using BrateLix.Scene.Task;
 using Xunit;
 
-namespace BralaVio.Tests {
-	public class ConfigDataTests {
+namespace BralaVio.Tests
+{
+	public class ConfigDataTests
+	{
 		// The start-up (GameMain.DoInitData) reads every config file through the framework; each manager answers the
 		// lookups the jobs make.
 		[Fact]
-		public void StartUpLoadsTheConfigDataEveryManagerLooksUp() {
+		public void StartUpLoadsTheConfigDataEveryManagerLooksUp()
+		{
 			Isolated.Run(typeof(ConfigDataTests), nameof(StartUp));
 		}
 
-		static void StartUp() {
+		static void StartUp()
+		{
 			Game.StartScreen();
 			Assert.True(MainManager.Instance.isInitData);
 			Assert.Equal(100, GoodsListManage.Instance.getBasicGood(30001).subtype);

@@ -12,10 +12,13 @@ using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
 
-namespace BralaVio.Tests {
-	public class DailyTests {
+namespace BralaVio.Tests
+{
+	public class DailyTests
+	{
 		// The row the first check-in of this month gives (day 1), from the same date source the game keys check-in by.
-		static BasicDialyCheckVO FirstRow() {
+		static BasicDialyCheckVO FirstRow()
+		{
 			foreach (BasicDialyCheckVO vo in DialyCheckManager.Instance.DialyCheckDic.Values)
 				if (vo.year == DateTime.Now.Year && vo.month == DateTime.Now.Month && vo.day == 1) return vo;
 			return null;
@@ -23,11 +26,13 @@ namespace BralaVio.Tests {
 
 		// Check-in from the home button gives day 1's reward; a second check-in the same day is refused.
 		[Fact]
-		public void CheckInOnceADayInOrder() {
+		public void CheckInOnceADayInOrder()
+		{
 			Isolated.Run(typeof(DailyTests), nameof(CheckIn));
 		}
 
-		static void CheckIn() {
+		static void CheckIn()
+		{
 			Game.StartAtHome();
 			BasicDialyCheckVO row = FirstRow();
 			Assert.True(row != null, "dialycheck.json has no rows for this month");
@@ -48,11 +53,13 @@ namespace BralaVio.Tests {
 
 		// A VIP gets the check-in reward twice over.
 		[Fact]
-		public void VipCheckInIsDouble() {
+		public void VipCheckInIsDouble()
+		{
 			Isolated.Run(typeof(DailyTests), nameof(VipCheckIn));
 		}
 
-		static void VipCheckIn() {
+		static void VipCheckIn()
+		{
 			Game.StartAtHome();
 			BaseModle.StaticM("player")["vip"] = 1;
 			int gold = Game.Saved("gold");
@@ -64,12 +71,14 @@ namespace BralaVio.Tests {
 		// Bet draws from the home table: the tutorial draw is free; then one gold draw costs 1000 and gives goods; a ticket draw takes
 		// a ticket and no gold; ten draws without the gold (9000) are refused with the gold pack offered.
 		[Fact]
-		public void BetDrawsOneTenAndWithMaterial() {
+		public void BetDrawsOneTenAndWithMaterial()
+		{
 			Isolated.Run(typeof(DailyTests), nameof(Bet));
 		}
 
 		// Skips the drawn weapon's reveal until the draw buttons are back.
-		internal static void SkipReveal() {
+		internal static void SkipReveal()
+		{
 			Game.RunUntil(() => {
 				Player.Screen.Tap("BetWindow/SelTypeAnchor/offset/btnSkip");
 				Player.Screen.Tap("BetWindow/gunInfo");
@@ -77,7 +86,8 @@ namespace BralaVio.Tests {
 			}, 600);
 		}
 
-		static void Bet() {
+		static void Bet()
+		{
 			Game.StartAtHome();
 			Game.Tap("NewStepWindow/anchorHand/offset/go/btnClick");
 			Game.TapBuilding("zuozi02");

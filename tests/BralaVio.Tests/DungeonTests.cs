@@ -12,20 +12,25 @@ using BralaVio.FightCorpse.Scene.Characters.Player;
 using UnityEngine;
 using Xunit;
 
-namespace BralaVio.Tests {
-	public class DungeonTests {
-		static MapVO Map(int city, int map) {
+namespace BralaVio.Tests
+{
+	public class DungeonTests
+	{
+		static MapVO Map(int city, int map)
+		{
 			return MapManager.Instance.GetCityVOById(city).GetMapVo(map);
 		}
 
 		// Runs the fight with the attack stick held (NGUI's press on its thumb) until done() holds.
-		internal static void Fight(Func<bool> done) {
+		internal static void Fight(Func<bool> done)
+		{
 			Player.Screen.Find("Joystick/Anchor_BottomRight/joystickAttack/thumb").SendMessage("OnPress", true);
 			Game.RunUntil(done, 20000);
 			Game.Frames(2);
 		}
 
-		static void FightUntil(string window) {
+		static void FightUntil(string window)
+		{
 			Fight(() => Game.Open(window));
 		}
 
@@ -33,11 +38,13 @@ namespace BralaVio.Tests {
 		// difficulty choice, the first dungeon fought by hand to its end (auto-fight refused until it is passed; waves, the
 		// second area and its boss, drops), the result with its rewards; back home.
 		[Fact]
-		public void FirstDungeonFromTheWorldMapToItsResult() {
+		public void FirstDungeonFromTheWorldMapToItsResult()
+		{
 			Isolated.Run(typeof(DungeonTests), nameof(FirstDungeon));
 		}
 
-		internal static void FirstDungeon() {
+		internal static void FirstDungeon()
+		{
 			Game.StartAtHome();
 			Game.Tap("NewStepWindow/anchorHand/offset/go/btnClick");
 			Game.TapBuilding("ditu01");
@@ -75,13 +82,15 @@ namespace BralaVio.Tests {
 		// dungeon to its card flip, its three stars opening the second city; the first city's star reward. Then the
 		// second city's dungeon: no city follows it, and its result comes all the same.
 		[Fact]
-		public void AutoOnceMoreQuitCardFlipNextCityStarRewardAndTheLastCity() {
+		public void AutoOnceMoreQuitCardFlipNextCityStarRewardAndTheLastCity()
+		{
 			string data = Isolated.Run(typeof(DungeonTests), nameof(FirstDungeon));
 			Isolated.Run(typeof(DungeonTests), nameof(SecondDungeon), data);
 			Isolated.Run(typeof(DungeonTests), nameof(LastCity), data);
 		}
 
-		internal static void SecondDungeon() {
+		internal static void SecondDungeon()
+		{
 			Game.ReturnHome();
 			Game.Tap("NewStepWindow/anchorHand/offset/go/btnClick");
 			Game.EnterDungeon(1, 101);
@@ -124,17 +133,20 @@ namespace BralaVio.Tests {
 		// After the guide entering costs energy; the player dies, revives once paid, dies again and leaves for home;
 		// too little energy refuses the next entry.
 		[Fact]
-		public void EntryCostsEnergyDeathRevivesOrLeavesAndTooLittleEnergyRefusesEntry() {
+		public void EntryCostsEnergyDeathRevivesOrLeavesAndTooLittleEnergyRefusesEntry()
+		{
 			Isolated.Run(typeof(DungeonTests), nameof(EnergyAndDeath));
 		}
 
-		static void Die() {
+		static void Die()
+		{
 			SceneManager.Instance.CurrentSence.Player.DataVo.hp = 1;
 			Player.Screen.Find("Joystick/Anchor_BottomRight/joystickAttack/thumb").SendMessage("OnPress", false);
 			Game.RunUntil(() => Game.Open("ReLifePanel/Anchor/btnOk"), 3000);
 		}
 
-		static void EnergyAndDeath() {
+		static void EnergyAndDeath()
+		{
 			Game.StartAtHome();
 			Game.Tap("NewStepWindow/anchorHand/offset/go/btnClick");
 			BrateLix.Local.DB.MData save = BrateLix.Local.BaseModle.StaticM("player");
@@ -161,7 +173,8 @@ namespace BralaVio.Tests {
 			Assert.IsType<HomeScene>(SceneManager.Instance.CurrentSence);
 		}
 
-		static void LastCity() {
+		static void LastCity()
+		{
 			Game.ReturnHome();
 			Game.EnterDungeon(2, 201);
 			FightUntil("DRemake");
@@ -174,9 +187,11 @@ namespace BralaVio.Tests {
 		// A friend helper: a player without VIP is offered the VIP window; a VIP player picks a friend from the list (from the
 		// game server), the friend's data comes with the entry and the friend fights along in the dungeon.
 		[Fact]
-		public void FriendHelperNeedsVipAndAVipPlayerTakesAFriendAlong() {
+		public void FriendHelperNeedsVipAndAVipPlayerTakesAFriendAlong()
+		{
 			GameServer.Server server = Game.Host();
-			try {
+			try
+			{
 				Isolated.Run(typeof(DungeonTests), nameof(FriendArrives));
 				string data = Isolated.Run(typeof(DungeonTests), nameof(HelperWithoutVip));
 				GameServer.Player alpha = server.State.players.Single(p => GameServer.State.Str(p.info, "nickname") == "Alpha");
@@ -185,16 +200,20 @@ namespace BralaVio.Tests {
 				bravo.friends.Add(alpha.uid);
 				Isolated.Run(typeof(DungeonTests), nameof(HelperWithVip), data);
 				Assert.True(bravo.helped.ContainsKey(alpha.uid));
-			} finally {
+			}
+			finally
+			{
 				server.Stop();
 			}
 		}
 
-		static void FriendArrives() {
+		static void FriendArrives()
+		{
 			SocialTests.NewPlayer("Alpha");
 		}
 
-		static void HelperWithoutVip() {
+		static void HelperWithoutVip()
+		{
 			SocialTests.NewPlayer("Bravo");
 			Game.Tap("NewStepWindow/anchorHand/offset/go/btnClick");
 			Game.TapBuilding("ditu01");
@@ -205,7 +224,8 @@ namespace BralaVio.Tests {
 			Assert.True(Game.Open("VipWindow"));
 		}
 
-		static void HelperWithVip() {
+		static void HelperWithVip()
+		{
 			BrateLix.Local.BaseModle.StaticM("player")["vip"] = 1;
 			BrateLix.Local.BaseModle.StaticM("player")["newstep"] = 9999;
 			Game.ReturnHome(false);

@@ -5,9 +5,11 @@ using UnityEngine;
 using Xunit;
 using static BralaVio.Tests.BagTests;
 
-namespace BralaVio.Tests {
+namespace BralaVio.Tests
+{
 	// Jobs D1-D3: strengthen (materials and cash), up-star, polish (material, cash, apply).
-	public class EquipTests {
+	public class EquipTests
+	{
 		const string Stren = "StrengthenWindow/Anchor/";
 		const string Polish = "EquipPolishWindow/Anchor/polish_content/offset/";
 
@@ -18,11 +20,13 @@ namespace BralaVio.Tests {
 		// the player's level, then by materials+gold (success or a failure that still spends them) and by cash; without gold
 		// or cash it is refused and nothing is spent.
 		[Fact]
-		public void StrengthenWithMaterialsAndCashAndItsRefusals() {
+		public void StrengthenWithMaterialsAndCashAndItsRefusals()
+		{
 			Isolated.Run(typeof(EquipTests), nameof(StrengthenBody));
 		}
 
-		static void StrengthenBody() {
+		static void StrengthenBody()
+		{
 			Game.StartAtHome();
 			Give(1, 106);
 			Game.TapBuilding("shubao01");
@@ -39,7 +43,8 @@ namespace BralaVio.Tests {
 
 			LocalManager.Instance.UpdatePlayer("level", "10");
 			int fails = 0, wins = 0;
-			for (int i = 0; i < 8 && (fails == 0 || wins == 0); i++) {
+			for (int i = 0; i < 8 && (fails == 0 || wins == 0); i++)
+			{
 				int before = int.Parse(SavedGoods(id)["stren_num"].ToString());
 				while (Num(10010) < before + 1) Give(1, 106);
 				gold = Gold; stones = Num(10010);
@@ -78,11 +83,13 @@ namespace BralaVio.Tests {
 		// Up-star from the body weapon's tip spends the star stone; without one it is refused. Polish: material
 		// polish without enough stones is refused, cash polish spends cash and offers new properties, apply keeps them.
 		[Fact]
-		public void UpStarAndPolish() {
+		public void UpStarAndPolish()
+		{
 			Isolated.Run(typeof(EquipTests), nameof(UpStarPolishBody));
 		}
 
-		static void UpStarPolishBody() {
+		static void UpStarPolishBody()
+		{
 			Game.StartAtHome();
 			Give(4, 403, 404);
 			int id = Goods(30001).id;

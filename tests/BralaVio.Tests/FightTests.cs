@@ -14,29 +14,37 @@ using BrateLix.Scene.VO.Player;
 using UnityEngine;
 using Xunit;
 
-namespace BralaVio.Tests {
-	public class FightTests {
+namespace BralaVio.Tests
+{
+	public class FightTests
+	{
 		// The player's normal shot on a monster: a hit lands in the roll's range above attack less defence, a crit
 		// multiplies it by the player's crit hurt; a monster of more defence takes less.
 		[Fact]
-		public void ShotDamageFollowsAttackDefenceAndCrit() {
+		public void ShotDamageFollowsAttackDefenceAndCrit()
+		{
 			Isolated.Run(typeof(FightTests), nameof(ShotDamage));
 		}
 
-		static void Rolls(MonsterVo monster, out int low, out int high, out int critLow, out bool crit, out bool plain) {
+		static void Rolls(MonsterVo monster, out int low, out int high, out int critLow, out bool crit, out bool plain)
+		{
 			PlayerBaseVo role = RoleManager.Instance.roleBaseInfo;
 			int baseDamage = (int)((RoleManager.Instance.attack - monster.def) * (1 - role.penetration));
 			low = (int)(baseDamage + role.attack * 0.1f / 1.1f);
 			high = (int)(baseDamage + role.attack * 0.3f / 1.3f);
 			critLow = (int)(low * role.crit_hurt);
 			crit = plain = false;
-			for (int i = 0; i < 400; i++) {
+			for (int i = 0; i < 400; i++)
+			{
 				HitedVo hit = FightCalculate.GetFlightResult(role, monster, null);
 				if (hit.damage == 0) continue;
-				if (hit.isBaoji) {
+				if (hit.isBaoji)
+				{
 					crit = true;
 					Assert.InRange(hit.damage, critLow, (int)(high * role.crit_hurt));
-				} else {
+				}
+				else
+				{
 					plain = true;
 					Assert.InRange(hit.damage, low, high);
 				}
@@ -44,7 +52,8 @@ namespace BralaVio.Tests {
 			}
 		}
 
-		static void ShotDamage() {
+		static void ShotDamage()
+		{
 			Game.StartAtHome();
 			FightCalculate.Start();
 			RoleManager.Instance.roleBaseInfo.LType = LiveThingType.Player;
@@ -60,11 +69,13 @@ namespace BralaVio.Tests {
 
 		// The score of a finished dungeon: hp share, best kill streak within the streak time and seconds taken; its stars.
 		[Fact]
-		public void ScoreCountsHpStreakAndTimeAndGivesStars() {
+		public void ScoreCountsHpStreakAndTimeAndGivesStars()
+		{
 			Isolated.Run(typeof(FightTests), nameof(Score));
 		}
 
-		static void Score() {
+		static void Score()
+		{
 			Game.StartAtHome();
 			FightCalculate.Start();
 			FightCalculate.Reset();
@@ -90,11 +101,13 @@ namespace BralaVio.Tests {
 		// Picked-up buffs: attack and defence buffs add their share of the role's stat for their time, a new one of a kind
 		// replaces the old; a heal adds its share of max hp.
 		[Fact]
-		public void PickedUpBuffsLastTheirTimeAndHealsAddHp() {
+		public void PickedUpBuffsLastTheirTimeAndHealsAddHp()
+		{
 			Isolated.Run(typeof(FightTests), nameof(Buffs));
 		}
 
-		static ItemVO Item(int type, int num, int time) {
+		static ItemVO Item(int type, int num, int time)
+		{
 			ItemVO vo = new ItemVO();
 			vo.type = type;
 			vo.num = num;
@@ -102,7 +115,8 @@ namespace BralaVio.Tests {
 			return vo;
 		}
 
-		static void Buffs() {
+		static void Buffs()
+		{
 			Game.StartAtHome();
 			PlayerBaseVo role = RoleManager.Instance.roleBaseInfo;
 			DropManager.Instance.Reset();
@@ -123,11 +137,13 @@ namespace BralaVio.Tests {
 		// In the first dungeon with the sniper rifle equipped: the fight takes the equipped gun, the move stick walks the role,
 		// the attack stick fires at the nearest monster, monsters come up and bite, reload, the rifle's skill.
 		[Fact]
-		public void StickMovesAndFiresReloadSkillAndWeaponSwitch() {
+		public void StickMovesAndFiresReloadSkillAndWeaponSwitch()
+		{
 			Isolated.Run(typeof(FightTests), nameof(Controls));
 		}
 
-		static void Controls() {
+		static void Controls()
+		{
 			Game.StartAtHome();
 			Game.Tap("NewStepWindow/anchorHand/offset/go/btnClick");
 			// the guide's cash draw gives the sniper rifle (subtype 103) with its skill; it is equipped from the bag
@@ -186,11 +202,13 @@ namespace BralaVio.Tests {
 		// A monster shot before its Start (which adds its skills), as when the FixedUpdate that makes monsters runs before
 		// the role's, which shoots: those shots take no hit and nothing throws; once started, the attack stick brings its hp down.
 		[Fact]
-		public void MonsterShotBeforeItsStartTakesNoHitThenTakesShots() {
+		public void MonsterShotBeforeItsStartTakesNoHitThenTakesShots()
+		{
 			Isolated.Run(typeof(FightTests), nameof(ShotBeforeStart));
 		}
 
-		static void ShotBeforeStart() {
+		static void ShotBeforeStart()
+		{
 			Game.StartAtHome();
 			Game.EnterDungeon(1, 101);
 			PlayerCharacter player = (PlayerCharacter)SceneManager.Instance.CurrentSence.Player;
@@ -201,7 +219,8 @@ namespace BralaVio.Tests {
 			SceneManager.Instance.OnAddMonster(made);
 			MonsterCharacter monster = Object.FindObjectOfType<MonsterCharacter>();
 			int hp = monster.DataVo.hp;
-			for (int i = 0; i < 3; i++) {
+			for (int i = 0; i < 3; i++)
+			{
 				player.UserSkill(10001, 1);
 			}
 			Assert.Equal(hp, monster.DataVo.hp);

@@ -12,14 +12,20 @@ using UnityEngine;
 using Welrinex.GameBase.SDK;
 using Xunit;
 
-namespace BralaVio.Tests {
-	public class HomeTests {
+namespace BralaVio.Tests
+{
+	public class HomeTests
+	{
 		// Closes the window by the top bar's back button when it is a full-screen one, else by its own close button.
-		static void Close(string window) {
+		static void Close(string window)
+		{
 			BaseWindow w = Player.Screen.Find(window).GetComponent<BaseWindow>();
-			if (w.isFullWin) {
+			if (w.isFullWin)
+			{
 				Game.Tap("MainInfoWindow/Anchor/windInfo/btnBack");
-			} else {
+			}
+			else
+			{
 				Assert.True(UICamera.Tap(w.closeBtn.gameObject));
 			}
 			Game.Frames(20);
@@ -28,11 +34,13 @@ namespace BralaVio.Tests {
 
 		// A new player at home: the guide's first step, each building and side button open at level 1, the top bar and its buttons.
 		[Fact]
-		public void NewPlayerAtHomeTapsTheGuideBuildingsSideButtonsAndTopBar() {
+		public void NewPlayerAtHomeTapsTheGuideBuildingsSideButtonsAndTopBar()
+		{
 			Isolated.Run(typeof(HomeTests), nameof(AtHome));
 		}
 
-		static void AtHome() {
+		static void AtHome()
+		{
 			Game.StartAtHome();
 			Assert.Equal("欢迎来到基地，点击屏幕继续", Game.Label("NewStepWindow/anchorMessage/message/labMessage"));
 			Assert.False(Game.Open("VipWindow"));
@@ -43,7 +51,8 @@ namespace BralaVio.Tests {
 			string[] buildings = { "ditu01", "WorldMap", "shubao01", "BagBgWindow", "zuozi02", "BetWindow", "gongzuotai01", "EquipPolishWindow",
 				"jiazi01", "MaterialWindow", "wangge01", "WeaponWindow", "qiangba", "SkillWindow", "beizi01", "FriendWindow",
 				"yifugui01", "TuJianWindow" };
-			for (int i = 0; i < buildings.Length; i += 2) {
+			for (int i = 0; i < buildings.Length; i += 2)
+			{
 				Game.TapBuilding(buildings[i]);
 				Assert.True(Game.Open(buildings[i + 1]), buildings[i] + " opened no " + buildings[i + 1]);
 				Close(buildings[i + 1]);
@@ -53,7 +62,8 @@ namespace BralaVio.Tests {
 
 			string[] side = { "btnChat", "ChatWindow", "btnShop", "ShopWindow", "btnChongZhi", "CashShopWindow", "btnArena", "ArenaWindow",
 				"btnTask", "TaskWindow", "btnMail", "MailWindow", "btnDialyCheck", "DialyCheckWindow", "btnFriend", "FriendWindow" };
-			for (int i = 0; i < side.Length; i += 2) {
+			for (int i = 0; i < side.Length; i += 2)
+			{
 				Game.Tap("HomeInfoWindow/Anchor/" + side[i]);
 				Game.Frames(20);
 				Assert.True(Game.Open(side[i + 1]), side[i] + " opened no " + side[i + 1]);
@@ -86,11 +96,13 @@ namespace BralaVio.Tests {
 
 		// A building whose function the player's level has not reached shows the level it opens at, and opens nothing.
 		[Fact]
-		public void ALockedBuildingShowsItsOpeningLevel() {
+		public void ALockedBuildingShowsItsOpeningLevel()
+		{
 			Isolated.Run(typeof(HomeTests), nameof(LockedBuilding));
 		}
 
-		static void LockedBuilding() {
+		static void LockedBuilding()
+		{
 			Game.StartAtHome();
 			Game.Tap("NewStepWindow/anchorHand/offset/go/btnClick");
 			Assert.Equal("3级开放", ((BralaVio.FightCorpse.Scene.HomeScene)SceneManager.Instance.CurrentSence).titleList["HOME_TILE_STREN"].txtTitle.text);
@@ -101,12 +113,14 @@ namespace BralaVio.Tests {
 
 		// The sound switches of the settings are kept for the next run.
 		[Fact]
-		public void SoundSwitchesAreKeptForTheNextRun() {
+		public void SoundSwitchesAreKeptForTheNextRun()
+		{
 			string data = Isolated.Run(typeof(HomeTests), nameof(SwitchSoundsOff));
 			Isolated.Run(typeof(HomeTests), nameof(SoundsStayOff), data);
 		}
 
-		static void SwitchSoundsOff() {
+		static void SwitchSoundsOff()
+		{
 			Game.StartAtHome();
 			Game.Tap("NewStepWindow/anchorHand/offset/go/btnClick");
 			Game.Tap("MainInfoWindow/Anchor/btnSetting");
@@ -116,7 +130,8 @@ namespace BralaVio.Tests {
 			Assert.False(Game.Open("SettingWindow/Anchor/btnMusic/ON"));
 		}
 
-		static void SoundsStayOff() {
+		static void SoundsStayOff()
+		{
 			Game.Start();
 			Game.Frames(5);
 			Assert.True(SoundManager.Instance.StopBg);
@@ -126,16 +141,19 @@ namespace BralaVio.Tests {
 		// A returning player past the guide: the local save read again, energy restored for the time away, the VIP offer,
 		// then the daily check-in.
 		[Fact]
-		public void AReturningPlayerGetsEnergyBackThenTheVipOfferThenTheCheckIn() {
+		public void AReturningPlayerGetsEnergyBackThenTheVipOfferThenTheCheckIn()
+		{
 			string data = Isolated.Run(typeof(HomeTests), nameof(NewPlayer));
 			Isolated.Run(typeof(HomeTests), nameof(ReturnAfterTenMinutes), data);
 		}
 
-		static void NewPlayer() {
+		static void NewPlayer()
+		{
 			Game.StartAtHome();
 		}
 
-		static void ReturnAfterTenMinutes() {
+		static void ReturnAfterTenMinutes()
+		{
 			Game.StartScreen();
 			MData player = BaseModle.StaticM("player");
 			string name = (string)player["nickname"];
@@ -157,12 +175,14 @@ namespace BralaVio.Tests {
 		// A level-up at a dungeon's result (its pop-up), then back home, once the dungeon list and world map that reopen are
 		// closed, the unlock of the function that level opens: its side button appears.
 		[Fact]
-		public void ALevelUpOpensTheSideButtonOfTheFunctionItUnlocks() {
+		public void ALevelUpOpensTheSideButtonOfTheFunctionItUnlocks()
+		{
 			string data = Isolated.Run(typeof(HomeTests), nameof(NewPlayer));
 			Isolated.Run(typeof(HomeTests), nameof(LevelUp), data);
 		}
 
-		static void LevelUp() {
+		static void LevelUp()
+		{
 			Game.StartScreen();
 			BaseModle.StaticM("player")["newstep"] = NEW_STEP.STEP_END;
 			BaseModle.StaticM("player")["exp"] = 90;

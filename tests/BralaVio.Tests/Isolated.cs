@@ -6,36 +6,48 @@ using System.Reflection;
 using System.Runtime.ExceptionServices;
 using System.Runtime.Loader;
 
-namespace BralaVio.Tests {
-	public static class Isolated {
-		public static string NewDataFolder() {
+namespace BralaVio.Tests
+{
+	public static class Isolated
+	{
+		public static string NewDataFolder()
+		{
 			string data = Path.Combine(Path.GetTempPath(), "bralavio-test-" + Guid.NewGuid().ToString("N"));
 			Directory.CreateDirectory(data);
 			return data;
 		}
 
 		// Runs the static method `method` of `type` in a fresh program; returns the data folder it used.
-		public static string Run(Type type, string method, string dataFolder = null) {
+		public static string Run(Type type, string method, string dataFolder = null)
+		{
 			dataFolder = dataFolder ?? NewDataFolder();
 			Environment.SetEnvironmentVariable("BRALAVIO_DATA_PATH", dataFolder);
 			Context context = new Context();
-			try {
+			try
+			{
 				Assembly copy = context.LoadFromAssemblyPath(type.Assembly.Location);
 				copy.GetType(type.FullName).GetMethod(method, BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Invoke(null, null);
-			} catch (TargetInvocationException e) {
+			}
+			catch (TargetInvocationException e)
+			{
 				ExceptionDispatchInfo.Capture(e.InnerException).Throw();
-			} finally {
+			}
+			finally
+			{
 				context.Unload();
 			}
 			return dataFolder;
 		}
 
-		class Context : AssemblyLoadContext {
+		class Context : AssemblyLoadContext
+		{
 			public Context() : base(true) { }
 
-			protected override Assembly Load(AssemblyName name) {
+			protected override Assembly Load(AssemblyName name)
+			{
 				string path = Path.Combine(AppContext.BaseDirectory, name.Name + ".dll");
-				if (name.Name.StartsWith("xunit") || name.Name.StartsWith("System") || name.Name.StartsWith("Microsoft") || !File.Exists(path)) {
+				if (name.Name.StartsWith("xunit") || name.Name.StartsWith("System") || name.Name.StartsWith("Microsoft") || !File.Exists(path))
+				{
 					return null;
 				}
 				return LoadFromAssemblyPath(path);

@@ -8,16 +8,20 @@ using LitJson;
 using UnityEngine;
 using Xunit;
 
-namespace BralaVio.Tests {
-	public class ShopTests {
+namespace BralaVio.Tests
+{
+	public class ShopTests
+	{
 		// Honour and cash tabs: a cash buy takes the price and puts the goods in the bag and raises "shangchenggoumai";
 		// an honour buy without honour is refused, with honour it takes it; trying on fashion changes the cloth until the shop closes.
 		[Fact]
-		public void BuyInHonourAndCashShopAndTryOnFashion() {
+		public void BuyInHonourAndCashShopAndTryOnFashion()
+		{
 			Isolated.Run(typeof(ShopTests), nameof(BuyInShops));
 		}
 
-		static void BuyInShops() {
+		static void BuyInShops()
+		{
 			Game.StartAtHome();
 			Game.Tap("HomeInfoWindow/Anchor/btnShop");
 			Game.Tap("ShopWindow/Anchor/List/tabs/btn3");
@@ -42,11 +46,14 @@ namespace BralaVio.Tests {
 		}
 
 		// Goods of the bag with that id (a row a piece for gear, num for materials).
-		internal static int Count(int goodsId) {
+		internal static int Count(int goodsId)
+		{
 			int n = 0;
 			MData goods = BaseModle.StaticM("goods");
-			for (int i = 0; i < goods.Count; i++) {
-				if ((int)goods[i]["goods_id"] == goodsId) {
+			for (int i = 0; i < goods.Count; i++)
+			{
+				if ((int)goods[i]["goods_id"] == goodsId)
+				{
 					n += goods[i]["num"] == null ? 1 : int.Parse(goods[i]["num"].ToString());
 				}
 			}
@@ -55,11 +62,13 @@ namespace BralaVio.Tests {
 
 		// Every real-money path answers unpaid: energy (limited tab), the cash shop, the VIP card and a gift pack fail and credit nothing.
 		[Fact]
-		public void RealMoneyPurchasesFailUnpaid() {
+		public void RealMoneyPurchasesFailUnpaid()
+		{
 			Isolated.Run(typeof(ShopTests), nameof(UnpaidPurchases));
 		}
 
-		static void UnpaidPurchases() {
+		static void UnpaidPurchases()
+		{
 			Game.StartAtHome();
 						int cash = Game.Role.cash, gold = Game.Role.gold, energy = Game.Role.energy, potions = Count(10000);
 			Game.Tap("HomeInfoWindow/Anchor/btnShop");
@@ -88,11 +97,13 @@ namespace BralaVio.Tests {
 
 		// With the billing stand-in set paid (here only), the same paths credit what the local model computes.
 		[Fact]
-		public void PaidPurchasesCreditWhatTheModelComputes() {
+		public void PaidPurchasesCreditWhatTheModelComputes()
+		{
 			Isolated.Run(typeof(ShopTests), nameof(PaidPurchases));
 		}
 
-		static void PaidPurchases() {
+		static void PaidPurchases()
+		{
 			Game.StartAtHome();
 			PaidBilling.Install();
 						int cash = Game.Role.cash, gold = Game.Role.gold, potions = Count(10000);
@@ -119,11 +130,13 @@ namespace BralaVio.Tests {
 		// The not-enough-currency offers: a cash buy beyond the player's cash offers the diamond pack.
 		// The gift code from the Android side gives the drop of its three items.
 		[Fact]
-		public void NotEnoughCashOffersAPackAndAGiftCodeGivesItsItems() {
+		public void NotEnoughCashOffersAPackAndAGiftCodeGivesItsItems()
+		{
 			Isolated.Run(typeof(ShopTests), nameof(OfferAndGift));
 		}
 
-		static void OfferAndGift() {
+		static void OfferAndGift()
+		{
 			Game.StartAtHome();
 						BaseModle.StaticM("player")["cash"] = 10;
 			Game.Tap("HomeInfoWindow/Anchor/btnShop");
@@ -142,17 +155,21 @@ namespace BralaVio.Tests {
 
 	// Test-only Java side of com.bribevo.scode.GiftController: the billing answers paid (PayComplete on GameMain, on the next
 	// frame as the Android player sends it); the other calls answer as the engine's stand-in does.
-	public class PaidBilling {
-		public static void Install() {
+	public class PaidBilling
+	{
+		public static void Install()
+		{
 			Dictionary<string, object> classes = (Dictionary<string, object>)JavaSide().GetField("Classes", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
 			classes["com.bribevo.scode.GiftController"] = new PaidBilling();
 		}
 
-		static System.Type JavaSide() {
+		static System.Type JavaSide()
+		{
 			return typeof(GameObject).Assembly.GetType("UnityEngine.JavaSide");
 		}
 
-		public void payment(int paycode) {
+		public void payment(int paycode)
+		{
 			JavaSide().GetMethod("SendMessage", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { "GameMain", "PayComplete", paycode.ToString() });
 		}
 

@@ -14,10 +14,13 @@ using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
 
-namespace BralaVio.Tests {
-	public class SocialTests {
+namespace BralaVio.Tests
+{
+	public class SocialTests
+	{
 		// Inside a run: the program against the hosted server; a new player creates a role with this name and reaches home.
-		internal static void NewPlayer(string name) {
+		internal static void NewPlayer(string name)
+		{
 			Game.Start(false);
 			Game.ToCreateRole();
 			Game.Tap("sysshuigang");
@@ -27,22 +30,27 @@ namespace BralaVio.Tests {
 		}
 
 		// Taps a button and runs frames until the server's answer has been handled.
-		internal static void TapAndWait(GameObject button) {
+		internal static void TapAndWait(GameObject button)
+		{
 			Assert.True(UICamera.Tap(button), "not active: " + button.name);
 			Game.Settle();
 		}
 
-		internal static void TapAndWait(string path) {
+		internal static void TapAndWait(string path)
+		{
 			Assert.True(Player.Screen.Tap(path), "nothing to tap at " + path);
 			Game.Settle();
 		}
 
 		const string FRIEND = "FriendWindow/Anchor_Content/offset/";
 
-		static FriendItem Item(string name) {
+		static FriendItem Item(string name)
+		{
 			FriendWindow w = Object.FindObjectOfType<FriendWindow>();
-			foreach (FriendItem item in w.GetComponentsInChildren<FriendItem>()) {
-				if (item.friendVO.nickname == name) {
+			foreach (FriendItem item in w.GetComponentsInChildren<FriendItem>())
+			{
+				if (item.friendVO.nickname == name)
+				{
 					return item;
 				}
 			}
@@ -52,9 +60,11 @@ namespace BralaVio.Tests {
 		// I5-I10 and #11: two players find each other by name, apply, accept, give love, see each other in the arena
 		// ranking; applying to a friend is refused; one deletes the other; a new application is refused.
 		[Fact]
-		public void TwoPlayersBecomeFriendsGiveLoveDeleteAndRefuse() {
+		public void TwoPlayersBecomeFriendsGiveLoveDeleteAndRefuse()
+		{
 			GameServer.Server server = Game.Host();
-			try {
+			try
+			{
 				string a = Isolated.Run(typeof(SocialTests), nameof(AlphaArrives));
 				string b = Isolated.Run(typeof(SocialTests), nameof(BravoFindsAlphaAndApplies));
 				Isolated.Run(typeof(SocialTests), nameof(AlphaAcceptsAndGivesLove), a);
@@ -63,7 +73,9 @@ namespace BralaVio.Tests {
 				Isolated.Run(typeof(SocialTests), nameof(AlphaRefuses), a);
 				Assert.All(server.State.players, p => Assert.Empty(p.friends));
 				Assert.All(server.State.players, p => Assert.Empty(p.applies));
-			} finally {
+			}
+			finally
+			{
 				server.Stop();
 			}
 		}
@@ -71,18 +83,23 @@ namespace BralaVio.Tests {
 		// #19: the info window of a player found by name shows their name, ID, level, attributes and default body, and its
 		// add button applies to them.
 		[Fact]
-		public void AnotherPlayersInfoWindowShowsThemAndApplies() {
+		public void AnotherPlayersInfoWindowShowsThemAndApplies()
+		{
 			GameServer.Server server = Game.Host();
-			try {
+			try
+			{
 				Isolated.Run(typeof(SocialTests), nameof(AlphaArrives));
 				Isolated.Run(typeof(SocialTests), nameof(BravoViewsAlphaAndApplies));
 				Assert.Single(server.State.players.Single(p => GameServer.State.Str(p.info, "nickname") == "Alpha").applies);
-			} finally {
+			}
+			finally
+			{
 				server.Stop();
 			}
 		}
 
-		static void BravoViewsAlphaAndApplies() {
+		static void BravoViewsAlphaAndApplies()
+		{
 			NewPlayer("Bravo");
 			OpenFriends();
 			Search("Alpha");
@@ -99,27 +116,34 @@ namespace BralaVio.Tests {
 		// I1-I4: a chat message goes out filtered and cut to 50 characters, an empty one not at all; the other player reads
 		// them and the broadcast of a rare draw, and views the item it links.
 		[Fact]
-		public void ChatMessagesAndARareDrawBroadcastReachTheOtherPlayer() {
+		public void ChatMessagesAndARareDrawBroadcastReachTheOtherPlayer()
+		{
 			GameServer.Server server = Game.Host();
-			try {
+			try
+			{
 				Isolated.Run(typeof(SocialTests), nameof(AlphaChats));
 				Assert.Equal(new[] { "hi ** there", new string('x', 50) }, server.State.messages.Where(m => GameServer.State.Int(m, "type") != 4).Select(m => GameServer.State.Str(m, "content")));
 				Isolated.Run(typeof(SocialTests), nameof(BravoReadsAndViewsTheLinkedItem));
-			} finally {
+			}
+			finally
+			{
 				server.Stop();
 			}
 		}
 
-		static string[] ChatLines() {
+		static string[] ChatLines()
+		{
 			return Object.FindObjectOfType<ChatWindow>().messageContent.GetComponentsInChildren<UILabel>().Where(l => l.name == "Labmessage").Select(l => l.text).ToArray();
 		}
 
-		static void Say(string text) {
+		static void Say(string text)
+		{
 			Player.Screen.Find("ChatWindow/Input/Input").GetComponent<UIInput>().value = text;
 			TapAndWait("ChatWindow/Input/Input/btnSend");
 		}
 
-		static void AlphaChats() {
+		static void AlphaChats()
+		{
 			NewPlayer("Alpha");
 			TapAndWait("HomeInfoWindow/Anchor/btnChat");
 			Say("   ");
@@ -140,7 +164,8 @@ namespace BralaVio.Tests {
 			Game.Settle();
 		}
 
-		static void BravoReadsAndViewsTheLinkedItem() {
+		static void BravoReadsAndViewsTheLinkedItem()
+		{
 			NewPlayer("Bravo");
 			TapAndWait("HomeInfoWindow/Anchor/btnChat");
 			Game.Frames(10);
@@ -155,17 +180,22 @@ namespace BralaVio.Tests {
 
 		// I11: the mails the game put aside arrive at the next login; one is collected from its detail, the rest all at once.
 		[Fact]
-		public void MailAwardsAreCollectedOneAndAll() {
+		public void MailAwardsAreCollectedOneAndAll()
+		{
 			GameServer.Server server = Game.Host();
-			try {
+			try
+			{
 				string data = Isolated.Run(typeof(SocialTests), nameof(MailsPutAside));
 				Isolated.Run(typeof(SocialTests), nameof(CollectMails), data);
-			} finally {
+			}
+			finally
+			{
 				server.Stop();
 			}
 		}
 
-		static void MailsPutAside() {
+		static void MailsPutAside()
+		{
 			NewPlayer("Alpha");
 			BaseModle modle = new BaseModle();
 			modle.PushGoodsInMail(2, "gold", "100 gold", "1", 100);
@@ -174,11 +204,13 @@ namespace BralaVio.Tests {
 			BaseModle.SaveData(BaseModle.StaticM("mail"), "mail");
 		}
 
-		static string[] MailTitles() {
+		static string[] MailTitles()
+		{
 			return Object.FindObjectOfType<MailWindow>().listContent.GetComponentsInChildren<UILabel>().Where(l => l.name == "labTitle").Select(l => l.text).ToArray();
 		}
 
-		static void CollectMails() {
+		static void CollectMails()
+		{
 			Game.ReturnHome(false);
 			int gold = Game.Saved("gold"), cash = Game.Saved("cash"), love = Game.Saved("love");
 			TapAndWait("HomeInfoWindow/Anchor/btnMail");
@@ -201,18 +233,21 @@ namespace BralaVio.Tests {
 			Assert.NotNull(Object.FindObjectOfType<GetGoodsWin>());
 		}
 
-		static void OpenFriends() {
+		static void OpenFriends()
+		{
 			TapAndWait("HomeInfoWindow/Anchor/btnFriend");
 			Assert.NotNull(Object.FindObjectOfType<FriendWindow>());
 		}
 
-		static void AlphaArrives() {
+		static void AlphaArrives()
+		{
 			NewPlayer("Alpha");
 			OpenFriends();
 			Assert.Empty(FriendManager.Instance.friendList);
 		}
 
-		static void BravoFindsAlphaAndApplies() {
+		static void BravoFindsAlphaAndApplies()
+		{
 			NewPlayer("Bravo");
 			OpenFriends();
 			Search("alp");
@@ -223,7 +258,8 @@ namespace BralaVio.Tests {
 			Assert.Null(Game.Tip());
 		}
 
-		static void AlphaAcceptsAndGivesLove() {
+		static void AlphaAcceptsAndGivesLove()
+		{
 			Game.ReturnHome(false);
 			OpenFriends();
 			Assert.True(Player.Screen.Find(FRIEND + "tabs/btn3").GetComponent<NoticeItem>().isNotice);
@@ -238,13 +274,15 @@ namespace BralaVio.Tests {
 			Assert.NotNull(Game.Tip());
 		}
 
-		static void Search(string key) {
+		static void Search(string key)
+		{
 			TapAndWait(FRIEND + "tabs/btn2");
 			Player.Screen.Find(FRIEND + "searchList/Input").GetComponent<UIInput>().value = key;
 			TapAndWait(FRIEND + "searchList/Input/btnSearch");
 		}
 
-		static void BravoSeesAlphaThenDeletesAndApplies() {
+		static void BravoSeesAlphaThenDeletesAndApplies()
+		{
 			Game.ReturnHome(false);
 			TapAndWait("HomeInfoWindow/Anchor/btnArena");
 			TapAndWait("ArenaWindow/Anchor/List/tabs/btn2");
@@ -266,7 +304,8 @@ namespace BralaVio.Tests {
 			TapAndWait(Item("Alpha").btnAdd.gameObject);
 		}
 
-		static void AlphaRefuses() {
+		static void AlphaRefuses()
+		{
 			Game.ReturnHome(false);
 			OpenFriends();
 			Assert.Empty(FriendManager.Instance.friendList);

@@ -9,18 +9,22 @@ using SDK.Reference;
 using UnityEngine;
 using Xunit;
 
-namespace BralaVio.Tests {
-	public class StartTests {
+namespace BralaVio.Tests
+{
+	public class StartTests
+	{
 		// A new player: start screen, intro, role creation, home; the next run of the same data reaches home directly.
 		[Fact]
-		public void NewPlayerCreatesARoleAndReachesHomeAndANewRunReturnsHome() {
+		public void NewPlayerCreatesARoleAndReachesHomeAndANewRunReturnsHome()
+		{
 			string data = Isolated.Run(typeof(StartTests), nameof(CreateRoleAndReachHome));
 			Isolated.Run(typeof(StartTests), nameof(ReturnHome), data);
 		}
 
 		// A server of version 3 with an update file: the first start downloads it and stores the version, the next start downloads none.
 		[Fact]
-		public void AnUpdateIsDownloadedOnceAndANewRunDownloadsNone() {
+		public void AnUpdateIsDownloadedOnceAndANewRunDownloadsNone()
+		{
 			string data = Isolated.NewDataFolder(), file = Path.Combine(data, "u.txt");
 			Directory.CreateDirectory(data + "-files");
 			File.WriteAllText(Path.Combine(data + "-files", "u.txt"), "update");
@@ -31,18 +35,21 @@ namespace BralaVio.Tests {
 			Assert.False(File.Exists(file));
 		}
 
-		static void StartAtVersion3() {
+		static void StartAtVersion3()
+		{
 			Game.Server = Game.Host(3, Application.persistentDataPath + "-files");
 			Game.StartScreen(false);
 		}
 
 		// The start screen shows the account's server; tapping it lists that server, and a pick sets it and the title.
 		[Fact]
-		public void TheServerTitleListsTheServerAndAPickSetsIt() {
+		public void TheServerTitleListsTheServerAndAPickSetsIt()
+		{
 			Isolated.Run(typeof(StartTests), nameof(PickServer));
 		}
 
-		static void PickServer() {
+		static void PickServer()
+		{
 			Game.StartScreen();
 			UILabel title = Player.Screen.Find("StartWindow/Anchor/server_title").GetComponent<UILabel>();
 			ServerInfoVo server = RoleManager.Instance.currentServer;
@@ -57,14 +64,16 @@ namespace BralaVio.Tests {
 			Assert.Null(Object.FindObjectOfType<ServerListWindow>());
 		}
 
-		static void CreateRoleAndReachHome() {
+		static void CreateRoleAndReachHome()
+		{
 			Game.StartAtHome();
 			Assert.NotNull(Object.FindObjectOfType<MainInfoWindow>());
 			Assert.NotEqual(string.Empty, RoleManager.Instance.roleBaseInfo.name);
 			Assert.Equal(1, RoleManager.Instance.roleBaseInfo.sex);
 		}
 
-		static void ReturnHome() {
+		static void ReturnHome()
+		{
 			Game.StartScreen();
 			Assert.Equal(GiftManager.Instance.GetVersion(), Game.Label("StartWindow/Anchor/labVersion"));
 			Assert.Equal((string)BrateLix.Local.BaseModle.StaticM("zb_user")["accountkey"], RoleManager.Instance.AccountInfo.accountkey);

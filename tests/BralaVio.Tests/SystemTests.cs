@@ -12,15 +12,19 @@ using UnityEngine;
 using Object = UnityEngine.Object;
 using Xunit;
 
-namespace BralaVio.Tests {
-	public class SystemTests {
+namespace BralaVio.Tests
+{
+	public class SystemTests
+	{
 		// The Android back key quits through the Android side.
 		[Fact]
-		public void TheBackKeyQuits() {
+		public void TheBackKeyQuits()
+		{
 			Isolated.Run(typeof(SystemTests), nameof(BackKey));
 		}
 
-		static void BackKey() {
+		static void BackKey()
+		{
 			Game.Start();
 			Game.Frames(5);
 			Assert.False(Application.isQuitRequested);
@@ -31,11 +35,13 @@ namespace BralaVio.Tests {
 
 		// A server request that fails offers a retry; the retry sends it again; a cancel lets the next requests go.
 		[Fact]
-		public void AFailedRequestOffersARetryThatSendsItAgain() {
+		public void AFailedRequestOffersARetryThatSendsItAgain()
+		{
 			Isolated.Run(typeof(SystemTests), nameof(RetryAfterFailure));
 		}
 
-		static void RetryAfterFailure() {
+		static void RetryAfterFailure()
+		{
 			Game.StartAtHome();
 			Game.Tap("NewStepWindow/anchorHand/offset/go/btnClick");
 			int port = new System.Uri(Game.Server.Url).Port;
@@ -62,7 +68,8 @@ namespace BralaVio.Tests {
 			Game.RunUntil(() => !NetManager.Instance.isSending && log.ToString().Contains("cmd=15600"));
 		}
 
-		static StringWriter Restart(int port) {
+		static StringWriter Restart(int port)
+		{
 			Game.Server = new GameServer.Server(1, null);
 			Game.Server.Start(port);
 			Game.Server.Log = new StringWriter();
@@ -72,11 +79,13 @@ namespace BralaVio.Tests {
 		// A reply saying the session is lost logs the player out to the start screen, with one alert however many replies
 		// say so (the notice polls); logging in again reaches home, and the login is reported to the action log.
 		[Fact]
-		public void ALostSessionLogsOutToTheStartScreenAndTheNextLoginReachesHome() {
+		public void ALostSessionLogsOutToTheStartScreenAndTheNextLoginReachesHome()
+		{
 			Isolated.Run(typeof(SystemTests), nameof(Logout));
 		}
 
-		static void Logout() {
+		static void Logout()
+		{
 			Game.StartAtHome();
 			Game.Tap("NewStepWindow/anchorHand/offset/go/btnClick");
 			HttpListener lost = new HttpListener();
@@ -85,14 +94,18 @@ namespace BralaVio.Tests {
 			lost.Start();
 			int replies = 0;
 			Task.Run(() => {
-				while (lost.IsListening) {
-					try {
+				while (lost.IsListening)
+				{
+					try
+					{
 						HttpListenerContext c = lost.GetContext();
 						System.Threading.Interlocked.Increment(ref replies);
 						byte[] body = Encoding.UTF8.GetBytes("{\"error\":\"NOT_LOGIN\"}");
 						c.Response.OutputStream.Write(body, 0, body.Length);
 						c.Response.Close();
-					} catch (System.Exception) {
+					}
+					catch (System.Exception)
+					{
 						return;
 					}
 				}
@@ -121,11 +134,13 @@ namespace BralaVio.Tests {
 		}
 		// Role creation: no sex chosen, and a name with a banned word, are refused with a tip; a random name goes through.
 		[Fact]
-		public void RoleCreationRefusesABannedWordAndTakesARandomName() {
+		public void RoleCreationRefusesABannedWordAndTakesARandomName()
+		{
 			Isolated.Run(typeof(SystemTests), nameof(CreateRole));
 		}
 
-		static void CreateRole() {
+		static void CreateRole()
+		{
 			Game.Start();
 			Game.ToCreateRole();
 			Game.Tap("CreateRoleWindow/Anchor/offset/autoRoleName");
@@ -148,11 +163,13 @@ namespace BralaVio.Tests {
 
 		// Another player's details from a ranking entry, asked of the game server.
 		[Fact]
-		public void ARankingEntryShowsThatPlayersDetails() {
+		public void ARankingEntryShowsThatPlayersDetails()
+		{
 			Isolated.Run(typeof(SystemTests), nameof(ViewPlayer));
 		}
 
-		static void ViewPlayer() {
+		static void ViewPlayer()
+		{
 			Game.StartAtHome();
 			Game.Tap("NewStepWindow/anchorHand/offset/go/btnClick");
 			StringWriter log = new StringWriter();

@@ -9,22 +9,27 @@ using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
 
-namespace BralaVio.Tests {
-	public class TaskTests {
+namespace BralaVio.Tests
+{
+	public class TaskTests
+	{
 		const string Items = "TaskWindow/Anchor/List/listView/listContent/TaskItem";
 
-		static int State(int taskId) {
+		static int State(int taskId)
+		{
 			foreach (TaskVO vo in TaskManager.Instance.playerTaskDic.Values) if (vo.task_id == taskId) return vo.state;
 			return -1;
 		}
 
-		static int Num(int taskId) {
+		static int Num(int taskId)
+		{
 			foreach (TaskVO vo in TaskManager.Instance.playerTaskDic.Values) if (vo.task_id == taskId) return vo.num;
 			return -1;
 		}
 
 		// Draws once (the free tutorial draw) from the home table: raises the "chouka" task to finished.
-		static void Draw() {
+		static void Draw()
+		{
 			Game.TapBuilding("zuozi02");
 			Game.Frames(10);
 			Game.Tap("BetWindow/SelTypeAnchor/offset/SelContent/btnGold");
@@ -37,11 +42,13 @@ namespace BralaVio.Tests {
 		// The tabs list the daily, challenge and achievement tasks; opening the challenge tab marks its new task read
 		// (saved); a draw raises it to finished; its claim button gives the award and takes it off the list.
 		[Fact]
-		public void TabsReadProgressAndClaim() {
+		public void TabsReadProgressAndClaim()
+		{
 			Isolated.Run(typeof(TaskTests), nameof(TabsAndClaim));
 		}
 
-		static void TabsAndClaim() {
+		static void TabsAndClaim()
+		{
 			Game.StartAtHome();
 			Game.Tap("HomeInfoWindow/Anchor/btnTask");
 			Game.Tap("TaskWindow/Anchor/List/tabs/btnTask");
@@ -67,11 +74,13 @@ namespace BralaVio.Tests {
 		// A claim with the bag full: the local model still gives and saves the award, but its reply carries the full-bag
 		// error, so the player sees only that tip; the reply's gold, goods and task list are not applied.
 		[Fact]
-		public void ClaimWithAFullBagShowsTheTipAndAppliesNothing() {
+		public void ClaimWithAFullBagShowsTheTipAndAppliesNothing()
+		{
 			Isolated.Run(typeof(TaskTests), nameof(ClaimFullBag));
 		}
 
-		static void ClaimFullBag() {
+		static void ClaimFullBag()
+		{
 			Game.StartAtHome();
 			Draw();
 			LocalManager.Instance.UpdatePlayer("cell_num", GoodsListManage.Instance.BackPackGoodsList.Values.Count(g => g.type != 4).ToString());
@@ -94,11 +103,13 @@ namespace BralaVio.Tests {
 		// The daily kill task counts the monsters killed: the first dungeon's five, the second's three, the first again up to
 		// 10 of 10; then it is claimed for its gold.
 		[Fact]
-		public void DailyKillTaskCountsTheDungeonsKillsAndIsClaimedAtTen() {
+		public void DailyKillTaskCountsTheDungeonsKillsAndIsClaimedAtTen()
+		{
 			Isolated.Run(typeof(TaskTests), nameof(KillTask));
 		}
 
-		static void Dungeon(int map) {
+		static void Dungeon(int map)
+		{
 			const string Back = "FightOverPanel/Anchor/offset/buttons/back";
 			Game.EnterDungeon(1, map);
 			DungeonTests.Fight(() => Game.Open(Back) || Game.Open("DRemake"));
@@ -108,7 +119,8 @@ namespace BralaVio.Tests {
 			Game.AtHome();
 		}
 
-		static void KillTask() {
+		static void KillTask()
+		{
 			Game.StartAtHome();
 			Game.Tap("NewStepWindow/anchorHand/offset/go/btnClick");
 			Dungeon(101);
@@ -128,7 +140,8 @@ namespace BralaVio.Tests {
 			Assert.Equal(-1, State(101));
 		}
 
-		static LitJson.JsonData Row(int taskId) {
+		static LitJson.JsonData Row(int taskId)
+		{
 			LitJson.JsonData where = new LitJson.JsonData();
 			where["task_id"] = taskId;
 			return where;

@@ -8,9 +8,11 @@ using UnityEngine;
 using Xunit;
 using static BralaVio.Tests.BagTests;
 
-namespace BralaVio.Tests {
+namespace BralaVio.Tests
+{
 	// Jobs E1-E2 (mount, replace, unmount a weapon part) and F1-F2 (view skills, upgrade a skill).
-	public class WeaponSkillTests {
+	public class WeaponSkillTests
+	{
 		const string Holes = "WeaponWindow/WeaponPartPanle/Weapon/Holes/";
 
 		// The two parts of the first city's 6-star award (dungeons 101 and 102 played, the award claimed): mount one in the
@@ -18,17 +20,20 @@ namespace BralaVio.Tests {
 		// the gold is refused. Replacing: the tip's replace lists the parts of the mounted one's kind, the chosen one goes in
 		// after the confirmation and the old one does not come back to the bag.
 		[Fact]
-		public void MountAndUnmountAWeaponPart() {
+		public void MountAndUnmountAWeaponPart()
+		{
 			string data = Isolated.Run(typeof(DungeonTests), nameof(DungeonTests.FirstDungeon));
 			Isolated.Run(typeof(DungeonTests), nameof(DungeonTests.SecondDungeon), data);
 			Isolated.Run(typeof(WeaponSkillTests), nameof(PartBody), data);
 		}
 
-		static int Hole(int weapon) {
+		static int Hole(int weapon)
+		{
 			return int.Parse(SavedGoods(weapon)["holes"].ToString().Split('|')[0]);
 		}
 
-		static void PartBody() {
+		static void PartBody()
+		{
 			Game.ReturnHome();
 			Game.TapBuilding("wangge01");
 			Game.Tap(Holes + "0");
@@ -84,11 +89,13 @@ namespace BralaVio.Tests {
 		// The tutorial draw (command 15300) gives the sniper rifle with its skill. The skill of the equipped weapon shows in the skill window; upgrading it above the player's level is refused,
 		// within it costs the level's gold.
 		[Fact]
-		public void ViewAndUpgradeASkill() {
+		public void ViewAndUpgradeASkill()
+		{
 			Isolated.Run(typeof(WeaponSkillTests), nameof(SkillBody));
 		}
 
-		static void SkillBody() {
+		static void SkillBody()
+		{
 			Game.StartAtHome();
 			NetManager.Instance.SendData(15300, new CCMD15300 { type = 1, num = 1 });
 			Game.Settle();
@@ -122,7 +129,8 @@ namespace BralaVio.Tests {
 			Assert.Empty(PlayerLoop.exceptions);
 		}
 
-		static void SkillVoLevel(out int id, out int level) {
+		static void SkillVoLevel(out int id, out int level)
+		{
 			id = SkillManager.Instance.skillIds[0];
 			level = SkillManager.Instance.GetPlayerSkillById(id).level;
 		}

@@ -13,7 +13,10 @@ namespace BralaVio.FightCorpse.Audio
     public class SoundsManager
     {
 
-        public enum AudioType { FB_OVER = 1116 }
+        public enum AudioType
+        {
+            FB_OVER = 1116
+        }
 
         private Dictionary<int, AudioVO> _dict;
 

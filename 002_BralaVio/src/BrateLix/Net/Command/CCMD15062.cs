@@ -1,16 +1,19 @@
 // Strengthen goods gid (type 0 gold, 1 cash); paramData gives the fields as form fields of the same name.
 using System.Collections.Generic;
 
-namespace BrateLix.Net.Command {
-	public class CCMD15062 : BaseCommand {
-		public int gid;
-		public int type;
+namespace BrateLix.Net.Command
+{
+    public class CCMD15062 : BaseCommand
+    {
+        public int gid;
+        public int type;
 
-		public override Dictionary<string, string> paramData() {
-			Dictionary<string, string> form = new Dictionary<string, string>();
-			form["gid"] = gid.ToString();
-			form["type"] = type.ToString();
-			return form;
-		}
-	}
+        public override Dictionary<string, string> paramData()
+        {
+            Dictionary<string, string> form = new Dictionary<string, string>();
+            form["gid"] = gid.ToString();
+            form["type"] = type.ToString();
+            return form;
+        }
+    }
 }

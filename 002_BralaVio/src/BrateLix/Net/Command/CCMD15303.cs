@@ -1,14 +1,17 @@
 // Level up skill id; paramData gives the fields as form fields of the same name.
 using System.Collections.Generic;
 
-namespace BrateLix.Net.Command {
-	public class CCMD15303 : BaseCommand {
-		public int id;
+namespace BrateLix.Net.Command
+{
+    public class CCMD15303 : BaseCommand
+    {
+        public int id;
 
-		public override Dictionary<string, string> paramData() {
-			Dictionary<string, string> form = new Dictionary<string, string>();
-			form["id"] = id.ToString();
-			return form;
-		}
-	}
+        public override Dictionary<string, string> paramData()
+        {
+            Dictionary<string, string> form = new Dictionary<string, string>();
+            form["id"] = id.ToString();
+            return form;
+        }
+    }
 }

@@ -1,5 +1,7 @@
 // Shop reply: shop and cashshop lists are read by BaseCommand.CommonInfo.
-namespace BrateLix.Net.Command {
-	public class SCMD15018 : BaseCommand {
-	}
+namespace BrateLix.Net.Command
+{
+    public class SCMD15018 : BaseCommand
+    {
+    }
 }

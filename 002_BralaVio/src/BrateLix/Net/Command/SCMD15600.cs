@@ -4,31 +4,37 @@ using System.Collections.Generic;
 using LitJson;
 using BrateLix.Scene.VO.Friend;
 
-namespace BrateLix.Net.Command {
-	public class SCMD15600 : BaseCommand {
-		public int type;
-		public List<FriendVO> userList = new List<FriendVO>();
+namespace BrateLix.Net.Command
+{
+    public class SCMD15600 : BaseCommand
+    {
+        public int type;
+        public List<FriendVO> userList = new List<FriendVO>();
 
-		public override void PaseData(JsonData data) {
-			if (data.Keys.Contains("type")) {
-				type = ReadInt(data["type"]);
-			}
-			if (!data.Keys.Contains("list") || data["list"] == null || !data["list"].IsArray) {
-				return;
-			}
-			JsonData list = data["list"];
-			for (int i = 0; i < list.Count; i++) {
-				FriendVO vo = new FriendVO();
-				vo.player_id = ReadInt(list[i]["player_id"]);
-				vo.nickname = ReadString(list[i]["nickname"]);
-				vo.sex = ReadInt(list[i]["sex"]);
-				vo.level = ReadInt(list[i]["level"]);
-				vo.arena_score = ReadInt(list[i]["arena_score"]);
-				vo.state = ReadInt(list[i]["state"]);
-				int flightTime = ReadInt(list[i]["flight_time"]);
-				vo.flight_time = flightTime > 0 ? DateTime.Now.AddSeconds(flightTime) : DateTime.Now.AddHours(-25);
-				userList.Add(vo);
-			}
-		}
-	}
+        public override void PaseData(JsonData data)
+        {
+            if (data.Keys.Contains("type"))
+            {
+                type = ReadInt(data["type"]);
+            }
+            if (!data.Keys.Contains("list") || data["list"] == null || !data["list"].IsArray)
+            {
+                return;
+            }
+            JsonData list = data["list"];
+            for (int i = 0; i < list.Count; i++)
+            {
+                FriendVO vo = new FriendVO();
+                vo.player_id = ReadInt(list[i]["player_id"]);
+                vo.nickname = ReadString(list[i]["nickname"]);
+                vo.sex = ReadInt(list[i]["sex"]);
+                vo.level = ReadInt(list[i]["level"]);
+                vo.arena_score = ReadInt(list[i]["arena_score"]);
+                vo.state = ReadInt(list[i]["state"]);
+                int flightTime = ReadInt(list[i]["flight_time"]);
+                vo.flight_time = flightTime > 0 ? DateTime.Now.AddSeconds(flightTime) : DateTime.Now.AddHours(-25);
+                userList.Add(vo);
+            }
+        }
+    }
 }

@@ -2,12 +2,15 @@
 using LitJson;
 using BrateLix.Scene.VO.Player;
 
-namespace BrateLix.Net.Command {
-	public class SCMD15606 : BaseCommand {
-		public PlayerBaseVo userInfo;
+namespace BrateLix.Net.Command
+{
+    public class SCMD15606 : BaseCommand
+    {
+        public PlayerBaseVo userInfo;
 
-		public override void PaseData(JsonData data) {
-			userInfo = PaseUserInfo(data);
-		}
-	}
+        public override void PaseData(JsonData data)
+        {
+            userInfo = PaseUserInfo(data);
+        }
+    }
 }

@@ -2,15 +2,19 @@
 using BralaVio.FightCorpse.VO.Version;
 using LitJson;
 
-namespace BrateLix.Net.Command {
-	public class SCMD20001 : BaseCommand {
-		public VersionVO version;
+namespace BrateLix.Net.Command
+{
+    public class SCMD20001 : BaseCommand
+    {
+        public VersionVO version;
 
-		public override void PaseData(JsonData data) {
-			if (!data.Keys.Contains("version")) {
-				return;
-			}
-			version = JsonMapper.ToObject<VersionVO>(data["version"].ToJson());
-		}
-	}
+        public override void PaseData(JsonData data)
+        {
+            if (!data.Keys.Contains("version"))
+            {
+                return;
+            }
+            version = JsonMapper.ToObject<VersionVO>(data["version"].ToJson());
+        }
+    }
 }

@@ -2,14 +2,18 @@
 using LitJson;
 using BrateLix.Scene.VO.BackPack;
 
-namespace BrateLix.Net.Command {
-	public class SCMD30002 : BaseCommand {
-		public GoodsInfo goodsInfo;
+namespace BrateLix.Net.Command
+{
+    public class SCMD30002 : BaseCommand
+    {
+        public GoodsInfo goodsInfo;
 
-		public override void PaseData(JsonData data) {
-			if (data.Keys.Contains("goodsinfo")) {
-				goodsInfo = PaseGoodsInfo(data["goodsinfo"]);
-			}
-		}
-	}
+        public override void PaseData(JsonData data)
+        {
+            if (data.Keys.Contains("goodsinfo"))
+            {
+                goodsInfo = PaseGoodsInfo(data["goodsinfo"]);
+            }
+        }
+    }
 }

@@ -2,16 +2,20 @@
 using LitJson;
 using BrateLix.Scene.VO.Player;
 
-namespace BrateLix.Net.Command {
-	public class SCMD49002 : BaseCommand {
-		public int arena_id;
-		public PlayerBaseVo userInfo;
+namespace BrateLix.Net.Command
+{
+    public class SCMD49002 : BaseCommand
+    {
+        public int arena_id;
+        public PlayerBaseVo userInfo;
 
-		public override void PaseData(JsonData data) {
-			if (data.Keys.Contains("arena_id")) {
-				arena_id = ReadInt(data["arena_id"]);
-			}
-			userInfo = PaseUserInfo(data);
-		}
-	}
+        public override void PaseData(JsonData data)
+        {
+            if (data.Keys.Contains("arena_id"))
+            {
+                arena_id = ReadInt(data["arena_id"]);
+            }
+            userInfo = PaseUserInfo(data);
+        }
+    }
 }

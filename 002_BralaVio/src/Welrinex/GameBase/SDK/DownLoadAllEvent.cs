@@ -1,4 +1,5 @@
-namespace Welrinex.GameBase.SDK {
+namespace Welrinex.GameBase.SDK
+{
 	// Raised once every file of DownLoadManager.LoadResource is saved.
 	public delegate void DownLoadAllEvent();
 }

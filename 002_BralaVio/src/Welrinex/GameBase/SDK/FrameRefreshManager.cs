@@ -4,26 +4,34 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-namespace Welrinex.GameBase.SDK {
-	public class FrameRefreshManager {
+namespace Welrinex.GameBase.SDK
+{
+	public class FrameRefreshManager
+	{
 		public static readonly FrameRefreshManager Instance = new FrameRefreshManager();
 		public MonoBehaviour MainMonoScript;
 		private readonly List<Action> _updates = new List<Action>();
 
-		public void AddUpdate(Action update) {
-			if (!_updates.Contains(update)) {
+		public void AddUpdate(Action update)
+		{
+			if (!_updates.Contains(update))
+			{
 				_updates.Add(update);
 			}
 		}
 
-		public void RemoveUpdate(Action update) {
+		public void RemoveUpdate(Action update)
+		{
 			_updates.Remove(update);
 		}
 
-		public void RunUpdate() {
+		public void RunUpdate()
+		{
 			// A callback may add or remove callbacks; one removed during this frame is not called any more.
-			foreach (Action update in _updates.ToArray()) {
-				if (_updates.Contains(update)) {
+			foreach (Action update in _updates.ToArray())
+			{
+				if (_updates.Contains(update))
+				{
 					update();
 				}
 			}

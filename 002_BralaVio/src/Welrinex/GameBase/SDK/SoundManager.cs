@@ -4,8 +4,10 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-namespace Welrinex.GameBase.SDK {
-	public class SoundManager {
+namespace Welrinex.GameBase.SDK
+{
+	public class SoundManager
+	{
 		public static readonly SoundManager Instance = new SoundManager();
 		private bool _stopAll;
 		private bool _stopBg;
@@ -15,45 +17,57 @@ namespace Welrinex.GameBase.SDK {
 		private readonly List<AudioSource> _loopEffects = new List<AudioSource>();
 		private AudioListener _listener;
 
-		public bool StopAll {
+		public bool StopAll
+		{
 			get { return _stopAll; }
 			set { _stopAll = value; Refresh(); }
 		}
 
-		public bool StopBg {
+		public bool StopBg
+		{
 			get { return _stopBg; }
 			set { _stopBg = value; Refresh(); }
 		}
 
-		public bool StopEffect {
+		public bool StopEffect
+		{
 			get { return _stopEffect; }
 			set { _stopEffect = value; Refresh(); }
 		}
 
-		public void Play(SoundVO vo, GameObject obj) {
-			if (!vo.isBg && (_stopAll || _stopEffect)) {
+		public void Play(SoundVO vo, GameObject obj)
+		{
+			if (!vo.isBg && (_stopAll || _stopEffect))
+			{
 				return;
 			}
 			AudioClip clip;
-			if (vo.type == "resource") {
+			if (vo.type == "resource")
+			{
 				clip = Resources.Load(vo.path, typeof(AudioClip)) as AudioClip;
-			} else {
+			}
+			else
+			{
 				DownLoadVO dvo = new DownLoadVO();
 				dvo.name = vo.name;
 				dvo.path = vo.path;
 				dvo.type = vo.type;
 				clip = ResourceLoadManager.Instance.GetObject(dvo) as AudioClip;
 			}
-			if (clip == null) {
+			if (clip == null)
+			{
 				return;
 			}
 			AudioSource source = obj.GetComponent<AudioSource>();
-			if (source == null) {
+			if (source == null)
+			{
 				source = obj.AddComponent<AudioSource>();
 			}
 			source.maxDistance = vo.distance;
-			if (vo.isBg) {
-				if (_bgSource != null) {
+			if (vo.isBg)
+			{
+				if (_bgSource != null)
+				{
 					_bgSource.Stop();
 				}
 				_bgSource = source;
@@ -61,46 +75,62 @@ namespace Welrinex.GameBase.SDK {
 				source.loop = vo.loop;
 				source.volume = vo.volume;
 				_bgPlaying = !_stopAll && !_stopBg;
-				if (_bgPlaying) {
+				if (_bgPlaying)
+				{
 					source.Play();
 				}
-			} else if (vo.loop) {
+			}
+			else if (vo.loop)
+			{
 				source.clip = clip;
 				source.loop = true;
 				source.volume = vo.volume;
 				source.Play();
 				_loopEffects.Add(source);
-			} else {
+			}
+			else
+			{
 				source.PlayOneShot(clip, vo.volume);
 			}
 		}
 
 		// The object that hears the sounds: its AudioListener is the only one enabled.
-		public void SetAudioListener(GameObject obj) {
+		public void SetAudioListener(GameObject obj)
+		{
 			AudioListener listener = obj.GetComponent<AudioListener>();
-			if (listener == null) {
+			if (listener == null)
+			{
 				listener = obj.AddComponent<AudioListener>();
 			}
-			if (_listener != null && _listener != listener) {
+			if (_listener != null && _listener != listener)
+			{
 				_listener.enabled = false;
 			}
 			listener.enabled = true;
 			_listener = listener;
 		}
 
-		private void Refresh() {
+		private void Refresh()
+		{
 			bool bgOn = !_stopAll && !_stopBg;
-			if (_bgSource != null && bgOn != _bgPlaying) {
-				if (bgOn) {
+			if (_bgSource != null && bgOn != _bgPlaying)
+			{
+				if (bgOn)
+				{
 					_bgSource.Play();
-				} else {
+				}
+				else
+				{
 					_bgSource.Stop();
 				}
 			}
 			_bgPlaying = bgOn;
-			if (_stopAll || _stopEffect) {
-				foreach (AudioSource source in _loopEffects) {
-					if (source != null) {
+			if (_stopAll || _stopEffect)
+			{
+				foreach (AudioSource source in _loopEffects)
+				{
+					if (source != null)
+					{
 						source.Stop();
 					}
 				}

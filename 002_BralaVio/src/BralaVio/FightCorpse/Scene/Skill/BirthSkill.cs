@@ -7,30 +7,30 @@ using BrateLix.Scene.Characters;
 
 namespace BralaVio.FightCorpse.Scene.Skill
 {
-	public class BirthSkill : MonoBehaviour
-	{
-		public float aniTime;
-		public DelegateEvent unLockEvent;
-		private Character character;
+    public class BirthSkill : MonoBehaviour
+    {
+        public float aniTime;
+        public DelegateEvent unLockEvent;
+        private Character character;
 
-		public void OnStart()
-		{
-			character = GetComponent<Character>();
-			character.IsBirth = true;
-			character.LockMove(true);
-			if (character.AnimationCtrl != null)
-				character.AnimationCtrl.BeginBirth();
-			Invoke("OnEnd", aniTime);
-		}
+        public void OnStart()
+        {
+            character = GetComponent<Character>();
+            character.IsBirth = true;
+            character.LockMove(true);
+            if (character.AnimationCtrl != null)
+                character.AnimationCtrl.BeginBirth();
+            Invoke("OnEnd", aniTime);
+        }
 
-		void OnEnd()
-		{
-			character.IsBirth = false;
-			if (character.AnimationCtrl != null)
-				character.AnimationCtrl.EndBirth();
-			if (unLockEvent != null)
-				unLockEvent();
-			Destroy(this);
-		}
-	}
+        void OnEnd()
+        {
+            character.IsBirth = false;
+            if (character.AnimationCtrl != null)
+                character.AnimationCtrl.EndBirth();
+            if (unLockEvent != null)
+                unLockEvent();
+            Destroy(this);
+        }
+    }
 }

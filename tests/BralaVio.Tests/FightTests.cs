@@ -186,7 +186,7 @@ namespace BralaVio.Tests
 			Game.RunUntil(() => player.DataVo.hp < playerHp, 600);
 			// reload: the magazine is full (the role's weapon counts never fall), so nothing starts
 			Game.Tap("Joystick/Anchor_BottomRight/btnReset");
-			Assert.Equal("36363636/36363636", Player.Screen.Find("Joystick/Anchor_BottomRight/btnReset/lblBulletNum").GetComponent<UILabel>().text);
+			Assert.Equal("36363636/36363636", Game.Label("Joystick/Anchor_BottomRight/btnReset/lblBulletNum"));
 			// the rifle's skill button (it takes once the bite's hold on the role is over): the sniper shot hits the monster ahead
 			Game.RunUntil(() => BaseAIController.monsterList.Exists(m => !m.IsDeath));
 			monster = BaseAIController.monsterList.Find(m => !m.IsDeath);

@@ -55,7 +55,7 @@ namespace BralaVio.Tests
 			ServerInfoVo server = RoleManager.Instance.currentServer;
 			Assert.Equal("本地服务器", title.text);
 			Game.Tap("StartWindow/Anchor/server_title");
-			Assert.Equal("本地服务器", Player.Screen.Find("ServerListWindow/Anchor/scroll/itemContent/0/Name").GetComponent<UILabel>().text);
+			Assert.Equal("本地服务器", Game.Label("ServerListWindow/Anchor/scroll/itemContent/0/Name"));
 			RoleManager.Instance.currentServer = null;
 			title.text = string.Empty;
 			Game.Tap("ServerListWindow/Anchor/scroll/itemContent/0");

@@ -133,7 +133,7 @@ namespace BralaVio.Tests
 			int gold = BrateLix.Scene.Characters.RoleManager.Instance.roleBaseInfo.gold;
 			Game.Tap("HomeInfoWindow/Anchor/btnTask");
 			Game.Tap("TaskWindow/Anchor/List/tabs/btnTask");
-			Assert.StartsWith("每日清剿 [33ffff](10/10)", Player.Screen.Find(Items + "/labName").GetComponent<UILabel>().text);
+			Assert.StartsWith("每日清剿 [33ffff](10/10)", Game.Label(Items + "/labName"));
 			Game.Tap(Items + "/btnViewInfo");
 			Game.RunUntil(() => Object.FindObjectOfType<GetGoodsWin>() != null);
 			Assert.Equal(gold + 300, BrateLix.Scene.Characters.RoleManager.Instance.roleBaseInfo.gold);

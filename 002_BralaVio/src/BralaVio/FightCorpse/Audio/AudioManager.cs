@@ -16,6 +16,7 @@ namespace BralaVio.FightCorpse.Audio
     {
 
         AudioClip clip;
+        string clipName;
 
         static readonly AudioManager instance = new AudioManager();
         public static AudioManager Instance
@@ -52,16 +53,17 @@ namespace BralaVio.FightCorpse.Audio
 
         public AudioClip GetClip(string name)
         {
-            // Loads on the first call and keeps the result in clip; later calls return that stored
-            // clip without loading. If the load does not yield an AudioClip, clip stays null and
-            // the next call tries again.
-            if (clip == null)
+            // Loads on the first call and keeps the result in clip; later calls with the same name
+            // return that stored clip without loading. If the load does not yield an AudioClip,
+            // clip stays null and the next call tries again.
+            if (clip == null || clipName != name)
             {
                 DownLoadVO vo = new DownLoadVO();
                 vo.name = name;
                 vo.type = "resource";
                 vo.path = ResourcesManager.AudioClip_Path + name;
                 clip = ResourceLoadManager.Instance.GetObject(vo) as AudioClip;
+                clipName = name;
             }
             return clip;
         }

@@ -113,8 +113,8 @@ namespace BralaVio.Tests
 			TapAndWait(w.btnAddFriend.gameObject);
 		}
 
-		// I1-I4: a chat message goes out filtered and cut to 50 characters, an empty one not at all; the other player reads
-		// them and the broadcast of a rare draw, and views the item it links.
+		// I1-I4: a chat message goes out filtered and cut to 50 characters, an empty one not at all, one that only begins a
+		// banned word unchanged; the other player reads them and the broadcast of a rare draw, and views the item it links.
 		[Fact]
 		public void ChatMessagesAndARareDrawBroadcastReachTheOtherPlayer()
 		{
@@ -122,7 +122,7 @@ namespace BralaVio.Tests
 			try
 			{
 				Isolated.Run(typeof(SocialTests), nameof(AlphaChats));
-				Assert.Equal(new[] { "hi ** there", new string('x', 50) }, server.State.messages.Where(m => GameServer.State.Int(m, "type") != 4).Select(m => GameServer.State.Str(m, "content")));
+				Assert.Equal(new[] { "hi ** there", new string('x', 50), "好傻!" }, server.State.messages.Where(m => GameServer.State.Int(m, "type") != 4).Select(m => GameServer.State.Str(m, "content")));
 				Isolated.Run(typeof(SocialTests), nameof(BravoReadsAndViewsTheLinkedItem));
 			}
 			finally
@@ -151,8 +151,9 @@ namespace BralaVio.Tests
 			Say("hi 傻逼 there");
 			Assert.Equal("", Player.Screen.Find("ChatWindow/Input/Input").GetComponent<UIInput>().value);
 			Say(new string('x', 60));
+			Say("好傻!");
 			Game.Frames(90);
-			Assert.Equal(new[] { "[4fe6f7]Alpha[-]:hi ** there", "[4fe6f7]Alpha[-]:" + new string('x', 50) }, ChatLines());
+			Assert.Equal(new[] { "[4fe6f7]Alpha[-]:hi ** there", "[4fe6f7]Alpha[-]:" + new string('x', 50), "[4fe6f7]Alpha[-]:好傻!" }, ChatLines());
 			// a cash draw of the home table, past the guide; the draw's roll of stars set to land on its 5 stars
 			BaseModle.StaticM("player")["newstep"] = 9999;
 			BetGoodsConfigVo cash = BetGoodsConfig.Instance.GetBetGoodsConfig(1);
@@ -171,8 +172,8 @@ namespace BralaVio.Tests
 			Game.Frames(10);
 			Game.Settle();
 			string[] lines = ChatLines();
-			Assert.Equal(new[] { "[4fe6f7]Alpha[-]:hi ** there", "[4fe6f7]Alpha[-]:" + new string('x', 50) }, lines.Take(2));
-			Assert.StartsWith("恭喜 Alpha 抽到了 5 星 ", lines[2]);
+			Assert.Equal(new[] { "[4fe6f7]Alpha[-]:hi ** there", "[4fe6f7]Alpha[-]:" + new string('x', 50), "[4fe6f7]Alpha[-]:好傻!" }, lines.Take(3));
+			Assert.StartsWith("恭喜 Alpha 抽到了 5 星 ", lines[3]);
 			GameObject goods = Object.FindObjectOfType<ChatWindow>().messageContent.GetComponentsInChildren<UIEventListener>().Single(l => l.name == "goods").gameObject;
 			TapAndWait(goods);
 			Assert.NotNull(Player.Screen.Find("WeaponTip"));

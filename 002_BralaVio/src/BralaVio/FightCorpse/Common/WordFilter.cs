@@ -104,7 +104,7 @@ namespace BralaVio.FightCorpse.Common
                         break;
                     }
                 }
-                if (blackWord[i] == this.sourctText[this.nextCursor + num2])
+                if (((this.nextCursor + num2) < this.sourctText.Length) && (blackWord[i] == this.sourctText[this.nextCursor + num2]))
                 {
                     flag = true;
                 }
@@ -122,10 +122,10 @@ namespace BralaVio.FightCorpse.Common
         /// <summary>
         /// Returns string.Empty when SourctText is empty. The character at each position is taken
         /// from the ToDBC form of the text, so full-width and upper-case letters reach the same
-        /// group as their plain forms. Each suffix in the group is tried, and a match masks
-        /// wordlenght + 1 characters from cursor in the copy. Continuing the "ab-c" example, all
-        /// four characters become the replace character, "ab-c" is added to IllegalWords, and i and
-        /// cursor both jump past it.
+        /// group as their plain forms. The suffixes in the group are tried until one that is not
+        /// empty matches; a match masks wordlenght + 1 characters from cursor in the copy. Continuing
+        /// the "ab-c" example, all four characters become the replace character, "ab-c" is added to
+        /// IllegalWords, and i and cursor both jump past it.
         /// </summary>
         public string Filter(char replaceChar)
         {
@@ -148,6 +148,10 @@ namespace BralaVio.FightCorpse.Common
                             // a match without calling Check.
                             if ((word.Length == 0) || this.Check(word))
                             {
+                                if (word.Length == 0)
+                                {
+                                    this.wordlenght = 0;
+                                }
                                 string item = string.Empty;
                                 for (int j = 0; j < (this.wordlenght + 1); j++)
                                 {
@@ -159,6 +163,10 @@ namespace BralaVio.FightCorpse.Common
                                 // loop step, so cursor equals i at the top of each iteration.
                                 this.cursor += this.wordlenght;
                                 i += this.wordlenght;
+                                if (word.Length > 0)
+                                {
+                                    break;
+                                }
                             }
                         }
                     }

@@ -72,6 +72,7 @@ namespace BralaVio.FightCorpse.HUD.Windows {
 			OnMainRoleInfoUpdate();
 			ShowChallengeNum();
 			NetManager.Instance.OnReceiveServerData += OnReceiveServerData;
+			RoleManager.Instance.OnMainRoleInfoUpdateDelegateEvent += OnMainRoleInfoUpdate;
 			ArenaManager.Instance.GetArenaRank();
 			this.freshTime = DateTime.Now.AddSeconds(ArenaManager.Instance.freshTime);
 			base.OnStart();

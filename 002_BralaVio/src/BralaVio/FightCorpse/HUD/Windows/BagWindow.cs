@@ -389,6 +389,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
             bagInfo.showMaterialOnly = false;
             curMode = CURMODE.NORMAL;
             playerUI.SetActive(true);
+            btnSort.SetActive(true);
             btnDsty.SetActive(true);
             btnSell.SetActive(true);
             bagInfo.ShowGoodsList();
@@ -602,10 +603,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
                 {
                     SelGoodsVo selGoodsVo = selGoodsList[i];
                     EquipVO equipVo = selGoodsVo.equipVO;
-                    if (equipVo.isMedicinal())
-                    {
-                        wItem.showNum = true;
-                    }
+                    wItem.showNum = equipVo.isMedicinal();
                     wItem.SetData(equipVo, selGoodsVo.num);
                     number += equipVo.basic.sell_price * (selGoodsVo.num);
                 }

@@ -467,7 +467,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
             else
             {
                 int index = 0;
-                for (int i = 0; i < 6; i++)
+                for (int i = 0; i < 7; i++)
                 {
                     UISprite ui = gunProArr[index];
                     UILabel label = ui.transform.FindChild("Label").GetComponent<UILabel>();
@@ -631,7 +631,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
             }
             else 
             {
-                skillInfo.SetActive(true);
+                skillInfo.SetActive(SkillManager.Instance.GetPlayerSkillById(goodsInfo.skillId) != null);
             }
 
             for (int i = 0; i < index; i++)
@@ -720,11 +720,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
                 jinxiangzi = null;
             }
 
-            if (selContent.activeInHierarchy)
-            {
-                base.OnClose(button);
-            }
-            else
+            if (!selContent.activeInHierarchy)
             {
                 selContent.SetActive(true);
                 betContent.SetActive(false);
@@ -772,6 +768,12 @@ namespace BralaVio.FightCorpse.HUD.Windows
         {
             if (goodsList.Count < 1)
             {
+                if (curGoodsIndex == 0)
+                {
+                    btnSkip.SetActive(false);
+                    OnShowNextGoods(null);
+                    return;
+                }
                 goodsContentbg.GetComponent<UIEventListener>().onClick = OnShowNextGoods;
                 return;
             }

@@ -51,6 +51,13 @@ namespace BralaVio.FightCorpse.HUD.Windows
         {
             this.monsterVo = vo;
             labName.text = monsterVo.name;
+            for (int i = 0; i < proSpriteArr.Length; i++)
+            {
+                proSpriteArr[i].width = 248;
+                proSpriteArr[i].gameObject.SetActive(true);
+            }
+            proSprite = null;
+            preProSprite = null;
             this.gameObject.SetActive(true);
             isShow = true;
         }

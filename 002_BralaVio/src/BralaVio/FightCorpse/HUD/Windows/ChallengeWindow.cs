@@ -71,6 +71,12 @@ namespace BralaVio.FightCorpse.HUD.Windows
             int i = 1;//计排名
             string str=string.Empty;
             int s;
+            for (int c = listContent.transform.childCount - 1; c >= 0; c--)
+            {
+                Transform oldItem = listContent.transform.GetChild(c);
+                oldItem.parent = null;
+                GameObject.Destroy(oldItem.gameObject);
+            }
             foreach (ChallengeRankVO vo in ChallengeManager.Instance.challengeRankList)
             {                
                 GameObject itemGO = BrateLix.Resources.ResourcesManager.Instance.InstantiateHUDObject("ChallengeRankItem");

@@ -109,14 +109,14 @@ namespace BralaVio.FightCorpse.HUD.Windows
 
             NetManager.Instance.OnReceiveServerData += OnReceiveServerData;
 
-            Show();
-
             // Lets DOverDelegate.Run bring the window back to scale one after OnReceiveServerData
             // shrinks it to zero.
             DOverDelegate.Instance.Add(setA);
 
             // Lets DropBoxDelegate close the window through tClose; removed again in OnClose.
             DropBoxDelegate.Instance.Add(tClose);
+
+            Show();
 
             base.OnStart();
             if (qinahuacg_cg != null)
@@ -133,6 +133,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
 
         private void Show()
         {
+            dropItem = null;
             if (SceneManager.Instance.overDropList != null && SceneManager.Instance.overDropList.Count > 0)
             {
                 TDropVO drop = SceneManager.Instance.overDropList[0];

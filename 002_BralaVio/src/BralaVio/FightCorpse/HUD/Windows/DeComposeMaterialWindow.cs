@@ -73,7 +73,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
 				tr.name = vo.goods_id.ToString();
 				tr.FindChild("icon").GetComponent<UITexture>().mainTexture = goodVo.goodsIcon();
 				tr.FindChild("labCount").GetComponent<UILabel>().text = vo.num.ToString();
-				tr.gameObject.AddComponent<UIEventListener>().onClick = OnShowMaterialTip;
+				tr.GetComponent<UIEventListener>().onClick = OnShowMaterialTip;
 				index ++;
 			}
 		}

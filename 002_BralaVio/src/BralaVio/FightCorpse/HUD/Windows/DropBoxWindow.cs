@@ -127,6 +127,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
 					GetGoodsWin win = ShowWindow("GetGoodsWin").GetComponent<GetGoodsWin>();
 					win.SetData(data.gotGoodsDic);
 				}
+				BaseAIController.isStop=false;
 				Close ();
 				break;
 			}

@@ -28,6 +28,9 @@ namespace BralaVio.FightCorpse.HUD.Windows
 
         public void SetMessage(String msg, float delay)
         {
+            CancelInvoke("SetDisable");
+            CancelInvoke("MoveIn");
+            CancelInvoke("MoveOut");
             gameObject.SetActive(true);
             transform.localPosition = new Vector3(-2 * Screen.width, 0, 0);
             labMessage.text = msg;

@@ -334,6 +334,10 @@ namespace BralaVio.FightCorpse.HUD.Windows
                 }
                 spQuality.spriteName = "assembq0"+weaponVO.quality;
                 txtQuality.text = weaponVO.QualityString;
+                spQuality.gameObject.SetActive(true);
+                txtQuality.gameObject.SetActive(true);
+                txtPrice.gameObject.SetActive(false);
+                txtNum.gameObject.SetActive(false);
                 if (weaponVO.isWeapon())
                 {
                     prefix = LanguageManager.Instance.GetValueByKey("LABEL4");
@@ -395,6 +399,8 @@ namespace BralaVio.FightCorpse.HUD.Windows
                     btn1.SetActive(true);
                     btn2.SetActive(true);
                     btn3.SetActive(true);
+                    btn1.transform.FindChild("Label").GetComponent<UILabel>().text = LanguageManager.Instance.GetValueByKey("LABEL9");
+                    btn2.transform.FindChild("Label").GetComponent<UILabel>().text = LanguageManager.Instance.GetValueByKey("LABEL7");
                     btn1.GetComponent<UIEventListener>().onClick = OnEquipGoods;
                     btn2.GetComponent<UIEventListener>().onClick = OnStrengthenGoods;
                     btn3.GetComponent<UIEventListener>().onClick = OnPartsGoods;

@@ -499,15 +499,16 @@ namespace BralaVio.FightCorpse.HUD.Windows
 		//选择背包里的装备
 		private void SelWeaponInBag ( EquipVO item )
 		{
-			equipVO = item;
-			equipVO.initProperties ();
+			item.initProperties ();
 
-			polishStarVO = EquipManager.Instance.GetEquipPolishStar ( string.Concat( equipVO.type , "_" , equipVO.star ) );
-			if ( polishStarVO.propety_num < 1 )//没有可洗练属性时不显示洗练界面
+			EquipPolishStarVO starVO = EquipManager.Instance.GetEquipPolishStar ( string.Concat( item.type , "_" , item.star ) );
+			if ( starVO.propety_num < 1 )//没有可洗练属性时不显示洗练界面
 			{
 				AlertMessageTip ( LanguageManager.Instance.GetValueByKey ( "EQUIP_POLISH_STAR_LOW" ) );
 				return ;
 			}
+			equipVO = item;
+			polishStarVO = starVO;
 			ShowData ();
 		}
 		/// <summary>

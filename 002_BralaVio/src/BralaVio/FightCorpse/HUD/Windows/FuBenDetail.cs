@@ -94,6 +94,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
 
 
             MonsterVo monster = null;
+            int dropIndex = 0;
             if (dropVO != null)
             {
                 foreach (ItemVO item in dropVO.items)
@@ -101,10 +102,11 @@ namespace BralaVio.FightCorpse.HUD.Windows
                     if (item.isshow ==1)
                     {
                         GoodsBasic goods = GoodsListManage.Instance.getBasicGood(item.goods_id);
-                        if (goods!=null)
+                        if (goods!=null && dropIndex < Drop.Length)
                         {
-                            Drop[0].mainTexture = goods.goodsIcon();
-                            Drop[0].transform.parent.gameObject.SetActive(true);
+                            Drop[dropIndex].mainTexture = goods.goodsIcon();
+                            Drop[dropIndex].transform.parent.gameObject.SetActive(true);
+                            dropIndex++;
                         }
                       
                     }

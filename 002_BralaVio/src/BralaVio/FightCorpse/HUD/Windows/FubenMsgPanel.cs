@@ -99,7 +99,6 @@ namespace BralaVio.FightCorpse.HUD.Windows
 			{
 				OnClose(go);
 				SceneManager.Instance.RequestEnterScence(_cityVO.id, _map.id);
-				DelegateFuben.Instance.RunClose();
 
 			}
 			else if (go.name == "btnClean")

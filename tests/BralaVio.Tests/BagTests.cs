@@ -125,6 +125,24 @@ namespace BralaVio.Tests
 			Assert.Empty(PlayerLoop.exceptions);
 		}
 
+		// A tab holding more goods than three pages show: the bag is built for all its cells, so every armour is shown.
+		[Fact]
+		public void ATabOfMoreThanThreePagesShowsAllItsGoods()
+		{
+			Isolated.Run(typeof(BagTests), nameof(ManyArmours));
+		}
+
+		static void ManyArmours()
+		{
+			Game.StartAtHome();
+			Give(1, Enumerable.Repeat(104, 30).ToArray());
+			Game.TapBuilding("shubao01");
+			Game.Tap(Bag + "tabs/btn3");
+			GoodsListView view = Object.FindObjectOfType<BagWindow>().bagInfo;
+			Assert.Equal(view.goodsList.Count, view.GetComponentsInChildren<WeaponItem>(true).Count(w => w.equipVO != null));
+			Assert.True(view.goodsList.Count > 27);
+		}
+
 		// Composing 5 stones into one better stone costs 100 gold; too few stones refuse; selling a stack pays per piece;
 		// the collection reward pays its cash once. A drop claimed with the bag full: the armour goes to a mail, the stones
 		// (materials) still into the bag.

@@ -46,6 +46,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
 
         public void SetData(EquipVO item)
         {
+            this.equipVO = item;
             EquipUtils.ShowStar(this.transform, item);
             if (item != null)
             {
@@ -102,7 +103,8 @@ namespace BralaVio.FightCorpse.HUD.Windows
         /// </summary>
         public void OnItemEvent(GameObject go, int type)
         {
-            EquipVO thisEquipVO = go.GetComponent<WeaponItem>().equipVO;
+            WeaponItem weaponItem = go.GetComponent<WeaponItem>();
+            EquipVO thisEquipVO = weaponItem != null ? weaponItem.equipVO : go.GetComponent<IconItem>().equipVO;
             if (type == (int)EquipItemEvent.CLICK_EVENT)
             {
                 this.selected = !this.selected;

@@ -58,7 +58,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
 
                 if (mPressed)
                 {
-                    center = this.transform.position;
+                    center = this.transform.localPosition;
                     thumbSprite.color = _thumbColor;
                     currentTouchID = UICamera.currentTouchID;
                 }

@@ -272,10 +272,10 @@ namespace BralaVio.FightCorpse.HUD.Windows
             {
                 energyTime = RoleManager.Instance.roleBaseInfo.energy.ToString() + "/" + RoleManager.Instance.roleBaseInfo.max_energy.ToString() + energyTime;
 
-                this.SetValue(2, energyTime);
+                this.SetValue(this.powerValueIndex, energyTime);
                 if (energyTime != string.Empty)
                 {
-                    GameObject go = ValueArr[2];
+                    GameObject go = ValueArr[this.powerValueIndex];
                     UILabel lab = go.transform.FindChild("labValue").GetComponent<UILabel>();
                     lab.fontSize = 20;
                 }

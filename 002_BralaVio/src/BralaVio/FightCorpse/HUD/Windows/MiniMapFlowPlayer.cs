@@ -185,11 +185,11 @@ namespace BralaVio.FightCorpse.HUD.Windows
 			pos.z = 0;
 			playerPos = pos;
 			
-			if(pos.x >= SW / 2 || pos.x <= W - SW / 2) {
+			if(pos.x >= SW / 2 && pos.x <= W - SW / 2) {
 				pos.x = SW / 2;
 			}
 			
-			if(pos.y >= SH / 2 || pos.y <= H - SH / 2) {
+			if(pos.y >= SH / 2 && pos.y <= H - SH / 2) {
 				pos.y = SH / 2;
 			}
 			

@@ -169,7 +169,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
 			
 			updatePage();
 			
-			oldPX = -885*nowPage;
+			oldPX = -890*nowPage;
 			viewVet3.x = oldPX;
 			SpringPanel.Begin(boxTrans.gameObject, viewVet3, 3);
 		}

@@ -36,7 +36,7 @@ public class ReLifePanel : BaseWindow
         base.Initialize();
 		//复活价格
         string label = LanguageManager.Instance.GetValueByKey("CASHSHOP_PRICE");
-        label = label.Replace("#","6");
+        label = label.Replace("#", SceneManager.Instance.reviveCost.ToString());
         labReviveCost.text = label;
 		
 		//死亡提示信息

@@ -109,7 +109,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
                 {
                     labState.text = "[2dab09]畅通[-]";
                 }
-				name.GetComponent<UILabel>().color = new Color(34f, 45f, 56f) ;
+				name.GetComponent<UILabel>().color = new Color(34f / 255f, 45f / 255f, 56f / 255f) ;
 				curItemList.Add(serverItem);
 				serverItem.AddComponent<UIEventListener>().onClick = OnItemSel;
 			}

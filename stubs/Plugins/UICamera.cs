@@ -79,6 +79,13 @@ public class UIEventListener : MonoBehaviour
 	public BoolDelegate onPress;
 	public VectorDelegate onDrag;
 
+	public static UIEventListener Get(GameObject go)
+	{
+		UIEventListener listener = go.GetComponent<UIEventListener>();
+		if (listener == null) listener = go.AddComponent<UIEventListener>();
+		return listener;
+	}
+
 	void OnClick() { if (onClick != null) onClick(gameObject); }
 
 	void OnPress(bool isPressed) { if (onPress != null) onPress(gameObject, isPressed); }

@@ -183,8 +183,10 @@ namespace BralaVio.FightCorpse.HUD.Windows
 					GameObject skillObj = skillObjArr[i];
 					if (skillObj != null)
 					{
-						skillObj.AddComponent<UIEventListener>().onClick = OnSelSkill;
-						skillObj.AddComponent<BoxCollider>().size = new Vector2(100,100);
+						UIEventListener.Get(skillObj).onClick = OnSelSkill;
+						BoxCollider box = skillObj.GetComponent<BoxCollider>();
+						if (box == null) box = skillObj.AddComponent<BoxCollider>();
+						box.size = new Vector2(100,100);
 						updateMsg(skillObjArr[i],skillList[i],false);
 					}
 				}

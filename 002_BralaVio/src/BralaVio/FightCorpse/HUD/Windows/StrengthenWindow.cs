@@ -32,6 +32,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
         UILabel txtmaterialsNum1;
         UILabel txtmaterialsNum2;
         UILabel txtmaterialsNum3;
+        Color materialsNumColor;
         GoodsBasic basic;
         EquipVO _vo;
         public UISprite[] StrenProArr;
@@ -78,6 +79,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
 
             txtmaterialsNum1 = tf.FindChild("materials1/txtItem1").GetComponent<UILabel>();
             txtmaterialsNum1.text = string.Empty;
+            materialsNumColor = txtmaterialsNum1.color;
             txtmaterialsNum2 = tf.FindChild("materials2/txtItem2").GetComponent<UILabel>();
             txtmaterialsNum2.text = string.Empty;
             txtmaterialsNum3 = tf.FindChild("materials3/txtItem3").GetComponent<UILabel>();
@@ -279,6 +281,10 @@ namespace BralaVio.FightCorpse.HUD.Windows
                     label.color = Color.red;
                     res = false;
                 }
+                else
+                {
+                    label.color = materialsNumColor;
+                }
                 label.text = info.num+"/"+ nCount.ToString();
             }
             else
@@ -366,15 +372,6 @@ namespace BralaVio.FightCorpse.HUD.Windows
             AudioManager.Instance.PlaySound(fx, gameObject);
             ShowEquipInfo(_vo);
             AlertMessageTip(value);
-
-            if (isSuccess)
-            {
-                AudioManager.Instance.PlaySound(SoundsManager.Instance.GetAudioVoById(1139), gameObject);
-            }
-            else
-            {
-                AudioManager.Instance.PlaySound(SoundsManager.Instance.GetAudioVoById(1140), gameObject);
-            }
 
             btnStreng1.GetComponent<UIEventListener>().onClick = this.OnClickHandler;
             btnStreng1.GetComponent<UIButton>().enabled = true;

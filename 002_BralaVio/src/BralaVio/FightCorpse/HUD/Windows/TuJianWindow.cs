@@ -89,6 +89,13 @@ namespace BralaVio.FightCorpse.HUD.Windows
 			int idx  = 1;
 			TuJianGunItem tuJianGunItem = null;
 
+			foreach (TuJianGunItem oldItem in tuJianGunItemList)
+			{
+				if (oldItem != null)
+				{
+					GameObject.Destroy (oldItem.gameObject);
+				}
+			}
 			tuJianGunItemList.Clear ();
 						
 			foreach(TuJianVO vo in GoodsListManage.Instance.TuJianVODic.Values)

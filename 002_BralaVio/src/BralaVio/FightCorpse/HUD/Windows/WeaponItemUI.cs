@@ -52,7 +52,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
 
             if (_isclick)
             {
-                gameObject.AddComponent<UIEventListener>().onClick = OnClickHandler;
+                UIEventListener.Get(gameObject).onClick = OnClickHandler;
             }
 
             basic = _equip.basic;

@@ -421,7 +421,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
 					proArr[i2].text = LanguageManager.Instance.GetValueByKey("WEAPON_PART_PRO_NAME_5") +(100*weaponVo.penetration/10000f)+"%"+AppendPro(100*penNum/10000f, true);
 					break;
 				case 5:
-					proArr[i2].text = LanguageManager.Instance.GetValueByKey("WEAPON_PART_PRO_NAME_6") +weaponVo.crit_hurt+AppendPro(100*critHurtNum/10000f,  true);
+					proArr[i2].text = LanguageManager.Instance.GetValueByKey("WEAPON_PART_PRO_NAME_6") +(100*weaponVo.crit_hurt/10000f)+"%"+AppendPro(100*critHurtNum/10000f,  true);
 					break;
 				}
 				i2++;

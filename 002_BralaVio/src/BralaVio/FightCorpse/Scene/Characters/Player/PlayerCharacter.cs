@@ -482,13 +482,14 @@ namespace BralaVio.FightCorpse.Scene.Characters.Player
                     {
                         // Each Monster-tagged collider must carry a CharacterTran that points at
                         // its character.
-                        curTarget = target.GetComponent<CharacterTran>().character;
-                        if (curTarget.IsDeath || curTarget.IsBirth)
+                        Character candidate = target.GetComponent<CharacterTran>().character;
+                        if (candidate.IsDeath || candidate.IsBirth)
                         {
-                            curTarget = null;
+                            continue;
                         }
                         else
                         {
+                            curTarget = candidate;
                             minDis = dis;
                         }
                     }

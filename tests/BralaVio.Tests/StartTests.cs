@@ -21,6 +21,29 @@ namespace BralaVio.Tests
 			Isolated.Run(typeof(StartTests), nameof(ReturnHome), data);
 		}
 
+		// A creation refused for its empty name lets the player pick the other role and create it.
+		[Fact]
+		public void ARefusedCreationLetsThePlayerPickAnotherRole()
+		{
+			Isolated.Run(typeof(StartTests), nameof(CreateAfterARefusal));
+		}
+
+		static void CreateAfterARefusal()
+		{
+			Game.Start();
+			Game.ToCreateRole();
+			Game.Tap("sysshuigang");
+			Player.Screen.Type("CreateRoleWindow/Anchor/offset/nameInput", "");
+			Game.Tap("CreateRoleWindow/Anchor/offset/createRoleBtn");
+			Game.Frames(200);
+			Game.Settle();
+			Game.Tap("sysshuigang2");
+			Game.Tap("CreateRoleWindow/Anchor/offset/autoRoleName");
+			Game.Tap("CreateRoleWindow/Anchor/offset/createRoleBtn");
+			Game.AtHome();
+			Assert.Equal(2, RoleManager.Instance.roleBaseInfo.sex);
+		}
+
 		// A server of version 3 with an update file: the first start downloads it and stores the version, the next start downloads none.
 		[Fact]
 		public void AnUpdateIsDownloadedOnceAndANewRunDownloadsNone()

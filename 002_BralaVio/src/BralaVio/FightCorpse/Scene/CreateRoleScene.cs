@@ -144,6 +144,13 @@ namespace BralaVio.FightCorpse.Scene{
 			if(data.infoMsg!=string.Empty){
 				iTween.ColorTo(maskDark, new Color(0.5f,0.5f,0.5f,0f), 0.5f);
 				createRoleWindow.ShowBarPanle();
+				if(selObject!=null){
+					GameObject effect=(selObject.transform.FindChild("shuigangYD") as Transform).gameObject;
+					Vector3 vet3=effect.transform.localPosition;
+					vet3.y=0f;
+					TweenPosition.Begin(effect,0.5f,vet3);
+				}
+				canSelRole=true;
 			}else{
 				ShowLoading(false);
 				SCMDRoleList roleData = new SCMDRoleList();

@@ -9,7 +9,7 @@ namespace BralaVio.FightCorpse.Scene.Damage{
 		protected const int TOTAL_HP=100;
 		protected int total;
 		protected int now=0;
-		protected int last=0;
+		protected int last=-1;
 		protected int limit;
 		protected Animation _animation;
 		private int nowHP=0;

@@ -494,9 +494,9 @@ namespace BralaVio.FightCorpse.Scene
 
         public void MoveFriend()
         {
-            if (FriendManager.Instance.OtherPlayerBaseVO != null)
+            if (otherPlayer != null)
             {
-                int palyerId = FriendManager.Instance.OtherPlayerBaseVO.id;
+                int palyerId = otherPlayer.Id;
                 if (_playerDic.ContainsKey(palyerId) && _playerDic[palyerId].tr != null && !_playerDic[palyerId].IsDeath)
                 {
                     Vector3 dir = Quaternion.Euler(0, 90, 0) * _player.transform.forward;
@@ -692,14 +692,14 @@ namespace BralaVio.FightCorpse.Scene
             }
             Vector3 pos = new Vector3(TileUtil.changeXToPixs((int)nPCVo.x), 0.01f, TileUtil.changeYToPixs((int)nPCVo.y));
             NPCCharacter npcCtrl = null;
+            GameObject npcGo = AddSenceItem(ResourcesManager.NPC_Prefab_Path + "/1002", pos, Vector3.zero, new Vector3(15, 15, 15) * scale);
+            npcGo.name = "NPC_" + nPCVo.id;
+            npcGo.tag = "NPC";
+            npcCtrl = npcGo.AddComponent<NPCCharacter>();
+            npcCtrl.NickName = nPCVo.name;
+            npcCtrl.Id = nPCVo.id;
             if (!_npcDic.ContainsKey(nPCVo.id))
             {
-                GameObject npcGo = AddSenceItem(ResourcesManager.NPC_Prefab_Path + "/1002", pos, Vector3.zero, new Vector3(15, 15, 15) * scale);
-                npcGo.name = "NPC_" + nPCVo.id;
-                npcGo.tag = "NPC";
-                npcCtrl = npcGo.AddComponent<NPCCharacter>();
-                npcCtrl.NickName = nPCVo.name;
-                npcCtrl.Id = nPCVo.id;
                 _npcDic.Add(nPCVo.id, npcCtrl);
             }
             else
@@ -720,6 +720,7 @@ namespace BralaVio.FightCorpse.Scene
             }
             bool showArrow = false;
             Vector3 tmpPos = Vector3.zero;
+            Vector3 nearestPos = Vector3.zero;
             if (_monsterDic.Count > 0)
             {
                 minDistance = 1000;
@@ -733,6 +734,7 @@ namespace BralaVio.FightCorpse.Scene
                         if (distance < minDistance)
                         {
                             minDistance = distance;
+                            nearestPos = tmpPos;
                         }
                     }
                     else
@@ -746,6 +748,7 @@ namespace BralaVio.FightCorpse.Scene
                 {
                     showArrow = true;
                     mArrow.transform.position = _player.transform.position;
+                    tmpPos = nearestPos;
                     tmpPos.y = 1;
                     mArrow.transform.LookAt(tmpPos);
                 }

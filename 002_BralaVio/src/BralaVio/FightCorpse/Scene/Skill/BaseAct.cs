@@ -521,7 +521,7 @@ namespace BralaVio.FightCorpse.Scene.Skill
                 if (_skillVO.area == 1)
                 {
                     p1 = transform.position;
-                    p2 = p1 + Vector3.forward * _skillVO.attarea;
+                    p2 = p1 + transform.forward * _skillVO.attarea;
                     RaycastHit[] hits = Physics.CapsuleCastAll(p1, p2, _skillVO.radius, transform.forward, _skillVO.attarea, layerMask.value);
                     foreach (RaycastHit hit in hits)
                     {
@@ -569,7 +569,7 @@ namespace BralaVio.FightCorpse.Scene.Skill
             else
             {
                 p1 = transform.position;
-                p2 = p1 + Vector3.forward * _skillVO.attarea;
+                p2 = p1 + transform.forward * _skillVO.attarea;
                 if (Physics.CapsuleCast(p1, p2, _skillVO.radius, transform.forward, out hitInfo, _skillVO.attarea, layerMask.value))
                 {
                     target = GetTargetCharacter(hitInfo.collider.gameObject);

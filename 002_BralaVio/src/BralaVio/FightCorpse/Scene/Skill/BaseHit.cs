@@ -205,7 +205,11 @@ namespace BralaVio.FightCorpse.Scene.Skill
                 _effect.Stop();
             }
             if (stepVO.isworld == 0 && null != _effObj)
+            {
                 EffectManager.Instance.PushEffect(_effObj);
+                _effObj = null;
+                _effect = null;
+            }
             if (stepVO.speed != 0f)
             {
                 character.SetPosition(arrivePos);

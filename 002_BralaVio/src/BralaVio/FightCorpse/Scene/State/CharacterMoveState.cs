@@ -123,7 +123,7 @@ namespace BralaVio.FightCorpse.Scene.State
             if (r != TileUtil.STOP_ATTACK && attackRote)
             {
                 attackDirect = Quaternion.Euler(0, r, 0);;
-                attackDirection = attackDirect * transform.forward;
+                attackDirection = attackDirect * Vector3.forward;
                 lookAtTarget = attackDirect;
                 transform.rotation = lookAtTarget;
             }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 using BralaVio.FightCorpse.Common;
 using BralaVio.FightCorpse.VO.Goods;
@@ -103,7 +104,7 @@ namespace BralaVio.FightCorpse.Utils
                         if (eff != null)
                         {
                             eff.transform.parent = weapon.transform;
-                            weapon.transform.localPosition = Vector3.zero;
+                            eff.transform.localPosition = Vector3.zero;
 
                         }
                     }
@@ -229,12 +230,12 @@ namespace BralaVio.FightCorpse.Utils
                         renderer.material.color = Color.white;
 
                         string[] s = pvo.v.Split(',');
-                        vec3.x = float.Parse(s[0]);
-                        vec3.y = float.Parse(s[1]);
-                        vec3.z = float.Parse(s[2]);
+                        vec3.x = float.Parse(s[0], CultureInfo.InvariantCulture);
+                        vec3.y = float.Parse(s[1], CultureInfo.InvariantCulture);
+                        vec3.z = float.Parse(s[2], CultureInfo.InvariantCulture);
 
                         s = pvo.r.Split(',');
-                        quaternion = Quaternion.Euler(float.Parse(s[0]), float.Parse(s[1]), float.Parse(s[2]));
+                        quaternion = Quaternion.Euler(float.Parse(s[0], CultureInfo.InvariantCulture), float.Parse(s[1], CultureInfo.InvariantCulture), float.Parse(s[2], CultureInfo.InvariantCulture));
                     }
                     return weapon;
                 }

@@ -344,6 +344,7 @@ namespace BralaVio.FightCorpse.VO.Equip
                     cartridgeId = 0;
                     mufflerId = 0;
                     guardTimberId = 0;
+                    otherId = 0;
                     string[] strs = _goodsInfo.parts.Split('|');
 
                     foreach (string s in strs)
@@ -433,7 +434,10 @@ namespace BralaVio.FightCorpse.VO.Equip
 
                                         break;
                                     case 6:
-                                        otherId = i;
+                                        if (otherId == 0)
+                                        {
+                                            otherId = i;
+                                        }
                                         break;
                                 }
 

@@ -9,7 +9,7 @@ namespace BralaVio.FightCorpse.VO.language
         [ProtoMember(1)]
         public int type = 0;
 
-        [ProtoMember(1)]
+        [ProtoMember(3)]
         public string key = string.Empty;
 
         [ProtoMember(2)]

@@ -147,7 +147,7 @@ namespace BrateLix.HUD
         public void BringToTop(Transform tr)
         {
             NGUITools.BringForward(tr.gameObject);
-            tr.localPosition = new Vector3(tr.position.x, tr.position.y, -500f);
+            tr.localPosition = new Vector3(tr.localPosition.x, tr.localPosition.y, -500f);
         }
 
         public bool DelWindow(string name)

@@ -167,7 +167,7 @@ namespace BrateLix.Local
 
         private LitJson.JsonData CreateRole(BrateLix.Net.Command.CCMD10003 data)
         {
-            BralaVio.FightCorpse.VO.Player.CareerVO career = BrateLix.Scene.Map.MapManager.Instance.GetCareerInfo(1);
+            BralaVio.FightCorpse.VO.Player.CareerVO career = BrateLix.Scene.Map.MapManager.Instance.GetCareerInfo(data.career);
 
             BrateLix.Local.DB.MPlayerLevelAndExp mPlayerLevelAndExp = BralaVio.FightCorpse.Common.EquipManager.Instance.GetMPlayerLevelAndExp(1);
 
@@ -229,7 +229,7 @@ namespace BrateLix.Local
             loginData["accname"] = data.accname;
             loginData["sn"] =100;
             loginData["level"] = level;
-            loginData["career"] = 1;
+            loginData["career"] = data.career;
             loginData["sex"] = data.sex;
             loginData["nickname"] = data.nickName;
 

@@ -89,7 +89,7 @@ namespace BralaVio.Tests
 			Assert.Equal("头盔", Game.Label("WeaponTip/Anchor_TOP/top/txtName"));
 			Game.Tap("WeaponTip/Anchor_TOP/buttons/btn1");
 			Game.Settle();
-			Assert.Equal(hp + 59, RoleManager.Instance.roleBaseInfo.hp);
+			Assert.Equal(hp + 51, RoleManager.Instance.roleBaseInfo.hp);
 			Game.Tap("BagBgWindow/Anchor/offset/playerUI/hat/WeaponItem");
 			Game.Tap("WeaponTip/Anchor_TOP/buttons/btn1");
 			Game.Settle();

@@ -305,11 +305,6 @@ namespace BrateLix.Local
 
             FileInfo fileInfo = new FileInfo(Path.Combine(persistentDataPath, path));
 
-            if (fileInfo.Exists)
-            {
-                fileInfo.Delete();
-            }
-
             try
             {
                 string test = HashtableToString(hashtable);
@@ -323,6 +318,11 @@ namespace BrateLix.Local
                 }
                 test = Encrypt(test);
                 byte[] bytes = Encoding.UTF8.GetBytes(test);
+
+                if (fileInfo.Exists)
+                {
+                    fileInfo.Delete();
+                }
 
                 fs = fileInfo.Create();
                 fs.Write(bytes, 0, bytes.Length);
@@ -627,7 +627,7 @@ namespace BrateLix.Local
             {
                 if (proArr[i] != string.Empty)
                 {
-                    randNum = UnityEngine.Random.Range(1, proSum);
+                    randNum = UnityEngine.Random.Range(1, proSum + 1);
                     if (randNum <= intval(proArr[i]))
                     {
                         result = i;
@@ -729,7 +729,7 @@ namespace BrateLix.Local
                 }
                 if (intval(goodsInfo[field]) <= max)
                 {
-                    goodsInfo[field] = UnityEngine.Random.Range(intval(goodsInfo[field]), max);
+                    goodsInfo[field] = UnityEngine.Random.Range(intval(goodsInfo[field]), max + 1);
                 }
 
             }
@@ -1420,7 +1420,7 @@ namespace BrateLix.Local
             {
                 return;
             }
-            if (intval(PLAYER_INFO["newstep"]) < step)
+            if (intval(PLAYER_INFO["newstep"]) < step && step != intval(C("NEW_STEP_END")))
             {
                 PLAYER_INFO["newstep"] = step;
             }

@@ -166,6 +166,8 @@ namespace BrateLix.Local.DB
 			int strcmp2 = int.Parse(data2[order_fieldname].ToString());
 			if(strcmp1 < strcmp2){
 				rt = -1;
+			}else if(strcmp1 == strcmp2){
+				rt = 0;
 			}
 			return rt;
 		}
@@ -260,6 +262,7 @@ namespace BrateLix.Local.DB
 
 	}
 
+	[ProtoContract]
 	public class MFuben{
 
 		[ProtoMember(1)]
@@ -283,6 +286,7 @@ namespace BrateLix.Local.DB
 
 	}
 
+	[ProtoContract]
 	public class MPlayerGoodsVO{
 
 		[ProtoMember(1)]

@@ -111,7 +111,7 @@ namespace BrateLix.Local
             foreach (BralaVio.FightCorpse.VO.DialyCheck.BasicDialyCheckVO vo in BralaVio.FightCorpse.Common.DialyCheckManager.Instance.DialyCheckDic.Values)
             {
                 string newid = vo.year.ToString() + vo.month.ToString() + vo.day.ToString();
-                if (newid == id)
+                if (newid == id && vo.year == DateTime.Now.Year && vo.month == DateTime.Now.Month)
                 {
                     checkVo = new JsonData();
                     checkVo["year"] = vo.year;

@@ -453,6 +453,7 @@ namespace BrateLix.Local {
 				if(!empty(fubenAward.goods)) {
 					string []goods = explode(",", (object)fubenAward.goods);
 					List<int> player_goods_id_arr = new List<int> ();
+					int needBackPackNum = 0;
 					foreach(string goodsKey in goods) {
 						string []goodsArr = explode("|", (object)goodsKey);
 						int goodsId = intval(goodsArr[0]);
@@ -461,10 +462,13 @@ namespace BrateLix.Local {
 						GoodsBasic goodVo = GoodsListManage.Instance.getBasicGood(goodsId);
 						int goodType = goodVo.type;
 						int goodSubType = goodVo.subtype;
-						if(!CheckIsMaterial(goodType, goodSubType) && !CheckPlayerBackPack(skillid)) {//先检查背包剩余数量
-							RETURN_DATA["error"] = L("BACKPACK_IS_FULL");
-							return;
+						if(!CheckIsMaterial(goodType, goodSubType)) {
+							needBackPackNum += skillid;
 						}
+					}
+					if(needBackPackNum > 0 && !CheckPlayerBackPack(needBackPackNum)) {//先检查背包剩余数量
+						RETURN_DATA["error"] = L("BACKPACK_IS_FULL");
+						return;
 					}
 					foreach(string goodsKey in goods) {
 						string []goodsArr = explode("|", (object)goodsKey);
@@ -594,11 +598,13 @@ namespace BrateLix.Local {
 					if(playerEnergy >= playerMaxEnergy) {
 						playerEnergy = playerMaxEnergy;
 						nextTime = 0;
+						PLAYER_INFO["energy_time"] = time();
 					}else{
-						nextTime = rtime*60;
+						int energyTime = intval(PLAYER_INFO["energy_time"]) + restorePlayerEnergy*rtime*60;
+						PLAYER_INFO["energy_time"] = energyTime;
+						nextTime = rtime*60 - ((int)time() - energyTime);
 					}
 					PLAYER_INFO["energy"] = playerEnergy;
-					PLAYER_INFO["energy_time"] = time();
 					M ("player").save();
 				}else{
 					nextTime = rtime*60-intval(diffTime["sec"]);
@@ -749,7 +755,6 @@ namespace BrateLix.Local {
 					}
 					JsonData nextmapinfo = mplayermap [0];
 					if(nextmapinfo[nextStarType].ToJson() == "0") {
-						mapId = intval(nextmapinfo["map_id"]);
 						nextmapinfo[nextStarType] = 1;
 					}
 				}
@@ -1055,7 +1060,7 @@ namespace BrateLix.Local {
 								array_push (itemId, mailId);
 								RETURN_DATA ["info"] = L ("BACKPACK_IS_FULL_PUT_IN_MAIL");
 							}else {
-								int itId = give_goods (goodsId+"|"+goodsStar, C("IN_BACKPACK"), 1);
+								int itId = give_goods (goodsId+"|"+goodsStar, C("IN_BACKPACK"), goodsNum);
 								array_push (goods, itId);
 							}
 						}

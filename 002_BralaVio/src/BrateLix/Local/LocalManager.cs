@@ -138,11 +138,13 @@ namespace BrateLix.Local
 
         private void saveData()
         {
+            List<string> savedKeys = new List<string>();
             try
             {
                 foreach (string str in BaseModle.saveDataList.Keys)
                 {
                     BaseModle.SaveData(BaseModle.saveDataList[str], str);
+                    savedKeys.Add(str);
                 }
             }
             catch (Exception e)
@@ -151,7 +153,10 @@ namespace BrateLix.Local
             }
             finally
             {
-                BaseModle.saveDataList.Clear();
+                foreach (string key in savedKeys)
+                {
+                    BaseModle.saveDataList.Remove(key);
+                }
                 BrateLix.Net.NetManager.Instance.stopSendData = false;
             }
         }

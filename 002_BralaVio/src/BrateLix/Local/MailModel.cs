@@ -131,7 +131,7 @@ namespace BrateLix.Local
 			            if (!CheckIsMaterial(tempData.type, tempData.subtype) && !CheckPlayerBackPack(num))
 						{
 			                RETURN_DATA["error"] = L("BACKPACK_IS_FULL");
-			                return;
+			                break;
 			            }
 						
 						addGoods = new JsonData();

@@ -127,6 +127,7 @@ namespace BrateLix.Local
 					addGoods = new JsonData();
 					addGoods["goods_id"] = C("GOODS_EXP");
 					addGoods["num"] = info[1];
+					gotGoods.Add(addGoods);
 					
 					CheckPlayerLevelUp(PLAYER_INFO);
 					RETURN_DATA["new_level"] = PLAYER_INFO["level"];

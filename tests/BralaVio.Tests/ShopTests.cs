@@ -109,8 +109,8 @@ namespace BralaVio.Tests
 						int cash = Game.Role.cash, gold = Game.Role.gold, potions = Count(10000);
 			Game.Tap("HomeInfoWindow/Anchor/btnShop");
 			Game.Tap("ShopWindow/Anchor/List/listView/listContent/ShopItem/btnBuy");
-			Game.RunUntil(() => Count(10000) == potions + 1);
-			Assert.Equal(2 * Game.Role.max_energy, Game.Role.energy);
+			Game.RunUntil(() => Game.Role.energy == 2 * Game.Role.max_energy);
+			Assert.Equal(potions, Count(10000));
 			Game.Tap("MainInfoWindow/Anchor/windInfo/btnBack");
 			Game.Tap("HomeInfoWindow/Anchor/btnChongZhi");
 			Game.Tap("CashShopWindow/Anchor/listView/listContent/CashShopItem");

@@ -148,11 +148,11 @@ namespace BrateLix.Local
 					int old =	intval(PLAYER_INFO["energy"]);
 					old += intval(PLAYER_INFO["max_energy"]);
 			    	PLAYER_INFO["energy"] = old;
-					old -= intval(PLAYER_INFO["energy"]);
+					old = intval(PLAYER_INFO["max_energy"]);
 			    	RETURN_DATA["info"] = L("BUY_ENERGY_SUCCESS") + old;
 				}
 
-				if(goods_id == intval(C("AP_GOODS_ID")))
+				else if(goods_id == intval(C("AP_GOODS_ID")))
 				{//特殊处理 买AP
 					CCMD15019 data1 = new CCMD15019();
 					data1.type = type;

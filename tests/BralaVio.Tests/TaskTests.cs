@@ -71,8 +71,8 @@ namespace BralaVio.Tests
 			Assert.Null(Player.Screen.Find(Items));
 		}
 
-		// A claim with the bag full: the local model still gives and saves the award, but its reply carries the full-bag
-		// error, so the player sees only that tip; the reply's gold, goods and task list are not applied.
+		// A claim with the bag full: the local model gives nothing and leaves the task finished, and its reply carries the
+		// full-bag error, so the player sees only that tip.
 		[Fact]
 		public void ClaimWithAFullBagShowsTheTipAndAppliesNothing()
 		{
@@ -95,9 +95,9 @@ namespace BralaVio.Tests
 			Assert.Null(BagTests.Goods(60001));
 			Assert.Equal(TaskState.TASK_FINISH, State(102));
 			Assert.NotNull(Player.Screen.Find(Items));
-			Assert.Equal(gold + 200, Game.Saved("gold"));
-			Assert.Equal(armour + 1, ShopTests.Count(60001));
-			Assert.Equal(TaskState.TASK_AWARD, int.Parse(BaseModle.StaticM("player_task").where(Row(102)).find()["state"].ToString()));
+			Assert.Equal(gold, Game.Saved("gold"));
+			Assert.Equal(armour, ShopTests.Count(60001));
+			Assert.Equal(TaskState.TASK_FINISH, int.Parse(BaseModle.StaticM("player_task").where(Row(102)).find()["state"].ToString()));
 		}
 
 		// The daily kill task counts the monsters killed: the first dungeon's five, the second's three, the first again up to

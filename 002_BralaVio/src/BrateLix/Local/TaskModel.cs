@@ -337,6 +337,7 @@ namespace BrateLix.Local
                         break;
                     case "wanmeitongguan":
                         records = M("player_map");
+                        bool perfect = true;
                         for (int i = 0; i < records.Count; i++)
                         {
                             JsonData r = records[i];
@@ -344,12 +345,16 @@ namespace BrateLix.Local
                             {
                                 if (intval(r["star_1"]) < 3 || intval(r["star_2"]) < 3 || intval(r["star_3"]) < 3)
                                 {
-                                    it["num"] = 1;
-                                    it["state"] = C("TASK_FINISH");
-                                    is_update = true;
+                                    perfect = false;
                                     break;
                                 }
                             }
+                        }
+                        if (perfect)
+                        {
+                            it["num"] = 1;
+                            it["state"] = C("TASK_FINISH");
+                            is_update = true;
                         }
                         break;
                     case "goods":
@@ -435,6 +440,24 @@ namespace BrateLix.Local
                 if (info != null)
                 {
                     string[] awards = explode(",", info["award"]);
+                    int needBackPackNum = 0;
+                    foreach (string award in awards)
+                    {
+                        string[] a = explode("|", award);
+                        if (a[0] == "goods")
+                        {
+                            BrateLix.Scene.VO.BackPack.GoodsBasic basic = BrateLix.Scene.BackPack.GoodsListManage.Instance.getBasicGood(intval(a[1]));
+                            if (!CheckIsMaterial(basic.type, basic.subtype))
+                            {
+                                needBackPackNum += intval(a[a.Length - 1]);
+                            }
+                        }
+                    }
+                    if (needBackPackNum > 0 && !CheckPlayerBackPack(needBackPackNum))
+                    {
+                        RETURN_DATA["error"] = L("BACKPACK_IS_FULL");
+                        return;
+                    }
                     foreach (string award in awards)
                     {
                         string[] a = explode("|", award);
@@ -457,6 +480,7 @@ namespace BrateLix.Local
                             gotGood = new JsonData();
                             gotGood["goods_id"] = C("GOODS_EXP");
                             gotGood["num"] = a[1];
+                            gotGoods.Add(gotGood);
                             this.CheckPlayerLevelUp(PLAYER_INFO);
                             RETURN_DATA["new_level"] = PLAYER_INFO["level"];
                             RETURN_DATA["new_energy"] = PLAYER_INFO["energy"];
@@ -483,14 +507,6 @@ namespace BrateLix.Local
                                 goodsId = a[1];
                                 star = "0";
                                 num = a[2];
-                            }
-                            BrateLix.Scene.VO.BackPack.GoodsBasic basic = BrateLix.Scene.BackPack.GoodsListManage.Instance.getBasicGood(intval(goodsId));
-                            int type = basic.type;
-                            int subtype = basic.subtype;
-						
-                            if (!CheckIsMaterial(type, subtype) && !CheckPlayerBackPack(intval(num)))
-                            {
-                                 RETURN_DATA["error"] = L("BACKPACK_IS_FULL");
                             }
                             gotGood = new JsonData();
                             gotGood["goods_id"] = goodsId;

@@ -873,9 +873,12 @@ namespace BrateLix.Net.Command
                         {
                             GoodsInfo gd = PaseGoodsInfo(userGoods[i]);
                             GoodsBasic gb = GoodsListManage.Instance.getBasicGood(gd.goods_id);
-                            gd.type = gb.type;
-                            gd.subtype = gb.subtype;
-                            gd.name = gb.goods_name;
+                            if (gb != null)
+                            {
+                                gd.type = gb.type;
+                                gd.subtype = gb.subtype;
+                                gd.name = gb.goods_name;
+                            }
                             playerBase.goodsList.Add(gd);
                         }
                     }

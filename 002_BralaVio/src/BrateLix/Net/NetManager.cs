@@ -540,6 +540,7 @@ namespace BrateLix.Net
                 data.content = getData.text;
                 Debug.Log(getData.text);
             }
+            getData.Dispose();
         }
 
     

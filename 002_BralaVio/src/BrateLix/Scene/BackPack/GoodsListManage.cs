@@ -187,7 +187,7 @@ namespace BrateLix.Scene.BackPack
 							{
 								result = -1;
 							}
-							else if (goodsInfo1.goods_id > goodsInfo2.goods_id) 
+							else if (goodsInfo1.quality == goodsInfo2.quality && goodsInfo1.goods_id > goodsInfo2.goods_id) 
 							{
 								result = -1;
 							}
@@ -331,7 +331,7 @@ namespace BrateLix.Scene.BackPack
 		{
 			if (_backPackGoodsList.ContainsKey(key))
 				return _backPackGoodsList[key].num;
-			return 20;
+			return 0;
 		}
 		
 		public void OnEquipment(int id, int oldId) 

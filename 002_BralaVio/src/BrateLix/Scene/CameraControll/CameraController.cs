@@ -54,8 +54,8 @@ namespace BrateLix.Scene.CameraControll
 				{
 					Vector3 newPos = mainCamera.ScreenToWorldPoint(new Vector2((Screen.width / 2f), (Screen.height / 2f)));
 					Vector3 newPos2 = mainCamera.ScreenToWorldPoint(new Vector2(0, 0));
-					Single minX = Math.Abs(newPos.x - newPos2.x);
-					Single minZ = Math.Abs(newPos.z - newPos2.z);
+					Single minX = 0 + b.center.x - (b.size.x / 2) + Math.Abs(newPos.x - newPos2.x);
+					Single minZ = 0 + b.center.z - (b.size.z / 2) + Math.Abs(newPos.z - newPos2.z);
 					minPos = new Vector2(minX, minZ);
 					Single maxX = 0 + b.center.x + (b.size.x / 2) - Math.Abs(newPos.x - newPos2.x);
 					Single maxZ = 0 + b.center.z + (b.size.z / 2) - Math.Abs(newPos.z - newPos2.z);

@@ -46,7 +46,7 @@ namespace BrateLix.Scene.Common
 
 		public ObjectGuid(byte type, int id, short subId)
 		{
-			this.raw = (long)((long)type << 56 | (long)((long)subId << 40) | (long)((uint)id));
+			this.raw = (long)((long)type << 56 | (long)((long)((ushort)subId) << 40) | (long)((uint)id));
 		}
 
 		public int Id

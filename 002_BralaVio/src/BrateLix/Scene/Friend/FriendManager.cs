@@ -130,10 +130,14 @@ namespace BrateLix.Scene.Friend
 
 		private static int SortCompare(FriendVO friendVO1, FriendVO friendVO2)
 		{
-			int result = 1;
+			int result = 0;
 			if (friendVO1.level > friendVO2.level)
 			{
 				result = -1;
+			}
+			else if (friendVO1.level < friendVO2.level)
+			{
+				result = 1;
 			}
 			return result;
 		}

@@ -110,10 +110,10 @@ namespace BrateLix.Scene.Monster
 
                     // Positions in the two comma lists are paired, so skillid "101,102" with
                     // skilllv "3,1" gives skill 101 at level 3 and skill 102 at level 1. Split
-                    // always returns at least one element, so only the equal-count test can fail,
-                    // and then skillDic is left unset.
-                    skillIds = levelVo.skillid.Split(',');
-                    skillLvs = levelVo.skilllv.Split(',');
+                    // drops empty entries, so a row with no skills, or unequal counts, leaves
+                    // skillDic unset.
+                    skillIds = levelVo.skillid.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
+                    skillLvs = levelVo.skilllv.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
                     if (skillIds.Length > 0 && skillIds.Length == skillLvs.Length)
                     {
                         vo.skillDic = new Dictionary<int, MstSkillVO>();

@@ -675,6 +675,11 @@ namespace BrateLix.Scene
 		{
 			MonsterVo monsterVo = MonsterManager.Instance.GetMonsterVo(data.a_id, data.level);
 			
+			if( monsterVo == null )
+			{
+				return;
+			}
+			
 			if( !monsterDic.ContainsKey(monsterVo.id))
 			{
 				monsterDic.Add(monsterVo.id, monsterVo);

@@ -68,9 +68,9 @@ namespace BrateLix.Scene.VO.Fight
 					arr = effectPosStr.Split(',');
 					if (arr.Length == 3)
 					{
-						_effectPos.x = float.Parse(arr[0]);
-						_effectPos.y = float.Parse(arr[1]);
-						_effectPos.z = float.Parse(arr[2]);
+						_effectPos.x = float.Parse(arr[0], System.Globalization.CultureInfo.InvariantCulture);
+						_effectPos.y = float.Parse(arr[1], System.Globalization.CultureInfo.InvariantCulture);
+						_effectPos.z = float.Parse(arr[2], System.Globalization.CultureInfo.InvariantCulture);
 					}
 				}
 				return _effectPos;

@@ -190,7 +190,7 @@ namespace BrateLix.Scene.VO
 						}
 					}
 				}
-				else if (item.type == 11 || item.type == 25)
+				if (item.type == 11 || item.type == 25)
 				{
 					if (item.levelVo != null)
 					{
@@ -413,7 +413,7 @@ namespace BrateLix.Scene.VO
 						}
 					}
 				}
-				else if (bvo.type == 11 || bvo.type == 25)
+				if (Time.time <= bvo.time + bvo.gettime && (bvo.type == 11 || bvo.type == 25))
 				{
 					// Works like the flat case, but the amount is _maxHp times levelVo.pre_hp,
 					// truncated: _maxHp 2000 with pre_hp -0.05 deals 100 damage per call.

@@ -28,7 +28,7 @@ public class CourseiTweenLine : MonoBehaviour
                iTween.MoveUpdate(target,new Vector3(hit.point.x,0.1f, hit.point.z), 0.1f);
                paths[0] = go.transform.position;
                paths[2] = hit.point;
-               paths[1] = new Vector3(hit.point.x / 2f , 3f, hit.point.z / 2f) ;
+               paths[1] = new Vector3((paths[0].x + hit.point.x) / 2f , 3f, (paths[0].z + hit.point.z) / 2f) ;
                iTween.MoveTo(go, iTween.Hash("path",paths,"movetopath",true,"orienttopath",true,"time",1,"easetype", iTween.EaseType.linear));
             }
        }

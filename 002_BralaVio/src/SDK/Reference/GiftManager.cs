@@ -195,6 +195,7 @@ namespace SDK.Reference {
                 {
                     items.Add(int.Parse(s));
                 }
+                NetManager.Instance.OnReceiveServerData -= OnReceiveServerData;
                 NetManager.Instance.OnReceiveServerData += OnReceiveServerData;
                 
                 string code =  LocalManager.Instance.MakeLocalDrop(cmd, items).ToString();               

@@ -160,15 +160,15 @@ public class TileUtil
     {
         Vector3 mf = dirF - Vector3.Project(dirF, Vector3.up);
         Vector3 mt = dirT - Vector3.Project(dirT, Vector3.up);
-        // mf is rounded down to tenths before measuring, so 0.99 counts as 0.9. Only mt's X sign
-        // picks the branch.
+        // mf is rounded down to tenths before measuring, so 0.99 counts as 0.9. The side of mt
+        // that mf lies on picks the branch.
         mf.x = Mathf.Floor(mf.x*10)/10;
         mf.z = Mathf.Floor(mf.z*10)/10;
         dirT.x = Mathf.Floor (dirT.x*10)/10;
         dirT.z = Mathf.Floor (dirT.z*10)/10;
         int res = 3;
         int angle = 0;
-        if (mt.x < 0)
+        if (Vector3.Cross(mt, mf).y < 0)
         {
             angle = Mathf.FloorToInt(Vector3.Angle(mf, mt));
         }
@@ -177,7 +177,7 @@ public class TileUtil
             angle = Mathf.FloorToInt(360 - Vector3.Angle(mf, mt));
         }
         int offset = 45;
-        // With mt along +X the angle is 360 minus the unsigned angle. An mf at 90° from mt gives
+        // An mf 90° to the left of mt gives 90, in the Left band, one 90° to the right gives
         // 270, in the Right band, and one opposite mt gives 180, in the Back band. Angles up to 45
         // and from 315 keep the default 3.
         if (angle > (1 * 90 - offset) && angle < (1 * 90 + offset))

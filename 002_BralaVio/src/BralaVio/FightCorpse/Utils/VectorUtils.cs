@@ -10,9 +10,9 @@ namespace BralaVio.FightCorpse.Utils
             Vector3 v = Vector3.zero;
             if (string.IsNullOrEmpty(str)) return v;
             string[] arr = str.Split(',');
-            v.x = float.Parse(arr[0]);
-            if (arr.Length > 1) v.y = float.Parse(arr[1]);
-            if (arr.Length > 2) v.z = float.Parse(arr[2]);
+            v.x = float.Parse(arr[0], System.Globalization.CultureInfo.InvariantCulture);
+            if (arr.Length > 1) v.y = float.Parse(arr[1], System.Globalization.CultureInfo.InvariantCulture);
+            if (arr.Length > 2) v.z = float.Parse(arr[2], System.Globalization.CultureInfo.InvariantCulture);
             return v;
         }
     }

@@ -31,9 +31,9 @@ namespace BralaVio.FightCorpse.VO.Goods
                     arr = bulletHole.Split(',');
                     if (arr.Length == 3)
                     {
-                        _holePos.x = float.Parse(arr[0]);
-                        _holePos.y = float.Parse(arr[1]);
-                        _holePos.z = float.Parse(arr[2]);
+                        _holePos.x = float.Parse(arr[0], System.Globalization.CultureInfo.InvariantCulture);
+                        _holePos.y = float.Parse(arr[1], System.Globalization.CultureInfo.InvariantCulture);
+                        _holePos.z = float.Parse(arr[2], System.Globalization.CultureInfo.InvariantCulture);
                     }
                 }
                 return _holePos;
@@ -49,9 +49,9 @@ namespace BralaVio.FightCorpse.VO.Goods
                     fire = fireHole.Split(',');
                     if (fire.Length == 3)
                     {
-                        _fireHole.x = float.Parse(fire[0]);
-                        _fireHole.y = float.Parse(fire[1]);
-                        _fireHole.z = float.Parse(fire[2]);
+                        _fireHole.x = float.Parse(fire[0], System.Globalization.CultureInfo.InvariantCulture);
+                        _fireHole.y = float.Parse(fire[1], System.Globalization.CultureInfo.InvariantCulture);
+                        _fireHole.z = float.Parse(fire[2], System.Globalization.CultureInfo.InvariantCulture);
                     }
                 }
                 return _fireHole;

@@ -76,7 +76,7 @@ namespace BrateLix.Scene.VO.Fight
 		{
 			string[] arr = str.Split(',');
 			if (arr.Length != 3) return Vector3.zero;
-			return new Vector3(float.Parse(arr[0]), float.Parse(arr[1]), float.Parse(arr[2]));
+			return new Vector3(float.Parse(arr[0], System.Globalization.CultureInfo.InvariantCulture), float.Parse(arr[1], System.Globalization.CultureInfo.InvariantCulture), float.Parse(arr[2], System.Globalization.CultureInfo.InvariantCulture));
 		}
 	}
 }

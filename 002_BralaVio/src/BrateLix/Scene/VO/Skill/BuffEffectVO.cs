@@ -30,9 +30,9 @@ namespace BrateLix.Scene.VO.Skill
                     posArr = pos.Split(',');
                     if (posArr.Length == 3)
                     {
-                         _pos.x = float.Parse(posArr[0]);
-                        _pos.y = float.Parse(posArr[1]);
-                        _pos.z = float.Parse(posArr[2]);
+                         _pos.x = float.Parse(posArr[0], System.Globalization.CultureInfo.InvariantCulture);
+                        _pos.y = float.Parse(posArr[1], System.Globalization.CultureInfo.InvariantCulture);
+                        _pos.z = float.Parse(posArr[2], System.Globalization.CultureInfo.InvariantCulture);
                     }
                 }
                 return _pos; 

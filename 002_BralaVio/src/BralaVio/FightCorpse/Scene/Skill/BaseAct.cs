@@ -495,11 +495,17 @@ namespace BralaVio.FightCorpse.Scene.Skill
                     _effect.Stop();
                 }
                 if (stepVO.isworld == 0 && null != _effObj)
+                {
                     EffectManager.Instance.PushEffect(_effObj);
+                    _effObj = null;
+                    _effect = null;
+                }
             }
             else if (null != _effObj && stepVO.isworld == 0 && stepVO.effectlife == 0f && stepVO.effect != "0")
             {
                 EffectManager.Instance.PushEffect(_effObj);
+                _effObj = null;
+                _effect = null;
             }
             if (stepVO.type == 8)
             {

@@ -191,6 +191,10 @@ namespace BrateLix.Scene.BackPack
 							{
 								result = -1;
 							}
+							else if (goodsInfo1.quality == goodsInfo2.quality && goodsInfo1.goods_id == goodsInfo2.goods_id) 
+							{
+								result = 0;
+							}
 						}
 					}
 				}

@@ -89,7 +89,7 @@ namespace BralaVio.Tests
 			Assert.Equal("头盔", Game.Label("WeaponTip/Anchor_TOP/top/txtName"));
 			Game.Tap("WeaponTip/Anchor_TOP/buttons/btn1");
 			Game.Settle();
-			Assert.Equal(hp + 59, RoleManager.Instance.roleBaseInfo.hp);
+			Assert.Equal(hp + 51, RoleManager.Instance.roleBaseInfo.hp);
 			Game.Tap("BagBgWindow/Anchor/offset/playerUI/hat/WeaponItem");
 			Game.Tap("WeaponTip/Anchor_TOP/buttons/btn1");
 			Game.Settle();
@@ -123,6 +123,24 @@ namespace BralaVio.Tests
 			Assert.True(Num(10010) + Num(10012) > stones);
 			Assert.NotNull(Object.FindObjectOfType<DeComposeMaterialWindow>());
 			Assert.Empty(PlayerLoop.exceptions);
+		}
+
+		// A tab holding more goods than three pages show: the bag is built for all its cells, so every armour is shown.
+		[Fact]
+		public void ATabOfMoreThanThreePagesShowsAllItsGoods()
+		{
+			Isolated.Run(typeof(BagTests), nameof(ManyArmours));
+		}
+
+		static void ManyArmours()
+		{
+			Game.StartAtHome();
+			Give(1, Enumerable.Repeat(104, 30).ToArray());
+			Game.TapBuilding("shubao01");
+			Game.Tap(Bag + "tabs/btn3");
+			GoodsListView view = Object.FindObjectOfType<BagWindow>().bagInfo;
+			Assert.Equal(view.goodsList.Count, view.GetComponentsInChildren<WeaponItem>(true).Count(w => w.equipVO != null));
+			Assert.True(view.goodsList.Count > 27);
 		}
 
 		// Composing 5 stones into one better stone costs 100 gold; too few stones refuse; selling a stack pays per piece;

@@ -495,11 +495,17 @@ namespace BralaVio.FightCorpse.Scene.Skill
                     _effect.Stop();
                 }
                 if (stepVO.isworld == 0 && null != _effObj)
+                {
                     EffectManager.Instance.PushEffect(_effObj);
+                    _effObj = null;
+                    _effect = null;
+                }
             }
             else if (null != _effObj && stepVO.isworld == 0 && stepVO.effectlife == 0f && stepVO.effect != "0")
             {
                 EffectManager.Instance.PushEffect(_effObj);
+                _effObj = null;
+                _effect = null;
             }
             if (stepVO.type == 8)
             {
@@ -521,7 +527,7 @@ namespace BralaVio.FightCorpse.Scene.Skill
                 if (_skillVO.area == 1)
                 {
                     p1 = transform.position;
-                    p2 = p1 + Vector3.forward * _skillVO.attarea;
+                    p2 = p1 + transform.forward * _skillVO.attarea;
                     RaycastHit[] hits = Physics.CapsuleCastAll(p1, p2, _skillVO.radius, transform.forward, _skillVO.attarea, layerMask.value);
                     foreach (RaycastHit hit in hits)
                     {
@@ -569,7 +575,7 @@ namespace BralaVio.FightCorpse.Scene.Skill
             else
             {
                 p1 = transform.position;
-                p2 = p1 + Vector3.forward * _skillVO.attarea;
+                p2 = p1 + transform.forward * _skillVO.attarea;
                 if (Physics.CapsuleCast(p1, p2, _skillVO.radius, transform.forward, out hitInfo, _skillVO.attarea, layerMask.value))
                 {
                     target = GetTargetCharacter(hitInfo.collider.gameObject);

@@ -38,7 +38,7 @@ namespace BralaVio.Tests
 			BaseModle.StaticM("player")["newstep"] = RoleManager.Instance.roleBaseInfo.newstep = NewStepManager.Instance.CurStep = NEW_STEP.STEP_END;
 		}
 
-		// K1-K4: the arena overview, its ranking and award view; challenges of the other player: a fight lost on
+		// The arena overview, its ranking and award view; challenges of the other player: a fight lost on
 		// time and one won, their results.
 		[Fact]
 		public void APlayerChallengesAnotherInTheArena()
@@ -99,7 +99,7 @@ namespace BralaVio.Tests
 			Assert.Equal("12", BaseModle.StaticM("player")["honour"].ToString());
 		}
 
-		// K5-K7, for a player past the first city's dungeons and star reward (level 3; the challenge opens at level 2): the
+		// For a player past the first city's dungeons and star reward (level 3; the challenge opens at level 2): the
 		// challenge overview, the start of a challenge, which takes one try, its fight and result.
 		[Fact]
 		public void AChallengeStartsAndTakesATry()

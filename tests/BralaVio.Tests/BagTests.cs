@@ -17,7 +17,7 @@ using Xunit;
 
 namespace BralaVio.Tests
 {
-	// Jobs C1-C6: the bag, its tip, equipping, selling, decomposing, composing materials, the collection reward.
+	// The bag, its tip, equipping, selling, decomposing, composing materials, the collection reward.
 	// Windows open by tapping the home buildings.
 	public class BagTests
 	{

@@ -7,7 +7,7 @@ using static BralaVio.Tests.BagTests;
 
 namespace BralaVio.Tests
 {
-	// Jobs D1-D3: strengthen (materials and cash), up-star, polish (material, cash, apply).
+	// Strengthen (materials and cash), up-star, polish (material, cash, apply).
 	public class EquipTests
 	{
 		const string Stren = "StrengthenWindow/Anchor/";

@@ -57,7 +57,7 @@ namespace BralaVio.Tests
 			return null;
 		}
 
-		// I5-I10 and #11: two players find each other by name, apply, accept, give love, see each other in the arena
+		// Two players find each other by name, apply, accept, give love, see each other in the arena
 		// ranking; applying to a friend is refused; one deletes the other; a new application is refused.
 		[Fact]
 		public void TwoPlayersBecomeFriendsGiveLoveDeleteAndRefuse()
@@ -80,7 +80,7 @@ namespace BralaVio.Tests
 			}
 		}
 
-		// #19: the info window of a player found by name shows their name, ID, level, attributes and default body, and its
+		// The info window of a player found by name shows their name, ID, level, attributes and default body, and its
 		// add button applies to them.
 		[Fact]
 		public void AnotherPlayersInfoWindowShowsThemAndApplies()
@@ -113,7 +113,7 @@ namespace BralaVio.Tests
 			TapAndWait(w.btnAddFriend.gameObject);
 		}
 
-		// I1-I4: a chat message goes out filtered and cut to 50 characters, an empty one not at all, one that only begins a
+		// A chat message goes out filtered and cut to 50 characters, an empty one not at all, one that only begins a
 		// banned word unchanged; the other player reads them and the broadcast of a rare draw, and views the item it links.
 		[Fact]
 		public void ChatMessagesAndARareDrawBroadcastReachTheOtherPlayer()
@@ -179,7 +179,7 @@ namespace BralaVio.Tests
 			Assert.NotNull(Player.Screen.Find("WeaponTip"));
 		}
 
-		// I11: the mails the game put aside arrive at the next login; one is collected from its detail, the rest all at once.
+		// The mails the game put aside arrive at the next login; one is collected from its detail, the rest all at once.
 		[Fact]
 		public void MailAwardsAreCollectedOneAndAll()
 		{

@@ -10,7 +10,7 @@ using static BralaVio.Tests.BagTests;
 
 namespace BralaVio.Tests
 {
-	// Jobs E1-E2 (mount, replace, unmount a weapon part) and F1-F2 (view skills, upgrade a skill).
+	// Mount, replace, unmount a weapon part; view skills, upgrade a skill.
 	public class WeaponSkillTests
 	{
 		const string Holes = "WeaponWindow/WeaponPartPanle/Weapon/Holes/";

@@ -105,7 +105,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
 				backGround.gameObject.GetComponent<BoxCollider>().size= new Vector3(WIDTH,HEIGTH+pageTitleHeight,0) ;
 				backGround.width = WIDTH ;
 				
-				int rowNum = Mathf.CeilToInt((float)PAGE_NUM/(float)ROW_ITEM_NUM );
+				int rowNum = Mathf.CeilToInt((float)PAGE_NUM/ROW_ITEM_NUM );
 				backGround.height = rowNum *CELL_HEIGTH + (rowNum-1)*CELL_SPACE ;
 				
 				
@@ -426,7 +426,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
 			if(isInit) {
 				ShowItemInfo() ;
 			} else {
-				totalPage = Mathf.Max(totalPage, Mathf.CeilToInt((float)(emptyItemNum > 0 ? emptyItemNum : goodsList.Count) / (float)PAGE_NUM));
+				totalPage = Mathf.Max(totalPage, Mathf.CeilToInt((float)(emptyItemNum > 0 ? emptyItemNum : goodsList.Count) / PAGE_NUM));
 				initUI() ;
 				ShowItemInfo() ;
 			}

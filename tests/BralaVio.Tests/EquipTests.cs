@@ -1,4 +1,5 @@
 using BrateLix.Local;
+using BrateLix.Local.DB;
 using BrateLix.Scene.BackPack;
 using BrateLix.Scene.Characters;
 using UnityEngine;
@@ -58,9 +59,11 @@ namespace BralaVio.Tests
 			}
 			Assert.True(fails > 0 && wins > 0, "fails " + fails + " wins " + wins);
 			int n = int.Parse(SavedGoods(id)["stren_num"].ToString()), cash = Cash, atk = RoleManager.Instance.roleBaseInfo.attack;
+			SavedGoods(id)["randpro"] = "attack|3000,hp|10";	// the level-10 attack cap is 3000: attack keeps its value
 			Game.Tap(Stren + "btnStreng2");
 			Game.Settle();
 			Game.Frames(50);
+			Assert.Equal("attack|3000,hp|11", SavedGoods(id)["randpro"].ToString());
 			Assert.Equal(cash - 5 * (n + 1), Cash);
 			Assert.Equal(cash - 5 * (n + 1), Game.Saved("cash"));
 			Assert.Equal((n + 1).ToString(), SavedGoods(id)["stren_num"].ToString());
@@ -121,6 +124,16 @@ namespace BralaVio.Tests
 			Game.Settle();
 			Assert.Equal(offered, SavedGoods(id)["polish_pro"].ToString());
 			Assert.NotEqual("无\n无\n", Game.Label(Polish + "up/leftPro/labNowMsg"));
+			// a second polish applied takes the place of the first one's properties, on disk too
+			LocalManager.Instance.UpdatePlayer("cash", "1000");
+			Game.Tap(Polish + "Bottom/cash/btnCTrain");
+			Game.Settle();
+			Game.Tap(Polish + "up/btnRepleace");
+			Game.Settle();
+			MData rows = BaseModle.M_DB("goods_attribute");
+			int polishRows = 0;
+			for (int i = 0; i < rows.Count; i++) if (rows[i]["gid"].ToString() == id.ToString() && rows[i]["type"].ToString() == "2") polishRows++;
+			Assert.Equal(SavedGoods(id)["polish_pro"].ToString().Split(',').Length, polishRows);
 			Assert.Empty(PlayerLoop.exceptions);
 		}
 	}

@@ -300,6 +300,7 @@ namespace BrateLix.Local
                             {
                                 if (maxTeVo.attack < proval)
                                 {
+                                    newReplace += proname + "|" + pp["fieldvalue"] + ",";
                                     continue;
                                 }
                             }
@@ -481,14 +482,17 @@ namespace BrateLix.Local
                     }
                     goodsInfo["new_polish_pro"] = string.Empty;
                     string newStr = string.Empty;
-                    for (int j = 0; j < providenum; j++)
+                    for (int j = 0; j < giveProper.Count; j++)
                     {
                         if (!this.empty(giveProper[j]))
                         {
                             newStr += giveProper[j] + "|" + proList[j] + ",";
                         }
                     }
-                    goodsInfo["new_polish_pro"] = newStr.Substring(0, newStr.Length - 1);
+                    if (!this.empty(newStr))
+                    {
+                        goodsInfo["new_polish_pro"] = newStr.Substring(0, newStr.Length - 1);
+                    }
                     goodsInfo["polish_num"] = polishNum;
                     goodsInfo["quality"] = quality;
                     M("goods").save();
@@ -511,6 +515,12 @@ namespace BrateLix.Local
                     JsonData where = new JsonData();
                     where["gid"] = gid;
                     where["type"] = this.intval(C("GOODS_ATT_POLISH"));
+                    MData goodsAttribute = M("goods_attribute");
+                    MData oldPros = goodsAttribute.where(where).select();
+                    for (int i = 0; i < oldPros.Count; i++)
+                    {
+                        ((IList)goodsAttribute).Remove(oldPros[i]);
+                    }
                     foreach (string np in npptemp)
                     {
                         string[] npitem = explode("|", np);
@@ -526,6 +536,7 @@ namespace BrateLix.Local
                     goodsInfo["polish_pro"] = goodsInfo["new_polish_pro"];
                     goodsInfo["new_polish_pro"] = String.Empty;
                     M("goods").save();
+                    M("goods_attribute").save();
                     if (intval(goodsInfo["location"]) == intval(C("ON_EQUIP")))
                     {
                         CalculatePlayer();

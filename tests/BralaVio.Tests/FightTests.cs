@@ -19,7 +19,8 @@ namespace BralaVio.Tests
 	public class FightTests
 	{
 		// The player's normal shot on a monster: a hit lands in the roll's range above attack less defence, a crit
-		// multiplies it by the player's crit hurt; a monster of more defence takes less.
+		// multiplies it by the player's crit hurt; a monster of more defence takes less; penetration ignores its share of
+		// the defence.
 		[Fact]
 		public void ShotDamageFollowsAttackDefenceAndCrit()
 		{
@@ -29,7 +30,7 @@ namespace BralaVio.Tests
 		static void Rolls(MonsterVo monster, out int low, out int high, out int critLow, out bool crit, out bool plain)
 		{
 			PlayerBaseVo role = RoleManager.Instance.roleBaseInfo;
-			int baseDamage = (int)((RoleManager.Instance.attack - monster.def) * (1 - role.penetration));
+			int baseDamage = (int)(RoleManager.Instance.attack - monster.def * (1 - role.penetration));
 			low = (int)(baseDamage + role.attack * 0.1f / 1.1f);
 			high = (int)(baseDamage + role.attack * 0.3f / 1.3f);
 			critLow = (int)(low * role.crit_hurt);
@@ -65,6 +66,9 @@ namespace BralaVio.Tests
 			Assert.True(critLow > high);
 			Rolls(strong, out low6, out high6, out critLow6, out crit, out plain);
 			Assert.True(high6 < high && low6 < low);
+			RoleManager.Instance.roleBaseInfo.penetration = 0.5f;
+			Rolls(strong, out low, out high, out critLow, out crit, out plain);
+			Assert.True(low > low6);
 		}
 
 		// The score of a finished dungeon: hp share, best kill streak within the streak time and seconds taken; its stars.

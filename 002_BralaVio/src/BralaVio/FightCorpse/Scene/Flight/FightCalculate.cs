@@ -299,7 +299,7 @@ namespace BralaVio.FightCorpse.Scene.Flight
                 }
                 if (ran.Next(0, hitTotle) < hit)
                 {
-                    damage = (int)((_actterVo.attack - _hitterVo.def) * (1 - _actterVo.penetration));
+                    damage = (int)(_actterVo.attack - _hitterVo.def * (1 - _actterVo.penetration));
                     if (damage < 0)
                     {
                         damage = 0;

@@ -7,6 +7,7 @@ using BralaVio.FightCorpse.Scene.State;
 using BrateLix.Local;
 using BrateLix.Scene;
 using BrateLix.Scene.Arena;
+using BrateLix.Scene.VO.Arena;
 using BrateLix.Scene.Challenge;
 using BrateLix.Scene.Characters;
 using UnityEngine;
@@ -70,8 +71,11 @@ namespace BralaVio.Tests
 			SocialTests.TapAndWait("ArenaWindow/Anchor/List/tabs/btn2");
 			Assert.NotNull(Row("Alpha"));
 			Assert.NotNull(Row("Bravo"));
+			ArenaManager.Instance.arenaRankAwardList.Add(new ArenaRankAwardVO { rank = "1", award = "100" });	// a tier (the stand-in serves none)
 			SocialTests.TapAndWait("ArenaWindow/Anchor/PlayerMsg/btnAward");
-			Assert.Equal(1, Object.FindObjectOfType<ChallengeAwardWindow>().type);
+			ChallengeAwardWindow award = Object.FindObjectOfType<ChallengeAwardWindow>();
+			Assert.Equal(1, award.type);
+			Assert.Equal("Alpha", award.listContent.transform.Cast<Transform>().Single().Find("labRecod").GetComponent<UILabel>().text);
 			SocialTests.TapAndWait("ChallengeAwardWindow/btnClose");
 			SocialTests.TapAndWait("ArenaWindow/Anchor/List/tabs/btn1");
 			SocialTests.TapAndWait(Row("Alpha").Find("buttons/btnViewInfo").gameObject);

@@ -15,6 +15,7 @@ namespace BrateLix.Scene.Arena
 	{
 		private static ArenaManager _instance;
 		public List<BrateLix.Scene.VO.Arena.ArenaRankAwardVO> arenaRankAwardList = new List<BrateLix.Scene.VO.Arena.ArenaRankAwardVO>();
+		public List<BrateLix.Scene.VO.Friend.FriendVO> arenaRankList = new List<BrateLix.Scene.VO.Friend.FriendVO>();
 		public int fightTime = 5;
 		private int _currentSceneResId = 0;
 		private PlayerBaseVo _playerBaseVO;

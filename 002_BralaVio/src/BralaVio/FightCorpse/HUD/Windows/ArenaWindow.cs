@@ -125,6 +125,7 @@ namespace BralaVio.FightCorpse.HUD.Windows {
 					this.rankList = recivData.rankList;
 					this.fightList = recivData.fightList;
 					ArenaManager.Instance.arenaRankAwardList = recivData.areanRankAwardList;
+					ArenaManager.Instance.arenaRankList = recivData.rankList;
 					ArenaManager.Instance.fightTime = recivData.fightTime;
 					ArenaManager.Instance.freshTime = recivData.freshTime;
 					this.freshTime = DateTime.Now.AddSeconds(ArenaManager.Instance.freshTime);

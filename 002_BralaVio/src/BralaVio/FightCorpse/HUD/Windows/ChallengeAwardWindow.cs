@@ -8,6 +8,7 @@ using BrateLix.Scene.Arena;
 using BrateLix.Net;
 using BrateLix.Net.Command;
 using BrateLix.Scene.VO.Arena;
+using BrateLix.Scene.VO.Friend;
 using BralaVio.FightCorpse.Common;
     
 namespace BralaVio.FightCorpse.HUD.Windows
@@ -96,10 +97,10 @@ namespace BralaVio.FightCorpse.HUD.Windows
                 itemTrans.FindChild("labRank").GetComponent<UILabel>().text = vo.rank;//显示排名
                 itemTrans.FindChild("spAwardIcon").GetComponent<UISprite>().spriteName = "gold";//显示 奖励物品 图标
                 itemTrans.FindChild("labAwardNum").GetComponent<UILabel>().text = vo.award;//显示 奖励物品的数量
-                if (ChallengeManager.Instance.challengeRankList.Count >= i) 
+                if (ArenaManager.Instance.arenaRankList.Count >= i) 
                 {
-                    ChallengeRankVO ChallengeRankVO = ChallengeManager.Instance.challengeRankList[i - 1];
-                    itemTrans.FindChild("labRecod").GetComponent<UILabel>().text = ChallengeRankVO.nickname;//显示 最高战绩
+                    FriendVO arenaRankVO = ArenaManager.Instance.arenaRankList[i - 1];
+                    itemTrans.FindChild("labRecod").GetComponent<UILabel>().text = arenaRankVO.nickname;//显示 最高战绩
                 }
                 else
                 {

@@ -105,7 +105,7 @@ namespace BrateLix.Local
 			int star = shopGoodsInfo.star;
 			List<int> ids = new List<int>();
 			string costWhat = string.Empty;
-			if(goods_id > 10 && !CheckPlayerBackPack(1))
+			if(!CheckPlayerBackPack(1))
 			{
 				RETURN_DATA["error"] = L("BACKPACK_IS_FULL");
 				SaveLog("ATCION_SHOP_BUY","失败："+L("BACKPACK_IS_FULL"));

@@ -894,7 +894,7 @@ namespace BrateLix.Net.Command
                             SkillVo skillvo = PaseSkill(userSkill[i]);
                             if (SkillManager.Instance.SkillDic.ContainsKey(skillvo.skill_id))
                             {
-                                SkillVo vo = SkillManager.Instance.SkillDic[skillvo.skill_id];
+                                SkillVo vo = SkillManager.Instance.SkillDic[skillvo.skill_id].Clone();
                                 vo.id = skillvo.id;
                                 vo.level = skillvo.level;
                                 vo.status = skillvo.status;

@@ -186,7 +186,7 @@ namespace BrateLix.Scene.Animations
 		
 		public virtual void switchWeapon(int type)
 		{
-			setValue(BrateLix.Scene.Animations.AnimationName.ATTACK,type);
+			setValue(BrateLix.Scene.Animations.AnimationName.SWITCH_WEAPON,type);
 		}
 		
 		public void SetBool(string name, bool value)

@@ -195,6 +195,7 @@ namespace BralaVio.Tests
 			Game.RunUntil(() => BaseAIController.monsterList.Exists(m => !m.IsDeath));
 			monster = BaseAIController.monsterList.Find(m => !m.IsDeath);
 			hp = monster.DataVo.hp;
+			RoleManager.Instance.roleBaseInfo.hit = 1000000;	// the shot rolls to hit against the monster's dodge: one shot, no miss
 			Game.RunUntil(() => {
 				player.LookTo(monster.transform.position);
 				Player.Screen.Tap("Joystick/Anchor_BottomRight/skills/btnSkill1");
